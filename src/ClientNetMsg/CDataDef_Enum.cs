@@ -1,0 +1,8 @@
+using BaseCommon;
+
+namespace ClientNetMsg
+{
+    namespace DataDef
+    {
+    }
+}

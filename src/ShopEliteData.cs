@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+
+
+/// <summary>
+/// 英雄商城静态数据类。
+/// </summary>
+public class ShopEliteData : BaseDataObject
+{
+    public int mProtroID = 0;
+    public String mName = String.Empty;
+
+    public ShopEliteData()
+    {
+    }
+
+    /// <summary>
+    /// Only columns 1 to 3 are used; every other column is ignored.
+    /// </summary>
+    public override void OnSetValue(int colIdx, string strValue)
+    {
+        switch (colIdx)
+        {
+            case 1:
+                this.mID = int.Parse(strValue);
+                break;
+            case 2:
+                this.mProtroID = int.Parse(strValue);
+                break;
+            case 3:
+                this.mName = strValue;
+                break;
+            default:
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Must mirror WriteToStream: id, then the int, then the string.
+    /// </summary>
+    public override void ReadFromStream(BinaryReader br)
+    {
+        this.mID = br.ReadInt32();
+        this.mProtroID = br.ReadInt32();
+        this.mName = br.ReadString();
+    }
+
+    public override void WriteToStream(BinaryWriter bw)
+    {
+        bw.Write(this.mID);
+        bw.Write(this.mProtroID);
+        bw.Write(this.mName);
+    }
+}
