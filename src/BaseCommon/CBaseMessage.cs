@@ -18,9 +18,9 @@ namespace BaseCommon
 
         public bool mIsOver = true;
 
-        public MsgBase(short msgCode)
+        public MsgBase(int msgCode)
         {
-            mMsgCode = msgCode;
+            mMsgCode = (short)msgCode;
         }
 
         /// <summary>

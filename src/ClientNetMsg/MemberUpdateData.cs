@@ -3,7 +3,7 @@ namespace ClientNetMsg
 	using System;
 	using System.IO;
 	using BaseCommon;
-	using ClientNetMsg.DataDef;
+	using global::ClientNetMsg.DataDef;
 
 	/// <summary>
 	/// Sends one account member as a key plus a value whose type is named in the stream.

@@ -2,7 +2,7 @@ namespace ClientNetMsg
 {
 	using System.IO;
 	using BaseCommon;
-	using ClientNetMsg.DataDef;
+	using global::ClientNetMsg.DataDef;
 
 	public class MsgAccountDataNotice : MsgBase
 	{

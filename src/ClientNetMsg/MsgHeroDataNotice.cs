@@ -3,7 +3,7 @@ namespace ClientNetMsg
 	using System.Collections.Generic;
 	using System.IO;
 	using BaseCommon;
-	using ClientNetMsg.DataDef;
+	using global::ClientNetMsg.DataDef;
 
     public class MsgHeroDataNotice : MsgBase
 	{

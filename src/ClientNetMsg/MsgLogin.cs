@@ -630,8 +630,8 @@ namespace ClientNetMsg
     public class MsgDailyLoginNotice : MsgBase
     {
         public int mDayOfWeek = 1;
-        public System.Collections.Generic.Dictionary<int, ClientNetMsg.DataDef.CDDailyLoginItem>
-            mDailyLoginItemList = new System.Collections.Generic.Dictionary<int, ClientNetMsg.DataDef.CDDailyLoginItem>();
+        public System.Collections.Generic.Dictionary<int, global::ClientNetMsg.DataDef.CDDailyLoginItem>
+            mDailyLoginItemList = new System.Collections.Generic.Dictionary<int, global::ClientNetMsg.DataDef.CDDailyLoginItem>();
 
         public MsgDailyLoginNotice() : base(0x1c)
         {
@@ -715,9 +715,9 @@ namespace ClientNetMsg
     public class MsgOnlineBonusNotice : MsgBase
     {
         public double mTimeSpan = 0.0;
-        public System.Collections.Generic.Dictionary<int, ClientNetMsg.DataDef.CDOnlineBonus>
+        public System.Collections.Generic.Dictionary<int, global::ClientNetMsg.DataDef.CDOnlineBonus>
             mOnlineBonusList =
-                new System.Collections.Generic.Dictionary<int, ClientNetMsg.DataDef.CDOnlineBonus>();
+                new System.Collections.Generic.Dictionary<int, global::ClientNetMsg.DataDef.CDOnlineBonus>();
         public bool mNeedCreate = true;
 
         public MsgOnlineBonusNotice() : base(0x21)

@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using System.Collections.Generic;
 using System.Net.Sockets;
+using GlobalDefine;
 
 namespace MilaZa
 {
@@ -139,7 +140,7 @@ namespace MilaZa
         }
         /// <summary>
         /// Reports OnDisconnected whenever a socket existed, even one that never connected, then
-        /// returns the partial receive package to the pool and aborts the worker thread.
+        /// returns the partial receive package to the pool and lets the worker thread end.
         /// </summary>
         public void Close()
         {
@@ -160,14 +161,8 @@ namespace MilaZa
                 DataPackageMgr.Instance.Push(mCurReceivePackage);
                 mCurReceivePackage = null;
             }
-            // The field is cleared before Abort so a re-entrant Close from the aborted thread
-            // finds no thread to abort again.
-            Thread tempT = mWorkerThread;
+            // Clearing the field ends the worker loop (Thread.Abort is not supported on .NET).
             mWorkerThread = null;
-            if (tempT != null)
-            {
-                tempT.Abort();
-            }
         }
 
         public bool Connected
@@ -183,11 +178,11 @@ namespace MilaZa
         }
 
         /// <summary>
-        /// Loops until aborted, sleeping 300 ms while no connected socket is present.
+        /// Loops until Close or a new connection replaces it, sleeping 300 ms while no connected socket is present.
         /// </summary>
         void WorkerThread()
         {
-            while (true)
+            while (mWorkerThread == Thread.CurrentThread)
             {
                 if (mSocket != null && mSocket.Connected == true)
                 {

@@ -39,12 +39,12 @@ namespace ClientNetMsg.DataDef
     {
         public static Dictionary<byte, Func<CDItemBase>> ItemMap = new Dictionary<byte, Func<CDItemBase>>()
         {
-            {(byte)EItemType.ECard, () => new CDItemCard()},
-            {(byte)EItemType.ESkill, () => new CDItemSkill()},
-            {(byte)EItemType.EItem, () => new CDItemItem()},
-            {(byte)EItemType.EPet, () => new CDItemPet()},
-            {(byte)EItemType.EPotion, () => new CDItemPotion()},
-            {(byte)EItemType.EMaterial, () => new CDItemMaterial()},
+            {(byte)EItemType.Card, () => new CDItemCard()},
+            {(byte)EItemType.Skill, () => new CDItemSkill()},
+            {(byte)EItemType.Item, () => new CDItemItem()},
+            {(byte)EItemType.Pet, () => new CDItemPet()},
+            {(byte)EItemType.Potion, () => new CDItemPotion()},
+            {(byte)EItemType.Material, () => new CDItemMaterial()},
         };
 
         public static CDItemBase Create(EItemType type)

@@ -1,0 +1,6 @@
+// Namespaces that files of this project import without using a type from them.
+namespace GeNetwork { }
+namespace Module.Log { }
+namespace sfsdb { }
+namespace ClientShareProgram.DataCenter { }
+namespace ClientShareProgram.DateCenter { }
