@@ -125,8 +125,7 @@ public class BuffConfigDate : BaseDataObject
                 }
             case 19:
                 {
-                    // This column's text is not used, and mTrigetNum is set to 0.
-                    this.mTrigetNum = 0;
+                    this.mTriggerNum = int.Parse(strValue);
                     break;
                 }
             case 20:
@@ -169,9 +168,7 @@ public class BuffConfigDate : BaseDataObject
         mTriggerTime = (ESkillTriggerTime)br.ReadInt16();
         mCoverCount = br.ReadInt32();
         mTriggerID = br.ReadInt32();
-        // mTrigetNum appears twice in the stream, and this second value overwrites the one read
-        // earlier.
-        mTrigetNum = br.ReadInt32();
+        mTriggerNum = br.ReadInt32();
         mBuffTrigetTurn = (EBuffTrigetTurn)br.ReadInt16();
     }
 
@@ -198,7 +195,7 @@ public class BuffConfigDate : BaseDataObject
         bw.Write((short)mTriggerTime);
         bw.Write(mCoverCount);
         bw.Write(mTriggerID);
-        bw.Write(mTrigetNum);
+        bw.Write(mTriggerNum);
         bw.Write((short)mBuffTrigetTurn);
     }
 

@@ -90,15 +90,15 @@ public class XmlDataReader : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills obj from the current data row, with columns numbered from 1. It returns false for a
-    /// row that looks blank and does not advance mCurRow in that case, so callers should stop at
-    /// the first false.
+    /// Fills obj from the current data row, with columns numbered from 1, and moves to the next
+    /// row. It returns false for a row that looks blank, so callers should stop at the first false.
     /// </summary>
     public bool FillObject(BaseDataObject obj)
     {
 
         // The offset of 2 skips the header rows. For example, the first call reads rows[2].
         int row = mCurRow + 2; //跳过前两个表名和变量名
+        mCurRow += 1;
         if (row < rows.Count)
         {
             XmlNodeList cell_list = rows[row].SelectNodes("default:Cell", nsmgr);
@@ -142,8 +142,6 @@ public class XmlDataReader : MonoBehaviour
                 // next column number.
                 index++;
             }
-            // Only a fully read row moves the cursor forward.
-            mCurRow += 1;
         }
         return true;
     }
