@@ -80,7 +80,7 @@ public class EventMgr : MonoBehaviour
         }
     }
 
-    public static void FireEvent(string eventName, object mParam)
+    public static void FireEvent(string eventName, object mParam = null)
     {
         if(mInstance == null)
         {

@@ -48,8 +48,8 @@ public class GSceneMgr : MonoBehaviour
         //目标场景检查
         GSceneID id = (GSceneID)System.Enum.Parse(typeof(GSceneID), sceneName);
         // Enum.Parse throws for a name that is not a GSceneID member, so this range check only
-        // rejects members outside Start..Count, such as Count itself.
-        if (id >= GSceneID.Start && id < GSceneID.Count)
+        // rejects members outside Start..EndEmpty, such as EndEmpty itself.
+        if (id >= GSceneID.Start && id < GSceneID.EndEmpty)
         {
             BgmCtrl.instance.effectCtrl2.StopEffect();
             

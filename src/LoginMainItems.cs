@@ -13,7 +13,7 @@ public class LoginMainItems : MonoBehaviour {
     {
         // These four version types use the account buttons without the SDK; every other type shows
         // the SDK buttons.
-        if (StaticDataMgr.mInstance.eversionType == mEversionType.Official || StaticDataMgr.mInstance.eversionType == mEversionType.TapTap || StaticDataMgr.mInstance.eversionType == mEversionType.Banshu || StaticDataMgr.mInstance.eversionType == mEversionType.Google)
+        if (StaticDataMgr.mInstance.eversionType == mEversionType.IOS || StaticDataMgr.mInstance.eversionType == mEversionType.TapTap || StaticDataMgr.mInstance.eversionType == mEversionType.Banshu || StaticDataMgr.mInstance.eversionType == mEversionType.Google)
         {
             foreach (var item in mButtons_SDk)
             {

@@ -102,7 +102,7 @@ public class MenuMgr : MonoBehaviour
 		if (toUIID != UIID.EMPTY) {
 			mNextSubCurUIID = toUIID;
 		}
-		// Read later by SubUIAnimEnd: Q_BACK closes the sub screen, Q_AREA opens mNextSubCurUIID.
+		// Read later by SubUIAnimEnd: Q_MAIN closes the sub screen, Q_AREA opens mNextSubCurUIID.
 		mUIQuitType = qType;//设置退出方式
 		systemUIs [(int)mSubCurUIID].GetComponent<IUIBase> ().OnQuit ();
 		// Map input and the top item counters are restored only when quitting without a follow-up
@@ -246,7 +246,7 @@ public class MenuMgr : MonoBehaviour
 	{
 		// The iTween callback from SubUIElementMoveAction; mUIQuitType is reset afterwards so a
 		// later animation does not repeat the action.
-		if (mUIQuitType == UIQuitType.Q_BACK) {
+		if (mUIQuitType == UIQuitType.Q_MAIN) {
 			DisableCurSubUI ();
 		} else if (mUIQuitType == UIQuitType.Q_AREA) {
 			GoToNextSubUI ();			

@@ -4,3 +4,10 @@ namespace Module.Log { }
 namespace sfsdb { }
 namespace ClientShareProgram.DataCenter { }
 namespace ClientShareProgram.DateCenter { }
+namespace DevelopEngine.Common.Const { }
+namespace LMConst { }
+namespace LMMsg { }
+namespace StaticData { }
+namespace GamePlot { }
+namespace SdkStore { }
+namespace Translation { }

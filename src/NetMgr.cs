@@ -9,10 +9,6 @@ using System.IO;
 using GlobalDefine;
 
 /// <summary>
-/// Handlers for one message code run in registration order on the Unity main thread, from Update.
-/// </summary>
-public delegate void NetMsgHandler(MsgBase msg);
-/// <summary>
 /// TcpClient单例
 /// TcpClient
 /// </summary>
@@ -66,7 +62,7 @@ public class NetMgr : MonoBehaviour, IClientPeerDelegate
         bool bIsRedireted = false;
         while (msg != null && bIsRedireted==false)
         {
-            if (msg.mMsgCode == (short)EMsgCode.eMsgRedirectNotice)
+            if (msg.mMsgCode == (short)EMsgCode.RedirectNotice)
             {
                 MsgRedirectNotice redirect = msg as MsgRedirectNotice;
                 // Reconnecting runs on a pool thread, so Connect and Close here race with this

@@ -528,10 +528,10 @@ public class ServerDataHandler : MonoBehaviour
         UIUtil.Log("===BeKickAFKByServer===");
         switch (recvMsg.mReason)
         {
-            case (int)MsgKickOffByServerNotice.ELogoutResion.RepeatedLogIn:
+            case (int)MsgKickOffByServerNotice.EReason.AnotherLogin:
                 ShowTip.mInstance.Show(StrMgr.Get(752));
                 break;
-            case (int)MsgKickOffByServerNotice.ELogoutResion.OutFor3Minute:
+            case (int)MsgKickOffByServerNotice.EReason.OutFor3Minute:
                 ShowTip.mInstance.Show(StrMgr.Get(753));
                 break;
         }
@@ -1838,7 +1838,7 @@ public class ServerDataHandler : MonoBehaviour
                 PayManager.mInstance.SendPayYs(recvMsg.mOrderID);
                 break;
             case MsgPaymentResponse.EResult.Success:
-                if (StaticDataMgr.mInstance.eversionType == mEversionType.YY || StaticDataMgr.mInstance.eversionType == mEversionType.Google)
+                if (StaticDataMgr.mInstance.eversionType == mEversionType.YJ_YY || StaticDataMgr.mInstance.eversionType == mEversionType.Google)
                 {
                     MsgReceive.instance.MsgIsReceive();
                 }
@@ -1858,7 +1858,7 @@ public class ServerDataHandler : MonoBehaviour
                 
                 break;
             case MsgPaymentResponse.EResult.Failed:
-                if (StaticDataMgr.mInstance.eversionType == mEversionType.YY || StaticDataMgr.mInstance.eversionType == mEversionType.Google)
+                if (StaticDataMgr.mInstance.eversionType == mEversionType.YJ_YY || StaticDataMgr.mInstance.eversionType == mEversionType.Google)
                 {
                     MsgReceive.instance.MsgIsReceive();
                 }

@@ -62,6 +62,14 @@ public class StrMgr : MonoBehaviour
 		return string.Empty;
 	}
 
+    /// <summary>
+    /// The string of a key (or of a numeric id written as text); see GetValueByStrKey.
+    /// </summary>
+    public static string Get(string strKey)
+    {
+        return Get(GetValueByStrKey(strKey));
+    }
+
     public static Dictionary<string, int> strKeyMap = new Dictionary<string, int>();
     /// <summary>
     /// get strid from strkey,if not,

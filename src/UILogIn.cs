@@ -274,6 +274,13 @@ public class UILogIn : MonoSingleton<UILogIn>, IUIBase {
       this.QuitCurState();
    }
 
+   public GameObject GetCanvasObj() {
+      return null;
+   }
+
+   public void OnQuit() {
+   }
+
    /// <summary>
    /// Each restart downloads the server list again and shows the remembered current server name, if
    /// any, before the download finishes.
@@ -333,7 +340,7 @@ public class UILogIn : MonoSingleton<UILogIn>, IUIBase {
 
    private IEnumerator DownServerList() {
       string url = string.Empty;
-      if (StaticDataMgr.mInstance.appType == AppType.Formal) {
+      if (StaticDataMgr.mInstance.appType == StaticDataMgr.mAppType.FORMAL) {
          url = this.FORMALGetType();
       } else {
          url = this.TESTGetType();

@@ -39,6 +39,7 @@ public enum UIID
     Bag,//背包
     Compose,//合成
     Activity,// 活动
+    BUILD,
 }
 
 public enum L_Type

@@ -28,12 +28,13 @@ namespace ClientNetMsg
 	public class MsgKickOffByServerNotice : MsgBase
 	{
 		/// <summary>
-		/// The values are sent as one byte: 0 is shutdown and 1 is another login.
+		/// The values are sent as one byte: 0 is shutdown, 1 is another login and 2 is idle for 3 minutes.
 		/// </summary>
 		public enum EReason : byte
 		{
 			ServerShutingdown = 0,
 			AnotherLogin,
+			OutFor3Minute,
 		}
 
 		public MsgKickOffByServerNotice() : base(8) { }

@@ -389,7 +389,7 @@ namespace DailyLoginRewardUI
                     {
                         GlobalDefine.EIdentityIDState curState =
                             PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mIdentityIDState;
-                        if (curState != GlobalDefine.EIdentityIDState.NoCheck &&
+                        if (curState != GlobalDefine.EIdentityIDState.NoID &&
                             curState != GlobalDefine.EIdentityIDState.LessThan18)
                         {
                             EventMgr.FireEvent("Event_FirstFighting", "Event_FirstFighting");
@@ -411,7 +411,7 @@ namespace DailyLoginRewardUI
                         {
                             GlobalDefine.EIdentityIDState curState =
                                 PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mIdentityIDState;
-                            if (curState != GlobalDefine.EIdentityIDState.NoCheck &&
+                            if (curState != GlobalDefine.EIdentityIDState.NoID &&
                                 curState != GlobalDefine.EIdentityIDState.LessThan18)
                             {
                                 EventMgr.FireEvent("Event_GuideFollower", "Event_GuideFollower");
@@ -429,7 +429,7 @@ namespace DailyLoginRewardUI
                     {
                         GlobalDefine.EIdentityIDState curState =
                             PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mIdentityIDState;
-                        if (curState != GlobalDefine.EIdentityIDState.NoCheck &&
+                        if (curState != GlobalDefine.EIdentityIDState.NoID &&
                             curState != GlobalDefine.EIdentityIDState.LessThan18)
                         {
                             EventMgr.FireEvent("Event_GuideDrugFox", "Event_GuideDrugFox");

@@ -294,7 +294,7 @@ namespace LoginUI
 		IEnumerator DownServerList()
 		{
             string url = string.Empty;
-			if (StaticDataMgr.mInstance.appType ==( StaticDataMgr.mAppType.RELEASE))
+			if (StaticDataMgr.mInstance.appType ==( StaticDataMgr.mAppType.FORMAL))
 			{
 				url = FORMALGetType();
 			}

@@ -1,0 +1,10 @@
+namespace GlobalDefine
+{
+    /// <summary>
+    /// Older name of the StrMgr.language values.
+    /// </summary>
+    public static class ELanguageType
+    {
+        public const ELanType Chinese = ELanType.ELT_CN;
+    }
+}
