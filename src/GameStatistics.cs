@@ -14,7 +14,7 @@ public class GameStatistics : MonoBehaviour
 
     public void VisitInterface(EGameInterface gameInterface)
     {
-        Umeng.GA.Event("VisitInterface", gameInterface.ToString());
+        Umeng.GA.Event("Visit" + gameInterface);
     }
 
     public void CustomStatistics(ECustomEvents customEvent)

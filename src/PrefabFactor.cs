@@ -29,7 +29,7 @@ public class PrefabFactor : MonoBehaviour {
         foreach (CardConfigData card in StaticDataMgr.mInstance.cardConfigDataMa.Values)
         {
             // Only white quality cards bound to a hero are preloaded.
-            if (card.mHookHeroID != 0 && card.mQuality == GlobalDefine.EQuality.White)
+            if (card.mHookHeroID != 0 && card.mQuality == CardQuality.Q_White)
             {
                 GameObject followObj = Instantiate(commonFollower) as GameObject;
                 followObj.transform.SetParent(this.transform);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using ClientNetMsg.DataDef;
+using DevelopEngine;
 
 /// <summary>
 /// Skill tree screen. Every OnRestart rebuilds the slot states and clears the previous choice.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using ClientNetMsg.DataDef;
+using DevelopEngine;
 
 public class UISound : MonoSingleton<UISound>, IUIBase
 {
