@@ -15,6 +15,7 @@ public class Card3DItem : MonoBehaviour
     /// 0 背  1  正面
     /// </summary>
 	public int mState;
+	public static class CardState { public const int G_BACK = 0; }
 
 	void Start ()
 	{

@@ -78,6 +78,7 @@ public class ToturialMgr : MonoBehaviour
 	public GameObject[] mTargetBtn;
 
 	public int mTouchType;
+	public static class MOUSE_TYPE { public const int MT_UP = 0; }
 
 	public void Start()
 	{

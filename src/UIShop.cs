@@ -305,7 +305,7 @@ public class UIShop : MonoSingleton<UIShop>, IUIBase
     {
         UIUtil.ClearAllChildren(mContent[(int)ShopType.Diamond]);
 
-        List<PayItem> items = PayManager.mInstance.payItems;
+        List<PayConfigData> items = PayManager.mInstance.payItems;
 
         if (items.Count == 0)
         {

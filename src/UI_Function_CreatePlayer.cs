@@ -77,7 +77,7 @@ public class UICreatePlayer : MonoSingleton<UICreatePlayer>, IUIBase
         // mCanSelectHeros again.
         foreach (var item in StaticDataMgr.mInstance.heroConfigDataMap.Values)
         {
-            if (item.mInitCanBeSelected != GlobalDefine.EHeroChoose.Unknown)
+            if (item.mInitCanBeSelected != GlobalDefine.EHeroChoose.UnChoose)
             {
                 mCanSelectHeros.Add(item);
             }
@@ -286,7 +286,7 @@ public class UICreatePlayer : MonoSingleton<UICreatePlayer>, IUIBase
                 GlobalDefine.EIdentityIDState IDState = PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mIdentityIDState;
                 // The automatic first battle is skipped when the identity state is unknown or the
                 // player is under 18.
-                if (IDState == GlobalDefine.EIdentityIDState.Unknown || IDState == GlobalDefine.EIdentityIDState.LessThan18)
+                if (IDState == GlobalDefine.EIdentityIDState.NoID || IDState == GlobalDefine.EIdentityIDState.LessThan18)
                     return;
 
                 EventMgr.FireEvent("Event_FirstFighting", "Event_FirstFighting");

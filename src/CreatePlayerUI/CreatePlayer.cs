@@ -72,14 +72,14 @@ namespace CreatePlayerUI
         }
 
         /// <summary>
-        /// Every hero whose config is not UnSee is listed, including visible-but-locked ones;
+        /// Every hero whose config is not UnChoose is listed, including visible-but-locked ones;
         /// mCanSelectHeros is never cleared, so a second call appends duplicates.
         /// </summary>
         public void OnRestart(int tabIndex = 0, UIID fromUI = UIID.EMPTY, int fromTabIndex = 0)
         {
             foreach (HeroConfigData heroCfgData in StaticDataMgr.mInstance.heroConfigDataMap.Values)
             {
-                if (heroCfgData.mInitCanBeSelected != GlobalDefine.EHeroChoose.UnSee)
+                if (heroCfgData.mInitCanBeSelected != GlobalDefine.EHeroChoose.UnChoose)
                 {
                     mCanSelectHeros.Add(heroCfgData);
                 }

@@ -121,7 +121,7 @@ namespace MarketUI
         case GoodsType.SUPER:
           ClientNetMsg.MsgStoreRequest msgStoreRequest = new ClientNetMsg.MsgStoreRequest();
           msgStoreRequest.mItemPackageID = this.config.mID;
-          ServerDataHandler.instance.SendMsg((ClientNetMsg.ClientMessageBase) msgStoreRequest, true, true, true, 0);
+          ServerDataHandler.instance.SendMsg((BaseCommon.MsgBase) msgStoreRequest, true, true, true, 0);
           // The pending buy is recorded only for SUPER items.
           Market.instance.buyID = this.config.mID;
           Market.instance.buyObj = this.gameObject;
@@ -133,7 +133,7 @@ namespace MarketUI
           // must match the server's list.
           randomStoreRequest.mItemIndex = this.transform.GetSiblingIndex();
           randomStoreRequest.mItemProtoID = this.config.mID;
-          ServerDataHandler.instance.SendMsg((ClientNetMsg.ClientMessageBase) randomStoreRequest, true, true, true, 0);
+          ServerDataHandler.instance.SendMsg((BaseCommon.MsgBase) randomStoreRequest, true, true, true, 0);
           break;
         case GoodsType.CONTRIBUTE:
           // Contribution points are checked locally first; when short, a tip shows the required
@@ -142,7 +142,7 @@ namespace MarketUI
           {
             ClientNetMsg.MsgShoppingContributionStoreRequest contributionStoreRequest = new ClientNetMsg.MsgShoppingContributionStoreRequest();
             contributionStoreRequest.mItemPackageID = this.config.mID;
-            ServerDataHandler.instance.SendMsg((ClientNetMsg.ClientMessageBase) contributionStoreRequest, true, true, true, 0);
+            ServerDataHandler.instance.SendMsg((BaseCommon.MsgBase) contributionStoreRequest, true, true, true, 0);
             break;
           }
           ShowTip.mInstance.Show(StrMgr.Get(848) + "：" + (object) this.config.contributeValue, 1f);

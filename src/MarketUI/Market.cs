@@ -234,7 +234,7 @@ namespace MarketUI
             int indx = 1;
             UIUtil.ClearAllChildren(chargeContentor);
             configs = new List<ChargeConfig>();
-            foreach (PayItem pay in PayManager.mInstance.payItems)
+            foreach (PayConfigData pay in PayManager.mInstance.payItems)
             {
                 ChargeConfig config = new ChargeConfig();
                 config.mID = pay.mID;

@@ -8,20 +8,18 @@ using GlobalDefine;
 using ClientNetMsg.DataDef;
 using System;
 
-namespace PVPUI
-{ 
     /// <summary>
     /// Player-versus-player screen. The battle tab shows INDEX, MATCH or LADDER, and the rank tab
     /// shows RANK. Only one page in mPages is active at a time, and it is indexed by (int)PVPPage.
     /// </summary>
-    public class PVP : MonoBehaviour, IUIBase
+    public class UIPVP : DevelopEngine.MonoSingleton<UIPVP>, IUIBase
     {
 
         /// <summary>
         /// Set in Awake, so it holds the last instance that woke. Other code reaches this screen
         /// through it.
         /// </summary>
-        public static PVP instance = null;
+        public static UIPVP instance = null;
 
 
         /// <summary>
@@ -556,6 +554,16 @@ namespace PVPUI
             InitPageMatch();
         }
 
+        public void FreshNormalEnemy()
+        {
+            FreshMatchInfo(null);
+        }
+
+        public void FreshNormalMatchTime()
+        {
+            FreshMatchTimes(PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mEveryDayPVPNormalTime);
+        }
+
         public void ClickAddMatchTimes()
         {
             MsgBuyNormalPVPTimeRequest request = new MsgBuyNormalPVPTimeRequest();
@@ -1060,4 +1068,3 @@ namespace PVPUI
 
         #endregion
     }
-}
