@@ -42,7 +42,7 @@ public class EmailMgr  {
             UIUtil.Log("-------MsgMailListNotice----------" + (ClientNetMsg.EDataOpration)list[i].mOpr+"----"+list[i].mMailData.ID);
             // Any unopened mail in the batch, whatever its operation, fires FreshMailUI once after
             // all entries are applied.
-            if (list[i].mMailData.mState == EMailState.NotOpen)
+            if (list[i].mMailData.mState == ClientNetMsg.DataDef.CDMail.EState.Unread)
                 hasNew = true;
 
             // Operations other than Add, Remove and Update are ignored.

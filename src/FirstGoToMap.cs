@@ -192,7 +192,7 @@ public class FirstGoToMap : MonoBehaviour
         FreshEmailandTaskTip.instance.FreshEmailandTaaskTip();
         // Unverified or under-18 accounts get the notice and return early, so the animator stays
         // enabled until a drag disables it.
-        if (state == GlobalDefine.EIdentityIDState.UnVerifyed || state == GlobalDefine.EIdentityIDState.LessThan18)
+        if (state == GlobalDefine.EIdentityIDState.NoID || state == GlobalDefine.EIdentityIDState.LessThan18)
         {
             DevelopEngine.MonoSingleton<UIAnti>.Instance.ShowAntiTip(state);
             ShowTIp = true;

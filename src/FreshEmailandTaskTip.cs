@@ -67,7 +67,7 @@ public class FreshEmailandTaskTip : MonoBehaviour
             foreach (ClientNetMsg.DataDef.CDMail mailModel in mailModels)
             {
                 if (mailModel.mState == ClientNetMsg.DataDef.CDMail.EState.ReadButNotTakeAward
-                    || mailModel.mState == ClientNetMsg.DataDef.CDMail.EState.NewAndNotTakeAward)
+                    || mailModel.mState == ClientNetMsg.DataDef.CDMail.EState.Unread)
                 {
                     redTip4Email.SetActive(true);
                 }

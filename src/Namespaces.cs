@@ -4,3 +4,14 @@ namespace Module.Log { }
 namespace sfsdb { }
 namespace ClientShareProgram.DataCenter { }
 namespace ClientShareProgram.DateCenter { }
+namespace NewResourceSolution { }
+namespace ClickZoneUI { }
+namespace ClientDataCtrl { }
+namespace ClientNetMsg.PBdataConvert { }
+namespace ClientNetMsg.SqlCfgData { }
+namespace Mono.Xml { }
+namespace CN.studio.caldario.Network.SocketData { }
+namespace GameSystem { }
+namespace Msg.ClientMessage { }
+namespace GameCommon { }
+namespace DevelopEngine.Common.Const { }

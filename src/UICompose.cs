@@ -127,7 +127,7 @@ public class ComposeDetailItems : MonoSingleton<ComposeDetailItems>
         if (config.material_1_ID != 0)
         {
             MaterialData materialData = StaticDataMgr.mInstance.materialDataMap[config.material_1_ID];
-            DataDef.CDItemMaterial mCDItemMaterial = ItemMgr.GetInstance().GetCDMaterialByStaticID(config.material_1_ID);
+            ClientNetMsg.DataDef.CDItemMaterial mCDItemMaterial = ItemMgr.GetInstance().GetCDMaterialByStaticID(config.material_1_ID);
             mMaterialName1.text = materialData.Name;
             if (mCDItemMaterial == null)
             {
@@ -168,7 +168,7 @@ public class ComposeDetailItems : MonoSingleton<ComposeDetailItems>
         if (config.material_2_ID != 0)
         {
             MaterialData materialData = StaticDataMgr.mInstance.materialDataMap[config.material_2_ID];
-            DataDef.CDItemMaterial mCDItemMaterial = ItemMgr.GetInstance().GetCDMaterialByStaticID(config.material_2_ID);
+            ClientNetMsg.DataDef.CDItemMaterial mCDItemMaterial = ItemMgr.GetInstance().GetCDMaterialByStaticID(config.material_2_ID);
             mMaterialName2.text = materialData.Name;
             if (mCDItemMaterial == null)
             {
@@ -206,7 +206,7 @@ public class ComposeDetailItems : MonoSingleton<ComposeDetailItems>
         if (config.material_3_ID != 0)
         {
             MaterialData materialData = StaticDataMgr.mInstance.materialDataMap[config.material_3_ID];
-            DataDef.CDItemMaterial mCDItemMaterial = ItemMgr.GetInstance().GetCDMaterialByStaticID(config.material_3_ID);
+            ClientNetMsg.DataDef.CDItemMaterial mCDItemMaterial = ItemMgr.GetInstance().GetCDMaterialByStaticID(config.material_3_ID);
             mMaterialName3.text = materialData.Name;
             if (mCDItemMaterial == null)
             {

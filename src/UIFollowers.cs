@@ -121,7 +121,7 @@ public class UIFollowers : DevelopEngine.MonoSingleton<UIFollowers>,IUIBase
         {
             if (PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney >= cardConfigData.UpgradeCoinCnt &&  // 金币足够
                             nMaterialCnt >= baseCnt &&                                                          // 卡牌数目够
-                            HeroMgr.GetInstance().GetCurHero().mQuality >= (int)cardConfigData.mQuality &&      // 英雄的品质 >= 卡牌的品质
+                            (int)HeroMgr.GetInstance().GetCurHero().mQuality >= (int)cardConfigData.mQuality &&      // 英雄的品质 >= 卡牌的品质
                             cardConfigData.mQuality < cardConfigData.mHighestQuality)                   // 卡牌的品质没到最高品质
             {
                 card.GetComponent<SkillEffect>().ShowCardUp();

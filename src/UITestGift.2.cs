@@ -249,7 +249,7 @@ public class UITestGift : MonoSingleton<UITestGift>, IUIBase
     private void FreshActivityState(TestGiftItems items)
     {
         CDActivity cd = items.cd;
-        if (cd.mState == GlobalDefine.EActivityState.Idle)
+        if (cd.mState == GlobalDefine.EActivityState.Activated)
         {
             items.sprite_Normal.SetActive(true);
             items.sprite_GetReward.SetActive(false);

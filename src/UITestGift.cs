@@ -23,7 +23,7 @@ public class RewardIcon : MonoBehaviour
     public void ClickCardRewardIcon()
     {
         // None, Pet and Skill have no detail view, so clicking these does nothing.
-        if (mType == Game.EGameObjType.None ||
+        if (mType == Game.EGameObjType.Hero ||
             mType == Game.EGameObjType.Pet ||
             mType == Game.EGameObjType.Skill) return;
 

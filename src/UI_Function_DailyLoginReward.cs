@@ -33,7 +33,7 @@ public class NewDReward : MonoBehaviour
     public void ClickCardRewardIcon()
     {
         // Unknown, pet and skill rewards have no card detail, so clicks on them do nothing.
-        if (mType == Game.EGameObjType.Unknown || mType == Game.EGameObjType.Pet || mType == Game.EGameObjType.Skill)
+        if (mType == Game.EGameObjType.Hero || mType == Game.EGameObjType.Pet || mType == Game.EGameObjType.Skill)
             return;
 
         UIDailyLoginReward.Instance.ShowCardDetail(mCardProtroID, mType);        

@@ -115,7 +115,7 @@ namespace BarUI
 
         void FreshInterfaceLanguage()
         {
-            if (StrMgr.language == GlobalDefine.ELanguage.Chinese)
+            if (StrMgr.language == ELanType.ELT_CN)
             {
                 foreach (GameObject o in objForCN)
                 {

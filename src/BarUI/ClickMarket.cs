@@ -40,7 +40,7 @@ namespace BarUI
                     }
 
                     BgmCtrl.instance.effectCtrl.PlayEffect("commonClick", false, 1.0f);
-                    DevelopEngine.MenuMgr.instance.SwitchToSubUIByID(UIID.MARKET, 0, UIID.EMPTY, 0);
+                    MenuMgr.instance.SwitchToSubUIByID(UIID.MARKET, 0, UIID.EMPTY, 0);
                 }
             }
 
@@ -65,7 +65,7 @@ namespace BarUI
 
                     BgmCtrl.instance.effectCtrl.PlayEffect("commonClick", false, 1.0f);
 
-                    DevelopEngine.MenuMgr.instance.SwitchToSubUIByID(UIID.MARKET, 0, UIID.EMPTY, 0);
+                    MenuMgr.instance.SwitchToSubUIByID(UIID.MARKET, 0, UIID.EMPTY, 0);
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace BarUI
             if (!MenuMgr.instance.GetSetMenuUIEnable() && !MenuMgr.instance.IsSubUIExist())
             {
                 BgmCtrl.instance.effectCtrl.PlayEffect("commonClick", false, 1.0f);
-                DevelopEngine.MenuMgr.instance.SwitchToSubUIByID(UIID.MARKET, 0, UIID.EMPTY, 0);
+                MenuMgr.instance.SwitchToSubUIByID(UIID.MARKET, 0, UIID.EMPTY, 0);
             }
         }
 

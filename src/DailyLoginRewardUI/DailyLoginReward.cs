@@ -161,7 +161,7 @@ namespace DailyLoginRewardUI
                     break;
             }
 
-            if (StrMgr.language == GlobalDefine.ELanguageType.Chinese)
+            if (StrMgr.language == ELanType.ELT_CN)
             {
                 root.GetChild(4).GetComponent<Text>().text = conf.strLabel;
                 root.GetChild(5).gameObject.SetActive(true);
@@ -211,7 +211,7 @@ namespace DailyLoginRewardUI
             root.GetChild(6).gameObject.SetActive(true);
             GameObject go = new GameObject();
             SpriteRenderer spriteRender = go.AddComponent<SpriteRenderer>();
-            if (StrMgr.language == GlobalDefine.ELanguageType.Chinese)
+            if (StrMgr.language == ELanType.ELT_CN)
             {
                 spriteRender.sprite = H.GetResourceSprite("yilingqu", "Images/UI/DailyLoginReward");
             }
@@ -389,7 +389,7 @@ namespace DailyLoginRewardUI
                     {
                         GlobalDefine.EIdentityIDState curState =
                             PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mIdentityIDState;
-                        if (curState != GlobalDefine.EIdentityIDState.NoCheck &&
+                        if (curState != GlobalDefine.EIdentityIDState.NoID &&
                             curState != GlobalDefine.EIdentityIDState.LessThan18)
                         {
                             EventMgr.FireEvent("Event_FirstFighting", "Event_FirstFighting");
@@ -411,7 +411,7 @@ namespace DailyLoginRewardUI
                         {
                             GlobalDefine.EIdentityIDState curState =
                                 PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mIdentityIDState;
-                            if (curState != GlobalDefine.EIdentityIDState.NoCheck &&
+                            if (curState != GlobalDefine.EIdentityIDState.NoID &&
                                 curState != GlobalDefine.EIdentityIDState.LessThan18)
                             {
                                 EventMgr.FireEvent("Event_GuideFollower", "Event_GuideFollower");
@@ -429,7 +429,7 @@ namespace DailyLoginRewardUI
                     {
                         GlobalDefine.EIdentityIDState curState =
                             PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mIdentityIDState;
-                        if (curState != GlobalDefine.EIdentityIDState.NoCheck &&
+                        if (curState != GlobalDefine.EIdentityIDState.NoID &&
                             curState != GlobalDefine.EIdentityIDState.LessThan18)
                         {
                             EventMgr.FireEvent("Event_GuideDrugFox", "Event_GuideDrugFox");

@@ -42,7 +42,7 @@ namespace MarketUI
 			// instead.
 			if (StaticDataMgr.mInstance.appType == StaticDataMgr.mAppType.TEST) {
 				PayManager.mInstance.BuyDiamnod (mConfig.mID);
-			} else if (StaticDataMgr.mInstance.appType == StaticDataMgr.mAppType.RELEASE) {
+			} else if (StaticDataMgr.mInstance.appType == StaticDataMgr.mAppType.FORMAL) {
 				Game.GameTip.instance.ShowTip (Game.ETipType.LockShop, 0);
 			}
 			// The pending purchase is recorded in both cases, so that the purchase result can be
