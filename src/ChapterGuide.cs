@@ -121,7 +121,7 @@ public class ChapterGuide : MonoBehaviour {
     {
         // Waits one frame after the text is assigned before sizing.
         yield return 0; 
-        if (StrMgr.language == ELanType.ELT_CN)//判断语言
+        if (StrMgr.language == StrMgrLanguage.StrMgr_Chn)//判断语言
         {
             if (str.Length <= 8)
             {

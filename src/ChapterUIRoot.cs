@@ -238,7 +238,7 @@ public class ChapterUIRoot : MonoBehaviour
                 goldenItems.icon.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/UI/OnlineReward/Golden/dituslt04");
                 goldenItems.icon.GetComponent<Image>().SetNativeSize();
                 goldenItems.icon_little.sprite = goldenItems.sprite_little_gold;
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == Language.Chinese)
                     goldenItems.icon_litter_2.sprite = goldenItems.sprite_little_lianjin_cn;
                 else
                     goldenItems.icon_litter_2.sprite = goldenItems.sprite_little_lianjin_en;

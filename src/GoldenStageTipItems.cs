@@ -35,7 +35,7 @@ public class GoldenStageTipItems : MonoBehaviour
         {
             // Sprites tu_0 to tu_4 are loaded from a language-specific folder; a missing sprite is
             // skipped, which shifts every later index down by one.
-            string path = StrMgr.language == ELanType.ELT_CN ? "Images/NewBarUI/Scene_Chapter/tu_" + i : "Images/NewBarUI/Scene_Chapter/En/tu_" + i;
+            string path = (int)StrMgr.language == (int)Languag.Chinese ? "Images/NewBarUI/Scene_Chapter/tu_" + i : "Images/NewBarUI/Scene_Chapter/En/tu_" + i;
             Sprite sp = Resources.Load<Sprite>(path);
             if (sp != null && !icons_Golden.Contains(sp))
             {

@@ -14,4 +14,3 @@ namespace CN.studio.caldario.Network.SocketData { }
 namespace GameSystem { }
 namespace Msg.ClientMessage { }
 namespace GameCommon { }
-namespace DevelopEngine.Common.Const { }

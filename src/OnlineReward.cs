@@ -105,7 +105,7 @@ public class OnlineReward : MonoBehaviour {
 
     void Start()
     {
-        if (StrMgr.language == ELanType.ELT_CN)
+        if (StrMgr.language == Language.Chinese)
         {
             isCn = true;
         }
@@ -266,7 +266,7 @@ public class OnlineReward : MonoBehaviour {
     IEnumerator InitTitleImage()
     {
         yield return null;
-        if (StrMgr.language == ELanType.ELT_CN)
+        if (StrMgr.language == Language.Chinese)
         {
             mTitleRoot.GetChild(0).GetComponent<Image>().sprite = mTitleRoot.GetChild(0).GetComponent<AutoLanguageTexture>().spriteCN;
             mTitleRoot.GetChild(1).GetComponent<Image>().sprite = mTitleRoot.GetChild(1).GetComponent<AutoLanguageTexture>().spriteCN;
@@ -282,7 +282,7 @@ public class OnlineReward : MonoBehaviour {
     {
         Transform trans_Online = mTitleRoot.GetChild(0);
         Transform trans_Golden = mTitleRoot.GetChild(1);
-        if (StrMgr.language == ELanType.ELT_CN)
+        if (StrMgr.language == Language.Chinese)
         {
             trans_Online.GetComponent<Image>().sprite = trans_Online.GetComponent<AutoLanguageTexture>().spriteHilightedCN;
             trans_Golden.GetComponent<Image>().sprite = trans_Golden.GetComponent<AutoLanguageTexture>().spriteDisabledCN;
@@ -302,7 +302,7 @@ public class OnlineReward : MonoBehaviour {
         Transform trans_Online = mTitleRoot.GetChild(0);
         Transform trans_Golden = mTitleRoot.GetChild(1);
 
-        if (StrMgr.language == ELanType.ELT_CN)
+        if (StrMgr.language == Language.Chinese)
         {
             trans_Online.GetComponent<Image>().sprite = trans_Online.GetComponent<AutoLanguageTexture>().spriteDisabledCN;
             trans_Golden.GetComponent<Image>().sprite = trans_Golden.GetComponent<AutoLanguageTexture>().spriteHilightedCN;
@@ -606,7 +606,7 @@ public class OnlineReward : MonoBehaviour {
                     item.icon.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/UI/OnlineReward/Golden/dituslt04");
                     item.icon.GetComponent<Image>().SetNativeSize();
                     item.icon_little.sprite = item.sprite_little_gold;
-                    if (StrMgr.language == ELanType.ELT_CN)
+                    if (StrMgr.language == Language.Chinese)
                     {
                         item.icon_litter_2.sprite = item.sprite_little_lianjin_cn;
                     }

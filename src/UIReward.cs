@@ -43,8 +43,8 @@ public class UIReward : MonoBehaviour, IUIBase
     public static Dictionary<int, DateTime> goldMineStartDateTimeDic = new Dictionary<int, DateTime>();
 
     string mPath_TabBG = "Images/NewBarUI/Scene_Reward/jiangliyeqian_";
-    string mPath_TabText = StrMgr.language == ELanType.ELT_CN ? "Images/NewBarUI/Scene_Reward/wenzi_" : "Images/NewBarUI/Scene_Reward/En/wenzi_";
-    string mPath_GoldenBG = StrMgr.language == ELanType.ELT_CN ? "Images/NewBarUI/Scene_Reward/jinkuang_" : "Images/NewBarUI/Scene_Reward/En/jinkuang_";
+    string mPath_TabText = StrMgr.language == ELanguage.ZHCN ? "Images/NewBarUI/Scene_Reward/wenzi_" : "Images/NewBarUI/Scene_Reward/En/wenzi_";
+    string mPath_GoldenBG = StrMgr.language == ELanguage.ZHCN ? "Images/NewBarUI/Scene_Reward/jinkuang_" : "Images/NewBarUI/Scene_Reward/En/jinkuang_";
     string mPath_Icon = "Images/NewBarUI/Scene_Shop/icon_";
     List<Sprite> mSprite_TabBG = new List<Sprite>();
     List<Sprite> mSprite_TabText = new List<Sprite>();
@@ -657,7 +657,7 @@ public class UIReward : MonoBehaviour, IUIBase
 
     #region//兑换码兑换
     List<Sprite> mSprite_Button = new List<Sprite>();
-    string mPath_Button = StrMgr.language == ELanType.ELT_CN ? "Images/NewBarUI/Scene_Reward/anniu_" : "Images/NewBarUI/Scene_Reward/En/anniu_";
+    string mPath_Button = StrMgr.language == ELanguage.ZHCN ? "Images/NewBarUI/Scene_Reward/anniu_" : "Images/NewBarUI/Scene_Reward/En/anniu_";
 
     public Text mGiftTitle;
     public InputField mGiftCode;

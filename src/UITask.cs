@@ -42,12 +42,12 @@ public class UITask : DevelopEngine.MonoSingleton<UITask>, IUIBase
     /// The language is read once when the field is initialised, so changing language later does not
     /// change which folder the sprites come from.
     /// </summary>
-    string mPath_BG = (StrMgr.language == ELanType.ELT_CN) ? "Images/NewBarUI/Scene_Task/beijing_" : 
+    string mPath_BG = ((Game.Language)StrMgr.language == Game.Language.CN) ? "Images/NewBarUI/Scene_Task/beijing_" : 
                                                        "Images/NewBarUI/Scene_Task/En/beijing_";
 
 	/// <summary> 按钮 </summary>
     public List<Sprite> mSprite_Btn=new List<Sprite>();
-    string mPath_Btn = (StrMgr.language == ELanType.ELT_CN) ? "Images/NewBarUI/Scene_Task/anniu_" :
+    string mPath_Btn = ((Game.Language)StrMgr.language == Game.Language.CN) ? "Images/NewBarUI/Scene_Task/anniu_" :
                                                        "Images/NewBarUI/Scene_Task/En/anniu_";
 
 

@@ -242,7 +242,7 @@ public class UITestGift : MonoSingleton<UITestGift>, IUIBase
     }
 
     /// <summary>
-    /// Maps claim state to visuals. Idle shows the normal badge, Finish shows the claimable badge,
+    /// Maps claim state to visuals. Activated shows the normal badge, Finish shows the claimable badge,
     /// and Gained shows the normal badge with the claimed mark. Any other state leaves the previous
     /// visibility untouched.
     /// </summary>

@@ -27,7 +27,7 @@ public class UICreatePlayer : MonoSingleton<UICreatePlayer>, IUIBase
     /// The image path is picked once, when the field is initialised, based on the language at that
     /// moment.
     /// </summary>
-    private string mPath_Hero = StrMgr.language == ELanType.ELT_CN ? "Images/NewBarUI/Scene_PVP/tiaozhan_" : "Images/NewBarUI/Scene_PVP/En/tiaozhan_";
+    private string mPath_Hero = StrMgr.language == Language.Chinese ? "Images/NewBarUI/Scene_PVP/tiaozhan_" : "Images/NewBarUI/Scene_PVP/En/tiaozhan_";
 
     /// <summary>
     /// 选择英雄的窗口

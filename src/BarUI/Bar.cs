@@ -115,7 +115,7 @@ namespace BarUI
 
         void FreshInterfaceLanguage()
         {
-            if (StrMgr.language == ELanType.ELT_CN)
+            if (StrMgr.language == GlobalDefine.ELanguage.Chinese)
             {
                 foreach (GameObject o in objForCN)
                 {

@@ -161,7 +161,7 @@ namespace DailyLoginRewardUI
                     break;
             }
 
-            if (StrMgr.language == ELanType.ELT_CN)
+            if (StrMgr.language == GlobalDefine.ELanguageType.Chinese)
             {
                 root.GetChild(4).GetComponent<Text>().text = conf.strLabel;
                 root.GetChild(5).gameObject.SetActive(true);
@@ -211,7 +211,7 @@ namespace DailyLoginRewardUI
             root.GetChild(6).gameObject.SetActive(true);
             GameObject go = new GameObject();
             SpriteRenderer spriteRender = go.AddComponent<SpriteRenderer>();
-            if (StrMgr.language == ELanType.ELT_CN)
+            if (StrMgr.language == GlobalDefine.ELanguageType.Chinese)
             {
                 spriteRender.sprite = H.GetResourceSprite("yilingqu", "Images/UI/DailyLoginReward");
             }

@@ -480,7 +480,7 @@ namespace DetailUI
                     yield return null;
                     if (HeroMgr.GetInstance().JudgeCurHeroEquipElite(mCDItemCard.mID))
                     {
-                        if (StrMgr.language == ELanType.ELT_CN)
+                        if (StrMgr.language == Language.CH)
                         {
                             equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei02", string.Empty); ;
                         }
@@ -492,7 +492,7 @@ namespace DetailUI
                     }
                     else
                     {
-                        if (StrMgr.language == ELanType.ELT_CN)
+                        if (StrMgr.language == Language.CH)
                         {
                             equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei01", string.Empty); ;
                         }
@@ -588,7 +588,7 @@ namespace DetailUI
                 if (HeroMgr.GetInstance().JudgeCurHeroBindSkill(mCDSkill.mID))
                 {
                     equip.SetActive(false);
-                    if (StrMgr.language == ELanType.ELT_CN)
+                    if (StrMgr.language == Language.CH)
                     {
                         equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei02", string.Empty); ;
                     }
@@ -601,7 +601,7 @@ namespace DetailUI
                 else
                 {
                     equip.SetActive(true);
-                    if (StrMgr.language == ELanType.ELT_CN)
+                    if (StrMgr.language == Language.CH)
                     {
                         equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei01", string.Empty); ;
                     }
@@ -620,7 +620,7 @@ namespace DetailUI
             upgradeBtn.SetActive(true);
             if (mCDSkill == null)
             {
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == Language.CH)
                 {
                     upgradeBtn.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/xuexi", string.Empty);
                 }
@@ -631,7 +631,7 @@ namespace DetailUI
             }
             else
             {
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == Language.CH)
                 {
                     upgradeBtn.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Hero/shengji", string.Empty);
                 }
@@ -742,7 +742,7 @@ namespace DetailUI
                 //发光消失 floatCard
                 floatCard.GetComponent<Game.SkillEffect>().CardUp.SetActive(false);
             }
-            if (StrMgr.language == ELanType.ELT_CN)
+            if (StrMgr.language == Language.CH)
             {
                 upgradeBtn.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Hero/shengji", string.Empty);
             }
@@ -1934,7 +1934,7 @@ namespace DetailUI
             {
                 if (HeroMgr.GetInstance().JudgeCurHeroEquipElite(mCDItemCard.mID))
                 {
-                    if (StrMgr.language == ELanType.ELT_CN)
+                    if (StrMgr.language == Language.CH)
                     {
                         equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei02", string.Empty); ;
                     }
@@ -1947,7 +1947,7 @@ namespace DetailUI
                 }
                 else
                 {
-                    if (StrMgr.language == ELanType.ELT_CN)
+                    if (StrMgr.language == Language.CH)
                     {
                         equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei01", string.Empty); ;
                     }
@@ -1963,7 +1963,7 @@ namespace DetailUI
             {
                 if (HeroMgr.GetInstance().JudgeHeroHookinPotion(mCDPotion.mID))
                 {
-                    if (StrMgr.language == ELanType.ELT_CN)
+                    if (StrMgr.language == Language.CH)
                     {
                         equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei02", string.Empty);
                     }
@@ -1976,7 +1976,7 @@ namespace DetailUI
                 }
                 else
                 {
-                    if (StrMgr.language == ELanType.ELT_CN)
+                    if (StrMgr.language == Language.CH)
                     {
                         equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei01", string.Empty);
                     }
@@ -1995,7 +1995,7 @@ namespace DetailUI
             if (HeroMgr.GetInstance().JudgeCurHeroBindSkill(mCDSkill.mID))
             {
                 equip.SetActive(false);
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == Language.CH)
                 {
                     equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei02", string.Empty); ;
                 }
@@ -2009,7 +2009,7 @@ namespace DetailUI
             else
             {
                 equip.SetActive(true);
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == Language.CH)
                 {
                     equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei01", string.Empty); ;
                 }

@@ -217,7 +217,7 @@ namespace EmailUI
             else
             {
                 mReceive.GetComponent<Button>().enabled = true;
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == GlobalDefine.language.Chinese)
                 {
                     mReceive.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Email/lingqu", "");
                 }
@@ -418,7 +418,7 @@ namespace EmailUI
                     else
                     {
                         mReceive.GetComponent<Button>().enabled = true;
-                        if (StrMgr.language == ELanType.ELT_CN)
+                        if (StrMgr.language == GlobalDefine.language.Chinese)
                         {
                             mReceive.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Email/lingqu", "");
                         }

@@ -900,7 +900,7 @@ namespace MarketUI
             // bought gets the second sprite and a disabled button.
             if (!cdItem.mAlreadyBuy)
             {
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == Language.CN)
                 {
                     itemRoot.GetChild(7).GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Market/goumaian011");
                 }
@@ -912,7 +912,7 @@ namespace MarketUI
             }
             else
             {
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == Language.CN)
                 {
                     itemRoot.GetChild(7).GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Market/goumaian012");
                 }
@@ -1254,7 +1254,7 @@ namespace MarketUI
             // mPos is not 4. Otherwise a locked sprite shows, with the required value under it.
             if (mCurConValue >= config.contributeValue || config.mPos != 4)
             {
-                if (StrMgr.language == ELanType.ELT_CN)
+                if (StrMgr.language == Language.CN)
                 {
                     root.GetChild(7).GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Market/goumaian011");
                 }
