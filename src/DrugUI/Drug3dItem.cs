@@ -75,16 +75,20 @@ namespace DrugUI
             {
                 return;
             }
-            if (dragMode && canDrag)
+            if (!dragMode)
             {
-                dragMode = false;
+                if (touchin)
+                {
+                    ShowDetail();
+                }
+                return;
+            }
+            dragMode = false;
+            if (canDrag)
+            {
                 UIUtil.GetInstance().TraverseObjAllChildernAndSetUILayer(gameObject, "UIScrollViewCardCamera");
                 DropOn();
                 iTween.MoveTo(gameObject, cardStartPos, 0.1f);
-            }
-            else if (touchin && !dragMode)
-            {
-                ShowDetail();
             }
         }
 
