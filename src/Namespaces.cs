@@ -11,3 +11,13 @@ namespace StaticData { }
 namespace GamePlot { }
 namespace SdkStore { }
 namespace Translation { }
+namespace NewResourceSolution { }
+namespace ClickZoneUI { }
+namespace ClientDataCtrl { }
+namespace ClientNetMsg.PBdataConvert { }
+namespace ClientNetMsg.SqlCfgData { }
+namespace Mono.Xml { }
+namespace CN.studio.caldario.Network.SocketData { }
+namespace GameSystem { }
+namespace Msg.ClientMessage { }
+namespace GameCommon { }

@@ -77,7 +77,7 @@ public class UICreatePlayer : MonoSingleton<UICreatePlayer>, IUIBase
         // mCanSelectHeros again.
         foreach (var item in StaticDataMgr.mInstance.heroConfigDataMap.Values)
         {
-            if (item.mInitCanBeSelected != GlobalDefine.EHeroChoose.Unknown)
+            if (item.mInitCanBeSelected != GlobalDefine.EHeroChoose.UnChoose)
             {
                 mCanSelectHeros.Add(item);
             }
