@@ -4,3 +4,10 @@ namespace Module.Log { }
 namespace sfsdb { }
 namespace ClientShareProgram.DataCenter { }
 namespace ClientShareProgram.DateCenter { }
+namespace GameObjectInfo { }
+namespace StaticData { }
+namespace Protocol { }
+namespace AssemblyCSharp { }
+namespace ClientEnums { }
+namespace ClientNetMsg.Data { }
+namespace Translation { }

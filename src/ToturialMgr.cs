@@ -346,7 +346,7 @@ public class ToturialMgr : MonoBehaviour
 			if (mCurToturial.mStartEvent == "Event_SkillCard")
 			{
 				EventMgr.FireEvent("Event_FightingDone", "Event_FightingDone");
-				GameObject[] handCard = Game.GameLogic.mInstance.localPlayerinfo.HandCard;
+				List<GameObject> handCard = Game.GameLogic.mInstance.localPlayerinfo.HandCard;
 				foreach (GameObject card in handCard)
 				{
 					card.GetComponent<BoxCollider>().enabled = true;

@@ -63,6 +63,7 @@ public enum ESkillEffect : short
     E_RaiseHpLimit,
     E_ChangeValue,
     E_Rage,
+    E_Buff,
 }
 
 public enum ESkillTarget : short

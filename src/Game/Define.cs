@@ -169,6 +169,7 @@ namespace Game
 
     public enum EGameType : int
     {
+        GameType_Null = -1,
         GameType_Text, //测试
         GameType_Pve,  //PVE
         GameType_Pvp,  //PVP
@@ -222,6 +223,7 @@ namespace Game
         Potion,
         Pet,
         Material,
+        E_Hero = Hero,
     }
 
     public enum GameRobotAddScoreType : int
@@ -248,6 +250,29 @@ namespace Game
         OnDesk,//桌上
         CantChoose,//不可选择
 
+    }
+
+    /// <summary>
+    /// The desk slots 0-7 by their card kind.
+    /// </summary>
+    public enum EBattleCardType : int
+    {
+        EBCT_Zhanshu_1,
+        EBCT_Zhanshu_2,
+        EBCT_Zhiliao_1,
+        EBCT_Zhiliao_2,
+        EBCT_Fashu_1,
+        EBCT_Fashu_2,
+        EBCT_Qiyi_1,
+        EBCT_Qiyi_2,
+    }
+
+    /// <summary>
+    /// The hand area's DeskSlot index, after the desk slots 0-9.
+    /// </summary>
+    public enum SlotIdx : int
+    {
+        HandDeskSlot = 10,
     }
 
     public enum EffectPos : short

@@ -141,7 +141,6 @@ namespace Game
         public void SortPlanScore()
         {
             isStart = false;
-            t1.Abort();
             for (int i = 0; i < AllPlacePlan.Count; i++)
             {
                 

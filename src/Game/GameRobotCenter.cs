@@ -43,6 +43,7 @@ namespace Game{
 		/// never share CardPlan lists.
 		/// </summary>
 		public void ComputePlan(List<CardPlan> Plancard){
+			if (!GameRobot.mInstance.isStart) return;
 
 			for (int i = 0; i < GameRobot.mInstance.HandCards.Count; i++) {
 				GameCardObj cloneCard = robotdate.CardClone (GameLogic.mInstance.enemyPlayerinfo.mAccountID, GameRobot.mInstance.HandCards [i]);

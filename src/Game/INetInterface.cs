@@ -18,7 +18,8 @@ namespace Game
         /// </summary>
         public PlayerInfo[] playerInfoList = new PlayerInfo[2];        // 玩家信息
         public Action<int,PlayerInfo,PlayerInfo>      OnPlayerEnter = null;
-        public Action<EGameStage, long,List<GameCardObj>,List<PlayAction> >       OnChangeStage = null;
+        public delegate void ChangeStage(EGameStage stage, long accountID, List<GameCardObj> gameCards = null, List<PlayAction> playactions = null);
+        public ChangeStage       OnChangeStage = null;
         public Action<List<GameCardObj>> OnMyDealCard = null;
         public Action<List<PlayAction> > OnPlayAction = null;
         public Action<long,int> OnAddCrystal = null;

@@ -1,0 +1,7 @@
+namespace Game
+{
+    public static class ECardType
+    {
+        public const EGameObjType Hero = EGameObjType.Hero;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Game
+{
+    public static class ESpecialEffect
+    {
+        public const SpecialEffect E_Null = SpecialEffect.SE_Null;
+    }
+}
