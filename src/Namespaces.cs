@@ -5,9 +5,7 @@ namespace sfsdb { }
 namespace ClientShareProgram.DataCenter { }
 namespace ClientShareProgram.DateCenter { }
 namespace GameObjectInfo { }
-namespace StaticData { }
 namespace Protocol { }
 namespace AssemblyCSharp { }
 namespace ClientEnums { }
 namespace ClientNetMsg.Data { }
-namespace Translation { }
