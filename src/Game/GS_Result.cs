@@ -16,6 +16,7 @@ namespace Game
         void Awake()
         {
             mInstance = this;
+            gameState = EGameState.Result;
         }
 
         /// <summary>
