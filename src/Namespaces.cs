@@ -21,3 +21,8 @@ namespace CN.studio.caldario.Network.SocketData { }
 namespace GameSystem { }
 namespace Msg.ClientMessage { }
 namespace GameCommon { }
+namespace GameObjectInfo { }
+namespace Protocol { }
+namespace AssemblyCSharp { }
+namespace ClientEnums { }
+namespace ClientNetMsg.Data { }
