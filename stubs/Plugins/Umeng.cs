@@ -20,5 +20,9 @@ namespace Umeng
         public static void StartLevel(string level) { Log("StartLevel " + level); }
         public static void FinishLevel(string level) { Log("FinishLevel " + level); }
         public static void ProfileSignIn(string userId) { Log("ProfileSignIn " + userId); }
+        public static void FailLevel(string level) { Log("FailLevel " + level); }
+        public static void Event(string eventId) { Log("Event " + eventId); }
+        public static void Buy(string item, int amount, double price) { Log("Buy " + item + " " + amount + " " + price); }
+        public static void Pay(double cash, int coin) { Log("Pay " + cash + " " + coin); }
     }
 }
