@@ -33,8 +33,6 @@ namespace GameServer
             Data.mAccountID = id;
             Data.mAccountName = name;
             Data.mAccountType = (byte)type;
-            Row pvp = Tables.Find("pvp", 1);
-            Data.mPVPNormalTimes = pvp != null ? pvp.Int(4) : 0;
             foreach (Row hero in Tables.Get("HeroConfig").Where(r => r.Int(10) == (int)EHeroChoose.Choose))
             {
                 Heroes.Add(NewHero(hero.Int(1), nextId));

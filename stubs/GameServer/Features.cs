@@ -151,6 +151,10 @@ namespace GameServer
         /// </summary>
         public void Grant(Account acc, EShopItemType type, int protoId, int count, List<ShopItem> got = null)
         {
+            if (count == 0)
+            {
+                return;
+            }
             MsgAccountMemberUpdateNotice update = new MsgAccountMemberUpdateNotice();
             List<CDItemBase> items = new List<CDItemBase>();
             switch (type)
@@ -240,13 +244,10 @@ namespace GameServer
             return shop.Int(13) > 0 ? shop.Int(13) : shop.Int(12);
         }
 
-        void SendMembers(Account acc, params MsgAccountMemberUpdateNotice.EMember[] members)
+        static void SendMember(Account acc, MsgAccountMemberUpdateNotice.EMember member, object value)
         {
             MsgAccountMemberUpdateNotice n = new MsgAccountMemberUpdateNotice();
-            foreach (MsgAccountMemberUpdateNotice.EMember m in members)
-            {
-                n.SetValue(m, typeof(CDAccount).GetField(m.ToString()).GetValue(acc.Data));
-            }
+            n.SetValue(member, value);
             acc.Online?.Send(n);
         }
 
@@ -260,7 +261,7 @@ namespace GameServer
             s.Send(new MsgChooseHeroResponse { mResult = ok ? MsgChooseHeroResponse.EResult.OK : MsgChooseHeroResponse.EResult.HeroIDError });
             if (ok)
             {
-                SendMembers(acc, MsgAccountMemberUpdateNotice.EMember.mCurHeroID);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mCurHeroID, acc.Data.mCurHeroID);
             }
         }
 

@@ -329,6 +329,11 @@ namespace GameServer
             if (acc.LastLoginDay != DateTime.UtcNow.Date)
             {
                 acc.LastLoginDay = DateTime.UtcNow.Date;
+                Row normal = Tables.Find("pvp", 1);
+                Row instant = Tables.Find("pvp", 2);
+                acc.Data.mEveryDayPVPNormalTime = normal != null ? normal.Int(4) : 0;
+                acc.Data.mEveryDayPVPRTTime = instant != null ? instant.Int(4) : 0;
+                acc.Data.mCardStoreDailyBuyNum = acc.Data.mRandomStoreDailyBuyNum = acc.Data.mConStoreDailyBuyNum = 0;
                 if (acc.LoginDays++ % 7 == 0)
                 {
                     acc.DailyTaken.Clear();

@@ -120,7 +120,7 @@ namespace GameServer
                 Grant(acc, EShopItemType.Money, 0, stage.Int(hard ? 29 : 20));
                 Grant(acc, EShopItemType.Dollar, 0, stage.Int(hard ? 30 : 21));
                 acc.Data.mAccountExp += stage.Int(hard ? 31 : 22);
-                SendMembers(acc, MsgAccountMemberUpdateNotice.EMember.mAccountExp);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mAccountExp, acc.Data.mAccountExp);
             }
             s.Send(r);
             SendStages(s, acc);
@@ -208,13 +208,14 @@ namespace GameServer
             {
                 r.mResult = MsgToPVPFightResponse.EResult.AccountNotFound;
             }
-            else if (acc.Data.mPVPNormalTimes <= 0)
+            else if (acc.Data.mEveryDayPVPNormalTime <= 0)
             {
                 r.mResult = MsgToPVPFightResponse.EResult.EveryDayPVPTimeNotEnough;
             }
             else
             {
-                acc.Data.mPVPNormalTimes--;
+                acc.Data.mEveryDayPVPNormalTime--;
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mEveryDayNormalPVPTime, acc.Data.mEveryDayPVPNormalTime);
                 MsgPVPDataNotice n = new MsgPVPDataNotice();
                 n.FillWith(PvpInfo(enemy), PvpInfo(acc));
                 s.Send(n);
@@ -238,9 +239,13 @@ namespace GameServer
             bool ok = pvp != null && Pay(acc, EShopPayType.Dollar, pvp.Int(5));
             if (ok)
             {
-                acc.Data.mPVPNormalTimes += pvp.Int(4);
+                acc.Data.mEveryDayPVPNormalTime += pvp.Int(4);
             }
             s.Send(new MsgBuyNormalPVPTimeResponse { mResult = ok ? MsgBuyNormalPVPTimeResponse.EResult.OK : MsgBuyNormalPVPTimeResponse.EResult.DollarNotEnough });
+            if (ok)
+            {
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mEveryDayNormalPVPTime, acc.Data.mEveryDayPVPNormalTime);
+            }
         }
 
         static Row Shop(int id, params int[] positions)
@@ -268,7 +273,7 @@ namespace GameServer
             {
                 EShopItemType type = (EShopItemType)shop.Int(3);
                 acc.Data.mShopCardPackage[type] = (acc.Data.mShopCardPackage.ContainsKey(type) ? acc.Data.mShopCardPackage[type] : 0) + Math.Max(1, shop.Int(20));
-                acc.Data.mCardStoreDailyBuyNum++;
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mCardStoreDailyBuyNum, ++acc.Data.mCardStoreDailyBuyNum);
             }
             if (shop != null)
             {
@@ -380,8 +385,9 @@ namespace GameServer
             NewRandomStore(acc);
             if (m.mManuallyRefreshStore)
             {
-                acc.Data.mRandomStoreRefreshNum++;
                 acc.Data.mLastManuallyRefreshStoreTime = DateTime.UtcNow.ToBinary();
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreRefreshNum, ++acc.Data.mRandomStoreRefreshNum);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mLastManuallyRefreshStoreTime, acc.Data.mLastManuallyRefreshStoreTime);
             }
             s.Send(new MsgRefreshRandomStoreResponse { mResult = MsgRefreshRandomStoreResponse.EResult.OK });
             SendRandomStore(s, acc);
@@ -404,7 +410,7 @@ namespace GameServer
             else
             {
                 item.mAlreadyBuy = true;
-                acc.Data.mRandomStoreDailyBuyNum++;
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreDailyBuyNum, ++acc.Data.mRandomStoreDailyBuyNum);
                 Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(22)), r.mCardList);
             }
             if (shop != null)
@@ -430,8 +436,8 @@ namespace GameServer
             else
             {
                 acc.Data.mContributionValue -= cost;
-                acc.Data.mConStoreDailyBuyNum++;
-                SendMembers(acc, MsgAccountMemberUpdateNotice.EMember.mContributionValue);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mConStoreDailyBuyNum, ++acc.Data.mConStoreDailyBuyNum);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mContributionValue, (double)acc.Data.mContributionValue);
                 Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(22)) * m.mItemCount, r.mCardList);
             }
             s.Send(r);

@@ -19,17 +19,19 @@ namespace GameServer
         readonly TcpClient mClient;
         readonly NetworkStream mStream;
         readonly Game mGame;
+        readonly string mEndPoint;
 
         public Session(TcpClient client, Game game)
         {
             mClient = client;
+            mEndPoint = client.Client.RemoteEndPoint.ToString();
             mStream = client.GetStream();
             mGame = game;
         }
 
         public string Name
         {
-            get { return mClient.Client.RemoteEndPoint + (Account != null ? " (" + Account.Data.mAccountName + ")" : ""); }
+            get { return mEndPoint + (Account != null ? " (" + Account.Data.mAccountName + ")" : ""); }
         }
 
         public void Run()
@@ -74,7 +76,14 @@ namespace GameServer
             {
                 lock (mGame)
                 {
-                    mGame.Handle(this, msg);
+                    try
+                    {
+                        mGame.Handle(this, msg);
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine(Name + ": " + msg.GetType().Name + " failed: " + e);
+                    }
                 }
             }
         }
