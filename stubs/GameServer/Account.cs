@@ -22,10 +22,8 @@ namespace GameServer
         public readonly Dictionary<int, long> MineStarts = new Dictionary<int, long>();
         public readonly Dictionary<int, EActivityState> Activities = new Dictionary<int, EActivityState>();
         public readonly HashSet<int> DailyTaken = new HashSet<int>();
-        public readonly HashSet<int> OnlineTaken = new HashSet<int>();
         public int LoginDays;
         public DateTime LastLoginDay;
-        public DateTime LoginTime;
         public Session Online;
 
         public Account(long id, string name, EAccountSrcType type, Func<long> nextId)
@@ -100,9 +98,8 @@ namespace GameServer
         /// Activates each task whose account level is reached and whose prerequisite tasks are all
         /// finished ("0" means none).
         /// </summary>
-        public List<int> UnlockTasks()
+        public void UnlockTasks()
         {
-            List<int> activated = new List<int>();
             foreach (Row task in Tables.Get("TaskConfig"))
             {
                 int id = task.Int(1);
@@ -113,10 +110,8 @@ namespace GameServer
                 if (task.Ints(4).All(pre => pre == 0 || (pre < Data.mTaskList.Length && Data.mTaskList[pre] == (byte)ETaskState.Finish)))
                 {
                     Data.mTaskList[id] = (byte)ETaskState.Activated;
-                    activated.Add(id);
                 }
             }
-            return activated;
         }
 
         /// <summary>

@@ -64,8 +64,8 @@ namespace GameServer
                 case MsgDailyLoginItemRequest m:
                     DailyLogin(s, acc, m);
                     break;
-                case MsgOnlineBonusRequest m:
-                    OnlineBonus(s, acc, m);
+                case MsgOnlineBonusRequest _:
+                    OnlineBonus(s);
                     break;
                 case MsgCollectGoldMineRequest m:
                     CollectGoldMine(s, acc, m);
@@ -149,7 +149,7 @@ namespace GameServer
         /// Adds a reward to the account and tells the client: currencies by a member update, cards,
         /// potions and materials by an item notice.
         /// </summary>
-        public void Grant(Account acc, EShopItemType type, int protoId, int count, List<ShopItem> got = null)
+        void Grant(Account acc, EShopItemType type, int protoId, int count, List<ShopItem> got = null)
         {
             if (count == 0)
             {
@@ -389,7 +389,7 @@ namespace GameServer
                 }
             }
             acc.UnlockTasks();
-            SendTasks(s, acc, new List<int>());
+            SendTasks(s, acc);
         }
 
         void MailOperation(Session s, Account acc, MsgMailOprRequest m)
@@ -473,12 +473,12 @@ namespace GameServer
         /// <summary>
         /// The game's data has no online-bonus table, so the list is empty and a claim fails.
         /// </summary>
-        void SendOnlineBonus(Session s, Account acc)
+        void SendOnlineBonus(Session s)
         {
             s.Send(new MsgOnlineBonusNotice { mTimeSpan = 0, mNeedCreate = true });
         }
 
-        void OnlineBonus(Session s, Account acc, MsgOnlineBonusRequest m)
+        void OnlineBonus(Session s)
         {
             s.Send(new MsgOnlineBonusResponse { mResult = MsgOnlineBonusResponse.EResult.Error });
         }

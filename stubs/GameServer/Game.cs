@@ -325,7 +325,6 @@ namespace GameServer
             }
             s.Account = acc;
             acc.Online = s;
-            acc.LoginTime = DateTime.UtcNow;
             if (acc.LastLoginDay != DateTime.UtcNow.Date)
             {
                 acc.LastLoginDay = DateTime.UtcNow.Date;
@@ -346,7 +345,7 @@ namespace GameServer
             MsgAccountDataNotice account = new MsgAccountDataNotice();
             account.FillWith(acc.Data);
             s.Send(account);
-            SendHeroes(s, acc.Heroes, true);
+            SendHeroes(s, acc.Heroes);
             SendItems(s, acc.Items.Values.ToList(), EDataOpration.Add, true);
             MsgUniCardGroupDataNotice groups = new MsgUniCardGroupDataNotice();
             groups.FillWith(true);
@@ -358,31 +357,31 @@ namespace GameServer
             }
             s.Send(switches);
             SendStages(s, acc);
-            SendTasks(s, acc, new List<int>());
+            SendTasks(s, acc);
             s.Send(new MsgTaskCompletedProgressNotice());
             SendMails(s, acc.Mails, EDataOpration.Add, true);
             SendRandomStore(s, acc);
             SendPay(s, acc);
             SendDailyLogin(s, acc);
-            SendOnlineBonus(s, acc);
+            SendOnlineBonus(s);
             SendGoldMines(s, acc);
             SendActivities(s, acc);
             SendRankings(s);
             s.Send(new MsgLoginFinishNotice());
         }
 
-        public void SendHeroes(Session s, List<CDHero> heroes, bool clean)
+        void SendHeroes(Session s, List<CDHero> heroes)
         {
             s.SendSplit(heroes, (batch, first, last) =>
             {
                 MsgHeroDataNotice n = new MsgHeroDataNotice();
-                n.FillWith(clean && first);
-                batch.ForEach(h => n.AddHeroDataAndOpr(h, clean ? EDataOpration.Add : EDataOpration.Update));
+                n.FillWith(first);
+                batch.ForEach(h => n.AddHeroDataAndOpr(h, EDataOpration.Add));
                 return n;
             });
         }
 
-        public void SendItems(Session s, List<CDItemBase> items, EDataOpration opr, bool clean = false)
+        void SendItems(Session s, List<CDItemBase> items, EDataOpration opr, bool clean = false)
         {
             s.SendSplit(items, (batch, first, last) =>
             {
@@ -393,7 +392,7 @@ namespace GameServer
             });
         }
 
-        public void SendStages(Session s, Account acc)
+        void SendStages(Session s, Account acc)
         {
             s.SendSplit(acc.Stages, (batch, first, last) =>
             {
@@ -405,15 +404,14 @@ namespace GameServer
             });
         }
 
-        public void SendTasks(Session s, Account acc, List<int> newFinished)
+        void SendTasks(Session s, Account acc)
         {
             MsgTaskDataNotice n = new MsgTaskDataNotice();
             n.FillWith((byte[])acc.Data.mTaskList.Clone());
-            n.mNewFinishTaskList.AddRange(newFinished);
             s.Send(n);
         }
 
-        public void SendMails(Session s, List<CDMail> mails, EDataOpration opr, bool clean = false)
+        void SendMails(Session s, List<CDMail> mails, EDataOpration opr, bool clean = false)
         {
             s.SendSplit(mails, (batch, first, last) =>
             {

@@ -88,7 +88,7 @@ namespace GameServer
             }
         }
 
-        public bool Fits(MsgBase msg)
+        bool Fits(MsgBase msg)
         {
             return msg.BuildBytesData().Length <= MaxRawLength;
         }
