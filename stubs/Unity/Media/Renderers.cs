@@ -20,7 +20,7 @@ namespace UnityEngine
             set { mMaterials = value; }
         }
 
-        public Bounds bounds { get { return new Bounds(transform.position, transform.localScale); } }
+        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
 
     public class MeshRenderer : Renderer

@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "CardGame");
-        public static string dataPath { get { return Path.Combine(Directory.GetCurrentDirectory(), "Assets"); } }
         public static bool isEditor { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }

@@ -48,7 +48,7 @@ namespace UnityEngine
                     foreach (JsonProperty p in e.EnumerateObject())
                     {
                         FieldInfo f = t.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        if (f != null && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                        if (f != null && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
                             f.SetValue(o, Read(p.Value, f.FieldType));
                     }
                     return o;

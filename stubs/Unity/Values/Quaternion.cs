@@ -66,7 +66,8 @@ namespace UnityEngine
         static float Wrap(float a)
         {
             a %= 360f;
-            return a < 0f ? a + 360f : a;
+            if (a < 0f) a += 360f;
+            return a > 359.9999f ? 0f : a + 0f;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
