@@ -1,13 +1,52 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
 namespace CardGame.Start
 {
     /// <summary>
-    /// The program's start; the scenes and the console player join here as they come into the build.
+    /// The program's start: reads the settings, registers the scene builders, loads the first
+    /// scene ("Start") and hands the frame loop to the console player.
+    /// Settings: --server URL (where ServerList.txt is served), --prefs DIR (saved settings),
+    /// --channel NAME (an mEversionType member), --fast (frames without sleeping).
     /// </summary>
     public static class Program
     {
+        public static string ServerUrl = "http://127.0.0.1:7510/";
+        public static string Channel = "TapTap";
+
         public static int Main(string[] args)
         {
+            Boot(args);
+            ConsolePlayer.Run(Console.In);
             return 0;
+        }
+
+        /// <summary>
+        /// Everything up to the player's loop; the tests start the game through it too.
+        /// </summary>
+        public static void Boot(string[] args)
+        {
+            string prefs = "prefs";
+            bool fast = false;
+            for (int i = 0; i < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "--server": ServerUrl = args[++i]; break;
+                    case "--prefs": prefs = args[++i]; break;
+                    case "--channel": Channel = args[++i]; break;
+                    case "--fast": fast = true; break;
+                    default: throw new ArgumentException("unknown setting " + args[i] + "; use --server URL --prefs DIR --channel NAME --fast");
+                }
+            }
+            Engine.Reset();
+            Engine.Fast = fast;
+            Application.persistentDataPath = Path.GetFullPath(prefs);
+            Directory.CreateDirectory(Application.persistentDataPath);
+            Scenes.Register();
+            SceneManager.LoadScene("Start");
         }
     }
 }
