@@ -49,10 +49,11 @@ namespace UnityEngine
             EventSystems.EventSystem.current = null;
         }
 
+        // Counts unscaled seconds, so a paused game (timeScale 0) still lets the wait end.
         public static void Run(float seconds)
         {
-            float end = time + seconds;
-            while (time < end) Frame();
+            float end = realtime + seconds;
+            while (realtime < end && !Application.quitRequested) Frame();
         }
 
         public static void Frame()
@@ -134,6 +135,11 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
+                return null;
+            }
+            catch (ArgumentException e)
+            {
+                Debug.LogException(e);
                 return null;
             }
         }

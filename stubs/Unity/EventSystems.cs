@@ -30,10 +30,6 @@ namespace UnityEngine.EventSystems
 
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
-        public Vector2 delta { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public GameObject pointerEnter { get; set; }
     }
 
     public struct RaycastResult
@@ -59,7 +55,7 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public class EventTrigger : MonoBehaviour
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler
     {
         public class TriggerEvent : UnityEvent<BaseEventData> { }
 
@@ -71,9 +67,17 @@ namespace UnityEngine.EventSystems
 
         public List<Entry> triggers = new List<Entry>();
 
-        internal void Raise(EventTriggerType type, BaseEventData data)
+        void Raise(EventTriggerType type, BaseEventData data)
         {
             foreach (Entry e in triggers.ToArray()) if (e.eventID == type) e.callback.Invoke(data);
         }
+
+        public void OnPointerClick(PointerEventData eventData) { Raise(EventTriggerType.PointerClick, eventData); }
+        public void OnPointerDown(PointerEventData eventData) { Raise(EventTriggerType.PointerDown, eventData); }
+        public void OnPointerUp(PointerEventData eventData) { Raise(EventTriggerType.PointerUp, eventData); }
+        public void OnBeginDrag(PointerEventData eventData) { Raise(EventTriggerType.BeginDrag, eventData); }
+        public void OnDrag(PointerEventData eventData) { Raise(EventTriggerType.Drag, eventData); }
+        public void OnEndDrag(PointerEventData eventData) { Raise(EventTriggerType.EndDrag, eventData); }
+        public void OnDrop(PointerEventData eventData) { Raise(EventTriggerType.Drop, eventData); }
     }
 }

@@ -62,6 +62,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             if (c is Transform && components.Count > 0) components[0] = c; else components.Add(c);
+            if (c is EventSystems.UIBehaviour || c is Canvas) Attach(typeof(RectTransform), false);
             if (!(c is Transform)) Fields.Fill(c);
             if (wake) Engine.Added(c);
             return c;

@@ -31,7 +31,7 @@ namespace UnityEngine
                 for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
                 {
                     Collider c = t.gameObject.activeInHierarchy ? (Collider)t.gameObject.Existing(typeof(Collider)) : null;
-                    if (c == null || (layerMask & (1 << t.gameObject.layer)) == 0) continue;
+                    if (c == null || !c.enabled || (layerMask & (1 << t.gameObject.layer)) == 0) continue;
                     hitInfo = new RaycastHit { collider = c, point = t.position };
                     return true;
                 }
