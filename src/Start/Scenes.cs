@@ -10,7 +10,7 @@ namespace CardGame.Start
     /// needs to run, as the scenes of the game hold them. Fields left null fill themselves
     /// (stubs/Unity: blank objects named after the field).
     /// </summary>
-    public static class Scenes
+    public static partial class Scenes
     {
         public static void Register()
         {
@@ -29,6 +29,53 @@ namespace CardGame.Start
         {
             return new GameObject(name).AddComponent<T>();
         }
+
+        /// <summary>
+        /// A scene object made from a prefab the project doesn't hold: a blank placeholder whose
+        /// missing children and components appear when the code asks for them.
+        /// </summary>
+        static GameObject Prefab(string name, Transform parent = null)
+        {
+            GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name));
+            go.name = name;
+            if (parent != null)
+            {
+                go.transform.SetParent(parent);
+            }
+            return go;
+        }
+
+        /// <summary>
+        /// Gives an array or list field of a component <paramref name="count"/> placeholder
+        /// elements (children named after the field), as the inspector held them.
+        /// </summary>
+        static void Items(Component owner, string field, int count)
+        {
+            System.Reflection.FieldInfo f = owner.GetType().GetField(field,
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            System.Collections.IList items = f.FieldType.IsArray ? (System.Collections.IList)Array.CreateInstance(type, count)
+                : (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+            for (int i = 0; i < count; i++)
+            {
+                GameObject go = Prefab(field + i, owner.transform);
+                object item = type == typeof(GameObject) ? go : (object)(type == typeof(Transform) ? go.transform : go.GetComponent(type));
+                if (f.FieldType.IsArray)
+                {
+                    items[i] = item;
+                }
+                else
+                {
+                    items.Add(item);
+                }
+            }
+            f.SetValue(owner, items);
+        }
+
+        // The wiring of each part's screens and scene objects, kept beside the part (Scenes.*.cs).
+        static partial void WireMenu(MenuMgr menu);
+        static partial void WireGame();
+        static partial void WireChapter();
 
         // A Start-scene manager: it lives on through every later scene.
         static T Manager<T>(string name) where T : Component
@@ -50,6 +97,7 @@ namespace CardGame.Start
             Manager<MacroCfgMgr>("MacroCfgMgr");
             Manager<NetMgr>("NetMgr");
             Manager<ServerDataHandler>("ServerDataHandler");
+            Manager<Transform>("TopTipAndEffect");
             Manager<MsgReceive>("MsgReceive").Gametip.AddComponent<Game.GameTip>();
             Manager<BgmCtrl>("BgmCtrl");
             Manager<GameStatistics>("GameStatistics");
@@ -88,19 +136,58 @@ namespace CardGame.Start
             loading.AddComponent<Loading>();
         }
 
+        /// <summary>
+        /// The screen of each UIID slot, in UIID order (slot 15, the 3D background, has no class).
+        /// </summary>
+        static readonly Type[] Screens =
+        {
+            typeof(UILogIn), typeof(HomePageUI.HomePage), typeof(UIElite), typeof(UIHero), typeof(UISkill),
+            typeof(UIDrug), typeof(UIFollowers), typeof(UICreatePlayer), typeof(BarUI.Bar), typeof(WorldMapUI.WorldMap),
+            typeof(GMTool), typeof(TopMenuUI.TopMenu), typeof(UIDetail), typeof(SetMenuUI.SetMenu), typeof(OpenTitle3D),
+            null, typeof(UITask), typeof(UIPVP), typeof(UIShop), typeof(UIEmail),
+            typeof(UIDailyLoginReward), typeof(TopItemNumber), typeof(UIReward), typeof(UISound), typeof(UIBag),
+            typeof(UICompose), typeof(UITestGift), null,
+        };
+
+        /// <summary>
+        /// MenuMgr with one screen object per UIID slot, and the scene's other managers.
+        /// </summary>
         static void BuildMenu()
         {
             Add<EventSystem>("EventSystem");
-            new GameObject("TopTipAndEffect");
-            MenuMgr menu = Add<MenuMgr>("MenuMgr");
+            Add<MenuSkip>("MenuSkip");
+            Add<ShowTip>("ShowTip");
+            Add<TaskTipMgr>("TaskTipMgr");
+            Add<FirstGoToMap>("FirstGoToMap");
+            Add<UIAnti>("UIAnti");
+            Add<CheckAnti>("CheckAnti");
+            Add<UIMenuList>("UIMenuList");
+            GameObject menuObj = new GameObject("MenuMgr");
+            menuObj.SetActive(false);
+            MenuMgr menu = menuObj.AddComponent<MenuMgr>();
+            menu.systemUIs = new GameObject[Screens.Length];
+            menu.mNeedInitUI = new GameObject[0];
+            for (int i = 0; i < Screens.Length; i++)
+            {
+                GameObject ui = Prefab(((UIID)i).ToString(), menuObj.transform);
+                if (Screens[i] != null)
+                {
+                    ui.AddComponent(Screens[i]);
+                }
+                menu.systemUIs[i] = ui;
+            }
+            WireMenu(menu);
+            menuObj.SetActive(true);
         }
 
         static void BuildGame()
         {
+            WireGame();
         }
 
         static void BuildChapter()
         {
+            WireChapter();
         }
     }
 }
