@@ -131,7 +131,7 @@ namespace UnityEngine
             {
                 if (c is Selectable) return c is Button && ((Button)c).interactable && ((Button)c).enabled;
                 if (c is Collider && ((Collider)c).enabled) return true;
-                if (c is IPointerClickHandler || c is IPointerDownHandler || c is IBeginDragHandler) return ((Behaviour)c).enabled;
+                if (c is IPointerClickHandler || c is IBeginDragHandler) return ((Behaviour)c).enabled;
             }
             return false;
         }
@@ -183,20 +183,18 @@ namespace UnityEngine
             for (Transform t = go.transform; t != null; t = t.parent)
                 if (t.go.Existing(typeof(Collider)) != null)
                 {
-                    t.go.SendMessage(message);
+                    t.go.SendMessage(message, null);
                     return;
                 }
-            go.SendMessage(message);
+            go.SendMessage(message, null);
         }
 
         static void Click(GameObject go)
         {
             Input.Point(go, true);
-            Raise<IPointerDownHandler>(go, h => h.OnPointerDown(Data(go)));
             Mouse(go, "OnMouseDown");
             Engine.Frame();
             Input.Point(go, false);
-            Raise<IPointerUpHandler>(go, h => h.OnPointerUp(Data(go)));
             Raise<IPointerClickHandler>(go, h => h.OnPointerClick(Data(go)));
             Mouse(go, "OnMouseUp");
             Mouse(go, "OnMouseUpAsButton");
@@ -206,7 +204,6 @@ namespace UnityEngine
         static void Drag(GameObject from, GameObject to)
         {
             Input.Point(from, true);
-            Raise<IPointerDownHandler>(from, h => h.OnPointerDown(Data(from)));
             Mouse(from, "OnMouseDown");
             Engine.Frame();
             GameObject dragged = Raise<IBeginDragHandler>(from, h => h.OnBeginDrag(Data(from)));
@@ -215,13 +212,10 @@ namespace UnityEngine
             {
                 Input.Point(to, null);
                 Input.mousePosition = start + (end - start) * (i / 3f);
-                if (dragged != null) Raise<IDragHandler>(dragged, h => h.OnDrag(Data(from)));
                 Mouse(from, "OnMouseDrag");
                 Engine.Frame();
             }
             Input.Point(to, false);
-            Raise<IPointerUpHandler>(from, h => h.OnPointerUp(Data(from)));
-            Raise<IDropHandler>(to, h => h.OnDrop(Data(from)));
             if (dragged != null) Raise<IEndDragHandler>(dragged, h => h.OnEndDrag(Data(from)));
             Mouse(from, "OnMouseUp");
             Engine.Frame();

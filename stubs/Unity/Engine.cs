@@ -28,7 +28,7 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static Stopwatch clock = Stopwatch.StartNew();
         static double lastReal;
-        internal static float time, deltaTime, realtime, timeScale = 1f;
+        internal static float time, deltaTime, realtime;
         internal static int frameCount;
 
         public static void Reset()
@@ -39,7 +39,6 @@ namespace UnityEngine
             invokes.Clear();
             doomed.Clear();
             time = deltaTime = realtime = 0f;
-            timeScale = 1f;
             frameCount = 0;
             clock = Stopwatch.StartNew();
             lastReal = 0;
@@ -49,7 +48,6 @@ namespace UnityEngine
             EventSystems.EventSystem.current = null;
         }
 
-        // Counts unscaled seconds, so a paused game (timeScale 0) still lets the wait end.
         public static void Run(float seconds)
         {
             float end = realtime + seconds;
@@ -63,7 +61,7 @@ namespace UnityEngine
             lastReal = now;
             frameCount++;
             realtime = Fast ? realtime + FrameTime : (float)now;
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             time += deltaTime;
 
             SceneManagement.SceneManager.LoadPending();
@@ -164,9 +162,12 @@ namespace UnityEngine
             return list;
         }
 
-        internal static GameObject Placeholder(string name, Transform parent)
+        // A placeholder has a RectTransform from the start, so a UI component added on request
+        // doesn't replace a Transform the code already holds.
+        internal static GameObject Placeholder(string name, Transform parent, bool asset)
         {
-            var go = new GameObject(name, parent != null && parent.root.go.asset) { placeholder = true };
+            var go = new GameObject(name, asset) { placeholder = true };
+            go.transform.MakeRect();
             if (parent != null) go.transform.SetParent(parent, false);
             return go;
         }

@@ -72,8 +72,5 @@ namespace UnityEngine
     {
         public static float time { get { return Engine.time; } }
         public static float deltaTime { get { return Engine.deltaTime; } }
-        public static float realtimeSinceStartup { get { return Engine.realtime; } }
-        public static int frameCount { get { return Engine.frameCount; } }
-        public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
     }
 }

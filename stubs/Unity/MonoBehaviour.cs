@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's UnityEngine.MonoBehaviour, coroutines and yield instructions
-// (null, WaitForSeconds, WaitForFixedUpdate, AsyncOperation, CustomYieldInstruction, anything with
-// an isDone property such as WWW, nested IEnumerator and Coroutine) and Invoke/InvokeRepeating.
+// (null, WaitForSeconds, WaitForFixedUpdate, AsyncOperation, nested IEnumerator such as WWW, and
+// Coroutine) and Invoke/InvokeRepeating.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +34,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.owner == this && c.root == routine && c.Stop()); }
-        public void StopCoroutine(Coroutine routine) { Engine.coroutines.RemoveAll(c => c == routine && c.Stop()); }
         // Unity stops by name only coroutines started by name; the game starts none that way.
         public void StopCoroutine(string methodName) { }
         public void StopAllCoroutines() { Coroutine.StopAll(this); }
@@ -45,9 +44,6 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
         }
-
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -77,14 +73,6 @@ namespace UnityEngine
 
     public sealed class WaitForFixedUpdate : YieldInstruction
     {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -133,13 +121,13 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator && !(y is CustomYieldInstruction))
+                if (y is IEnumerator)
                 {
                     stack.Push((IEnumerator)y);
                     continue;
                 }
                 wait = y;
-                frame = Time.frameCount;
+                frame = Engine.frameCount;
                 if (y is WaitForSeconds) until = Time.time + ((WaitForSeconds)y).seconds;
                 return;
             }
@@ -148,12 +136,10 @@ namespace UnityEngine
         bool Ready(bool fixedStep)
         {
             if (wait is WaitForFixedUpdate) return fixedStep;
-            if (fixedStep || frame == Time.frameCount) return false;
+            if (fixedStep || frame == Engine.frameCount) return false;
             if (wait is WaitForSeconds) return Time.time >= until;
             if (wait is Coroutine) return ((Coroutine)wait).done;
-            if (wait is CustomYieldInstruction) return !((CustomYieldInstruction)wait).keepWaiting;
-            PropertyInfo p = wait == null ? null : wait.GetType().GetProperty("isDone");
-            return p == null || (bool)p.GetValue(wait);
+            return !(wait is AsyncOperation) || ((AsyncOperation)wait).isDone;
         }
 
         internal static void Resume(bool fixedStep)

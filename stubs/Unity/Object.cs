@@ -25,11 +25,8 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Copy(original, null, false); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Copy(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Copy(original, parent, worldPositionStays); }
-        public static Object Instantiate(Object original) { return Copy(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Copy(original, parent, false); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Copy(original, null, true); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Copy(original, parent, true); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -38,7 +35,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            T copy = (T)Copy(original, parent, false, true);
+            T copy = (T)Copy(original, parent, false);
             Transform t = copy is GameObject ? ((GameObject)(Object)copy).transform : ((Component)(Object)copy).transform;
             t.position = position;
             t.rotation = rotation;
@@ -46,12 +43,7 @@ namespace UnityEngine
             return copy;
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Instantiate<Object>(original, position, rotation, null);
-        }
-
-        static Object Copy(Object original, Transform parent, bool worldPositionStays, bool asleep = false)
+        static Object Copy(Object original, Transform parent, bool wake)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject go = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -64,16 +56,14 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             GameObject copy = Cloner.Clone(go, map);
             copy.name = go.name + "(Clone)";
-            if (parent != null) copy.transform.SetParent(parent, worldPositionStays);
-            if (!asleep) Engine.Wake(copy);
+            if (parent != null) copy.transform.SetParent(parent, false);
+            if (wake) Engine.Wake(copy);
             return map[original];
         }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
-
-        public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll<T>(false).ToArray(); }
     }
 
     public class Component : Object
@@ -86,11 +76,8 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

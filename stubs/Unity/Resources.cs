@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal string path;
 
-        public string text { get { return File.ReadAllText(path); } }
         public byte[] bytes { get { return File.ReadAllBytes(path); } }
     }
 
@@ -93,7 +92,7 @@ namespace UnityEngine
         {
             if (t == typeof(GameObject) || t == typeof(Object) || typeof(Component).IsAssignableFrom(t))
             {
-                var go = new GameObject(name, true) { placeholder = true };
+                GameObject go = Engine.Placeholder(name, null, true);
                 return t == typeof(GameObject) || t == typeof(Object) ? go : (Object)go.GetComponent(t);
             }
             if (t.IsAbstract) return null;

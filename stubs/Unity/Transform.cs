@@ -19,7 +19,7 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return mLocalRotation.eulerAngles; } set { mLocalRotation = Quaternion.Euler(value); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             {
@@ -53,7 +53,7 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
         public Transform parent { get { return mParent; } set { SetParent(value, true); } }
-        public Transform root { get { return mParent == null ? this : mParent.root; } }
+        internal Transform root { get { return mParent == null ? this : mParent.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
@@ -102,7 +102,7 @@ namespace UnityEngine
             {
                 Transform next = null;
                 foreach (Transform c in t.children) if (c.go.name == part && !c.destroyed) { next = c; break; }
-                if (next == null && t.go.placeholder) next = Engine.Placeholder(part, t).transform;
+                if (next == null && t.go.placeholder) next = Engine.Placeholder(part, t, t.root.go.asset).transform;
                 if (next == null) return null;
                 t = next;
             }
@@ -135,7 +135,6 @@ namespace UnityEngine
 
         public Vector2 sizeDelta = new Vector2(100f, 100f);
 
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
         {
             if (edge == Edge.Left || edge == Edge.Right) sizeDelta = new Vector2(size, sizeDelta.y); else sizeDelta = new Vector2(sizeDelta.x, size);

@@ -16,11 +16,7 @@ namespace UnityEngine.UI
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { canvasRenderer.SetAlpha(alpha); }
     }
 
-    public class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public int fontSize = 14;
@@ -42,7 +38,7 @@ namespace UnityEngine.UI
         public float preferredHeight { get { return text.Split('\n').Length * fontSize * 1.2f; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public float fillAmount = 1f;
 
@@ -92,7 +88,6 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
 
         string mText = "";
-        public Graphic placeholder;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
 

@@ -52,7 +52,7 @@ namespace UnityEngine
         {
             if (t.IsAbstract || t == typeof(Object)) return null;
             if (!typeof(GameObject).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t)) return Resources.Asset(t, name);
-            GameObject go = Engine.Placeholder(name, parent);
+            GameObject go = Engine.Placeholder(name, parent, parent.root.go.asset);
             if (t == typeof(GameObject)) return go;
             return go.AddComponent(t);
         }
