@@ -2,9 +2,9 @@
 // MonoBehaviour lifecycle. Used by the start and the tests:
 //   Engine.Reset()        forget every object, scene, coroutine, input and clock state
 //   Engine.Fast           true: each frame advances the clock by 1/30 s without sleeping
-//   Engine.Frame()        run one frame (scene loads, FixedUpdate, Start, Update, invokes,
+//   Engine.Frame()        run one frame (scene loads, Start, FixedUpdate, Update, invokes,
 //                         coroutines, LateUpdate, end-of-frame destruction)
-//   Engine.Run(seconds)   run frames until that much game time has passed
+//   Engine.Run(seconds)   run frames until that many seconds have passed on the clock
 //   SceneManager.RegisterScene(name, build) registers the builder LoadScene runs for a scene name.
 using System;
 using System.Collections;
@@ -65,9 +65,9 @@ namespace UnityEngine
             time += deltaTime;
 
             SceneManagement.SceneManager.LoadPending();
+            StartAll();
             Each("FixedUpdate");
             Coroutine.Resume(true);
-            StartAll();
             Each("Update");
             MonoBehaviour.RunInvokes();
             Coroutine.Resume(false);

@@ -103,7 +103,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return new List<T>(All<T>(includeInactive)).ToArray(); }
 
         public void SendMessage(string methodName, object value)
@@ -112,7 +111,7 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
             {
                 if (!(c is MonoBehaviour) || c.destroyed) continue;
-                MethodInfo m = Engine.Method(c.GetType(), methodName, value == null ? -1 : 1);
+                MethodInfo m = Engine.Method(c.GetType(), methodName, -1);
                 if (m != null) Engine.Call(c, m, m.GetParameters().Length == 0 ? null : new object[] { value });
             }
         }

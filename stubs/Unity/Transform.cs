@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine's UnityEngine.Transform and RectTransform: the hierarchy (parent,
 // children, sibling order, Find by name or a/b/c path) and local/world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform mParent;
         internal List<Transform> children = new List<Transform>();
@@ -56,7 +55,6 @@ namespace UnityEngine
         internal Transform root { get { return mParent == null ? this : mParent.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
 

@@ -152,12 +152,10 @@ namespace UnityEngine
                 copy = n;
                 return true;
             }
-            if (!t.IsSerializable && !Fields.IsEngine(t)) return false;
+            if (t.Assembly != typeof(Object).Assembly || !t.IsSerializable && !Fields.IsEngine(t)) return false;
             if (t.IsValueType && Fields.IsEngine(t)) return true;
             copy = t.IsValueType ? v : RuntimeHelpers.GetUninitializedObject(t);
-            object boxed = copy;
-            CopyFields(v, boxed, map);
-            copy = boxed;
+            CopyFields(v, copy, map);
             return true;
         }
     }
