@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal string path;
 
-        public byte[] bytes { get { return File.ReadAllBytes(path); } }
+        public byte[] bytes { get { return path == null ? new byte[0] : File.ReadAllBytes(path); } }
     }
 
     public sealed class AsyncOperation : YieldInstruction
