@@ -52,7 +52,7 @@ namespace UnityEngine
         {
             if (t.IsAbstract || t == typeof(Object)) return null;
             if (!typeof(GameObject).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t)) return Resources.Asset(t, name);
-            GameObject go = Engine.Placeholder(name, parent);
+            GameObject go = Engine.Placeholder(name, parent, parent.root.go.asset);
             if (t == typeof(GameObject)) return go;
             return go.AddComponent(t);
         }
@@ -152,12 +152,10 @@ namespace UnityEngine
                 copy = n;
                 return true;
             }
-            if (!t.IsSerializable && !Fields.IsEngine(t)) return false;
+            if (t.Assembly != typeof(Object).Assembly || !t.IsSerializable && !Fields.IsEngine(t)) return false;
             if (t.IsValueType && Fields.IsEngine(t)) return true;
             copy = t.IsValueType ? v : RuntimeHelpers.GetUninitializedObject(t);
-            object boxed = copy;
-            CopyFields(v, boxed, map);
-            copy = boxed;
+            CopyFields(v, copy, map);
             return true;
         }
     }
