@@ -73,7 +73,12 @@ namespace CardGame.Start
         }
 
         // The wiring of each part's screens and scene objects, kept beside the part (Scenes.*.cs).
-        static partial void WireMenu(MenuMgr menu);
+        static partial void WireLogin(MenuMgr menu);
+        static partial void WireHub(MenuMgr menu);
+        static partial void WireShop(MenuMgr menu);
+        static partial void WireMail(MenuMgr menu);
+        static partial void WirePvp(MenuMgr menu);
+        static partial void WireSettings(MenuMgr menu);
         static partial void WireGame();
         static partial void WireChapter();
 
@@ -122,7 +127,7 @@ namespace CardGame.Start
             data.xmlDataReaderPrefab = reader;
             data.eversionType = (mEversionType)Enum.Parse(typeof(mEversionType), Program.Channel);
             data.mServerListUrl_TapTap = data.mServerListUrl_BanShu = data.mServerListUrl_IOS = data.mServerListUrl_Youyi
-                = data.mServerListUrl_InTouch = Program.ServerUrl + "ServerList.txt";
+                = data.mServerListUrl_InTouch = Program.ServerUrl;
             dataObj.SetActive(true);
             UnityEngine.Object.DontDestroyOnLoad(dataObj);
 
@@ -150,18 +155,19 @@ namespace CardGame.Start
         };
 
         /// <summary>
-        /// MenuMgr with one screen object per UIID slot, and the scene's other managers.
+        /// MenuMgr with one screen object per UIID slot, hidden but for the Bar hub and its counters until MenuMgr
+        /// opens them, and the scene's other managers.
         /// </summary>
         static void BuildMenu()
         {
             Add<EventSystem>("EventSystem");
-            Add<MenuSkip>("MenuSkip");
-            Add<ShowTip>("ShowTip");
-            Add<TaskTipMgr>("TaskTipMgr");
-            Add<FirstGoToMap>("FirstGoToMap");
-            Add<UIAnti>("UIAnti");
-            Add<CheckAnti>("CheckAnti");
-            Add<UIMenuList>("UIMenuList");
+            Prefab("MenuSkip").AddComponent<MenuSkip>();
+            Prefab("ShowTip").AddComponent<ShowTip>();
+            Prefab("TaskTipMgr").AddComponent<TaskTipMgr>();
+            Prefab("FirstGoToMap").AddComponent<FirstGoToMap>();
+            Prefab("UIAnti").AddComponent<UIAnti>();
+            Prefab("CheckAnti").AddComponent<CheckAnti>();
+            Prefab("UIMenuList").AddComponent<UIMenuList>();
             GameObject menuObj = new GameObject("MenuMgr");
             menuObj.SetActive(false);
             MenuMgr menu = menuObj.AddComponent<MenuMgr>();
@@ -170,13 +176,19 @@ namespace CardGame.Start
             for (int i = 0; i < Screens.Length; i++)
             {
                 GameObject ui = Prefab(((UIID)i).ToString(), menuObj.transform);
+                ui.SetActive((UIID)i == UIID.BAR || (UIID)i == UIID.TopItemsNumber);
                 if (Screens[i] != null)
                 {
                     ui.AddComponent(Screens[i]);
                 }
                 menu.systemUIs[i] = ui;
             }
-            WireMenu(menu);
+            WireLogin(menu);
+            WireHub(menu);
+            WireShop(menu);
+            WireMail(menu);
+            WirePvp(menu);
+            WireSettings(menu);
             menuObj.SetActive(true);
         }
 

@@ -48,18 +48,8 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
                 http = port + 10;
             }
 
-            Tables.Load(data);
-            Game game = new Game();
-            for (int p = port; p <= port + 1; p++)
-            {
-                TcpListener listener = new TcpListener(IPAddress.Loopback, p);
-                listener.Start();
-                Start(() => Accept(listener, game));
-            }
-            TcpListener web = new TcpListener(IPAddress.Loopback, http);
-            web.Start();
-            Start(() => Serve(web, port));
-            Console.WriteLine("Game servers on 127.0.0.1:" + port + " and :" + (port + 1) + ", server list at http://127.0.0.1:" + http + "/ServerList.txt");
+            Game game = Start(port, http, data);
+            Console.WriteLine("Game servers on 127.0.0.1:" + GamePort + " and :" + (GamePort + 1) + ", server list at http://127.0.0.1:" + HttpPort + "/ServerList.txt");
 
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -74,6 +64,37 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
                 Thread.Sleep(Timeout.Infinite);
             }
             return 0;
+        }
+
+        public static int GamePort, HttpPort;
+
+        /// <summary>
+        /// Starts the servers in the background and returns the game state; port 0 takes free
+        /// ports (the tests do), read back from GamePort and HttpPort.
+        /// </summary>
+        public static Game Start(int port, int http, string data)
+        {
+            Tables.Load(data);
+            Game game = new Game();
+            TcpListener first = Listen(port);
+            GamePort = ((IPEndPoint)first.LocalEndpoint).Port;
+            TcpListener second = Listen(port == 0 ? 0 : port + 1);
+            foreach (TcpListener listener in new[] { first, second })
+            {
+                Start(() => Accept(listener, game));
+            }
+            TcpListener web = Listen(http);
+            HttpPort = ((IPEndPoint)web.LocalEndpoint).Port;
+            int secondPort = ((IPEndPoint)second.LocalEndpoint).Port;
+            Start(() => Serve(web, GamePort, secondPort));
+            return game;
+        }
+
+        static TcpListener Listen(int port)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            return listener;
         }
 
         static void Start(ThreadStart work)
@@ -93,11 +114,11 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
             }
         }
 
-        static void Serve(TcpListener listener, int port)
+        static void Serve(TcpListener listener, int port, int secondPort)
         {
             string list = "{\"server_list\":["
                 + "{\"id\":1,\"name\":\"Local 1\",\"newFlag\":false,\"load\":false,\"recommend\":true,\"IP\":\"127.0.0.1:" + port + "\",\"remoteName\":\"local1\"},"
-                + "{\"id\":2,\"name\":\"Local 2\",\"newFlag\":true,\"load\":false,\"recommend\":false,\"IP\":\"127.0.0.1:" + (port + 1) + "\",\"remoteName\":\"local2\"}]}";
+                + "{\"id\":2,\"name\":\"Local 2\",\"newFlag\":true,\"load\":false,\"recommend\":false,\"IP\":\"127.0.0.1:" + secondPort + "\",\"remoteName\":\"local2\"}]}";
             while (true)
             {
                 using (TcpClient client = listener.AcceptTcpClient())

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop: the frame loop, the object registry and the
 // MonoBehaviour lifecycle. Used by the start and the tests:
 //   Engine.Reset()        forget every object, scene, coroutine, input and clock state
-//   Engine.Fast           true: each frame advances the clock by 1/30 s without sleeping
+//   Engine.Fast           true: each frame advances the clock by 1/30 s (1 ms real, for network threads)
 //   Engine.Frame()        run one frame (scene loads, Start, FixedUpdate, Update, invokes,
 //                         coroutines, LateUpdate, end-of-frame destruction)
 //   Engine.Run(seconds)   run frames until that many seconds have passed on the clock
@@ -79,6 +79,7 @@ namespace UnityEngine
                 double left = FrameTime - (clock.Elapsed.TotalSeconds - now);
                 if (left > 0) Thread.Sleep(TimeSpan.FromSeconds(left));
             }
+            else Thread.Sleep(1); // lets the socket and download threads answer between fast frames
         }
 
         static void StartAll()

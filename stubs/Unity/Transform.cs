@@ -54,7 +54,12 @@ namespace UnityEngine
         public Transform parent { get { return mParent; } set { SetParent(value, true); } }
         internal Transform root { get { return mParent == null ? this : mParent.root; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        // A placeholder makes the missing children up to the index, like Find makes a missing one.
+        public Transform GetChild(int index)
+        {
+            while (go.placeholder && children.Count <= index) Engine.Placeholder(go.name + "Child" + children.Count, this, root.go.asset);
+            return children[index];
+        }
 
         public void SetParent(Transform p) { SetParent(p, true); }
 
