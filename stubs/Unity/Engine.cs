@@ -276,6 +276,7 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray())
             {
                 if (c is MonoBehaviour) Gone((MonoBehaviour)c);
+                if (c is Animator) ((Animator)c).Gone();
                 c.destroyed = true;
             }
             Transform p = go.transform.mParent;

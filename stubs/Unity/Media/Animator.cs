@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Animator, its state info and StateMachineBehaviour: the
-// parameters and the state last played are kept; nothing moves.
+// parameters and the state last played are kept; nothing moves. The controller a scene held is given
+// by AddBehaviour: a trigger enters its state at once and raises the behaviours on it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,10 +9,44 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
 
+        readonly Dictionary<string, string> mTransitions = new Dictionary<string, string>();
+        readonly Dictionary<string, List<StateMachineBehaviour>> mBehaviours = new Dictionary<string, List<StateMachineBehaviour>>();
+
         string mState;
 
-        public void Play(string stateName) { mState = stateName; }
-        public void SetTrigger(string name) { mBools[name] = true; }
+        // A behaviour on a state that the trigger leads to; made as the engine makes it (OnEnable).
+        public T AddBehaviour<T>(string state, string trigger) where T : StateMachineBehaviour, new()
+        {
+            mTransitions[trigger] = state;
+            T b = new T();
+            System.Reflection.MethodInfo m = Engine.Method(typeof(T), "OnEnable", 0);
+            if (m != null) Engine.Call(b, m, null);
+            if (!mBehaviours.ContainsKey(state)) mBehaviours[state] = new List<StateMachineBehaviour>();
+            mBehaviours[state].Add(b);
+            return b;
+        }
+
+        internal void Gone()
+        {
+            foreach (List<StateMachineBehaviour> list in mBehaviours.Values) foreach (StateMachineBehaviour b in list) b.destroyed = true;
+        }
+
+        public void Play(string stateName) { Enter(stateName); }
+
+        public void SetTrigger(string name)
+        {
+            string state;
+            if (enabled && mTransitions.TryGetValue(name, out state)) Enter(state);
+            else mBools[name] = true;
+        }
+
+        void Enter(string state)
+        {
+            List<StateMachineBehaviour> list;
+            if (mState != null && mBehaviours.TryGetValue(mState, out list)) foreach (StateMachineBehaviour b in list.ToArray()) b.OnStateExit(this, new AnimatorStateInfo(), 0);
+            mState = state;
+            if (mBehaviours.TryGetValue(state, out list)) foreach (StateMachineBehaviour b in list.ToArray()) b.OnStateEnter(this, new AnimatorStateInfo(), 0);
+        }
         public void ResetTrigger(string name) { mBools[name] = false; }
 
         public bool GetBool(string name)
