@@ -608,7 +608,7 @@ using System;
             // The header text is a literal here, not a StrMgr lookup.
             svRankLabels[3].text = "天梯分";
 
-            List<RankRole> rankRole = TestRankData();
+            List<RankRole> rankRole = RankData();
             // Sorts by score in descending order. A lower score compares as greater, so 2130 comes
             // before 2117.
             rankRole.Sort((RankRole right, RankRole left) =>
@@ -719,187 +719,14 @@ using System;
             item.GetChild(4).GetComponent<Text>().text = role.mHeroLevel.ToString();
         }
 
-        List<RankRole> TestRankData()
+        List<RankRole> RankData()
         {
             List<RankRole> rankRole = new List<RankRole>();
-
-            RankRole role1;
-
+            foreach (CDRTPvpRankings rank in RankMgr.GetInstance().GetRankList())
             {
-                role1 = new RankRole();
-
-                role1.accountID = 1556;
-                role1.roleName = "摩轲长风";
-                role1.heroID = 300001;
-                role1.score = 2130;
-                role1.level = 59;
-            };
-
-            rankRole.Add(role1);
-
-            RankRole role2;
-
-            {
-                role2 = new RankRole();
-                role2.accountID = 1557;
-                role2.roleName = "云中客";
-                role2.heroID = 300001;
-                role2.score = 2117;
-                role2.level = 56;
-            };
-            rankRole.Add(role2);
-
-            RankRole role3;
-
-            {
-                role3 = new RankRole();
-                role3.accountID = 1558;
-                role3.roleName = "机动格斗";
-                role3.heroID = 300000;
-                role3.score = 2102;
-                role3.level = 57;
-            };
-            rankRole.Add(role3);
-            RankRole role4;
-
-            {
-                role4 = new RankRole();
-                role4.accountID = 1559;
-                role4.roleName = "华中";
-                role4.heroID = 300001;
-                role4.score = 2055;
-                role4.level = 58;
-            };
-            rankRole.Add(role4);
-            RankRole role5;
-
-            {
-                role5 = new RankRole();
-                role5.accountID = 1560;
-                role5.roleName = "BBubby";
-                role5.heroID = 300000;
-                role5.score = 2030;
-                role5.level = 55;
-            };
-            rankRole.Add(role5);
-            RankRole role6;
-
-            {
-                role6 = new RankRole();
-                role6.accountID = 1556;
-                role6.roleName = "摩轲长风";
-                role6.heroID = 300002;
-                role6.score = 2029;
-                role6.level = 56;
-            };
-            rankRole.Add(role6);
-            RankRole role7;
-
-            {
-                role7 = new RankRole();
-                role7.accountID = 1561;
-                role7.roleName = "见真章傻了";
-                role7.heroID = 300000;
-                role7.score = 1987;
-                role7.level = 56;
-            };
-            rankRole.Add(role7);
-
-            RankRole role8;
-
-            {
-                role8 = new RankRole();
-                role8.accountID = 1562;
-                role8.roleName = "fly*Sky";
-                role8.heroID = 300000;
-                role8.score = 1985;
-                role8.level = 54;
-            };
-            rankRole.Add(role8);
-
-            RankRole role9;
-
-            {
-                role9 = new RankRole();
-                role9.accountID = 1563;
-                role9.roleName = "loseTree";
-                role9.heroID = 300002;
-                role9.score = 1981;
-                role9.level = 54;
-            };
-            rankRole.Add(role9);
-
-            RankRole role10;
-
-            {
-                role10 = new RankRole();
-                role10.accountID = 1557;
-                role10.roleName = "云中客";
-                role10.heroID = 300002;
-                role10.score = 1971;
-                role10.level = 55;
-            };
-            rankRole.Add(role10);
-
-            RankRole role11;
-
-            {
-                role11 = new RankRole();
-                role11.accountID = 1564;
-                role11.roleName = "龙飞公主";
-                role11.heroID = 300001;
-                role11.score = 1964;
-                role11.level = 52;
-            };
-            rankRole.Add(role11);
-            RankRole role12;
-
-            {
-                role12 = new RankRole();
-                role12.accountID = 1565;
-                role12.roleName = "风在吼风格者";
-                role12.heroID = 300000;
-                role12.score = 1943;
-                role12.level = 51;
-            };
-            rankRole.Add(role12);
-            RankRole role13;
-
-            {
-                role13 = new RankRole();
-                role13.accountID = 1566;
-                role13.roleName = "不同";
-                role13.heroID = 300000;
-                role13.score = 1940;
-                role13.level = 50;
-            };
-            rankRole.Add(role13);
-            RankRole role14;
-
-            {
-                role14 = new RankRole();
-                role14.accountID = 1566;
-                role14.roleName = "夜行者";
-                role14.heroID = 300000;
-                role14.score = 1926;
-                role14.level = 47;
-            };
-            rankRole.Add(role14);
-            RankRole role15;
-
-            {
-                role15 = new RankRole();
-                role15.accountID = 1567;
-                role15.roleName = "木王李";
-                role15.heroID = 300002;
-                role15.score = 1910;
-                role15.level = 44;
-            };
-            rankRole.Add(role15);
-
-
+                rankRole.Add(new RankRole { roleName = rank.mAccountNickName, heroID = rank.mHeroProtoID, score = (int)rank.mHeroScore, level = rank.mHeroLevel });
+            }
             return rankRole;
-
         }
 
 

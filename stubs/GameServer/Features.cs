@@ -134,10 +134,16 @@ namespace GameServer
                     BuyPvpTimes(s, acc);
                     break;
                 case MsgSeekEnemyRequest _:
-                    s.Send(new MsgRTPVPCreateGameRoomNotice { mResult = MsgRTPVPCreateGameRoomNotice.EResult.Failed });
+                    SeekEnemy(s, acc);
                     break;
                 case MsgCancelEnemyRequest _:
-                    s.Send(new MsgCancelEnemyResponse { mResult = MsgCancelEnemyResponse.EResult.OK });
+                    CancelSeek(s);
+                    break;
+                case MsgEnterRTPVPGameRoomRequest m:
+                    EnterRoom(s, acc, m);
+                    break;
+                case MsgClientGetReadyRequest _:
+                    GetReady(s, acc);
                     break;
                 default:
                     return false;

@@ -69,6 +69,7 @@ namespace GameServer
 
         public void Leave(Session s)
         {
+            LeavePvp(s);
             if (s.Account != null && s.Account.Online == s)
             {
                 s.Account.Online = null;

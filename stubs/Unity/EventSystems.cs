@@ -33,11 +33,12 @@ namespace UnityEngine.EventSystems
 
         protected virtual void OnEnable() { current = this; }
 
-        // What lies under the pointer, nearest first: the console player's pointer target.
+        // The UI under the pointer, nearest first: the console player's pointer target; a 3D
+        // object (one with a collider) is not UI.
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            foreach (GameObject go in Input.under) if (go != null && go.activeInHierarchy) raycastResults.Add(new RaycastResult { gameObject = go });
+            foreach (GameObject go in Input.under) if (go != null && go.activeInHierarchy && go.Existing(typeof(Collider)) == null) raycastResults.Add(new RaycastResult { gameObject = go });
         }
     }
 }

@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace CardGame.Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// The Bar's PvP building and its camera state, and the PvP screen: its tabs, four pages
+        /// (index, match, ladder, rank) with their buttons, the opponent slots, the ladder roles
+        /// (the enemy's portrait rolls while searching) and the rank row prefab.
+        /// </summary>
+        static partial void WirePvp(MenuMgr menu)
+        {
+            BarUI.Bar bar = menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>();
+            Prefab("PVPBuilding", bar.wholeMap.transform).AddComponent<BarUI.ClickPVP>().gameObject.AddComponent<BoxCollider>();
+            bar.selfCamera.GetComponent<Animator>().AddBehaviour<BarUI.BarPVPStateListener>("PVP", "ToPVP");
+
+            UIPVP pvp = menu.systemUIs[(int)UIID.PVP].GetComponent<UIPVP>();
+            Items(pvp, "tabBtns", 2);
+            pvp.tabBtns[0].onClick.AddListener(pvp.ClickBattleTab);
+            pvp.tabBtns[1].onClick.AddListener(pvp.ClickRankTab);
+            Items(pvp, "mPages", 4);
+            Transform index = pvp.mPages[0].transform, match = pvp.mPages[1].transform, ladder = pvp.mPages[2].transform, rank = pvp.mPages[3].transform;
+            Tap(pvp, "BtnBack", pvp.ClickBack);
+            Tap(pvp, "BtnAddCoin", pvp.ClickAddCoin);
+            Tap(pvp, "BtnAddDiamond", pvp.ClickAddDiamond);
+            Tap(index, "BtnMatch", pvp.ClickMatch);
+            Tap(index, "BtnLadder", pvp.ClickLadder);
+
+            Items(pvp, "roles", 5);
+            for (int i = 0; i < pvp.roles.Length; i++)
+            {
+                int slot = i;
+                pvp.roles[i].transform.SetParent(match);
+                pvp.roles[i].GetComponent<Button>().onClick.AddListener(() => pvp.ClickMatchChallenge(slot));
+            }
+            Under(match, pvp.matchRestCnt, pvp.addMatchTimesBtn, pvp.button_MatchFresh, pvp.matchTitle, pvp.challengeTitle, pvp.dailyChallengeTip);
+            pvp.addMatchTimesBtn.onClick.AddListener(pvp.ClickAddMatchTimes);
+            pvp.button_MatchFresh.onClick.AddListener(pvp.ClickFreshMatchEnemy);
+            Tap(match, "BtnBackToIndex", pvp.ClickBackToIndex);
+
+            Under(ladder, pvp.ladderRolesRoot, pvp.button_LadderSearch.transform, pvp.button_LadderQuitSearch.transform, pvp.ladderChallengeTitle);
+            pvp.button_LadderSearch.GetComponent<Button>().onClick.AddListener(pvp.ClickSearchLadderBattle);
+            pvp.button_LadderQuitSearch.GetComponent<Button>().onClick.AddListener(pvp.ClickQuitSearchLadder);
+            Tap(ladder, "BtnBackToIndex", pvp.ClickBackToIndex);
+            for (int i = 0; i <= 2; i += 2)
+            {
+                GameObject role = pvp.ladderRolesRoot.GetChild(i).GetChild(2).parent.gameObject;
+                role.AddComponent<RoleInfo>();
+                if (i == 2)
+                {
+                    role.AddComponent<ImageRoll>();
+                }
+            }
+
+            Items(pvp, "rankTabBtns", 2);
+            pvp.rankTabBtns[0].onClick.AddListener(pvp.ClickRankLadder);
+            pvp.rankTabBtns[1].onClick.AddListener(pvp.ClickRankLevel);
+            Items(pvp, "svRankLabels", 4);
+            Under(rank, pvp.rankTabBtns[0], pvp.rankTabBtns[1], pvp.myRankLabel, pvp.myRankV, pvp.rankUpdateTip, pvp.rankTitle, pvp.rankItemContentor, pvp.pageProgress);
+            Under(rank, pvp.svRankLabels);
+            pvp.pageProgress.GetChild(4);
+            Object.Destroy(pvp.rankItem);
+            pvp.rankItem = Resources.Load<GameObject>("RankItem");
+        }
+
+        static void Under(Transform page, params Component[] parts)
+        {
+            foreach (Component part in parts)
+            {
+                part.transform.SetParent(page);
+            }
+        }
+    }
+}
