@@ -2,6 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Game{
 	public class GameRobotCenter{
@@ -62,9 +63,8 @@ namespace Game{
 					int cryNums = GameRobot.mInstance.EnemyCryNums;
 					for (int j = 0; j < Plancard.Count; j++) {
 						cryNums -= Plancard [j].card.mExpendmagic;
-						// Only the first carried skill is read, so every planned card must have at
-						// least one skill or this indexing throws.
-						foreach (int skillID in Plancard[j].card.carrySkills[0].mEffectId) {
+						// Only the first carried skill is read; a card without skills refunds nothing.
+						foreach (int skillID in Plancard[j].card.carrySkills.Take(1).SelectMany(s => s.mEffectId)) {
 							SkillAndBuffEffect skilleffect = robotdate.gameDate.SabEffect (skillID);
 							if (skilleffect.mSkillEffect == ESkillEffect.E_Spy) {
 								// isClient marks that a planned card's E_Spy refund was already

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's UnityEngine.Physics raycasts and Camera: nothing is rendered, so
 // a ray hits what the console player's pointer is over (the object or an ancestor carrying a
-// Collider on a layer of the mask). Cameras keep their values; screen and world points are the same.
+// Collider on a layer of the mask), else a box collider behind the pointer (its box, seen along z,
+// holds the pointer's point). Cameras keep their values; screen and world points are the same.
 namespace UnityEngine
 {
     public enum DepthTextureMode { None = 0, Depth = 1 }
@@ -35,6 +36,15 @@ namespace UnityEngine
                     hitInfo = new RaycastHit { collider = c, point = t.position };
                     return true;
                 }
+            if (Input.under.Count == 0) return false;
+            Vector3 p = Input.mousePosition;
+            foreach (BoxCollider b in Engine.FindAll<BoxCollider>(false))
+            {
+                Vector3 c = b.transform.position, scale = b.transform.lossyScale, size = new Vector3(b.size.x * scale.x, b.size.y * scale.y, 0f);
+                if (!b.enabled || (layerMask & (1 << b.gameObject.layer)) == 0 || Mathf.Abs(p.x - c.x) > size.x / 2 || Mathf.Abs(p.y - c.y) > size.y / 2) continue;
+                hitInfo = new RaycastHit { collider = b, point = p };
+                return true;
+            }
             return false;
         }
     }

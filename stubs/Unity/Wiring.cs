@@ -16,10 +16,11 @@ namespace UnityEngine
 
         internal static bool IsEngine(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
 
-        internal static bool Serialized(FieldInfo f)
+        // Hidden fields are serialized too (Instantiate copies them) but are not filled.
+        internal static bool Serialized(FieldInfo f, bool shown = true)
         {
-            if (f.IsInitOnly || f.IsNotSerialized) return false;
-            return f.IsPublic ? !f.IsDefined(typeof(HideInInspector)) : f.IsDefined(typeof(SerializeField));
+            if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            return f.IsPublic ? !shown || !f.IsDefined(typeof(HideInInspector)) : f.IsDefined(typeof(SerializeField));
         }
 
         // The game's own fields, base classes included (the engine's own types fill nothing).
@@ -106,7 +107,7 @@ namespace UnityEngine
             for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Transform) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Declared))
                 {
-                    if (!Fields.IsEngine(t) && !Fields.Serialized(f)) continue;
+                    if (!Fields.IsEngine(t) && !Fields.Serialized(f, false)) continue;
                     object v;
                     if (Value(f.GetValue(src), map, out v)) f.SetValue(dst, v);
                 }

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's Animator, its state info and StateMachineBehaviour: the
-// parameters and the state last played are kept; nothing moves.
+// parameters and the state last played are kept; nothing moves. A played state raises its clip's
+// animation events (Events: state name -> method and seconds, the clips' data set by the start) on
+// the animator's object.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +12,18 @@ namespace UnityEngine
 
         string mState;
 
-        public void Play(string stateName) { mState = stateName; }
+        public static readonly Dictionary<string, KeyValuePair<string, float>[]> Events = new Dictionary<string, KeyValuePair<string, float>[]>();
+
+        public void Play(string stateName)
+        {
+            mState = stateName;
+            KeyValuePair<string, float>[] events;
+            if (!Events.TryGetValue(stateName, out events)) return;
+            foreach (KeyValuePair<string, float> e in events)
+                foreach (Component c in go.components)
+                    if (c is MonoBehaviour && Engine.Method(c.GetType(), e.Key, 0) != null)
+                        Engine.invokes.Add(new MonoBehaviour.Invocation { owner = (MonoBehaviour)c, method = e.Key, due = Time.time + e.Value, rate = -1f });
+        }
         public void SetTrigger(string name) { mBools[name] = true; }
         public void ResetTrigger(string name) { mBools[name] = false; }
 
