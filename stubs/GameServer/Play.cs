@@ -114,7 +114,7 @@ namespace GameServer
                 int reward = stage.Int(hard ? 18 : 12);
                 if (reward != 0)
                 {
-                    Grant(acc, (EShopItemType)stage.Int(hard ? 19 : 13), reward, 1, got);
+                    Grant(acc, ShopType(stage.Int(hard ? 19 : 13)), reward, 1, got);
                 }
                 r.mDropItems.AddRange(got.Select(g => new DropItems { mID = acc.Items.Keys.Max(), mProtoID = g.mItemProtoID, mDropType = DropType(g.mItemType) }));
                 Grant(acc, EShopItemType.Money, 0, stage.Int(hard ? 29 : 20));
@@ -132,6 +132,22 @@ namespace GameServer
 
         // Stage ids above this are gold-mine stages (the client's UIReward.goldenCount).
         const int UIRewardGoldenCount = 50;
+
+        // A stage's reward type is an EDropType (the stage tip reads it so).
+        static EShopItemType ShopType(int dropType)
+        {
+            switch ((EDropType)dropType)
+            {
+                case EDropType.Elite:
+                    return EShopItemType.Elite;
+                case EDropType.Potion:
+                    return EShopItemType.Drug;
+                case EDropType.Material:
+                    return EShopItemType.Material;
+                default:
+                    return EShopItemType.Card;
+            }
+        }
 
         static EDropType DropType(EShopItemType type)
         {
@@ -162,7 +178,7 @@ namespace GameServer
                 && (stage.Int(12) == m.mItemProtoID || stage.Int(18) == m.mItemProtoID))
             {
                 List<ShopItem> got = new List<ShopItem>();
-                Grant(acc, (EShopItemType)stage.Int(stage.Int(12) == m.mItemProtoID ? 13 : 19), m.mItemProtoID, 1, got);
+                Grant(acc, ShopType(stage.Int(stage.Int(12) == m.mItemProtoID ? 13 : 19)), m.mItemProtoID, 1, got);
                 r.mResult = MsgDrawCardsResponse.EResult.OK;
                 r.mDropItem = new DropItems { mID = acc.Items.Keys.Max(), mProtoID = m.mItemProtoID, mDropType = DropType(got[0].mItemType) };
             }

@@ -1,0 +1,47 @@
+using Game;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace CardGame.Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// A chapter map: its ten stage icons (chapter 1's first is the tutorial stage) and the gold
+        /// mine as the last icon, each tapped through ClickStage, the lines between them, the
+        /// chapter buttons and the stage and mine tips with the reward card prefabs.
+        /// </summary>
+        static partial void WireChapter()
+        {
+            int chapter = GSceneMgr.instance.GetCurSceneID() - GSceneID.Chapter1 + 1;
+            Add<EventSystem>("EventSystem");
+            GameObject go = Prefab("UIChapter");
+            go.SetActive(false);
+            UIChapter ui = go.AddComponent<UIChapter>();
+            ui.mCurChapterID = chapter;
+            for (int j = 0; j <= 10; j++)
+            {
+                GameObject icon = Prefab("Stage" + j, ui.mLock);
+                icon.AddComponent<Image>();
+                icon.AddComponent<BoxCollider>();
+                icon.AddComponent<WorldMapUI.ClickStage>().mID = j == 10 ? OnlineReward.goldenCount + chapter : j == 0 && chapter == 1 ? 0 : (chapter - 1) * 10 + j + 1;
+                Prefab("Number", icon.transform).AddComponent<Text>();
+                if (j < 10)
+                {
+                    Prefab("Line" + j, ui.mLine_Lock);
+                    Prefab("Line" + j, ui.mLine_UnLock);
+                }
+            }
+            ui.mButton_ChangeChapter = new[] { Prefab("BtnLastChapter", go.transform), Prefab("BtnNextChapter", go.transform) };
+            Button(Prefab("BtnBack", go.transform), ui.ClickBack);
+            StageTipItems tip = ui.mStageTip;
+            tip.SoldierCardPrefab = CardPrefab<GameCardSoldier>(EGameObjType.Soldier);
+            tip.NeutralCard = CardPrefab<GameCardNeutra>(EGameObjType.Neutra);
+            tip.DrugCardPrefab = CardPrefab<GameCardDrug>(EGameObjType.Potion);
+            tip.MaterialCard = CardPrefab<GameCardMaterial>(EGameObjType.Material);
+            Button(Prefab("BtnClose", tip.transform), tip.ClickBack);
+            go.SetActive(true);
+        }
+    }
+}
