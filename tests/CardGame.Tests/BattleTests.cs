@@ -1,0 +1,136 @@
+using ClientNetMsg;
+using Game;
+using UnityEngine;
+using Xunit;
+
+namespace CardGame.Tests
+{
+    public class BattleTests : System.IDisposable
+    {
+        // Game statics as a fresh process has them: no heroes, stages or chapters of an earlier account.
+        public void Dispose()
+        {
+            HeroMgr.GetInstance().Init();
+            StageMgr.GetInstance().allStageInfo.Clear();
+            System.Array.Clear(StageMgr.GetInstance().GetChaptersIsActive());
+        }
+
+        // A new guest account with hero 300000 on the chapter 1 map.
+        void ChapterMap()
+        {
+            Dispose();
+            Play.Boot();
+            PlayerMgr.GetInstance().mConnected = false;
+            WaitFor(() => PlayerMgr.GetInstance().mConnected);
+            Play.Do("wait 1");
+            UILogIn.Instance.ClickGuestLogin();
+            Play.Do("wait 3");
+            ServerDataHandler.instance.SendMsg(new MsgSetNickNameAndFirstHeroRequest { mNickName = "T" + System.Environment.TickCount % 1000000, mHeroID = HeroMgr.GetInstance().GetDynamicIDByStaticID(300000) });
+            Play.Do("wait 2");
+            GSceneMgr.instance.GoToNextScene("Chapter1");
+            Play.Do("wait 4");
+        }
+
+        static GamePlayer Local { get { return GameLogic.mInstance.localPlayerinfo; } }
+
+        static bool LocalTurn()
+        {
+            return GS_Game.mInstance.stages.mCurStage == EGameStage.PlaceCard && GameLogic.mInstance.netInterface.mCurTurnAccountID == Local.mAccountID
+                && StagePlaceCard.mInstance.endButton.GetComponent<UnityEngine.UI.Button>().interactable;
+        }
+
+        static void WaitFor(System.Func<bool> done)
+        {
+            for (int i = 0; i < 120 && !done(); i++)
+            {
+                Play.Do("wait 0.5");
+            }
+            Assert.True(done());
+        }
+
+        // Wins stage 0 (the enemy hero dies), takes the free prize and goes back to the map.
+        static string WinTutorial()
+        {
+            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
+            BtnMgr.mInstance.Win();
+            string win = Play.Do("wait 6\nshow\nclick cardpos/CardMaterial(Clone)\nwait 2");
+            Play.Do("click SureBtn\nwait 6");
+            return win;
+        }
+
+        [Fact]
+        public void ChapterStageEntersBattleWithHandsDealtAndCrystalsShown()
+        {
+            ChapterMap();
+            string tip = Play.Do("click Stage0\nwait 1\nshow");
+            Assert.Contains("mStageTip/title: Stage 0:Training ground", tip);
+            Assert.Contains("mStageTip/num_Normal: 100", tip);
+            string battle = Play.Do("click button_Normal\nwait 12\nshow");
+            Assert.Equal(GSceneID.Game, GSceneMgr.instance.GetCurSceneID());
+            Assert.Equal(EGameType.GameType_Pve, GameLogic.mInstance.gametype);
+            Assert.Equal(5, Local.HandCard.Count);
+            Assert.Contains("localPlayer/costBg/mCostText: 1", battle);
+            Assert.Contains("tap: Desk Slot0", battle);
+        }
+
+        [Fact]
+        public void WinShowsPrizesAndDropsReachTheAccountThenTurnsAreFoughtOnTheNextStage()
+        {
+            ChapterMap();
+            string win = WinTutorial();
+            Assert.Contains("pveWinLayer", win);
+            Assert.Contains("cardpos/CardMaterial(Clone)", win);
+            Assert.Equal(GlobalDefine.EStageState.Pass, StageMgr.GetInstance().allStageInfo[0]);
+            Assert.Equal(100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
+            Assert.Equal(GSceneID.Chapter1, GSceneMgr.instance.GetCurSceneID());
+
+            // Stage 1: the crystal cap grows by one a turn; a card is paid from the crystals and a
+            // dearer one can't be placed; the robot answers and the cards fight.
+            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 10");
+            WaitFor(LocalTurn);
+            int crystals = Local.crystalNum;
+            GameObject dear = Local.HandCard.Find(c => c.GetComponent<GameCardBase>().mExpendmagic > crystals);
+            int hand = Local.HandCard.Count;
+            dear.name = "Dear";
+            Play.Do("drag Dear Slot0\nwait 2");
+            Assert.Equal(hand, Local.HandCard.Count);
+            GameObject cheap = Local.HandCard.Find(c => c.GetComponent<GameCardBase>().mExpendmagic <= crystals);
+            if (cheap != null)
+            {
+                int cost = cheap.GetComponent<GameCardBase>().mExpendmagic;
+                cheap.name = "Cheap";
+                Play.Do("drag Cheap Slot1\nwait 3");
+                Assert.Equal(crystals - cost, Local.crystalNum);
+                Assert.Contains(cheap, Local.DeskCard);
+            }
+            PlayerInfo[] players = GameLogic.mInstance.netInterface.playerInfoList;
+            int hp = players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp;
+            for (int turn = 0; turn < 3; turn++)
+            {
+                Play.Do("click endButton\nwait 2");
+                WaitFor(LocalTurn);
+                Assert.Equal(System.Math.Min(crystals + turn + 1, 5), Local.crystalNum);
+            }
+            Assert.True(players[1].mDeskCards.Count > 1);
+            Assert.True(players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp < hp);
+        }
+
+        [Fact]
+        public void BattleMenuTogglesSoundAndSurrenderLosesBackToTheMap()
+        {
+            ChapterMap();
+            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
+            string menu = Play.Do("click MenuBtn\nwait 1\nshow");
+            Assert.Contains("BtnSurrender", menu);
+            bool sound = CryptoPrefs.GetBool("MusicEffectIsOn", false);
+            Play.Do("click " + (sound ? "GameAudioOn" : "GameAudioOff") + "\nwait 1");
+            Assert.Equal(!sound, CryptoPrefs.GetBool("MusicEffectIsOn", false));
+            string lost = Play.Do("click BtnSurrender\nwait 4\nshow");
+            Assert.True(GS_Result.mInstance.pveFailLayer.gameObject.activeSelf);
+            Assert.Contains(" BtnBack", lost);
+            Assert.Equal(GlobalDefine.EStageState.UnLock, StageMgr.GetInstance().allStageInfo[0]);
+            Play.Do("click pveFailLayer/BtnBack\nwait 6");
+            Assert.Equal(GSceneID.Chapter1, GSceneMgr.instance.GetCurSceneID());
+        }
+    }
+}
