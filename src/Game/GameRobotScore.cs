@@ -68,7 +68,7 @@ namespace Game{
 
 			//玩家随员
 			dv = PlayerfollowDieMax - PlayerfollowDieMin;
-			dv = PlayerFollowHpMax - dv*(Player_HeroHp/Player_HeroInitHp);
+			dv = PlayerfollowDieMax - dv*(Player_HeroHp/Player_HeroInitHp);
 			ScoreList.Add (dv);
 
 			//玩家场上卡牌数
