@@ -1,4 +1,3 @@
-using ClientNetMsg;
 using Game;
 using UnityEngine;
 using Xunit;
@@ -15,7 +14,7 @@ namespace CardGame.Tests
             System.Array.Clear(StageMgr.GetInstance().GetChaptersIsActive());
         }
 
-        // A new guest account with hero 300000 on the chapter 1 map.
+        // A new guest account with the first hero (300000) on the chapter 1 map.
         void ChapterMap()
         {
             Dispose();
@@ -23,10 +22,8 @@ namespace CardGame.Tests
             PlayerMgr.GetInstance().mConnected = false;
             WaitFor(() => PlayerMgr.GetInstance().mConnected);
             Play.Do("wait 1");
-            UILogIn.Instance.ClickGuestLogin();
-            Play.Do("wait 3");
-            ServerDataHandler.instance.SendMsg(new MsgSetNickNameAndFirstHeroRequest { mNickName = "T" + System.Environment.TickCount % 1000000, mHeroID = HeroMgr.GetInstance().GetDynamicIDByStaticID(300000) });
-            Play.Do("wait 2");
+            Play.Do("click BtnGuest\nwait 4\nclick heroIcon\nwait 1\nclick BtnConfirm\nwait 1\nclick BtnRandomName\nwait 2\nclick window_ChooseName/BtnConfirm\nwait 4");
+            // The hub flies to the chapter (Bar.GuideChapterOver).
             GSceneMgr.instance.GoToNextScene("Chapter1");
             Play.Do("wait 4");
         }
