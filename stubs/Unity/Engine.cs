@@ -70,6 +70,7 @@ namespace UnityEngine
             Coroutine.Resume(true);
             Each("Update");
             MonoBehaviour.RunInvokes();
+            Animator.EnterPending();
             Coroutine.Resume(false);
             Each("LateUpdate");
             DestroyDue();

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Animator, its state info and StateMachineBehaviour: the
 // parameters and the state last played are kept; nothing moves. The controller a scene held is given
-// by AddBehaviour: a trigger enters its state at once and raises the behaviours on it.
+// by AddBehaviour: a trigger (or Play) enters its state on the next frame, the last one asked winning,
+// and raises the behaviours on it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,7 +13,9 @@ namespace UnityEngine
         readonly Dictionary<string, string> mTransitions = new Dictionary<string, string>();
         readonly Dictionary<string, List<StateMachineBehaviour>> mBehaviours = new Dictionary<string, List<StateMachineBehaviour>>();
 
-        string mState;
+        static readonly List<Animator> pending = new List<Animator>();
+
+        string mState, mNext;
 
         // A behaviour on a state that the trigger leads to; made as the engine makes it (OnEnable).
         public T AddBehaviour<T>(string state, string trigger) where T : StateMachineBehaviour, new()
@@ -31,13 +34,28 @@ namespace UnityEngine
             foreach (List<StateMachineBehaviour> list in mBehaviours.Values) foreach (StateMachineBehaviour b in list) b.destroyed = true;
         }
 
-        public void Play(string stateName) { Enter(stateName); }
+        public void Play(string stateName) { Next(stateName); }
 
         public void SetTrigger(string name)
         {
             string state;
-            if (enabled && mTransitions.TryGetValue(name, out state)) Enter(state);
+            if (enabled && mTransitions.TryGetValue(name, out state)) Next(state);
             else mBools[name] = true;
+        }
+
+        void Next(string state)
+        {
+            mNext = state;
+            if (!pending.Contains(this)) pending.Add(this);
+        }
+
+        internal static void EnterPending()
+        {
+            foreach (Animator a in pending.ToArray())
+            {
+                pending.Remove(a);
+                if (!a.destroyed) a.Enter(a.mNext);
+            }
         }
 
         void Enter(string state)
