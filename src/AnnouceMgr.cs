@@ -28,7 +28,7 @@ public class AnnouceMgr
 
     /// <summary>
     /// Every notice is kept. A NoLoginNotice also switches the login screen to its notice view at
-    /// once, but only while no sub-system is open.
+    /// once, while the login screen is open.
     /// </summary>
     public void AddOpenAnnouce(ClientNetMsg.MsgAnnouncementNotice msg)
     {
@@ -36,7 +36,7 @@ public class AnnouceMgr
 
         if (msg.mType == ClientNetMsg.MsgAnnouncementNotice.EType.NoLoginNotice)
         {
-            if (MenuMgr.instance.GetCurSubSysID() == UIID.EMPTY)
+            if (MenuMgr.instance.GetCurSubSysID() == UIID.LOGIN)
             {
                 DevelopEngine.MonoSingleton<UILogIn>.Instance.InitNoticeInfo(msg);
                 DevelopEngine.MonoSingleton<UILogIn>.Instance.SwitchLoginState(LoginState.Notice);

@@ -69,7 +69,6 @@ public class NetMgr : MonoBehaviour, IClientPeerDelegate
                 // Update and with the receive thread.
                 ThreadPool.QueueUserWorkItem(obj =>
                 {
-                    mPeer.Close();
                     // The redirect target is rebuilt as "ip:port", the only form
                     // ClientPeer.Connect(string) splits.
                     Connect(redirect.mIP + ":" + redirect.mPort, "Connector" );
@@ -139,8 +138,10 @@ public class NetMgr : MonoBehaviour, IClientPeerDelegate
 
         if (mPeer != null)
         {
-            mPeer.Close();
+            // Cleared before the close, so closing on purpose is not reported as a drop.
+            ClientPeer old = mPeer;
             mPeer = null;
+            old.Close();
         }
 
         mPeer = new ClientPeer(this);
@@ -221,10 +222,12 @@ public class NetMgr : MonoBehaviour, IClientPeerDelegate
 
     public void OnDisconnected(ClientPeer peer)
     {
-        // Called from network threads, so this only logs and fires an event rather than touching
-        // Unity objects.
+        // Called from network threads: a drop of the current peer is handed to the main thread.
         Console.WriteLine("Disconnected");
-        EventMgr.FireEvent("GameDisconnect", null);
+        if (peer == mPeer)
+        {
+            EventMgr.AddActionToMainThread(() => EventMgr.FireEvent("GameDisconnect", null));
+        }
     }
 
     public void OnErrorInfo(string error, ClientPeer peer)

@@ -663,8 +663,8 @@ public class ServerDataHandler : MonoBehaviour
     }
     
     /// <summary>
-    /// sfid stays -1 when the id field is empty. Any other text must parse as a 64-bit integer, or
-    /// Int64.Parse throws and nothing is sent.
+    /// sfid stays -1 when the id field is empty. A final check character X is sent as 0, as
+    /// UILogIn.CheckIDCard18 reads it.
     /// </summary>
     private void RegisterRequest(int checkCode)
     {
@@ -672,7 +672,7 @@ public class ServerDataHandler : MonoBehaviour
         long sfid=-1;
         if (UILogIn.Instance.id_r != String.Empty)
         {
-            sfid = Int64.Parse(UILogIn.Instance.id_r);
+            sfid = Int64.Parse(UILogIn.Instance.id_r.Replace('x', '0').Replace('X', '0'));
         }
         msg.FillWith(UILogIn.Instance.name_r, UILogIn.Instance.passwd_r, GlobalDefine.EAccountSrcType.Local, checkCode, String.Empty, sfid);
         msg.mNetMsgProtoVer = 5;

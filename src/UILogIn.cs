@@ -234,7 +234,8 @@ public class UILogIn : MonoSingleton<UILogIn>, IUIBase {
             break;
       }
 
-      // Subscribes the channel-login callback each time any panel is opened.
+      // Subscribes the channel-login callback once, whichever panel opens.
+      SdkDelegateMgr.mInstance.LoginSuccessDelegateHandler -= this.LoginAccountFromChannel;
       SdkDelegateMgr.mInstance.LoginSuccessDelegateHandler += this.LoginAccountFromChannel;
    }
 
@@ -522,6 +523,7 @@ public class UILogIn : MonoSingleton<UILogIn>, IUIBase {
    }
 
    private void InitServerListUI(RectTransform panel, List<ServerInfo> serverInfos) {
+      UIUtil.ClearAllChildren(panel);
       for (int i = 0; i < serverInfos.Count; i++) {
          GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.scene_ServerList.serverObjPrefab);
          gameObject.transform.SetParent(panel);
@@ -797,7 +799,7 @@ public class UILogIn : MonoSingleton<UILogIn>, IUIBase {
    }
 
    /// <summary>
-   /// Fills the login form with the old password entered on the reset form, not the new one.
+   /// Fills the login form with the new password entered on the reset form.
    /// </summary>
    public void SwitchToAccountLoginFromReset() {
       this.QuitCurState();
@@ -807,7 +809,7 @@ public class UILogIn : MonoSingleton<UILogIn>, IUIBase {
       this.scene_ChangePassword.passwordConfirm.text = string.Empty;
       this.SwitchLoginState(LoginState.AccountMange);
       this.scene_AccountMange.account.text = this.name_reset;
-      this.scene_AccountMange.password.text = this.passwd_reset;
+      this.scene_AccountMange.password.text = this.newpasswd_reset;
    }
 
    /// <summary>

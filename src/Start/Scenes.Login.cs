@@ -67,9 +67,25 @@ namespace CardGame.Start
             Tap(create.window_ChooseName.transform, "BtnRandomName", create.ClickRandomName);
             Tap(create.window_ChooseName.transform, "BtnConfirm", create.ClickNameConfirm);
 
-            // The Bar camera's controller: login ends by entering its Normal state.
-            menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>().selfCamera.GetComponent<Animator>().AddBehaviour<BarUI.BarNormalStateListener>("Normal", "ToNormal");
+            // The Bar camera and its controller: login ends by entering its Normal state, whose
+            // clip from Login tells the camera's FirstGoToMap that the map is reached.
+            GameObject camera = menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>().selfCamera;
+            camera.GetComponent<Animator>().AddBehaviour<BarUI.BarNormalStateListener>("Normal", "ToNormal");
+            camera.GetComponent<Animator>().AddEvent("Login", "Normal", "GoToMap");
+            camera.AddComponent<FirstGoToMap>();
+            Prefab("FreshEmailandTaskTip", menu.systemUIs[(int)UIID.BAR].transform).AddComponent<FreshEmailandTaskTip>();
+
+            // The disconnect tip's button (the tip lives on from the Start scene).
+            Game.GameTip tip = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();
+            if (tip != wiredTip)
+            {
+                tip.mButton_Confirm.GetComponent<Button>().onClick.AddListener(tip.BtnCallBack);
+                wiredTip = tip;
+                tip.gameObject.SetActive(false);
+            }
         }
+
+        static Game.GameTip wiredTip;
 
         static Button Tap(Component panel, string name, UnityAction click)
         {

@@ -76,6 +76,18 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// The notice a connection gets before anyone logs in on it.
+        /// </summary>
+        public void Greet(Session s, int port)
+        {
+            MsgAnnouncementNotice n = new MsgAnnouncementNotice();
+            n.mType = MsgAnnouncementNotice.EType.NoLoginNotice;
+            n.mTitle = "Notice";
+            n.mContent = "Welcome! This server (port " + port + ") is open.";
+            s.Send(n);
+        }
+
         void CheckCode(Session s, MsgCheckcodeRequest m)
         {
             int code = mRandom.Next(100000, 1000000);

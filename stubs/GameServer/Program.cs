@@ -110,6 +110,7 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
                 client.NoDelay = true;
                 Session session = new Session(client, game);
                 Console.WriteLine(session.Name + " connected to port " + ((IPEndPoint)listener.LocalEndpoint).Port);
+                game.Greet(session, ((IPEndPoint)listener.LocalEndpoint).Port);
                 Start(session.Run);
             }
         }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Animator, its state info and StateMachineBehaviour: the
 // parameters and the state last played are kept; nothing moves. The controller a scene held is given
 // by AddBehaviour: a trigger (or Play) enters its state on the next frame, the last one asked winning,
-// and raises the behaviours on it.
+// and raises the behaviours on it; AddEvent names a clip event sent to the animator's object when
+// one state leads to another.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,6 +14,7 @@ namespace UnityEngine
         readonly Dictionary<string, string> mTransitions = new Dictionary<string, string>();
         readonly Dictionary<string, List<StateMachineBehaviour>> mBehaviours = new Dictionary<string, List<StateMachineBehaviour>>();
 
+        readonly Dictionary<string, string> mEvents = new Dictionary<string, string>();
         static readonly List<Animator> pending = new List<Animator>();
 
         string mState, mNext;
@@ -28,6 +30,8 @@ namespace UnityEngine
             mBehaviours[state].Add(b);
             return b;
         }
+
+        public void AddEvent(string from, string to, string method) { mEvents[from + ">" + to] = method; }
 
         internal void Gone()
         {
@@ -62,6 +66,8 @@ namespace UnityEngine
         {
             List<StateMachineBehaviour> list;
             if (mState != null && mBehaviours.TryGetValue(mState, out list)) foreach (StateMachineBehaviour b in list.ToArray()) b.OnStateExit(this, new AnimatorStateInfo(), 0);
+            string method;
+            if (mEvents.TryGetValue(mState + ">" + state, out method)) gameObject.SendMessage(method, null);
             mState = state;
             if (mBehaviours.TryGetValue(state, out list)) foreach (StateMachineBehaviour b in list.ToArray()) b.OnStateEnter(this, new AnimatorStateInfo(), 0);
         }
