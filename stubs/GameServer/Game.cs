@@ -28,6 +28,8 @@ namespace GameServer
             switch (msg)
             {
                 case MsgHearBeatPing _:
+                    s.Heartbeats++;
+                    return;
                 case MsgGameServerHeartBeatRequest _:
                     return;
                 case MsgDebugCmd m:
@@ -536,7 +538,7 @@ namespace GameServer
             if (args[0] == "list")
             {
                 return string.Join("\n", mAccounts.Values.Select(a => a.Data.mAccountName + " id " + a.Data.mAccountID + " nick '" + a.Data.mNickName + "' money "
-                    + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online" : "")));
+                    + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online, heartbeats " + a.Online.Heartbeats : "")));
             }
             bool named = args.Length > (args[0] == "money" || args[0] == "dollar" ? 2 : 1);
             Account acc = named ? Find(args[1]) : self;

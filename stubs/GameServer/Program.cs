@@ -67,6 +67,7 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
         }
 
         public static int GamePort, HttpPort;
+        public static Game Game;
 
         /// <summary>
         /// Starts the servers in the background and returns the game state; port 0 takes free
@@ -75,7 +76,7 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
         public static Game Start(int port, int http, string data)
         {
             Tables.Load(data);
-            Game game = new Game();
+            Game game = Game = new Game();
             TcpListener first = Listen(port);
             GamePort = ((IPEndPoint)first.LocalEndpoint).Port;
             TcpListener second = Listen(port == 0 ? 0 : port + 1);

@@ -15,6 +15,7 @@ namespace GameServer
         const int MaxRawLength = DataPackage.DataPackageMaxLength - DataPackage.HeaderLength - 16;
 
         public Account Account;
+        public int Heartbeats;
         public readonly Dictionary<byte, int> CheckCodes = new Dictionary<byte, int>();
         readonly TcpClient mClient;
         readonly NetworkStream mStream;

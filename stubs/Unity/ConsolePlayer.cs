@@ -2,7 +2,7 @@
 // between frames. ConsolePlayer.Run(input) runs the frame loop until "quit", the end of input or
 // Application.Quit; ConsolePlayer.Execute(line) runs one command and returns what it prints.
 // Commands: show | click NAME | type NAME TEXT | drag FROM TO | key NAME | wait SECONDS | quit
-// (NAME: an object name or the end of its path, e.g. Login/Main/BtnGuest).
+// (NAME: an object name or the end of its path, e.g. Login/Main/BtnGuest; NAME#2 the second tappable one).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -138,11 +138,14 @@ namespace UnityEngine
 
         static GameObject Match(string name)
         {
+            int hash = name.LastIndexOf('#'), nth;
+            if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 1;
+            else name = name.Substring(0, hash);
             GameObject any = null;
             foreach (GameObject go in Active())
                 if (go.name == name || Transform.PathEndsWith(go.transform, name))
                 {
-                    if (Tappable(go)) return go;
+                    if (Tappable(go) && --nth == 0) return go;
                     if (any == null) any = go;
                 }
             return any;

@@ -33,6 +33,16 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // The old objects read as destroyed ("== null"), as after a quit, so singletons find the new ones.
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components)
+                {
+                    c.destroyed = true;
+                    if (c is Animator) ((Animator)c).Gone();
+                }
+            }
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
