@@ -28,6 +28,8 @@ namespace GameServer
             switch (msg)
             {
                 case MsgHearBeatPing _:
+                    s.Heartbeats++;
+                    return;
                 case MsgGameServerHeartBeatRequest _:
                     return;
                 case MsgDebugCmd m:
@@ -74,6 +76,18 @@ namespace GameServer
                 s.Account.Online = null;
                 Console.WriteLine(s.Name + " left");
             }
+        }
+
+        /// <summary>
+        /// The notice a connection gets before anyone logs in on it.
+        /// </summary>
+        public void Greet(Session s, int port)
+        {
+            MsgAnnouncementNotice n = new MsgAnnouncementNotice();
+            n.mType = MsgAnnouncementNotice.EType.NoLoginNotice;
+            n.mTitle = "Notice";
+            n.mContent = "Welcome! This server (port " + port + ") is open.";
+            s.Send(n);
         }
 
         void CheckCode(Session s, MsgCheckcodeRequest m)
@@ -524,7 +538,7 @@ namespace GameServer
             if (args[0] == "list")
             {
                 return string.Join("\n", mAccounts.Values.Select(a => a.Data.mAccountName + " id " + a.Data.mAccountID + " nick '" + a.Data.mNickName + "' money "
-                    + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online" : "")));
+                    + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online, heartbeats " + a.Online.Heartbeats : "")));
             }
             bool named = args.Length > (args[0] == "money" || args[0] == "dollar" ? 2 : 1);
             Account acc = named ? Find(args[1]) : self;

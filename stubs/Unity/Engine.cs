@@ -33,10 +33,15 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // The old objects read as destroyed ("== null"), as after a quit, so singletons find the new ones.
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;
-                foreach (Component c in go.components) c.destroyed = true;
+                foreach (Component c in go.components)
+                {
+                    c.destroyed = true;
+                    if (c is Animator) ((Animator)c).Gone();
+                }
             }
             objects.Clear();
             behaviours.Clear();
@@ -75,6 +80,7 @@ namespace UnityEngine
             Coroutine.Resume(true);
             Each("Update");
             MonoBehaviour.RunInvokes();
+            Animator.EnterPending();
             Coroutine.Resume(false);
             Each("LateUpdate");
             DestroyDue();
