@@ -162,7 +162,7 @@ namespace CardGame.Start
         {
             Add<EventSystem>("EventSystem");
             Prefab("MenuSkip").AddComponent<MenuSkip>();
-            Prefab("ShowTip").AddComponent<ShowTip>();
+            Prefab("ShowTip").AddComponent<ShowTip>().mLoadUserInfoBG.SetActive(false);
             Prefab("TaskTipMgr").AddComponent<TaskTipMgr>();
             Prefab("FirstGoToMap").AddComponent<FirstGoToMap>();
             Prefab("UIAnti").AddComponent<UIAnti>();
