@@ -61,9 +61,8 @@ public class UIFollowers : DevelopEngine.MonoSingleton<UIFollowers>,IUIBase
     //生成卡牌，当换英雄时，清除之前英雄当前英雄卡牌，重新生成新的角色的卡牌
     private void CreateFollowers()
     {
-        // Old cards are destroyed only when the hero changed; on a plain reopen the old card
-        // objects stay and new cards are still spawned into the same slots.
-        if (followers.Count != 0 && UIHero.Instance.isChange == true)
+        // Old cards are destroyed before the current hero's cards are spawned into the slots.
+        if (followers.Count != 0)
         {
             foreach (GameObject item in followers.Keys)
             {

@@ -232,9 +232,8 @@ public class UIHero : MonoSingleton<UIHero>, IUIBase
     public void ClickSwitchHero()
     {
         BgmCtrl.instance.effectCtrl.PlayEffect("commonClick");
-        // This compares the chosen dynamic ID against the current hero's proto ID; picking the
-        // hero that is already in use returns before anything is sent.
-        if (curChooseHeroID == HeroMgr.GetInstance().GetCurHero().mProtoID)
+        // Picking the hero that is already in use returns before anything is sent.
+        if (curChooseHeroID == HeroMgr.GetInstance().GetCurHero().mID)
         {
             return;
         }

@@ -192,6 +192,7 @@ namespace UnityEngine
         static void Click(GameObject go)
         {
             Input.Point(go, true);
+            Mouse(go, "OnMouseEnter");
             Mouse(go, "OnMouseDown");
             Engine.Frame();
             Input.Point(go, false);
@@ -204,6 +205,7 @@ namespace UnityEngine
         static void Drag(GameObject from, GameObject to)
         {
             Input.Point(from, true);
+            Mouse(from, "OnMouseEnter");
             Mouse(from, "OnMouseDown");
             Engine.Frame();
             GameObject dragged = Raise<IBeginDragHandler>(from, h => h.OnBeginDrag(Data(from)));

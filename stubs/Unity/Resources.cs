@@ -29,12 +29,14 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         // Without a type the engine gives whatever the file is; for a missing file the folder tells:
-        // Images/ holds textures, audio folders clips, the rest prefabs.
+        // Images/ and Character/ hold textures, audio folders clips, the rest prefabs (a .prefab file
+        // stands for a prefab that is there).
         public static Object Load(string path)
         {
             string p = path.ToLowerInvariant();
-            Type t = p.StartsWith("images/") ? typeof(Texture2D) : p.Contains("audio") || p.Contains("voice") || p.Contains("sound") ? typeof(AudioClip) : typeof(GameObject);
-            return Find(path) != null ? Load(path, typeof(TextAsset)) : Load(path, t);
+            Type t = p.StartsWith("images/") || p.StartsWith("character/") ? typeof(Texture2D) : p.Contains("audio") || p.Contains("voice") || p.Contains("sound") ? typeof(AudioClip) : typeof(GameObject);
+            string file = Find(path);
+            return file != null && !file.EndsWith(".prefab") ? Load(path, typeof(TextAsset)) : Load(path, t);
         }
 
         public static Object Load(string path, Type type)

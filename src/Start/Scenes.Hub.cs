@@ -1,0 +1,113 @@
+using BarUI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace CardGame.Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// The Bar hub as the scene held it: its 3D objects (each with a collider and its click
+        /// script, spread across the view), the bubble and back buttons, the chapter locks and the
+        /// camera's states; then the hero and card screens' lists and buttons.
+        /// </summary>
+        static partial void WireHub(MenuMgr menu)
+        {
+            Bar bar = menu.systemUIs[(int)UIID.BAR].GetComponent<Bar>();
+            Items(bar, "chapterLocks", StageMgr.GetInstance().GetChaptersIsActive().Length);
+            Transform map = bar.wholeMap.transform;
+            Spot<ClickPanda>(map, "Panda", -300);
+            Spot<ClickBooks>(map, "Books", -200);
+            Spot<ClickSkillBook>(map, "SkillBook", -100);
+            Spot<ClickPot>(map, "Pot", 0);
+            Spot<ClickMarket>(map, "Market", 100);
+            Spot<ClickPVP>(map, "PVP", 200);
+            Spot<GoToWorldMap>(map, "WorldMap", 400);
+            for (int i = 1; i <= bar.chapterLocks.Length; i++)
+            {
+                Spot<ClickChapter>(map, "Chapter" + i, 400 + 100 * i).mID = i;
+            }
+            ClickPanda panda = map.Find("Panda").GetComponent<ClickPanda>();
+            Tap(bar.mCanvasObj.transform, "BtnBubble", panda.ClickBack);
+            Tap(bar.mBubble.transform, "BtnTask", bar.ClickTask);
+            Tap(bar.mBubble.transform, "BtnMarket", bar.ClickMarket);
+            Tap(bar.mBubble.transform, "BtnEmail", bar.ClickEmail);
+            bar.mBubble.SetActive(false);
+            bar.mBackBtn.GetComponent<Button>().onClick.AddListener(bar.ClickBack);
+            bar.mBackBtn.SetActive(false);
+            Animator camera = bar.selfCamera.GetComponent<Animator>();
+            camera.AddBehaviour<BarBubbleStateListener>("Bubble", "ToBubble");
+            camera.AddBehaviour<BarMapStateListener>("Map", "ToMap");
+            camera.AddBehaviour<BarHeroStateListener>("HeroMenu", "ToHeroMenu");
+            camera.AddBehaviour<BarPVPStateListener>("PVP", "ToPVP");
+            FirstBuy firstBuy = Prefab("FirstBuy", bar.mCanvasObj.transform).AddComponent<FirstBuy>();
+            bar.button_FirstBuy.GetComponent<Button>().onClick.AddListener(firstBuy.ClickButtonFB);
+            Tap(firstBuy.window_FirstBuy.transform, "BtnBuy", firstBuy.ClickBuy);
+            Tap(firstBuy.window_FirstBuy.transform, "BtnBack", firstBuy.ClickBack);
+            firstBuy.window_FirstBuy.SetActive(false);
+            Prefab("ToturialMgr").AddComponent<ToturialMgr>();
+            Add<Camera>("ScrollCamera").tag = "Scroll";
+
+            UIHero hero = menu.systemUIs[(int)UIID.HERO].GetComponent<UIHero>();
+            hero.heroPrefabZhou = Asset<HeroChosseItems>(hero.heroPrefabZhou, "heroPrefabZhou");
+            hero.heroPrefabShalin = Asset<HeroChosseItems>(hero.heroPrefabShalin, "heroPrefabShalin");
+            hero.heroPrefabStan = Asset<HeroChosseItems>(hero.heroPrefabStan, "heroPrefabStan");
+            for (int i = 0; i < 3; i++)
+            {
+                hero.mList_HeroBG.Add(Resources.Load<Sprite>("HeroBG" + i));
+            }
+            Tap(hero, "BtnFollowers", hero.ClickFollowers);
+            Tap(hero, "BtnElite", hero.ClickElite);
+            Tap(hero, "BtnSkill", hero.ClickSkill);
+            Tap(hero, "BtnDrug", hero.ClickDrug);
+            Tap(hero, "BtnBack", hero.ClickBack);
+
+            UIFollowers followers = menu.systemUIs[(int)UIID.Followers].GetComponent<UIFollowers>();
+            Items(followers, "heroName", 3);
+            followers.followerPrefab = Asset<Game.GameCardSoldier>(followers.followerPrefab, "Follower");
+            Tap(followers, "BtnBack", followers.ClickBack);
+
+            UIDetail detail = menu.systemUIs[(int)UIID.CARDDETAIL].GetComponent<UIDetail>();
+            foreach (string texts in new[] { "curInfoTitle", "nextInfoTitle", "curInfo", "nextInfo" })
+            {
+                Items(detail, texts, 3);
+            }
+            // Each value sits under its label (the skill lines a level deeper), the skill text under its panel's caption.
+            foreach (Component value in new Component[] { detail.curQ, detail.nextQ, detail.curInfo[0], detail.nextInfo[0], detail.curInfo[1], detail.nextInfo[1] })
+            {
+                value.transform.SetParent(Prefab("Label", detail.transform).transform);
+            }
+            foreach (Text value in new[] { detail.curInfo[2], detail.nextInfo[2] })
+            {
+                value.transform.SetParent(Prefab("Line", Prefab("Label", detail.transform).transform).transform);
+            }
+            Transform panel = Prefab("SkillPanel", detail.transform).transform;
+            Prefab("Caption", panel);
+            detail.skillInfo.transform.SetParent(panel);
+            detail.mButton_Upgrade.GetComponent<Button>().onClick.AddListener(detail.ClickUpgrade);
+            detail.mButton_Dicompose.GetComponent<Button>().onClick.AddListener(detail.ClickDicompose);
+            Tap(detail, "BtnBack", detail.ClickBack);
+        }
+
+        /// <summary>
+        /// A prefab the screen copies, in place of the scene child its field filled with: a
+        /// tappable 3D object (a collider) carrying T.
+        /// </summary>
+        static GameObject Asset<T>(GameObject filled, string name) where T : Component
+        {
+            Object.Destroy(filled);
+            GameObject prefab = Resources.Load<GameObject>(name);
+            prefab.GetComponent<BoxCollider>();
+            prefab.GetComponent<T>();
+            return prefab;
+        }
+
+        static T Spot<T>(Transform map, string name, float x) where T : Component
+        {
+            GameObject go = Prefab(name, map);
+            go.transform.localPosition = new Vector3(x, 0f, 0f);
+            go.AddComponent<BoxCollider>();
+            return go.AddComponent<T>();
+        }
+    }
+}
