@@ -110,10 +110,10 @@ namespace GameServer
                     UpgradeItem(s, acc, m);
                     break;
                 case MsgSkillCardUpgradeOrDeblockingRequest m:
-                    s.Send(new MsgSkillCardUpgradeOrDeblockingResponse { mResult = MsgSkillCardUpgradeOrDeblockingResponse.EResult.InvalidSkill, mHeroID = acc.Data.mCurHeroID });
+                    UpgradeSkill(s, acc, m);
                     break;
                 case MsgMetallurgyRequest m:
-                    s.Send(new MsgMetallurgyResponse { mResponseType = (MsgMetallurgyResponse.ERequestType)m.mRequestType, mResult = MsgMetallurgyResponse.EResult.InvalidDurg });
+                    Metallurgy(s, acc, m);
                     break;
                 case MsgUpgradePetRequest m:
                     s.Send(new MsgUpgradePetResponse { mResult = MsgUpgradePetResponse.EResult.InvalidPet });

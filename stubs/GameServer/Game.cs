@@ -526,7 +526,7 @@ namespace GameServer
                 return string.Join("\n", mAccounts.Values.Select(a => a.Data.mAccountName + " id " + a.Data.mAccountID + " nick '" + a.Data.mNickName + "' money "
                     + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online" : "")));
             }
-            bool named = args.Length > (args[0] == "money" || args[0] == "dollar" ? 2 : 1);
+            bool named = args.Length > (args[0] == "money" || args[0] == "dollar" || args[0] == "points" ? 2 : args[0] == "material" || args[0] == "copies" ? 3 : 1);
             Account acc = named ? Find(args[1]) : self;
             if (acc == null)
             {
@@ -559,7 +559,7 @@ namespace GameServer
                     Grant(acc, args[0] == "money" ? EShopItemType.Money : EShopItemType.Dollar, 0, amount);
                     return acc.Data.mAccountName + ": money " + acc.Data.mMoney + ", dollar " + acc.Data.mDollar;
             }
-            return "unknown command: " + args[0];
+            return HubCommand(args, acc);
         }
     }
 }

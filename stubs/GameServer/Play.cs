@@ -454,10 +454,15 @@ namespace GameServer
             Row card = item is CDItemCard ? Tables.Find("CardConfig", item.mProtoID) : null;
             Row next = card == null ? null : Tables.Get("CardConfig").FirstOrDefault(x => x.Int(10) == card.Int(10) && x.Int(2) == card.Int(2) && x.Int(6) == card.Int(6) + 1);
             int coins = card == null ? 0 : Numbers(card.Str(15)).LastOrDefault();
+            int copies = card == null ? 0 : Numbers(card.Str(14)).LastOrDefault();
             MsgUpgradeItemResponse r = new MsgUpgradeItemResponse { mResult = MsgUpgradeItemResponse.EResult.OK };
             if (next == null || card.Int(6) >= card.Int(12))
             {
                 r.mResult = MsgUpgradeItemResponse.EResult.InvalidItem;
+            }
+            else if (((CDItemCard)item).mMaterialCardCount < copies)
+            {
+                r.mResult = MsgUpgradeItemResponse.EResult.NotEnoughMaterial;
             }
             else if (!Pay(acc, EShopPayType.Menoy, coins))
             {
@@ -466,6 +471,7 @@ namespace GameServer
             else
             {
                 item.mProtoID = next.Int(1);
+                ((CDItemCard)item).mMaterialCardCount -= copies;
             }
             s.Send(r);
             if (r.mResult == MsgUpgradeItemResponse.EResult.OK)
