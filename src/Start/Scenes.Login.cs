@@ -70,7 +70,6 @@ namespace CardGame.Start
             // The Bar camera and its controller: login ends by entering its Normal state, whose
             // clip from Login tells the camera's FirstGoToMap that the map is reached.
             BarUI.Bar bar = menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>();
-            Items(bar, "chapterLocks", 5);
             GameObject camera = bar.selfCamera;
             camera.GetComponent<Animator>().AddBehaviour<BarUI.BarNormalStateListener>("Normal", "ToNormal");
             camera.GetComponent<Animator>().AddEvent("Login", "Normal", "GoToMap");
