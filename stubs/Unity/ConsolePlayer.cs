@@ -1,7 +1,7 @@
 // Stand-in for the Unity player's screen and finger: a console that reads one command a line
 // between frames. ConsolePlayer.Run(input) runs the frame loop until "quit", the end of input or
 // Application.Quit; ConsolePlayer.Execute(line) runs one command and returns what it prints.
-// Commands: show | click NAME | type NAME TEXT | drag FROM TO | key NAME | wait SECONDS | quit
+// Commands: show | click NAME | type NAME TEXT (or a slider's value) | drag FROM TO | key NAME | wait SECONDS | quit
 // (NAME: an object name or the end of its path, e.g. Login/Main/BtnGuest).
 using System;
 using System.Collections.Concurrent;
@@ -42,6 +42,8 @@ namespace UnityEngine
                 string output = Execute(line);
                 if (output.Length > 0) Console.Write(output);
             }
+            // The player closes: every object is destroyed (OnDestroy), as Unity does on quitting.
+            foreach (GameObject go in Engine.Objects()) if (go.transform.parent == null) Engine.DestroyNow(go);
         }
 
         public static string Execute(string line)
@@ -73,6 +75,8 @@ namespace UnityEngine
                     Click(target);
                     return "";
                 case "type":
+                    Slider slider = (Slider)target.Existing(typeof(Slider));
+                    if (slider != null && w.Length > 2) { slider.value = float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture); Engine.Frame(); return ""; }
                     InputField field = target.GetComponent<InputField>() ?? target.GetComponentInChildren<InputField>();
                     if (field == null) return "no input field " + w[1] + "\n";
                     field.text = w.Length > 2 ? w[2] : "";
@@ -96,7 +100,8 @@ namespace UnityEngine
             {
                 foreach (Component c in go.components)
                 {
-                    string text = c is Text && ((Text)c).enabled ? ((Text)c).text : c is TextMesh ? ((TextMesh)c).text : c is InputField ? "[" + ((InputField)c).text + "]" : null;
+                    string text = c is Text && ((Text)c).enabled ? ((Text)c).text : c is TextMesh ? ((TextMesh)c).text : c is InputField ? "[" + ((InputField)c).text + "]"
+                        : c is Slider ? "<" + ((Slider)c).value.ToString(System.Globalization.CultureInfo.InvariantCulture) + ">" : null;
                     if (!string.IsNullOrEmpty(text)) sb.Append(go.transform.Path()).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');
                 }
                 if (Tappable(go)) taps.Add(go);

@@ -46,6 +46,7 @@ namespace UnityEngine
             Resources.Clear();
             SceneManagement.SceneManager.Clear();
             EventSystems.EventSystem.current = null;
+            Application.quitRequested = false;
         }
 
         public static void Run(float seconds)

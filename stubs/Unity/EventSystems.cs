@@ -33,11 +33,13 @@ namespace UnityEngine.EventSystems
 
         protected virtual void OnEnable() { current = this; }
 
-        // What lies under the pointer, nearest first: the console player's pointer target.
+        // The UI (graphics and controls) under the pointer, nearest first: the console player's pointer target.
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            foreach (GameObject go in Input.under) if (go != null && go.activeInHierarchy) raycastResults.Add(new RaycastResult { gameObject = go });
+            foreach (GameObject go in Input.under)
+                if (go != null && go.activeInHierarchy && (go.Existing(typeof(UI.Graphic)) ?? go.Existing(typeof(UI.Selectable))) != null)
+                    raycastResults.Add(new RaycastResult { gameObject = go });
         }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
         public static bool isMobilePlatform { get { return false; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
         public static bool runInBackground { get; set; }
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
 
         public static SystemLanguage systemLanguage { get; set; } =
             CultureInfo.CurrentUICulture.Name.StartsWith("zh", StringComparison.Ordinal) ? SystemLanguage.ChineseSimplified : SystemLanguage.English;

@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace CardGame.Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// The settings as the scene held them: the Bar's own drop-down panel and its desk that
+        /// opens the SetMenu panel, SetMenu's and UISound's controls, the GM tool's and HomePage's buttons.
+        /// </summary>
+        static partial void WireSettings(MenuMgr menu)
+        {
+            BarUI.Bar bar = menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>();
+            bar.button_AllSettings.GetComponent<Button>().onClick.AddListener(bar.ClickAllSettings);
+            AllSettingsButtons all = bar.allSettings;
+            all.button_Setting.GetComponent<Button>().onClick.AddListener(bar.CLickSet);
+            Tap(all.group_LR.transform, "BtnVolume", bar.ClickVolumeBtn);
+            Tap(all.group_LR.transform, "BtnMusicEffect", bar.ClickMusicEffectBtn);
+            Tap(all.group_LR.transform, "BtnQuit", bar.ClickQuitGameBtn);
+            all.mVolumeBar.GetComponent<Slider>().onValueChanged.AddListener(bar.VolumeChanged);
+            all.mVolumeBar.gameObject.SetActive(false);
+            Quit(all.quitConfirm, bar.ClickQuitGameConfirm, bar.ClickQuaitGameCancel);
+            Prefab("BarDesk", bar.transform).GetComponent<BoxCollider>().gameObject.AddComponent<BarUI.ClickBarDesk>();
+
+            SetMenuUI.SetMenu set = menu.systemUIs[(int)UIID.SETMENU].GetComponent<SetMenuUI.SetMenu>();
+            Prefab("VolumeBar", Prefab("Bars", set.uiRoot.transform).transform).GetComponent<Slider>().onValueChanged.AddListener(set.VolumeChanged);
+            Tap(set.uiRoot.transform, "BtnVolume", set.ClickVolumeBtn);
+            Tap(set.uiRoot.transform, "BtnMusicEffect", set.ClickMusicEffectBtn);
+            Tap(set.uiRoot.transform, "BtnQuit", set.ClickQuitGameBtn);
+            Quit(set.quitConfirm, set.ClickQuitGameConfirm, set.ClickQuaitGameCancel);
+        }
+
+        static void Quit(GameObject confirm, UnityEngine.Events.UnityAction yes, UnityEngine.Events.UnityAction no)
+        {
+            confirm.transform.GetChild(0).GetComponent<Text>();
+            Tap(confirm.transform, "BtnConfirm", yes);
+            Tap(confirm.transform, "BtnCancel", no);
+            confirm.SetActive(false);
+        }
+    }
+}

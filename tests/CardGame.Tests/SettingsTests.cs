@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace CardGame.Tests
+{
+    public class SettingsTests
+    {
+        const string Hub = "wait 6\nclick BtnGuest\nwait 6\nclick heroIcon\nclick BtnConfirm\nclick BtnRandomName\nwait 1\nclick BtnConfirm\nwait 3";
+        const string SetMenu = "\nclick button_AllSettings\nclick button_Setting\nwait 1\nclick uiRoot/BtnVolume";
+
+        [Fact]
+        public void SettingsAreKeptAcrossStartsAndQuitAsksFirst()
+        {
+            string prefs = Path.Combine(Path.GetTempPath(), "cardgame-settings-" + Guid.NewGuid().ToString("N"));
+            Play.Boot("--prefs", prefs);
+            Play.Do(Hub + SetMenu + "\ntype VolumeBar 0.3\nclick uiRoot/BtnMusicEffect");
+            Assert.Equal(0.3f, BgmCtrl.instance.GetBmgAS().volume, 3);
+            string ask = Play.Do("wait 7\nclick button_AllSettings\nclick group_LR/BtnQuit\nshow");
+            Assert.Contains("allSettings/quitConfirm/quitConfirmChild0: Quit the game?", ask);
+            Assert.False(Application.quitRequested);
+            Play.Do("click quitConfirm/BtnConfirm");
+            Assert.True(Application.quitRequested);
+
+            Play.Boot("--prefs", prefs);
+            string screen = Play.Do(Hub + SetMenu + "\nshow");
+            Assert.Contains("VolumeBar: <0.3>", screen);
+            Assert.False(CryptoPrefs.GetBool("MusicEffectIsOn", true));
+        }
+    }
+}
