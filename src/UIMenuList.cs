@@ -10,6 +10,11 @@ public class UIMenuList : MonoSingleton<UIMenuList>
     [HideInInspector]
     public bool allSetIsOpen;
 
+    public void ClickSound()
+    {
+        MenuMgr.instance.SwitchToSubUIByID(UIID.Sound);
+    }
+
     public void ClickAllSettings()
     {
         allSetIsOpen = !allSetIsOpen;

@@ -7,7 +7,7 @@ namespace CardGame.Start
     {
         /// <summary>
         /// The settings as the scene held them: the Bar's own drop-down panel and its desk that
-        /// opens the SetMenu panel, SetMenu's and UISound's controls, the GM tool's and HomePage's buttons.
+        /// opens the SetMenu panel, SetMenu's controls, the menu list's sound button and UISound's controls, the GM tool's and HomePage's buttons.
         /// </summary>
         static partial void WireSettings(MenuMgr menu)
         {
@@ -29,6 +29,17 @@ namespace CardGame.Start
             Tap(set.uiRoot.transform, "BtnMusicEffect", set.ClickMusicEffectBtn);
             Tap(set.uiRoot.transform, "BtnQuit", set.ClickQuitGameBtn);
             Quit(set.quitConfirm, set.ClickQuitGameConfirm, set.ClickQuaitGameCancel);
+
+            UIMenuList list = GameObject.Find("UIMenuList").GetComponent<UIMenuList>();
+            list.GetComponent<Button>().onClick.AddListener(list.ClickAllSettings);
+            list.mAllSettings.SetActive(false);
+            Tap(list.mAllSettings.transform, "BtnSound", list.ClickSound);
+            UISound sound = menu.systemUIs[(int)UIID.Sound].GetComponent<UISound>();
+            sound.mSoundValue.onValueChanged.AddListener(sound.ClickSoundValueChange);
+            Items(sound, "mObj_SoundEffect", 2);
+            sound.mObj_SoundEffect[0].GetComponent<Button>().onClick.AddListener(sound.ClickEffectOff);
+            sound.mObj_SoundEffect[1].GetComponent<Button>().onClick.AddListener(sound.ClickEffectOn);
+            Tap(sound, "BtnBack", sound.ClickBack);
         }
 
         static void Quit(GameObject confirm, UnityEngine.Events.UnityAction yes, UnityEngine.Events.UnityAction no)

@@ -28,5 +28,19 @@ namespace CardGame.Tests
             Assert.Contains("VolumeBar: <0.3>", screen);
             Assert.False(CryptoPrefs.GetBool("MusicEffectIsOn", true));
         }
+
+        [Fact]
+        public void MenuListOpensTheSoundScreen()
+        {
+            Play.Boot();
+            string screen = Play.Do(Hub + "\nclick UIMenuList\nclick BtnSound\nwait 1\nclick mObj_SoundEffect0\ntype mSoundValue 0.25\nshow");
+            Assert.Equal(UIID.Sound, MenuMgr.instance.GetCurSubSysID());
+            Assert.Contains("Sound/mSoundValue: <0.25>", screen);
+            Assert.Contains("mObj_SoundEffect1", screen);
+            Assert.False(CryptoPrefs.GetBool("MusicEffectIsOn", true));
+            Assert.Equal(0.25f, CryptoPrefs.GetFloat("AudioVol", 0), 3);
+            Play.Do("click Sound/BtnBack");
+            Assert.False(MenuMgr.instance.UIIsActive(UIID.Sound));
+        }
     }
 }
