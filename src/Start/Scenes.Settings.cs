@@ -40,7 +40,19 @@ namespace CardGame.Start
             sound.mObj_SoundEffect[0].GetComponent<Button>().onClick.AddListener(sound.ClickEffectOff);
             sound.mObj_SoundEffect[1].GetComponent<Button>().onClick.AddListener(sound.ClickEffectOn);
             Tap(sound, "BtnBack", sound.ClickBack);
+
+            // The quit tip of the back key (the tip lives on from the Start scene).
+            Game.GameTip tip = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();
+            if (tip != quitTip)
+            {
+                tip.mButton_QuitGame.GetComponent<Button>().onClick.AddListener(tip.BtnCallBack);
+                Tap(tip, "BtnCancel", tip.BtnCancel);
+                tip.gameObject.SetActive(false);
+                quitTip = tip;
+            }
         }
+
+        static Game.GameTip quitTip;
 
         static void Quit(GameObject confirm, UnityEngine.Events.UnityAction yes, UnityEngine.Events.UnityAction no)
         {

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player's screen and finger: a console that reads one command a line
 // between frames. ConsolePlayer.Run(input) runs the frame loop until "quit", the end of input or
 // Application.Quit; ConsolePlayer.Execute(line) runs one command and returns what it prints.
-// Commands: show | click NAME | type NAME TEXT (or a slider's value) | drag FROM TO | key NAME | wait SECONDS | quit
+// Commands: show | click NAME | type NAME TEXT | drag FROM TO | key NAME | wait SECONDS | quit
 // (NAME: an object name or the end of its path, e.g. Login/Main/BtnGuest).
 using System;
 using System.Collections.Concurrent;
@@ -74,7 +74,7 @@ namespace UnityEngine
                 case "click":
                     Click(target);
                     return "";
-                case "type":
+                case "type": // an input field's text, or a slider's value
                     Slider slider = (Slider)target.Existing(typeof(Slider));
                     if (slider != null && w.Length > 2) { slider.value = float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture); Engine.Frame(); return ""; }
                     InputField field = target.GetComponent<InputField>() ?? target.GetComponentInChildren<InputField>();

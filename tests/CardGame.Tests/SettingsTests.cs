@@ -22,7 +22,6 @@ namespace CardGame.Tests
             Assert.False(Application.quitRequested);
             Play.Do("click quitConfirm/BtnConfirm");
             Assert.True(Application.quitRequested);
-
             Play.Boot("--prefs", prefs);
             string screen = Play.Do(Hub + SetMenu + "\nshow");
             Assert.Contains("VolumeBar: <0.3>", screen);
@@ -41,6 +40,22 @@ namespace CardGame.Tests
             Assert.Equal(0.25f, CryptoPrefs.GetFloat("AudioVol", 0), 3);
             Play.Do("click Sound/BtnBack");
             Assert.False(MenuMgr.instance.UIIsActive(UIID.Sound));
+        }
+
+        [Fact]
+        public void BackKeyClosesTheSubScreenElseAsksToQuit()
+        {
+            Play.Boot();
+            Play.Do(Hub + "\nclick UIMenuList\nclick BtnSound\nwait 1\nkey escape\nwait 1");
+            Assert.False(MenuMgr.instance.UIIsActive(UIID.Sound));
+            for (int i = 0; i < 3 && MenuMgr.instance.IsSubUIExist(); i++)
+            {
+                Play.Do("key escape\nwait 1");
+            }
+            Assert.DoesNotContain("Quit the game?", Play.Do("show"));
+            Assert.Contains("Gametip/tiptext: Quit the game?", Play.Do("key escape\nshow"));
+            Play.Do("click Gametip/BtnCancel\nkey escape\nclick mButton_QuitGame");
+            Assert.True(Application.quitRequested);
         }
     }
 }
