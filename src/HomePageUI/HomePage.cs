@@ -12,6 +12,7 @@ namespace HomePageUI
     public class HomePage : MonoBehaviour, IUIBase
     {
         public Text title;
+        public string mServerListUrl = "http://203.0.113.10/Test/ServerList.txt";
         void Start()
         {
 
@@ -90,7 +91,7 @@ namespace HomePageUI
         /// </summary>
         IEnumerator DownAsset()
         {
-            string url = "http://203.0.113.10/Test/ServerList.txt";
+            string url = mServerListUrl;
             WWW www = new WWW(url);
             yield return www;
 

@@ -9,12 +9,14 @@ namespace CardGame.Start
     /// The program's start: reads the settings, registers the scene builders, loads the first
     /// scene ("Start") and hands the frame loop to the console player.
     /// Settings: --server URL (where ServerList.txt is served), --prefs DIR (saved settings),
-    /// --channel NAME (an mEversionType member), --fast (frames without sleeping).
+    /// --channel NAME (an mEversionType member), --fast (frames without sleeping),
+    /// --debug-list URL (the HomePage debug screen's server list; default: the test list beside --server).
     /// </summary>
     public static class Program
     {
         public static string ServerUrl = "http://127.0.0.1:7510/";
         public static string Channel = "TapTap";
+        public static string DebugListUrl;
 
         public static int Main(string[] args)
         {
@@ -30,6 +32,8 @@ namespace CardGame.Start
         {
             string prefs = "prefs";
             bool fast = false;
+            DebugListUrl = null;
+            Channel = "TapTap";
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -38,7 +42,8 @@ namespace CardGame.Start
                     case "--prefs": prefs = args[++i]; break;
                     case "--channel": Channel = args[++i]; break;
                     case "--fast": fast = true; break;
-                    default: throw new ArgumentException("unknown setting " + args[i] + "; use --server URL --prefs DIR --channel NAME --fast");
+                    case "--debug-list": DebugListUrl = args[++i]; break;
+                    default: throw new ArgumentException("unknown setting " + args[i] + "; use --server URL --prefs DIR --channel NAME --fast --debug-list URL");
                 }
             }
             Engine.Reset();

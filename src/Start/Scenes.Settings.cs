@@ -7,7 +7,8 @@ namespace CardGame.Start
     {
         /// <summary>
         /// The settings as the scene held them: the Bar's own drop-down panel and its desk that
-        /// opens the SetMenu panel, SetMenu's controls, the menu list's sound button and UISound's controls, the GM tool's and HomePage's buttons.
+        /// opens the SetMenu panel, SetMenu's controls, the menu list's sound button and UISound's controls, the GM tool's
+        /// and HomePage's buttons, the quit tip's buttons.
         /// </summary>
         static partial void WireSettings(MenuMgr menu)
         {
@@ -40,6 +41,20 @@ namespace CardGame.Start
             sound.mObj_SoundEffect[0].GetComponent<Button>().onClick.AddListener(sound.ClickEffectOff);
             sound.mObj_SoundEffect[1].GetComponent<Button>().onClick.AddListener(sound.ClickEffectOn);
             Tap(sound, "BtnBack", sound.ClickBack);
+
+            // The GM tool, reached in the editor from the Bar through the debug HomePage screen.
+            HomePageUI.HomePage home = menu.systemUIs[(int)UIID.HOMEPAGE].GetComponent<HomePageUI.HomePage>();
+            home.mServerListUrl = Program.DebugListUrl ?? Program.ServerUrl + "Test/ServerList.txt";
+            if (StaticDataMgr.mInstance.isDebug)
+            {
+                Tap(bar, "BtnHomePage", () => menu.SwitchUIByID(UIID.HOMEPAGE));
+            }
+            Tap(home, "BtnGMTool", home.ClickGMTool);
+            Tap(home, "BtnTest", home.test);
+            Tap(home, "BtnBar", home.ClickBar);
+            GMTool gm = menu.systemUIs[(int)UIID.GMTOOL].GetComponent<GMTool>();
+            Tap(gm, "BtnSure", gm.ClickSure);
+            Tap(gm, "BtnBack", gm.ClickBack);
 
             // The quit tip of the back key (the tip lives on from the Start scene).
             Game.GameTip tip = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();

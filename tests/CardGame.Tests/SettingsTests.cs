@@ -57,5 +57,19 @@ namespace CardGame.Tests
             Play.Do("click Gametip/BtnCancel\nkey escape\nclick mButton_QuitGame");
             Assert.True(Application.quitRequested);
         }
+
+        [Fact]
+        public void GmToolSendsFreeTextTheServerActsOn()
+        {
+            Play.Boot();
+            Play.Do(Hub + "\nclick BtnHomePage\nwait 1\nclick BtnGMTool\nwait 1");
+            Assert.Equal(UIID.GMTOOL, MenuMgr.instance.GetCurSysId());
+            ClientNetMsg.DataDef.CDAccount account = PlayerMgr.GetInstance().mLocalPlayer.GetAccount();
+            long money = account.mMoney;
+            Play.Do("type mCmdInput money 500\nclick BtnSure\nwait 1");
+            Assert.Equal(money + 500, account.mMoney);
+            Assert.Equal("", Play.Do("click GMTOOL/BtnBack\nclick BtnBar\nwait 1"));
+            Assert.Equal(UIID.BAR, MenuMgr.instance.GetCurSysId());
+        }
     }
 }
