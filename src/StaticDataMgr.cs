@@ -163,6 +163,7 @@ public class StaticDataMgr : MonoBehaviour
             case mEversionType.LorvitorPay:
             case mEversionType.InTouch:
             case mEversionType.YJ_YY:
+            case mEversionType.NJ:
                 ChannelsSdkMgr.GetInstance().InitSdk(this.GetComponent<SdkDelegateMgr>());
                 break;
             default:

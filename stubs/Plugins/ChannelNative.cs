@@ -2,12 +2,14 @@
 // through AndroidJavaObject calls. It answers as the SDK's UnitySendMessage would, on the module's
 // own callback: sign-in succeeds with a user id made from the device, a payment comes back unpaid,
 // logout and exit succeed. Other calls (stats, role reports, the float ball) get no answer.
+// Each call is logged as the SDK received it.
 using UnityEngine;
 
 public static class ChannelNative
 {
     public static void Call(string method)
     {
+        Debug.Log("channel SDK: " + method);
         string uid = "u" + SystemInfo.deviceUniqueIdentifier.Substring(0, 12);
         switch (method)
         {
