@@ -342,6 +342,7 @@ namespace GameServer
             MsgGetSystemTimeNotice time = new MsgGetSystemTimeNotice();
             time.mSystemTime = DateTime.UtcNow.ToBinary();
             s.Send(time);
+            SendStages(s, acc);
             MsgAccountDataNotice account = new MsgAccountDataNotice();
             account.FillWith(acc.Data);
             s.Send(account);
@@ -356,7 +357,6 @@ namespace GameServer
                 switches.mFunctionSwitchList[f] = true;
             }
             s.Send(switches);
-            SendStages(s, acc);
             SendTasks(s, acc);
             s.Send(new MsgTaskCompletedProgressNotice());
             SendMails(s, acc.Mails, EDataOpration.Add, true);
