@@ -71,5 +71,39 @@ namespace CardGame.Tests
             Assert.Equal("", Play.Do("click GMTOOL/BtnBack\nclick BtnBar\nwait 1"));
             Assert.Equal(UIID.BAR, MenuMgr.instance.GetCurSysId());
         }
+
+        [Fact]
+        public void QuickChannelLogsInThroughItsSdkAndExitsThroughIt()
+        {
+            Play.Boot("--channel", "Quick");
+            Play.Do("wait 6\nclick BtnSdkLogin" + Hub.Substring(Hub.IndexOf("\nwait 6")));
+            Assert.StartsWith("token-quick-u", UILogIn.Instance.mSid);
+            Assert.StartsWith("quick-u", UILogIn.Instance.mUid);
+            Assert.NotEqual(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mCurHeroID);
+            for (int i = 0; i < 4 && !Application.quitRequested; i++)
+            {
+                Play.Do("key escape\nwait 1");
+            }
+            Assert.True(Application.quitRequested);
+        }
+
+        [Fact]
+        public void ChannelLoginPayloadsReachTheGameAsSidThenUid()
+        {
+            Play.Boot();
+            Play.Do("wait 6");
+            SdkDelegateMgr sdk = SdkDelegateMgr.mInstance;
+            string[] got = null;
+            sdk.LoginSuccessDelegateHandler = ids => got = ids;
+            GameObject.Find("NJSDK").GetComponent<MoudleNJSDK>().moudleDelegate = sdk;
+            GameObject.Find("LorvitorPaySDK").GetComponent<MoudleLorvitorPaySDK>().moudleDelegate = sdk;
+            GameObject.Find("YsSDK").GetComponent<Moudle866Sy>().moudleDelegate = sdk;
+            GameObject.Find("NJSDK").SendMessage("NJLoginSuccess", "uid1|sid1");
+            Assert.Equal(new[] { "sid1", "uid1" }, got);
+            GameObject.Find("LorvitorPaySDK").SendMessage("LoginCallbackSuccess", "uid2|sid2");
+            Assert.Equal(new[] { "sid2", "uid2" }, got);
+            GameObject.Find("YsSDK").SendMessage("On_LoginSuccesseds", "sid3");
+            Assert.Equal(new[] { "sid3" }, got);
+        }
     }
 }
