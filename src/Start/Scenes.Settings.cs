@@ -8,7 +8,8 @@ namespace CardGame.Start
         /// <summary>
         /// The settings as the scene held them: the Bar's own drop-down panel and its desk that
         /// opens the SetMenu panel, SetMenu's controls, the menu list's sound button and UISound's controls, the GM tool's
-        /// and HomePage's buttons, the quit tip's buttons.
+        /// and HomePage's buttons, the anti-addiction state's
+        /// icons and tip, the quit tip's buttons.
         /// </summary>
         static partial void WireSettings(MenuMgr menu)
         {
@@ -55,6 +56,12 @@ namespace CardGame.Start
             GMTool gm = menu.systemUIs[(int)UIID.GMTOOL].GetComponent<GMTool>();
             Tap(gm, "BtnSure", gm.ClickSure);
             Tap(gm, "BtnBack", gm.ClickBack);
+
+            CheckAnti anti = GameObject.Find("CheckAnti").GetComponent<CheckAnti>();
+            anti.mSprite_AntiState = new System.Collections.Generic.List<Sprite> { Resources.Load<Sprite>("AntiHalf"), Resources.Load<Sprite>("AntiZero") };
+            anti.mAntiTip.transform.GetChild(0).GetComponent<Text>();
+            anti.mAntiTip.SetActive(false);
+            anti.GetComponent<BoxCollider>();
 
             // The quit tip of the back key (the tip lives on from the Start scene).
             Game.GameTip tip = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();

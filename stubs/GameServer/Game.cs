@@ -325,6 +325,7 @@ namespace GameServer
             }
             s.Account = acc;
             acc.Online = s;
+            Anti(acc);
             if (acc.LastLoginDay != DateTime.UtcNow.Date)
             {
                 acc.LastLoginDay = DateTime.UtcNow.Date;
@@ -526,7 +527,7 @@ namespace GameServer
                 return string.Join("\n", mAccounts.Values.Select(a => a.Data.mAccountName + " id " + a.Data.mAccountID + " nick '" + a.Data.mNickName + "' money "
                     + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online" : "")));
             }
-            bool named = args.Length > (args[0] == "money" || args[0] == "dollar" ? 2 : 1);
+            bool named = args.Length > (args[0] == "money" || args[0] == "dollar" || args[0] == "play" ? 2 : 1);
             Account acc = named ? Find(args[1]) : self;
             if (acc == null)
             {
@@ -549,6 +550,14 @@ namespace GameServer
                         acc.Online.Close();
                     }
                     return acc.Data.mAccountName + " disconnected";
+                case "play":
+                    double hours;
+                    if (!double.TryParse(args[args.Length - 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out hours))
+                    {
+                        return "usage: play NAME HOURS";
+                    }
+                    Anti(acc, hours);
+                    return acc.Data.mAccountName + ": anti-addiction " + acc.Data.mFangChenMi;
                 case "money":
                 case "dollar":
                     int amount;
