@@ -8,8 +8,8 @@ namespace CardGame.Start
         /// <summary>
         /// The settings as the scene held them: the Bar's own drop-down panel and its desk that
         /// opens the SetMenu panel, SetMenu's controls, the menu list's sound button and UISound's controls, the GM tool's
-        /// and HomePage's buttons, the anti-addiction state's
-        /// icons and tip, the quit tip's buttons.
+        /// and HomePage's buttons, the anti-addiction tip and
+        /// state icons, the quit tip's buttons.
         /// </summary>
         static partial void WireSettings(MenuMgr menu)
         {
@@ -57,6 +57,9 @@ namespace CardGame.Start
             Tap(gm, "BtnSure", gm.ClickSure);
             Tap(gm, "BtnBack", gm.ClickBack);
 
+            UIAnti tip = GameObject.Find("UIAnti").GetComponent<UIAnti>();
+            Tap(tip.mAntiTip.transform, "BtnConfirm", tip.ClickConfirm);
+            tip.mAntiTip.SetActive(false);
             CheckAnti anti = GameObject.Find("CheckAnti").GetComponent<CheckAnti>();
             anti.mSprite_AntiState = new System.Collections.Generic.List<Sprite> { Resources.Load<Sprite>("AntiHalf"), Resources.Load<Sprite>("AntiZero") };
             anti.mAntiTip.transform.GetChild(0).GetComponent<Text>();
@@ -64,13 +67,13 @@ namespace CardGame.Start
             anti.GetComponent<BoxCollider>();
 
             // The quit tip of the back key (the tip lives on from the Start scene).
-            Game.GameTip tip = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();
-            if (tip != quitTip)
+            Game.GameTip quit = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();
+            if (quit != quitTip)
             {
-                tip.mButton_QuitGame.GetComponent<Button>().onClick.AddListener(tip.BtnCallBack);
-                Tap(tip, "BtnCancel", tip.BtnCancel);
-                tip.gameObject.SetActive(false);
-                quitTip = tip;
+                quit.mButton_QuitGame.GetComponent<Button>().onClick.AddListener(quit.BtnCallBack);
+                Tap(quit, "BtnCancel", quit.BtnCancel);
+                quit.gameObject.SetActive(false);
+                quitTip = quit;
             }
         }
 

@@ -105,5 +105,18 @@ namespace CardGame.Tests
             GameObject.Find("YsSDK").SendMessage("On_LoginSuccesseds", "sid3");
             Assert.Equal(new[] { "sid3" }, got);
         }
+
+        [Fact]
+        public void UnverifiedPlayerSeesTheAntiTipAndHalvedThenZeroRewards()
+        {
+            Play.Boot();
+            Assert.Contains("UIAnti/mAntiTip/mAntiInfo", Play.Do(Hub + "\nshow"));
+            Play.Do("click mAntiTip/BtnConfirm\nclick BtnHomePage\nclick BtnGMTool\ntype mCmdInput play 3\nclick BtnSure\nwait 1");
+            Assert.Equal(GlobalDefine.EFangChenMi.Half, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mFangChenMi);
+            Assert.Equal(50, AntiSystem.GetCurAntiNum(100));
+            Play.Do("type mCmdInput play 2\nclick BtnSure\nwait 1");
+            Assert.Equal(0, AntiSystem.GetCurAntiNum(100));
+            Assert.Equal("您已处于防沉迷状态，\r\n收益为零", CheckAnti.Instance.mAntiTip.GetComponentInChildren<UnityEngine.UI.Text>(true).text);
+        }
     }
 }
