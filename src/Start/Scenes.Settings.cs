@@ -58,7 +58,7 @@ namespace CardGame.Start
             Tap(gm, "BtnBack", gm.ClickBack);
 
             UIAnti tip = GameObject.Find("UIAnti").GetComponent<UIAnti>();
-            Tap(tip.mAntiTip.transform, "BtnConfirm", tip.ClickConfirm);
+            Tap(tip.mAntiTip.transform, "BtnAntiConfirm", tip.ClickConfirm);
             tip.mAntiTip.SetActive(false);
             CheckAnti anti = GameObject.Find("CheckAnti").GetComponent<CheckAnti>();
             anti.mSprite_AntiState = new System.Collections.Generic.List<Sprite> { Resources.Load<Sprite>("AntiHalf"), Resources.Load<Sprite>("AntiZero") };

@@ -110,8 +110,8 @@ namespace CardGame.Tests
         public void UnverifiedPlayerSeesTheAntiTipAndHalvedThenZeroRewards()
         {
             Play.Boot();
-            Assert.Contains("UIAnti/mAntiTip/mAntiInfo", Play.Do(Hub + "\nshow"));
-            Play.Do("click mAntiTip/BtnConfirm\nclick BtnHomePage\nclick BtnGMTool\ntype mCmdInput play 3\nclick BtnSure\nwait 1");
+            Assert.Contains("UIAnti/mAntiInfo", Play.Do(Hub + "\nshow"));
+            Play.Do("click BtnAntiConfirm\nclick BtnHomePage\nclick BtnGMTool\ntype mCmdInput play 3\nclick BtnSure\nwait 1");
             Assert.Equal(GlobalDefine.EFangChenMi.Half, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mFangChenMi);
             Assert.Equal(50, AntiSystem.GetCurAntiNum(100));
             Play.Do("type mCmdInput play 2\nclick BtnSure\nwait 1");
