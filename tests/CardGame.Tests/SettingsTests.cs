@@ -117,6 +117,7 @@ namespace CardGame.Tests
             Play.Do("type mCmdInput play 2\nclick BtnSure\nwait 1");
             Assert.Equal(0, AntiSystem.GetCurAntiNum(100));
             Assert.Equal("您已处于防沉迷状态，\r\n收益为零", CheckAnti.Instance.mAntiTip.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
+            Play.Do("type mCmdInput play -5\nclick BtnSure\nwait 1");
         }
     }
 }
