@@ -339,6 +339,7 @@ namespace GameServer
             }
             s.Account = acc;
             acc.Online = s;
+            Anti(acc);
             if (acc.LastLoginDay != DateTime.UtcNow.Date)
             {
                 acc.LastLoginDay = DateTime.UtcNow.Date;
@@ -356,6 +357,7 @@ namespace GameServer
             MsgGetSystemTimeNotice time = new MsgGetSystemTimeNotice();
             time.mSystemTime = DateTime.UtcNow.ToBinary();
             s.Send(time);
+            SendStages(s, acc);
             MsgAccountDataNotice account = new MsgAccountDataNotice();
             account.FillWith(acc.Data);
             s.Send(account);
@@ -370,7 +372,6 @@ namespace GameServer
                 switches.mFunctionSwitchList[f] = true;
             }
             s.Send(switches);
-            SendStages(s, acc);
             SendTasks(s, acc);
             s.Send(new MsgTaskCompletedProgressNotice());
             SendMails(s, acc.Mails, EDataOpration.Add, true);
@@ -540,7 +541,7 @@ namespace GameServer
                 return string.Join("\n", mAccounts.Values.Select(a => a.Data.mAccountName + " id " + a.Data.mAccountID + " nick '" + a.Data.mNickName + "' money "
                     + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online, heartbeats " + a.Online.Heartbeats : "")));
             }
-            bool named = args.Length > (args[0] == "money" || args[0] == "dollar" || args[0] == "points" ? 2 : args[0] == "material" || args[0] == "copies" ? 3 : 1);
+            bool named = args.Length > (args[0] == "money" || args[0] == "dollar" || args[0] == "points" || args[0] == "play" ? 2 : args[0] == "material" || args[0] == "copies" ? 3 : 1);
             Account acc = named ? Find(args[1]) : self;
             if (acc == null)
             {
@@ -563,6 +564,14 @@ namespace GameServer
                         acc.Online.Close();
                     }
                     return acc.Data.mAccountName + " disconnected";
+                case "play":
+                    double hours;
+                    if (!double.TryParse(args[args.Length - 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out hours))
+                    {
+                        return "usage: play NAME HOURS";
+                    }
+                    Anti(acc, hours);
+                    return acc.Data.mAccountName + ": anti-addiction " + acc.Data.mFangChenMi;
                 case "money":
                 case "dollar":
                     int amount;

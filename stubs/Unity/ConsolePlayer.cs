@@ -42,6 +42,8 @@ namespace UnityEngine
                 string output = Execute(line);
                 if (output.Length > 0) Console.Write(output);
             }
+            // The player closes: every object is destroyed (OnDestroy), as Unity does on quitting.
+            foreach (GameObject go in Engine.Objects()) if (go.transform.parent == null) Engine.DestroyNow(go);
         }
 
         public static string Execute(string line)
@@ -72,7 +74,9 @@ namespace UnityEngine
                 case "click":
                     Click(target);
                     return "";
-                case "type":
+                case "type": // an input field's text, or a slider's value
+                    Slider slider = (Slider)target.Existing(typeof(Slider));
+                    if (slider != null && w.Length > 2) { slider.value = float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture); Engine.Frame(); return ""; }
                     InputField field = target.GetComponent<InputField>() ?? target.GetComponentInChildren<InputField>();
                     if (field == null) return "no input field " + w[1] + "\n";
                     field.text = w.Length > 2 ? w[2] : "";
@@ -96,7 +100,8 @@ namespace UnityEngine
             {
                 foreach (Component c in go.components)
                 {
-                    string text = c is Text && ((Text)c).enabled ? ((Text)c).text : c is TextMesh ? ((TextMesh)c).text : c is InputField ? "[" + ((InputField)c).text + "]" : null;
+                    string text = c is Text && ((Text)c).enabled ? ((Text)c).text : c is TextMesh ? ((TextMesh)c).text : c is InputField ? "[" + ((InputField)c).text + "]"
+                        : c is Slider ? "<" + ((Slider)c).value.ToString(System.Globalization.CultureInfo.InvariantCulture) + ">" : null;
                     if (!string.IsNullOrEmpty(text)) sb.Append(go.transform.Path()).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');
                 }
                 if (Tappable(go)) taps.Add(go);
