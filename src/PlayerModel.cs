@@ -209,8 +209,14 @@ public class PlayerModel
             {
                 case ClientNetMsg.MsgAccountMemberUpdateNotice.EMember.mAccountLevel:
                     // The channel SDK is told about the new role only after the new level is
-                    // stored. Version types without a case send nothing.
-                    mAccount.mAccountLevel = Convert.ToInt32(msg.mDataDic[index].mData);                    
+                    // stored. Version types without a case send nothing. A rise keeps the level
+                    // it started from until the hub's level-up tip shows it.
+                    int level = Convert.ToInt32(msg.mDataDic[index].mData);
+                    if (mTmpOldLevel == 0 && level > mAccount.mAccountLevel)
+                    {
+                        mTmpOldLevel = mAccount.mAccountLevel;
+                    }
+                    mAccount.mAccountLevel = level;
                     
                     switch (StaticDataMgr.mInstance.eversionType)
                     {

@@ -111,6 +111,11 @@ namespace BarUI
             // Playing "Normal" also resets the hub UI through SetCurState.
             SetSelfCameraState("Normal");
             FreshChapterLockState(null);
+            if (PlayerMgr.GetInstance().mLocalPlayer.mTmpOldLevel != 0)
+            {
+                mAccountUpgradeTip.SetActive(true);
+                mAccountUpgradeTip.GetComponent<AccountUpradeTip>().RenderSelf(canvasBg);
+            }
         }
 
         void FreshInterfaceLanguage()

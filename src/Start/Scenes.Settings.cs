@@ -7,7 +7,7 @@ namespace CardGame.Start
     {
         /// <summary>
         /// The settings as the scene held them: the Bar's own drop-down panel and its desk that
-        /// opens the SetMenu panel, SetMenu's controls, the menu list's sound button and UISound's controls, the GM tool's
+        /// opens the SetMenu panel, the account level-up tip, SetMenu's controls, the menu list's sound button and UISound's controls, the GM tool's
         /// and HomePage's buttons, the anti-addiction tip and
         /// state icons, the quit tip's buttons.
         /// </summary>
@@ -23,6 +23,10 @@ namespace CardGame.Start
             all.mVolumeBar.GetComponent<Slider>().onValueChanged.AddListener(bar.VolumeChanged);
             all.mVolumeBar.gameObject.SetActive(false);
             Quit(all.quitConfirm, bar.ClickQuitGameConfirm, bar.ClickQuaitGameCancel);
+            AccountUpradeTip up = bar.mAccountUpgradeTip.GetComponent<AccountUpradeTip>();
+            Tap(up, "BtnClose", up.ClickCloseBtn);
+            up.gameObject.SetActive(false);
+            bar.canvasBg.SetActive(false);
             Prefab("BarDesk", bar.transform).GetComponent<BoxCollider>().gameObject.AddComponent<BarUI.ClickBarDesk>();
 
             SetMenuUI.SetMenu set = menu.systemUIs[(int)UIID.SETMENU].GetComponent<SetMenuUI.SetMenu>();

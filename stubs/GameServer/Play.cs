@@ -119,8 +119,7 @@ namespace GameServer
                 r.mDropItems.AddRange(got.Select(g => new DropItems { mID = acc.Items.Keys.Max(), mProtoID = g.mItemProtoID, mDropType = DropType(g.mItemType) }));
                 Grant(acc, EShopItemType.Money, 0, stage.Int(hard ? 29 : 20));
                 Grant(acc, EShopItemType.Dollar, 0, stage.Int(hard ? 30 : 21));
-                acc.Data.mAccountExp += stage.Int(hard ? 31 : 22);
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mAccountExp, acc.Data.mAccountExp);
+                GainExp(acc, stage.Int(hard ? 31 : 22));
             }
             s.Send(r);
             SendStages(s, acc);

@@ -119,5 +119,24 @@ namespace CardGame.Tests
             Assert.Equal("您已处于防沉迷状态，\r\n收益为零", CheckAnti.Instance.mAntiTip.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
             Play.Do("type mCmdInput play -5\nclick BtnSure\nwait 1");
         }
+
+        [Fact]
+        public void WonStageRaisesTheAccountLevelAndTheHubShowsTheLevelUpTip()
+        {
+            Play.Boot();
+            Play.Do(Hub);
+            ClientNetMsg.DataDef.CDAccount account = PlayerMgr.GetInstance().mLocalPlayer.GetAccount();
+            int level = account.mAccountLevel;
+            GSceneMgr.instance.GoToNextScene("Chapter1");
+            Play.Do("wait 4\nclick Stage0\nwait 1\nclick button_Normal\nwait 12");
+            Game.BtnMgr.mInstance.Win();
+            Play.Do("wait 6\nclick cardpos/CardMaterial(Clone)\nwait 2\nclick SureBtn\nwait 6");
+            Assert.Equal(level + 1, account.mAccountLevel);
+            string hub = Play.Do("click BtnBack\nwait 6\nshow");
+            Assert.Contains("mAccountUpgradeTipChild3: " + level, hub);
+            Assert.Contains("mAccountUpgradeTipChild5: " + (level + 1), hub);
+            Play.Do("click mAccountUpgradeTip/BtnClose");
+            Assert.False(BarUI.Bar.instance.mAccountUpgradeTip.activeSelf || BarUI.Bar.instance.canvasBg.activeSelf);
+        }
     }
 }
