@@ -14,7 +14,7 @@ namespace CardGame.Start
         static partial void WireLogin(MenuMgr menu)
         {
             UILogIn login = menu.systemUIs[(int)UIID.LOGIN].GetComponent<UILogIn>();
-            Items(login, "mList_Logo", 1);
+            Items(login, "mList_Logo", 4);
             LoginMainItems main = login.scene_Main;
             main.mButtons_SDk = new List<GameObject> { Tap(main, "BtnSdkLogin", login.ClickAccountLogin).gameObject };
             main.mButtons_NoSDK = new List<GameObject>
