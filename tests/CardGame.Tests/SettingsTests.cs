@@ -138,5 +138,25 @@ namespace CardGame.Tests
             Play.Do("click mAccountUpgradeTip/BtnClose");
             Assert.False(BarUI.Bar.instance.mAccountUpgradeTip.activeSelf || BarUI.Bar.instance.canvasBg.activeSelf);
         }
+
+        [Fact]
+        public void SdkLogoutEndsTheSessionAndItsNextLoginTakesTheAccountBackThenBackKeyExitsThroughTheSdk()
+        {
+            Play.Boot("--channel", "LorvitorPay");
+            Play.Do("wait 6\nclick BtnSdkLogin" + Hub.Substring(Hub.IndexOf("\nwait 6")));
+            ClientNetMsg.DataDef.CDAccount account = PlayerMgr.GetInstance().mLocalPlayer.GetAccount();
+            ChannelsSdkMgr.GetInstance().LogoutGame();
+            Assert.True(StaticDataMgr.mInstance.reLogintag);
+            ChannelsSdkMgr.GetInstance().LoginGame();
+            Play.Do("wait 6");
+            Assert.False(StaticDataMgr.mInstance.reLogintag);
+            Assert.NotSame(account, PlayerMgr.GetInstance().mLocalPlayer.GetAccount());
+            Assert.Equal(account.mAccountID, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mAccountID);
+            for (int i = 0; i < 4 && !Application.quitRequested; i++)
+            {
+                Play.Do("key escape\nwait 1");
+            }
+            Assert.True(Application.quitRequested);
+        }
     }
 }
