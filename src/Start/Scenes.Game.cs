@@ -134,6 +134,12 @@ namespace CardGame.Start
             result.pveFailLayer.gameObject.SetActive(false);
             Button(Prefab("BtnBack", result.pveFailLayer.transform), buttons.BackBtnCallback);
             result.pvpResultLayer.gameObject.SetActive(false);
+
+            // The beginner guide's overlay: a screen tap moves its battle steps on.
+            ToturialMgr guide = Prefab("Toturial", root.transform).AddComponent<ToturialMgr>();
+            Items(guide, "mCardPos", 5);
+            Items(guide, "mAnimation", 5);
+            Button(guide.mToturialScreenBack, guide.ClickScreenHaveArrow);
             root.SetActive(true);
         }
 

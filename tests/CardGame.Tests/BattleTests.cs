@@ -12,6 +12,7 @@ namespace CardGame.Tests
             HeroMgr.GetInstance().Init();
             StageMgr.GetInstance().allStageInfo.Clear();
             System.Array.Clear(StageMgr.GetInstance().GetChaptersIsActive());
+            StageMgr.GetInstance().mSkipTutorialGroupID = 0;
         }
 
         // A new guest account with the first hero (300000) on the chapter 1 map.
@@ -53,6 +54,68 @@ namespace CardGame.Tests
             string win = Play.Do("wait 6\nshow\nclick cardpos/CardMaterial(Clone)\nwait 2");
             Play.Do("click SureBtn\nwait 6");
             return win;
+        }
+
+        // Drags a hand card (by index) to a desk slot.
+        static void Place(int card, int slot)
+        {
+            GameObject go = Local.HandCard[card];
+            go.name = "Placed";
+            Play.Do("drag Placed Slot" + slot + "\nwait 3");
+            go.name = "Card";
+        }
+
+        static bool Won()
+        {
+            return GS_Result.mInstance != null && GS_Result.mInstance.pveWinLayer.gameObject.activeSelf;
+        }
+
+        static int FreeSlot(GamePlayer side, int from)
+        {
+            while (side.DeskCard.Exists(c => c.GetComponent<GameCardBase>().mSlotIdx == from))
+            {
+                from++;
+            }
+            return from;
+        }
+
+        [Fact]
+        public void TutorialStageDealsItsScriptAndRunsTheGuideToAWin()
+        {
+            ChapterMap();
+            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
+            ToturialMgr guide = ToturialMgr.mInstance;
+            // Turn 1: the hand is locked under the card guide; a tap lights the scripted card.
+            Assert.Equal("Event_CardDesc", guide.mCurToturial.mStartEvent);
+            Assert.Equal(100001, Local.HandCard[4].GetComponent<GameCardBase>().mProtoID);
+            Assert.False(Local.HandCard[0].GetComponent<BoxCollider>().enabled);
+            Play.Do("click mToturialScreenBack\nwait 1");
+            Place(4, 0);
+            Assert.Equal("Event_HaveNoCanCard", guide.mCurToturial.mStartEvent);
+            Play.Do("click endButton");
+            WaitFor(LocalTurn);
+            // Turn 3: the scripted spy goes to the enemy side, then a tap frees the whole hand.
+            Assert.Equal("Event_SypCard", guide.mCurToturial.mStartEvent);
+            Assert.Equal(100002, Local.HandCard[4].GetComponent<GameCardBase>().mProtoID);
+            Place(4, FreeSlot(GameLogic.mInstance.enemyPlayerinfo, 4));
+            Assert.Equal(2, Local.crystalNum);
+            Play.Do("click mToturialScreenBack\nwait 2");
+            Assert.Equal("Event_FightingDone", guide.mCurToturial.mStartEvent);
+            Assert.Equal(0, guide.mTouchType);
+            Assert.True(Local.HandCard.TrueForAll(c => c.GetComponent<BoxCollider>().enabled));
+            // Then the player fights on until the enemy hero falls.
+            for (int turn = 0; turn < 30 && !Won(); turn++)
+            {
+                for (int k = 0, card; k < 4 && FreeSlot(Local, 0) < 4 && (card = Local.HandCard.FindIndex(c => c.GetComponent<GameCardBase>().mExpendmagic <= Local.crystalNum
+                    && c.GetComponent<GameCardBase>().cardType == EGameObjType.Soldier)) >= 0; k++)
+                {
+                    Place(card, FreeSlot(Local, 0));
+                }
+                Play.Do("click endButton\nwait 2");
+                WaitFor(() => LocalTurn() || Won());
+            }
+            Assert.True(Won());
+            Assert.Equal(3, StageMgr.GetInstance().mSkipTutorialGroupID);
         }
 
         [Fact]
