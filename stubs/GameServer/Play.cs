@@ -83,7 +83,7 @@ namespace GameServer
 
         /// <summary>
         /// A won stage is passed, unlocks the next one (or its gold mine) and gives its coins,
-        /// diamonds, experience and reward item.
+        /// diamonds and experience, and offers its reward item as the prize to draw.
         /// </summary>
         void ExitStage(Session s, Account acc, MsgExitStageRequest m)
         {
@@ -110,13 +110,12 @@ namespace GameServer
                 {
                     acc.MineStarts[m.mStageID - UIRewardGoldenCount] = DateTime.UtcNow.ToBinary();
                 }
-                List<ShopItem> got = new List<ShopItem>();
                 int reward = stage.Int(hard ? 18 : 12);
+                mPrizes[acc] = (m.mStageID, new List<int>());
                 if (reward != 0)
                 {
-                    Grant(acc, ShopType(stage.Int(hard ? 19 : 13)), reward, 1, got);
+                    r.mDropItems.Add(new DropItems { mProtoID = reward, mDropType = DropType(ShopType(stage.Int(hard ? 19 : 13))) });
                 }
-                r.mDropItems.AddRange(got.Select(g => new DropItems { mID = acc.Items.Keys.Max(), mProtoID = g.mItemProtoID, mDropType = DropType(g.mItemType) }));
                 Grant(acc, EShopItemType.Money, 0, stage.Int(hard ? 29 : 20));
                 Grant(acc, EShopItemType.Dollar, 0, stage.Int(hard ? 30 : 21));
                 acc.Data.mAccountExp += stage.Int(hard ? 31 : 22);
@@ -166,17 +165,24 @@ namespace GameServer
             }
         }
 
+        // The prizes drawn since each account's last won stage.
+        readonly Dictionary<Account, (int Stage, List<int> Drawn)> mPrizes = new Dictionary<Account, (int, List<int>)>();
+
         /// <summary>
-        /// The first prize draw after a won stage gives its reward card; further draws are not
-        /// offered by the stand-in.
+        /// A prize of the last won stage, drawn once each: the first draw is free, each later one
+        /// costs 150 diamonds times the draws already made.
         /// </summary>
         void DrawCard(Session s, Account acc, MsgDrawCardsRequest m)
         {
             Row stage = Tables.Find("StageConfig", m.mStageID);
             MsgDrawCardsResponse r = new MsgDrawCardsResponse { mResult = MsgDrawCardsResponse.EResult.Error, mDropItem = new DropItems() };
-            if (stage != null && m.mDrawCardsTime == MsgDrawCardsRequest.EDrawCardsTime.One && acc.Stages[m.mStageID] == EStageState.Pass
+            (int Stage, List<int> Drawn) prizes;
+            if (stage != null && mPrizes.TryGetValue(acc, out prizes) && prizes.Stage == m.mStageID && (int)m.mDrawCardsTime == prizes.Drawn.Count + 1
+                && !prizes.Drawn.Contains(m.mItemProtoID) && acc.Data.mDollar >= 150 * prizes.Drawn.Count
                 && (stage.Int(12) == m.mItemProtoID || stage.Int(18) == m.mItemProtoID))
             {
+                Grant(acc, EShopItemType.Dollar, 0, -150 * prizes.Drawn.Count);
+                prizes.Drawn.Add(m.mItemProtoID);
                 List<ShopItem> got = new List<ShopItem>();
                 Grant(acc, ShopType(stage.Int(stage.Int(12) == m.mItemProtoID ? 13 : 19)), m.mItemProtoID, 1, got);
                 r.mResult = MsgDrawCardsResponse.EResult.OK;
