@@ -17,8 +17,21 @@ public class FreshEmailandTaskTip : MonoBehaviour
     void OnEnable()
     {
         // Only mail and tasks are refreshed on enable; rewards and the combined dot wait for
-        // FreshEmailandTaaskTip.
+        // FreshEmailandTaaskTip, which new mail and task notices also run.
+        EventMgr.AddEventHandler("FreshMailUI", Fresh);
+        EventMgr.AddEventHandler("FreshTaskDisplay", Fresh);
         FreshEmailandTask();
+    }
+
+    void OnDisable()
+    {
+        EventMgr.RemoveEventHandler("FreshMailUI", Fresh);
+        EventMgr.RemoveEventHandler("FreshTaskDisplay", Fresh);
+    }
+
+    void Fresh(object param)
+    {
+        FreshEmailandTaaskTip();
     }
 
     static FreshEmailandTaskTip Instance;

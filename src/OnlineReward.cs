@@ -29,13 +29,13 @@ public class OnlineReward : MonoBehaviour {
     /// Mine unlock flags keyed goldenCount + mine id, so mine 1 is key 51. Only key presence is
     /// checked; the bool value is never read here.
     /// </summary>
-    public static Dictionary<int, bool> goldenTrigger = new Dictionary<int, bool>();
+    public static Dictionary<int, bool> goldenTrigger = UIReward.goldenTrigger;
     public static Dictionary<int, long> goldMineStartTimeDic = new Dictionary<int, long>();
     /// <summary>
     /// Mine start times converted to local time by ToLocalTime, keyed goldenCount + mine id like
     /// goldenTrigger.
     /// </summary>
-    public static Dictionary<int, DateTime> goldMineStartDateTimeDic = new Dictionary<int, DateTime>();
+    public static Dictionary<int, DateTime> goldMineStartDateTimeDic = UIReward.goldMineStartDateTimeDic;
     static Dictionary<int, CDOnlineBonus> dic_OnlineReward = new Dictionary<int, CDOnlineBonus>();
     /// <summary>
     /// Offset added to mine ids 1..5 to form the keys of goldenTrigger and

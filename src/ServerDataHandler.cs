@@ -1471,8 +1471,8 @@ public class ServerDataHandler : MonoBehaviour
     {
         MsgTaskDataNotice recvMsg = msg as MsgTaskDataNotice;
         UIUtil.Log("-------TaskNoticeHandle---------");
-        EventMgr.FireEvent("FreshTaskDisplay");
         TaskTipMgr.instance.UpdateTaskList(recvMsg);
+        EventMgr.FireEvent("FreshTaskDisplay");
     }
 
     public void GetTaskRewardResponseHandler(BaseCommon.MsgBase msg)

@@ -15,4 +15,9 @@ public class UIMenuList : MonoSingleton<UIMenuList>
         allSetIsOpen = !allSetIsOpen;
         mAllSettings.SetActive(allSetIsOpen);
     }
+
+    public void ClickReward()
+    {
+        MenuMgr.instance.SwitchToSubUIByID(UIID.Reward);
+    }
 }

@@ -485,6 +485,7 @@ public class UIReward : MonoBehaviour, IUIBase
 
     void UpdateGoldenCount()
     {
+        mCanGetGoldenReward = 0;
         if (mContent[0].childCount != 0)
         {
             for (int i = 1; i <= mContent[0].childCount; i++)
@@ -507,8 +508,6 @@ public class UIReward : MonoBehaviour, IUIBase
                         {
                             item.outPutNum2.text = (g.mMaxTime * AntiSystem.GetCurAntiNum(g.mSpeed_2)).ToString();
                         }
-                        // This counter is added to every frame the mine has output and is never
-                        // reset here, so it rises without bound while the screen is open.
                         mCanGetGoldenReward++;
                     }
                     else
@@ -594,6 +593,7 @@ public class UIReward : MonoBehaviour, IUIBase
     void CheckRecive()
     {
         Transform tt = mContent[1];
+        mCanGetOnlineReward = 0;
 
         if (tt == null || tt.childCount == 0)
         {
@@ -629,8 +629,6 @@ public class UIReward : MonoBehaviour, IUIBase
                     img.transform.localPosition = new Vector3(0, -2f, 0);
                     item.mButton.enabled = true;
                     item.mIsGet.SetActive(false);
-                    // Called again on each unlock and response, so this count adds up across calls
-                    // rather than being recomputed.
                     mCanGetOnlineReward++;
                 }
                 else

@@ -395,10 +395,7 @@ public class UITask : DevelopEngine.MonoSingleton<UITask>, IUIBase
         {
             case TaskGoTargetType.Bar:
                 int id = -1;
-                // If the parse fails, TryParse sets id to 0, not -1, so the error branch below
-                // only catches a target that is literally "-1".
-                Int32.TryParse(target, out id);//字符串变ID
-                if (id != -1)
+                if (Int32.TryParse(target, out id))//字符串变ID
                 {
                     // UI 17 also moves the bar camera to its PVP view before switching screens.
                     if (id == 17)

@@ -22,6 +22,10 @@ namespace GameServer
         public readonly Dictionary<int, long> MineStarts = new Dictionary<int, long>();
         public readonly Dictionary<int, EActivityState> Activities = new Dictionary<int, EActivityState>();
         public readonly HashSet<int> DailyTaken = new HashSet<int>();
+        public readonly Dictionary<int, int> TaskCounts = new Dictionary<int, int>();
+        public readonly HashSet<int> OnlineTaken = new HashSet<int>();
+        public DateTime OnlineDay, OnlineSince;
+        public double OnlineBefore;
         public int LoginDays;
         public DateTime LastLoginDay;
         public Session Online;
@@ -54,6 +58,7 @@ namespace GameServer
                 Activities[activity.Int(1)] = EActivityState.Activated;
             }
             UnlockTasks();
+            Mails.Add(Game.WelcomeMail());
         }
 
         /// <summary>
@@ -95,8 +100,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Activates each task whose account level is reached and whose prerequisite tasks are all
-        /// finished ("0" means none).
+        /// Activates each task whose account level is reached and whose unlocking tasks (those
+        /// naming it in their unlockTaskID, "a|b" or "0") are all finished.
         /// </summary>
         public void UnlockTasks()
         {
@@ -107,7 +112,7 @@ namespace GameServer
                 {
                     continue;
                 }
-                if (task.Ints(4).All(pre => pre == 0 || (pre < Data.mTaskList.Length && Data.mTaskList[pre] == (byte)ETaskState.Finish)))
+                if (Tables.Get("TaskConfig").All(pre => !pre.Ints(4).Contains(id) || (pre.Int(1) < Data.mTaskList.Length && Data.mTaskList[pre.Int(1)] == (byte)ETaskState.Finish)))
                 {
                     Data.mTaskList[id] = (byte)ETaskState.Activated;
                 }

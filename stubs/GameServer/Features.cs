@@ -64,8 +64,8 @@ namespace GameServer
                 case MsgDailyLoginItemRequest m:
                     DailyLogin(s, acc, m);
                     break;
-                case MsgOnlineBonusRequest _:
-                    OnlineBonus(s);
+                case MsgOnlineBonusRequest m:
+                    OnlineBonus(s, acc, m);
                     break;
                 case MsgCollectGoldMineRequest m:
                     CollectGoldMine(s, acc, m);
@@ -367,15 +367,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A finished task's reward is granted once; the task then ends and unlocks its followers.
+        /// A finished task's reward is granted once; the task then ends (a loop task starts again)
+        /// and unlocks its followers; the answer follows the new task states.
         /// </summary>
         void TaskReward(Session s, Account acc, MsgGetTaskRewardRequest m)
         {
             Row task = Tables.Find("TaskConfig", m.mTaskID);
             bool ok = task != null && m.mTaskID < acc.Data.mTaskList.Length && acc.Data.mTaskList[m.mTaskID] == (byte)ETaskState.NotGained;
-            s.Send(new MsgGetTaskRewardResponse { mResult = ok ? MsgGetTaskRewardResponse.EResult.OK : MsgGetTaskRewardResponse.EResult.TaskStateError });
             if (!ok)
             {
+                s.Send(new MsgGetTaskRewardResponse { mResult = MsgGetTaskRewardResponse.EResult.TaskStateError });
                 return;
             }
             acc.Data.mTaskList[m.mTaskID] = (byte)ETaskState.Finish;
@@ -385,11 +386,17 @@ namespace GameServer
             {
                 if (task.Int(reward[0]) != 0 && task.Int(reward[2]) > 0)
                 {
-                    Grant(acc, (EShopItemType)task.Int(reward[1]), task.Int(reward[0]), task.Int(reward[2]));
+                    Grant(acc, DropShopType(task.Int(reward[1])), task.Int(reward[0]), task.Int(reward[2]));
                 }
             }
+            if (task.Int(6) == (int)ETaskType.Loop)
+            {
+                acc.Data.mTaskList[m.mTaskID] = (byte)ETaskState.Activated;
+                acc.TaskCounts.Remove(m.mTaskID);
+            }
             acc.UnlockTasks();
-            SendTasks(s, acc);
+            TaskEvent(acc, 0);
+            s.Send(new MsgGetTaskRewardResponse { mResult = MsgGetTaskRewardResponse.EResult.OK });
         }
 
         void MailOperation(Session s, Account acc, MsgMailOprRequest m)
@@ -413,7 +420,7 @@ namespace GameServer
                     case MsgMailOprRequest.EOperation.TakeAll:
                         if (mail.mState != CDMail.EState.AlreadyTakeAward)
                         {
-                            mail.mItemList.ForEach(i => Grant(acc, (EShopItemType)i.mItemType, i.mItemProtoID, i.mItemCount));
+                            mail.mItemList.ForEach(i => Grant(acc, MailShopType(i.mItemType), i.mItemProtoID, i.mItemCount));
                             mail.mState = CDMail.EState.AlreadyTakeAward;
                             changed.Add(mail);
                         }
@@ -431,7 +438,6 @@ namespace GameServer
                 r.mResult = MsgMailOprResponse.EResult.Failed;
             }
             removed.ForEach(x => acc.Mails.Remove(x));
-            s.Send(r);
             if (changed.Count > 0)
             {
                 SendMails(s, changed, EDataOpration.Update);
@@ -440,12 +446,21 @@ namespace GameServer
             {
                 SendMails(s, removed, EDataOpration.Remove);
             }
+            s.Send(r);
         }
 
+        /// <summary>
+        /// The seven days with today's reward, which the login grants once.
+        /// </summary>
         void SendDailyLogin(Session s, Account acc)
         {
             MsgDailyLoginNotice n = new MsgDailyLoginNotice();
             n.mDayOfWeek = (acc.LoginDays - 1) % 7 + 1;
+            List<Row> days = Tables.Get("DailyLogin");
+            if (n.mDayOfWeek <= days.Count && acc.DailyTaken.Add(days[n.mDayOfWeek - 1].Int(1)))
+            {
+                Grant(acc, (EShopItemType)days[n.mDayOfWeek - 1].Int(4), days[n.mDayOfWeek - 1].Int(5), days[n.mDayOfWeek - 1].Int(7));
+            }
             int key = 1;
             foreach (Row day in Tables.Get("DailyLogin"))
             {
@@ -468,19 +483,6 @@ namespace GameServer
             {
                 Grant(acc, (EShopItemType)day.Int(4), day.Int(5), day.Int(7));
             }
-        }
-
-        /// <summary>
-        /// The game's data has no online-bonus table, so the list is empty and a claim fails.
-        /// </summary>
-        void SendOnlineBonus(Session s)
-        {
-            s.Send(new MsgOnlineBonusNotice { mTimeSpan = 0, mNeedCreate = true });
-        }
-
-        void OnlineBonus(Session s)
-        {
-            s.Send(new MsgOnlineBonusResponse { mResult = MsgOnlineBonusResponse.EResult.Error });
         }
 
         void SendGoldMines(Session s, Account acc)
@@ -515,6 +517,7 @@ namespace GameServer
                 Grant(acc, (EShopItemType)mine.Int(9), 0, (int)(hours * mine.Int(12)));
             }
             SendGoldMines(s, acc);
+            TaskEvent(acc, CollectMine);
         }
 
         void SendActivities(Session s, Account acc)

@@ -71,6 +71,7 @@ namespace GameServer
         {
             if (s.Account != null && s.Account.Online == s)
             {
+                s.Account.OnlineBefore = OnlineMinutes(s.Account);
                 s.Account.Online = null;
                 Console.WriteLine(s.Name + " left");
             }
@@ -358,15 +359,17 @@ namespace GameServer
             s.Send(switches);
             SendStages(s, acc);
             SendTasks(s, acc);
-            s.Send(new MsgTaskCompletedProgressNotice());
+            TaskEvent(acc, Logins);
             SendMails(s, acc.Mails, EDataOpration.Add, true);
             SendRandomStore(s, acc);
             SendPay(s, acc);
             SendDailyLogin(s, acc);
-            SendOnlineBonus(s);
+            acc.OnlineSince = DateTime.UtcNow;
+            SendOnlineBonus(s, acc);
             SendGoldMines(s, acc);
             SendActivities(s, acc);
             SendRankings(s);
+            SendLoginNotice(s);
             s.Send(new MsgLoginFinishNotice());
         }
 
@@ -520,6 +523,10 @@ namespace GameServer
             if (args.Length == 0)
             {
                 return string.Empty;
+            }
+            if (args[0] == "announce" || args[0] == "notice")
+            {
+                return Announce(args[0], line.Trim().Substring(args[0].Length).Trim());
             }
             if (args[0] == "list")
             {

@@ -127,6 +127,7 @@ namespace GameServer
             if (m.mResult == MsgExitStageRequest.EResult.Success)
             {
                 SendGoldMines(s, acc);
+                TaskEvent(acc, ClearStage);
             }
         }
 
@@ -231,6 +232,7 @@ namespace GameServer
             s.Send(new MsgNormalPVPFinishResponse { mResult = MsgNormalPVPFinishResponse.EResult.OK, mMoney = money });
             Grant(acc, EShopItemType.Money, 0, money);
             Grant(acc, EShopItemType.Dollar, 0, pvp == null ? 0 : pvp.Int(won ? 7 : 9));
+            TaskEvent(acc, PvpBattle);
         }
 
         void BuyPvpTimes(Session s, Account acc)

@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace CardGame.Start
+{
+    /// <summary>
+    /// A prefab row's button as the inspector wired it: a tap calls the named method on the row's
+    /// own components (a listener added in code would point at the prefab, not the copy).
+    /// </summary>
+    public class RowTap : MonoBehaviour, IPointerClickHandler
+    {
+        public string method;
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            gameObject.SendMessage(method, null);
+        }
+    }
+
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// Mail, tasks, the daily login reward, the reward centre, the red dots and the
+        /// announcement banner, as the Menu scene held them.
+        /// </summary>
+        static partial void WireMail(MenuMgr menu)
+        {
+            UIEmail email = menu.systemUIs[(int)UIID.EMAIL].GetComponent<UIEmail>();
+            email.mSprite_Open = Sprites("Email/open", 2);
+            email.mPrefab_Email = Resources.Load<GameObject>("EmailRow");
+            email.mPrefab_Email.AddComponent<RowTap>().method = "ClickReceiveBtn";
+            Tap(email, "BtnGetAll", email.ClickGetAll);
+            Tap(email, "BtnDeleteRead", email.ClickDeleteRead);
+            Tap(email, "BtnBack", email.ClickBack);
+            EmailDetail detail = email.mMailDetails;
+            detail.mSprite_RewardIcon = Sprites("Email/reward", 2);
+            detail.mButton_GetAll.AddComponent<Button>().onClick.AddListener(detail.ClickRecieve);
+            detail.mButton_Close.AddComponent<Button>().onClick.AddListener(detail.ClickRecieve);
+
+            UITask task = menu.systemUIs[(int)UIID.TASK].GetComponent<UITask>();
+            task.mSprite_RewardIcon = Sprites("Task/reward", 4);
+            Tap(task, "BtnBack", task.ClickBack);
+            TaskTipMgr tip = TaskTipMgr.instance;
+            tip.taskTip.SetActive(false);
+            tip.taskTipShade.SetActive(false);
+            Tap(tip.taskTip.transform, "BtnRecieve", tip.ClickRecieve);
+
+            UIDailyLoginReward daily = menu.systemUIs[(int)UIID.DAILYLOGINREWARD].GetComponent<UIDailyLoginReward>();
+            daily.mCardDetail.SetActive(false);
+            Tap(daily, "BtnSure", daily.ClickSureBtn);
+
+            UIReward reward = menu.systemUIs[(int)UIID.Reward].GetComponent<UIReward>();
+            Transform view = Prefab("Scroll", reward.transform).GetComponent<ScrollRect>().transform;
+            Transform viewport = Prefab("Viewport", view).transform;
+            reward.mContent = new Transform[3];
+            for (int i = 0; i < 3; i++)
+            {
+                reward.mContent[i] = new GameObject("mContent" + i).AddComponent<RectTransform>();
+                reward.mContent[i].SetParent(viewport);
+            }
+            Items(reward, "mTabButtons", 3);
+            Items(reward, "mTabText", 3);
+            Tap(reward, "BtnGolden", reward.ClickGoldenButton);
+            Tap(reward, "BtnOnline", reward.ClickOnlineButton);
+            Tap(reward, "BtnGift", reward.ClickGiftButton);
+            Tap(reward, "BtnGetGift", reward.ClickGetGift);
+            Tap(reward, "BtnBack", reward.ClickBack);
+            UIMenuList list = UIMenuList.Instance;
+            list.mAllSettings.SetActive(false);
+            Tap(list.mAllSettings.transform, "BtnReward", list.ClickReward);
+
+            BarUI.Bar bar = menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>();
+            Tap(bar, "BtnEmail", bar.ClickEmail);
+            Tap(bar, "BtnTask", bar.ClickTask);
+            Prefab("FreshEmailandTaskTip", menu.systemUIs[(int)UIID.BAR].transform).AddComponent<FreshEmailandTaskTip>();
+            menu.systemUIs[12].AddComponent<DetailUI.CardDetail>().openAnnounce.SetActive(false);
+            Announce banner = Prefab("Announce").AddComponent<Announce>();
+            banner.bg.SetActive(false);
+        }
+
+        static List<Sprite> Sprites(string name, int count)
+        {
+            List<Sprite> sprites = new List<Sprite>();
+            for (int i = 0; i < count; i++)
+            {
+                sprites.Add(Resources.Load<Sprite>(name + i));
+            }
+            return sprites;
+        }
+    }
+}
