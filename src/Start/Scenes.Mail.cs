@@ -69,6 +69,7 @@ namespace CardGame.Start
             Tap(reward, "BtnBack", reward.ClickBack);
             UIMenuList list = UIMenuList.Instance;
             list.mAllSettings.SetActive(false);
+            Tap(list, "BtnMenuList", list.ClickAllSettings);
             Tap(list.mAllSettings.transform, "BtnReward", list.ClickReward);
 
             BarUI.Bar bar = menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>();

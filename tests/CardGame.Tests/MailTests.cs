@@ -1,0 +1,119 @@
+using System.Linq;
+using ClientNetMsg;
+using UnityEngine;
+using Xunit;
+
+namespace CardGame.Tests
+{
+    public class MailTests
+    {
+        // A new account each time: register, log in, create the player (the daily reward then opens).
+        static string Hub
+        {
+            get
+            {
+                string name = "m" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+                return "wait 6\nclick BtnAccount\nclick BtnRegister\ntype scene_CreateAccount/account " + name
+                    + "\ntype scene_CreateAccount/password secret1\ntype scene_CreateAccount/passwordConfirm secret1\nclick scene_CreateAccount/BtnConfirm\nwait 2"
+                    + "\nclick scene_AccountMange/BtnLogin\nwait 6\nclick heroIcon\nclick BtnConfirm\nclick BtnRandomName\nwait 1\nclick BtnConfirm\nwait 3";
+            }
+        }
+
+        static long Money
+        {
+            get { return PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney; }
+        }
+
+        static void Gm(string command)
+        {
+            MsgDebugCmd msg = new MsgDebugCmd();
+            msg.FillWith(command);
+            NetMgr.mInstance.SendMsg(msg);
+            Play.Do("wait 1");
+        }
+
+        [Fact]
+        public void WelcomeMailIsReadTakenOnceAndDeleted()
+        {
+            Play.Boot();
+            Play.Do(Hub);
+            Assert.True(FreshEmailandTaskTip.instance.redTip4Email.activeSelf);
+            Assert.Contains("EmailRow(Clone)/info: Welcome", Play.Do("click BtnEmail\nwait 1\nshow"));
+            Assert.Contains("x1000", Play.Do("click EmailRow(Clone)\nwait 1\nshow"));
+            long before = Money;
+            Play.Do("click mButton_GetAll\nwait 1\nclick BtnGetAll\nwait 1");
+            Assert.Equal(before + 1000, Money);
+            Assert.False(FreshEmailandTaskTip.instance.redTip4Email.activeSelf);
+            string after = Play.Do("click BtnDeleteRead\nwait 1\nshow");
+            Assert.DoesNotContain("info: Welcome", after);
+            Assert.Contains("mNoMails: No mail", after);
+        }
+
+        static TaskItems Card(string info)
+        {
+            return MenuMgr.instance.systemUIs[(int)UIID.TASK].GetComponentsInChildren<TaskItems>(false).First(t => t.mTaskInfo.text == info);
+        }
+
+        [Fact]
+        public void LoginTaskIsClaimedOnceAndGoToOpensItsTarget()
+        {
+            Play.Boot();
+            Play.Do(Hub);
+            Assert.True(TaskTipMgr.instance.haveCompleteTask);
+            string list = Play.Do("click BtnTask\nwait 1\nshow");
+            Assert.Contains("mTaskInfo: Log in", list);
+            Assert.Contains("mTaskPercent: 1/1", list);
+            long before = Money;
+            Card("Log in").mButton.onClick.Invoke();
+            Play.Do("wait 2");
+            Assert.Equal(before + 20, Money);
+            Assert.Equal("0/1", Card("Log in").mTaskPercent.text);
+            Card("Log in").mButton.onClick.Invoke();
+            Play.Do("wait 2");
+            Assert.Equal(before + 20, Money);
+
+            Card("Play one PvP battle today").mButton.onClick.Invoke();
+            Assert.Equal(UIID.PVP, MenuMgr.instance.GetCurSubSysID());
+            Play.Do("click BtnTask\nwait 1");
+            typeof(UITask).GetMethod("GotoTaskTarget", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(UITask.Instance, new object[] { TaskGoTargetType.Bar, "Chapter1" });
+            Assert.NotEqual(UIID.LOGIN, MenuMgr.instance.GetCurSubSysID());
+        }
+
+        [Fact]
+        public void DailyLoginGrantsTodayAndMarksIt()
+        {
+            Play.Boot();
+            Play.Do(Hub);
+            Assert.Equal(UIID.DAILYLOGINREWARD, MenuMgr.instance.GetCurSubSysID());
+            Assert.True(DailyLoginRewardMgr.GetInstance().GetRewardDic()[1].mIsGet);
+            Assert.False(DailyLoginRewardMgr.GetInstance().GetRewardDic()[2].mIsGet);
+            NewDReward[] tiles = MenuMgr.instance.systemUIs[(int)UIID.DAILYLOGINREWARD].GetComponentsInChildren<NewDReward>(false);
+            Assert.Equal(7, tiles.Length);
+            Assert.True(tiles[0].isGet.activeSelf && tiles[0].isToday.activeSelf);
+            Assert.False(tiles[1].isGet.activeSelf || tiles[1].isToday.activeSelf);
+            Assert.Equal(1000, Money);
+        }
+
+        [Fact]
+        public void RewardCentreShowsMinesBonusesAndRefusesAnUnknownCode()
+        {
+            Play.Boot();
+            Play.Do(Hub);
+            Assert.Contains("speedNum1: 100 / hour", Play.Do("click BtnMenuList\nclick BtnReward\nwait 1\nshow"));
+            Assert.Equal(UIID.Reward, MenuMgr.instance.GetCurSubSysID());
+            Assert.Contains("mTitle: Online 5 minutes", Play.Do("click BtnOnline\nwait 1\nshow"));
+            Assert.Equal(0, UIReward.Instance.mCanGetGoldenReward);
+            Assert.Contains("Wrong gift code", Play.Do("click BtnGift\ntype mGiftCode NOPE\nclick BtnGetGift\nwait 0.3\nshow"));
+        }
+
+        [Fact]
+        public void ServerAnnouncementScrollsOnTheBanner()
+        {
+            Play.Boot();
+            Play.Do(Hub);
+            Gm("announce Double gold this weekend");
+            Assert.Contains("Announce/mText: Double gold this weekend", Play.Do("wait 1\nshow"));
+        }
+    }
+}
