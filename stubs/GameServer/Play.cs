@@ -125,13 +125,14 @@ namespace GameServer
             if (m.mResult == MsgExitStageRequest.EResult.Success)
             {
                 SendGoldMines(s, acc);
+                TaskEvent(acc, ClearStage);
             }
         }
 
         // Stage ids above this are gold-mine stages (the client's UIReward.goldenCount).
         const int UIRewardGoldenCount = 50;
 
-        // A stage's reward type is an EDropType (the stage tip reads it so).
+        // A stage's or task's reward type is an EDropType (the stage tip and the task screen read it so).
         static EShopItemType ShopType(int dropType)
         {
             switch ((EDropType)dropType)
@@ -252,6 +253,7 @@ namespace GameServer
             s.Send(new MsgNormalPVPFinishResponse { mResult = MsgNormalPVPFinishResponse.EResult.OK, mMoney = money });
             Grant(acc, EShopItemType.Money, 0, money);
             Grant(acc, EShopItemType.Dollar, 0, pvp == null ? 0 : pvp.Int(won ? 7 : 9));
+            TaskEvent(acc, PvpBattle);
         }
 
         void BuyPvpTimes(Session s, Account acc)
