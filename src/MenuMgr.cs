@@ -180,7 +180,9 @@ public class MenuMgr : MonoBehaviour
 			systemUIs [(int)mSubCurUIID].SetActive (false);
 		}
 		// Overwrites the single history slot, so a third nested screen forgets the first.
-		mLastSubUIID = mSubCurUIID;
+		if (toUIID != mSubCurUIID) {
+			mLastSubUIID = mSubCurUIID;
+		}
 		mSubCurUIID = toUIID;
 		// Opening the main screen's own id as a sub screen is not counted as a separate visit.
 		if (mSubCurUIID != mCurrentUIID) {//如果与当前欧冠父界面相同说明不记录子界面的访问

@@ -488,12 +488,9 @@ namespace GameServer
             {
                 item.mProtoID = next.Int(1);
                 ((CDItemCard)item).mMaterialCardCount -= copies;
-            }
-            s.Send(r);
-            if (r.mResult == MsgUpgradeItemResponse.EResult.OK)
-            {
                 SendItems(s, new List<CDItemBase> { item }, EDataOpration.Update);
             }
+            s.Send(r);
         }
     }
 }

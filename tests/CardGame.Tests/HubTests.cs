@@ -1,0 +1,85 @@
+using System;
+using ClientNetMsg.DataDef;
+using Xunit;
+
+namespace CardGame.Tests
+{
+    public class HubTests : IDisposable
+    {
+        // Game statics as a fresh process has them: no heroes, items or stages of an earlier account.
+        public void Dispose()
+        {
+            HeroMgr.GetInstance().Init();
+            StageMgr.GetInstance().allStageInfo.Clear();
+            Array.Clear(StageMgr.GetInstance().GetChaptersIsActive());
+        }
+
+        // A new guest with the first hero on the Bar hub, the daily reward taken; returns its account name.
+        static string Hub()
+        {
+            new HubTests().Dispose();
+            Play.Boot();
+            Play.Do("wait 6\nclick BtnGuest\nwait 6\nclick heroIcon\nclick BtnConfirm\nclick BtnRandomName\nwait 1\nclick BtnConfirm\nwait 3\nclick BtnAntiConfirm");
+            DevelopEngine.MonoSingleton<UIDailyLoginReward>.Instance.ClickSureBtn();
+            Play.Do("wait 1");
+            return PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mAccountName;
+        }
+
+        static string Gm(string line)
+        {
+            string answer = GameServer.Program.Game.Command(line, null);
+            Play.Do("wait 1");
+            return answer;
+        }
+
+        static UIID Sub { get { return MenuMgr.instance.GetCurSubSysID(); } }
+
+        [Fact]
+        public void BarObjectsOpenTheirScreensAndAChapterIsFlownTo()
+        {
+            Hub();
+            foreach (var (spot, screen) in new[] { ("Panda", UIID.HERO), ("Books", UIID.Elite), ("SkillBook", UIID.SKILL), ("Pot", UIID.DRUG), ("Market", UIID.MARKET) })
+            {
+                Play.Do("click " + spot + "\nwait 1");
+                Assert.Equal(screen, Sub);
+                Play.Do("key escape\nwait 1");
+                Assert.Equal(UIID.EMPTY, Sub);
+            }
+            Play.Do("click button_AllSettings\nwait 1");
+            Assert.True(BarUI.Bar.instance.allSetIsOpen);
+            Play.Do("click button_AllSettings\nclick BtnBubble\nwait 1\nclick BtnTask\nwait 1");
+            Assert.Equal(UIID.TASK, Sub);
+            // Task leaves the camera on the bubble: the next tap closes it, the one after opens it again.
+            Play.Do("key escape\nwait 1\nclick BtnBubble\nwait 1\nclick BtnBubble\nwait 1\nclick BtnEmail\nwait 1");
+            Assert.Equal(UIID.EMAIL, Sub);
+            Play.Do("key escape\nwait 1\nclick Chapter1\nwait 4");
+            Assert.Equal(GSceneID.Chapter1, GSceneMgr.instance.GetCurSceneID());
+        }
+
+        [Fact]
+        public void HeroIsChosenAndTheLockedOneOnlyOffersItsPaidFirstBuy()
+        {
+            Hub();
+            Play.Do("click Panda\nwait 1\nclick heroPrefabShalin(Clone)\nwait 2");
+            Assert.Equal(HeroMgr.GetInstance().GetCDHeroByStaticID(300001).mID, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mCurHeroID);
+            Play.Do("click heroPrefabStan(Clone)\nwait 1");
+            Assert.True(FirstBuy.instance.window_FirstBuy.activeSelf);
+            Play.Do("click BtnBuy\nwait 3");
+            Assert.Equal(UIID.MARKET, Sub);
+            Assert.Null(HeroMgr.GetInstance().GetCDHeroByStaticID(300002));
+        }
+
+        [Fact]
+        public void FollowerIsUpgradedOnlyWithItsCopiesAndMoney()
+        {
+            string name = Hub();
+            Play.Do("click Panda\nwait 1\nclick BtnFollowers\nwait 2\nclick contentChild0/Follower(Clone)\nwait 2");
+            Assert.Contains(StrMgr.Get(856), Play.Do("click mButton_Upgrade\nshow"));
+            Gm("copies " + name + " 100001 2");
+            Gm("money " + name + " 150");
+            Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Followers/BtnBack\nwait 1\nclick BtnFollowers\nwait 2\nclick contentChild0/Follower(Clone)\nwait 2\nclick mButton_Upgrade\nwait 2");
+            Assert.Contains(ItemMgr.GetInstance().cdItemCards.Values, c => c.mProtoID == 100011 && c.mMaterialCardCount == 0);
+            Assert.Equal(50, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
+        }
+    }
+}
