@@ -137,11 +137,12 @@ namespace CardGame.Tests
         public void WinShowsPrizesAndDropsReachTheAccountThenTurnsAreFoughtOnTheNextStage()
         {
             ChapterMap();
+            long money = PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney;
             string win = WinTutorial();
             Assert.Contains("pveWinLayer", win);
             Assert.Contains("cardpos/CardMaterial(Clone)", win);
             Assert.Equal(GlobalDefine.EStageState.Pass, StageMgr.GetInstance().allStageInfo[0]);
-            Assert.Equal(100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
+            Assert.Equal(money + 100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
             Assert.Equal(GSceneID.Chapter1, GSceneMgr.instance.GetCurSceneID());
 
             // Stage 1: the crystal cap grows by one a turn; a card is paid from the crystals and a
@@ -154,7 +155,8 @@ namespace CardGame.Tests
             dear.name = "Dear";
             Play.Do("drag Dear Slot0\nwait 2");
             Assert.Equal(hand, Local.HandCard.Count);
-            GameObject cheap = Local.HandCard.Find(c => c.GetComponent<GameCardBase>().mExpendmagic <= crystals);
+            // (not the spy, the second follower, whose play gives a crystal back)
+            GameObject cheap = Local.HandCard.Find(c => c.GetComponent<GameCardBase>().mExpendmagic <= crystals && c.GetComponent<GameCardBase>().mProtoID % 100 != 2);
             if (cheap != null)
             {
                 int cost = cheap.GetComponent<GameCardBase>().mExpendmagic;

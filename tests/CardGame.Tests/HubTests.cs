@@ -77,9 +77,10 @@ namespace CardGame.Tests
             Assert.Contains(StrMgr.Get(856), Play.Do("click mButton_Upgrade\nshow"));
             Gm("copies " + name + " 100001 2");
             Gm("money " + name + " 150");
+            long money = PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney;
             Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Followers/BtnBack\nwait 1\nclick BtnFollowers\nwait 2\nclick contentChild0/Follower(Clone)\nwait 2\nclick mButton_Upgrade\nwait 2");
             Assert.Contains(ItemMgr.GetInstance().cdItemCards.Values, c => c.mProtoID == 100011 && c.mMaterialCardCount == 0);
-            Assert.Equal(50, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
+            Assert.Equal(money - 100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace CardGame.Tests
         {
             Play.Boot();
             Play.Do(Hub);
-            Assert.True(TaskTipMgr.instance.haveCompleteTask);
+            Assert.True(TaskTipMgr.instance.taskTip.activeSelf);
             string list = Play.Do("click BtnTask\nwait 1\nshow");
             Assert.Contains("mTaskInfo: Log in", list);
             Assert.Contains("mTaskPercent: 1/1", list);
