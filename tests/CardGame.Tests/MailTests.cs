@@ -115,5 +115,26 @@ namespace CardGame.Tests
             Gm("announce Double gold this weekend");
             Assert.Contains("Announce/mText: Double gold this weekend", Play.Do("wait 1\nshow"));
         }
+
+        [Fact]
+        public void NewPlayerSeesTheLoginNotice()
+        {
+            Play.Boot();
+            lock (GameServer.Program.Game)
+            {
+                GameServer.Program.Game.Command("notice Beta weekend: all shops open", null);
+            }
+            try
+            {
+                Assert.Contains(": Beta weekend: all shops open", Play.Do(Hub + "\nshow"));
+            }
+            finally
+            {
+                lock (GameServer.Program.Game)
+                {
+                    GameServer.Program.Game.Command("notice", null);
+                }
+            }
+        }
     }
 }
