@@ -176,7 +176,7 @@ namespace Game
                         }
                         else
                         {
-                            while (playerInfoList[indx].HandSoldierCount < 5)
+                            while (playerInfoList[indx].HandSoldierCount < 5 && playerInfoList[indx].mSoldierCardLib.Exists(l => l.mInLib == 1))
                             {
 
                                 int randomnum = UnityEngine.Random.Range(0, playerInfoList[indx].mSoldierCardLib.Count);
@@ -204,7 +204,7 @@ namespace Game
                     }
                     else
                     {
-                        while (playerInfoList[indx].HandSoldierCount < 5)
+                        while (playerInfoList[indx].HandSoldierCount < 5 && playerInfoList[indx].mSoldierCardLib.Exists(l => l.mInLib == 1))
                         {
 
                             int randomnum = UnityEngine.Random.Range(0, playerInfoList[indx].mSoldierCardLib.Count);
@@ -230,7 +230,7 @@ namespace Game
                 }
                 else
                 {
-                    while (playerInfoList[indx].HandSoldierCount < 5)
+                    while (playerInfoList[indx].HandSoldierCount < 5 && playerInfoList[indx].mSoldierCardLib.Exists(l => l.mInLib == 1))
                     {
 
                         int randomnum = UnityEngine.Random.Range(0, playerInfoList[indx].mSoldierCardLib.Count);

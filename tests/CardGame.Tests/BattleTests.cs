@@ -16,7 +16,7 @@ namespace CardGame.Tests
         }
 
         // A new guest account with the first hero (300000) on the chapter 1 map.
-        void ChapterMap()
+        internal void ChapterMap()
         {
             Dispose();
             Play.Boot();

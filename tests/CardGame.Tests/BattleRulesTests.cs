@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using ClientNetMsg.DataDef;
+using Game;
+using Xunit;
+
+namespace CardGame.Tests
+{
+    // The battle rules run by the program's own LocalSimulationNetInterface on its own player data,
+    // set up from the stage notice as GameLogic/GameDateMgr set it up, inside an entered PvE battle.
+    public class BattleRulesTests : System.IDisposable
+    {
+        readonly List<long> ends = new List<long>();
+        readonly BattleTests battle = new BattleTests();
+
+        public void Dispose()
+        {
+            battle.Dispose();
+        }
+
+        // Followers 100001.. of hero 300000: `mine` for the player, `theirs` for the enemy.
+        LocalSimulationNetInterface Battle(int stage, int mine, int theirs)
+        {
+            battle.ChapterMap();
+            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
+            CDStageInfo info = ServerDataHandler.instance.stageDataNotice.mCDStageInfo;
+            info.mCardList = Deck(7000000, mine);
+            info.mEnemyCardList = Deck(8000000, theirs);
+            info.mSkillList.Clear();
+            info.mPotionList.Clear();
+            info.mEnemySkillList.Clear();
+            info.mEnemyPotionList.Clear();
+            GameLogic.mInstance.StageID = stage;
+            GameLogic.mInstance.isConPlay = false;
+            LocalSimulationNetInterface net = new LocalSimulationNetInterface();
+            GameLogic.mInstance.netInterface = net;
+            net.OnPlayerEnter = delegate { };
+            net.OnPlayAction = delegate { };
+            net.OnChangeStage = (s, acc, cards, actions) => { if (s == EGameStage.GameEnd) ends.Add(acc); };
+            net.ClientReadyRequest();
+            return net;
+        }
+
+        static Dictionary<long, int> Deck(long id, int count)
+        {
+            Dictionary<long, int> deck = new Dictionary<long, int>();
+            for (int i = 1; i <= count; i++)
+            {
+                deck[id + i] = 100000 + i;
+            }
+            return deck;
+        }
+
+        static int InLib(PlayerInfo p)
+        {
+            return p.mSoldierCardLib.FindAll(l => l.mInLib == 1).Count;
+        }
+
+        // Plays follower `proto` of side 0 or 1 from its hand (put there if not dealt) to a desk slot.
+        static GameCardObj Place(LocalSimulationNetInterface net, int side, int proto, byte slot)
+        {
+            PlayerInfo p = net.playerInfoList[side];
+            GameCardObj card = p.mHandCards.Find(c => c.mProtoID == proto);
+            if (card == null)
+            {
+                LibCardObj lib = p.mSoldierCardLib.Find(l => l.mProtoID == proto);
+                lib.mInLib = 0;
+                p.mHandCards.Add(card = net.gameDateMgr.CardObj(p.mAccountID, lib.mID, proto, 0, EGameObjType.Soldier));
+            }
+            net.mCurTurnAccountID = p.mAccountID;
+            net.ClientPlayerPlaceCard(p.mAccountID, new GameCardObj { mID = card.mID, mType = EGameObjType.Soldier, mSlotIdx = slot });
+            Assert.Contains(card, p.mDeskCards);
+            return card;
+        }
+
+        [Fact]
+        public void DealFillsHandsToFiveFromTheLibraryAndAShortLibraryDealsWhatItHas()
+        {
+            LocalSimulationNetInterface net = Battle(1, 10, 3);
+            PlayerInfo me = net.playerInfoList[0], them = net.playerInfoList[1];
+            foreach (PlayerInfo p in net.playerInfoList)
+            {
+                net.mCurTurnAccountID = p.mAccountID;
+                net.DealCard();
+                net.ClientEndDeal(p.mAccountID);
+            }
+            Assert.Equal(5, me.mHandCards.Count);
+            Assert.Equal(5, InLib(me));
+            Assert.Equal(3, them.mHandCards.Count);
+            Assert.Equal(0, InLib(them));
+            Place(net, 0, me.mHandCards[0].mProtoID, 0);
+            Assert.Equal(4, me.mHandCards.Count);
+            net.DealCard();
+            Assert.Equal(5, me.mHandCards.Count);
+            Assert.Equal(4, InLib(me));
+        }
+    }
+}
