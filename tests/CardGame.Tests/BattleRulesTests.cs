@@ -93,5 +93,28 @@ namespace CardGame.Tests
             Assert.Equal(5, me.mHandCards.Count);
             Assert.Equal(4, InLib(me));
         }
+
+        [Fact]
+        public void TurnsRaiseCrystalsToFiveAndCardsHitForTheirAttackAndTakeItsCounterDamage()
+        {
+            LocalSimulationNetInterface net = Battle(1, 10, 10);
+            GameLogic.mInstance.LocalPlayerCost = 0;
+            for (int turn = 1; turn <= 6; turn++)
+            {
+                GS_Game.mInstance.stages.SetStage(EGameStage.StartTurnAndDealCard, net.playerInfoList[0].mAccountID, new List<GameCardObj>(), new List<PlayAction>());
+                Assert.Equal(System.Math.Min(turn, 5), GameLogic.mInstance.localPlayerinfo.crystalNum);
+            }
+            GameCardObj hero = net.playerInfoList[1].mHeroInfo;
+            int hp = hero.mHp;
+            GameCardObj theirs = Place(net, 1, 100006, 4);
+            GameCardObj mine = Place(net, 0, 100004, 0);
+            // The lancer deals 1 to the enemy hero on play, then strikes it (nothing faces slot 1).
+            Place(net, 0, 100003, 1);
+            Assert.Equal(hp - 1, hero.mHp);
+            net.ResultAction(net.playerInfoList[0].mDeskCards, net.playerInfoList[1].mDeskCards);
+            Assert.Equal(5 - 2, theirs.mHp);
+            Assert.Equal(4 - 3, mine.mHp);
+            Assert.Equal(hp - 1 - 2, hero.mHp);
+        }
     }
 }
