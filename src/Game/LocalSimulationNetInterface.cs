@@ -1620,9 +1620,9 @@ namespace Game
                     changeNum += b.mBuffEffectNum;
                 }
             }
-            // The attacker's shield is used up only when a hit back actually landed: the
-            // defender's attack was nonzero and nothing turned the hit off.
-            if ((atkCardbuff != null && changeNum != 0) && isAtkCardChangeHp)
+            // The attacker's shield is used up when it blocked a hit back: the defender's attack
+            // was nonzero and the defender was not frozen.
+            if ((atkCardbuff != null && changeNum != 0) && behurtCardbuff == null)
             {
                 ClientRemoveBuff(atkCardbuff, atkCard);
             }
@@ -2216,7 +2216,7 @@ namespace Game
                             }
                             // A non-aura buff on a desk card is dropped once the paired slot's
                             // card is gone or no longer carries the triggering buff id.
-                            if (buff.mTriggerID != 0 || tirgetturn == false)
+                            if (buff.mTriggerID != 0 && tirgetturn)
                             {
                                 GameCardObj fangguanghou = INetInterfaceTools.FindCardBySlotIndx((byte)slotdx2, playerInfoList[0].mDeskCards, false);
                                 if (fangguanghou == null || (fangguanghou != null && INetInterfaceTools.FindBuffByID(buff.mTriggerID, fangguanghou.mCarryBuffs) == null))
@@ -2348,7 +2348,7 @@ namespace Game
                             {
                                 slotdx2 -= 1;
                             }
-                            if (buff2.mTriggerID != 0 || tirgetturn == false)
+                            if (buff2.mTriggerID != 0 && tirgetturn)
                             {
                                 GameCardObj fangguanghou = INetInterfaceTools.FindCardBySlotIndx((byte)slotdx2, playerInfoList[1].mDeskCards, false);
                                 if (fangguanghou == null || (fangguanghou != null && INetInterfaceTools.FindBuffByID(buff2.mTriggerID, fangguanghou.mCarryBuffs) == null))

@@ -116,5 +116,26 @@ namespace CardGame.Tests
             Assert.Equal(4 - 3, mine.mHp);
             Assert.Equal(hp - 1 - 2, hero.mHp);
         }
+
+        [Fact]
+        public void DivineShieldBlocksOneCounterHitThenEndsAndTheHealerHealsItsHeroOnDeath()
+        {
+            LocalSimulationNetInterface net = Battle(1, 10, 10);
+            PlayerInfo me = net.playerInfoList[0], them = net.playerInfoList[1];
+            GameCardObj guard = Place(net, 0, 100005, 0);
+            Assert.Contains(guard.mCarryBuffs, b => b.mBuffID == 1);
+            GameCardObj healer = Place(net, 1, 100007, 4);
+            Assert.Contains(guard.mCarryBuffs, b => b.mBuffID == 1);
+            int hp = them.mHeroInfo.mHp -= 5;
+            net.mCurTurnAccountID = me.mAccountID;
+            net.ResultAction(me.mDeskCards, them.mDeskCards);
+            Assert.Equal(4, guard.mHp);
+            Assert.Equal(5 - 3, healer.mHp);
+            Assert.DoesNotContain(guard.mCarryBuffs, b => b.mBuffID == 1);
+            net.ResultAction(me.mDeskCards, them.mDeskCards);
+            Assert.DoesNotContain(guard, me.mDeskCards);
+            Assert.DoesNotContain(healer, them.mDeskCards);
+            Assert.Equal(hp + 2, them.mHeroInfo.mHp);
+        }
     }
 }
