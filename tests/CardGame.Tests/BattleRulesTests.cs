@@ -137,5 +137,21 @@ namespace CardGame.Tests
             Assert.DoesNotContain(healer, them.mDeskCards);
             Assert.Equal(hp + 2, them.mHeroInfo.mHp);
         }
+
+        [Fact]
+        public void AHeroStruckToZeroDiesAndItsDeathEndsTheGameWithItsOwnerTheLoser()
+        {
+            LocalSimulationNetInterface net = Battle(0, 10, 10);
+            PlayerInfo me = net.playerInfoList[0], them = net.playerInfoList[1];
+            Place(net, 0, 100004, 0);
+            them.mHeroInfo.mHp = 2;
+            List<PlayAction> actions = net.ResultAction(me.mDeskCards, them.mDeskCards);
+            Assert.Equal(0, them.mHeroInfo.mHp);
+            Assert.Contains(actions, a => a.mActionType == EActionType.CardGG && a.mtype == EGameObjType.Hero && a.mSrcCardID == them.mHeroInfo.mID);
+            net.ClientPlayerDie(them.mHeroInfo.mID);
+            Play.Do("wait 3");
+            Assert.Equal(new List<long> { them.mAccountID }, ends);
+            Assert.Equal(GlobalDefine.EStageState.Pass, StageMgr.GetInstance().allStageInfo[0]);
+        }
     }
 }
