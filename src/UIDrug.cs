@@ -70,6 +70,21 @@ public class UIDrug : DevelopEngine.MonoSingleton<UIDrug>, IUIBase
         title.text = StrMgr.Get(214);
     }
 
+    void OnEnable()
+    {
+        EventMgr.AddEventHandler("EquipFresh", EquipFresh);
+    }
+
+    void OnDisable()
+    {
+        EventMgr.RemoveEventHandler("EquipFresh", EquipFresh);
+    }
+
+    void EquipFresh(object args)
+    {
+        Init();
+    }
+
     public GameObject GetCanvasObj()
     {
         return null;

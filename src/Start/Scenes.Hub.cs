@@ -87,6 +87,39 @@ namespace CardGame.Start
             detail.mButton_Upgrade.GetComponent<Button>().onClick.AddListener(detail.ClickUpgrade);
             detail.mButton_Dicompose.GetComponent<Button>().onClick.AddListener(detail.ClickDicompose);
             Tap(detail, "BtnBack", detail.ClickBack);
+
+            UIDrug drug = menu.systemUIs[(int)UIID.DRUG].GetComponent<UIDrug>();
+            Items(drug, "heroName", 3);
+            drug.prefab_DrugCard = Asset<Game.GameCardDrug>(drug.prefab_DrugCard, "DrugCard");
+            drug.prefab_Equip = Slot(drug.prefab_Equip, "EquipItem");
+            drug.prefab_Own = Slot(drug.prefab_Own, "OwnItem");
+            drug.content_Own.localPosition = new Vector3(0f, -300f, 0f);
+            Tap(drug, "BtnBack", drug.ClickBack);
+            Tap(drug, "BtnCompose", drug.ClickCompose);
+
+            UICompose compose = menu.systemUIs[(int)UIID.Compose].GetComponent<UICompose>();
+            compose.mPrefab_DrugCard = drug.prefab_DrugCard;
+            ComposeDetailItems recipe = compose.mDetailItems;
+            recipe.mButton_Compose.onClick.AddListener(recipe.OnClickComposeButton);
+            Tap(recipe, "BtnBack", recipe.ClickBack);
+            recipe.gameObject.SetActive(false);
+            Tap(compose.mCompose.transform, "BtnBack", compose.ClickBack);
+        }
+
+        /// <summary>
+        /// A card slot prefab (EliteItems): a locked mark and, below its card, a drop area tagged as the code's raycast expects.
+        /// </summary>
+        static GameObject Slot(GameObject filled, string tag)
+        {
+            Object.Destroy(filled);
+            EliteItems slot = Resources.Load<GameObject>(tag).GetComponent<EliteItems>();
+            Items(slot, "locking", 1);
+            GameObject desk = Prefab("Desk", slot.transform);
+            desk.transform.localPosition = new Vector3(0f, -100f, 0f);
+            desk.AddComponent<BoxCollider>();
+            desk.tag = tag;
+            desk.layer = LayerMask.NameToLayer("DeskPos");
+            return slot.gameObject;
         }
 
         /// <summary>

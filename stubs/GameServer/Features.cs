@@ -314,6 +314,7 @@ namespace GameServer
             else
             {
                 Array.Copy(m.mPotions, hero.mPotionList, hero.mPotionList.Length);
+                SendHeroUpdate(s, hero);
             }
             s.Send(r);
         }

@@ -1,4 +1,4 @@
-// Stand-in game server: the hub's answers (skill learning, potion making and breaking down, card upgrade materials).
+// Stand-in game server: the hub's answers (skill learning, potion making and breaking down, hero updates, card upgrade materials).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -102,6 +102,13 @@ namespace GameServer
                 recipe.ForEach(x => r.mMaterialChangeValue[x[0]] = x[1]);
             }
             s.Send(r);
+        }
+
+        void SendHeroUpdate(Session s, CDHero hero)
+        {
+            MsgHeroDataNotice n = new MsgHeroDataNotice();
+            n.AddHeroDataAndOpr(hero, EDataOpration.Update);
+            s.Send(n);
         }
 
         static int MaterialCount(Account acc, int protoId)

@@ -82,5 +82,22 @@ namespace CardGame.Tests
             Assert.Contains(ItemMgr.GetInstance().cdItemCards.Values, c => c.mProtoID == 100011 && c.mMaterialCardCount == 0);
             Assert.Equal(money - 100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
         }
+        [Fact]
+        public void PotionIsComposedFromMaterialsAndEquipped()
+        {
+            string name = Hub();
+            foreach (int material in new[] { 400001, 400002, 400003 })
+            {
+                Gm("material " + name + " " + material + " 2");
+            }
+            Play.Do("click Pot\nwait 2\nclick BtnCompose\nwait 2\nclick DrugCard(Clone)\nwait 1\nclick mButton_Compose\nwait 2");
+            Assert.Contains("mNumPercent1: 0/2", Play.Do("show"));
+            Play.Do("click mDetailItems/BtnBack\nclick mCompose/BtnBack\nwait 1\nclick Pot\nwait 2");
+            CDItemPotion potion = Assert.Single(ItemMgr.GetInstance().GetPotions());
+            Assert.Equal(200001, potion.mProtoID);
+            string shown = Play.Do("drag OwnDrugCard_0 EquipItem(Clone)/Desk\nwait 2\nshow");
+            Assert.Equal(potion.mID, HeroMgr.GetInstance().GetCurHero().mPotionList[0]);
+            Assert.Contains("EquipDrugCard_1", shown);
+        }
     }
 }
