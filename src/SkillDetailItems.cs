@@ -170,10 +170,12 @@ public class SkillDetailItems : MonoBehaviour
         }
         else
         {
-            mneedSkillPoints = HeroMgr.GetInstance().GetNextSkillCardConf(mCDSkill, mSkillConf).mConsumePoint;
+            // At the highest quality there is no next skill: its own cost and intro stand.
+            SkillCardData next = HeroMgr.GetInstance().GetNextSkillCardConf(mCDSkill, mSkillConf) ?? mSkillConf;
+            mneedSkillPoints = next.mConsumePoint;
 
             mUpgradeCostNum.transform.parent.gameObject.SetActive(false);
-            mUpgradeInfo.text = HeroMgr.GetInstance().GetNextSkillCardConf(mCDSkill, mSkillConf).CardIntro();
+            mUpgradeInfo.text = next.CardIntro();
 
             mButton_Equip.onClick.AddListener(() =>
             {

@@ -104,6 +104,28 @@ namespace CardGame.Start
             Tap(recipe, "BtnBack", recipe.ClickBack);
             recipe.gameObject.SetActive(false);
             Tap(compose.mCompose.transform, "BtnBack", compose.ClickBack);
+
+            // The skill tree: four branches of three slots; each detail value under its bar or caption; the
+            // older skill screen, which the detail asks for a leaf skill's base.
+            UISkill skill = menu.systemUIs[(int)UIID.SKILL].GetComponent<UISkill>();
+            for (int i = 0; i < 4; i++)
+            {
+                Transform branch = Prefab("Branch" + (i + 1), skill.mContent_SkillTree).transform;
+                for (int j = 0; j < 3; j++)
+                {
+                    SkillItems item = Prefab("Skill" + (i + 1) + "_" + j, branch).GetComponent<SkillItems>();
+                    item.GetComponent<Button>().onClick.AddListener(item.ShowDetail);
+                }
+            }
+            skill.mPrefab_SkillCard = Asset<Game.GameCardSkill>(skill.mPrefab_SkillCard, "SkillCard");
+            SkillDetailItems skillDetail = skill.mSkillDetail;
+            Transform slider = Prefab("Slider", skillDetail.transform).transform;
+            Prefab("Fill", slider).GetComponent<Image>();
+            skillDetail.mSliderPercent.transform.SetParent(slider);
+            skillDetail.mUpgradeCostNum.transform.SetParent(Prefab("Cost", skillDetail.transform).transform);
+            skillDetail.mUpgradeInfo.transform.SetParent(Prefab("Info", skillDetail.transform).transform);
+            Tap(skill, "BtnBack", skill.ClickBack);
+            Add<SkillUI.Skill>("Skill");
         }
 
         /// <summary>

@@ -125,7 +125,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// GM commands for the hub: skill points, materials and spare copies of a card.
+        /// GM commands for the hub: skill points, materials, a skill card for the current hero and spare copies of a card.
         /// </summary>
         string HubCommand(string[] args, Account acc)
         {
@@ -143,6 +143,22 @@ namespace GameServer
                 case "material":
                     Grant(acc, EShopItemType.Material, proto, amount);
                     return acc.Data.mAccountName + ": material " + proto + " x" + MaterialCount(acc, proto);
+                case "skill":
+                    CDHero hero = acc.Hero(acc.Data.mCurHeroID);
+                    Row row = Tables.Find("SkillCard", amount);
+                    if (hero == null || row == null || row.Int(2) != hero.mProtoID || !hero.mSkillCardList.Contains(-1))
+                    {
+                        return "no skill " + amount + " for the current hero";
+                    }
+                    CDItemSkill skill = new CDItemSkill { mID = NextId(), mType = (byte)EItemType.Skill, mProtoID = amount, mCount = 1 };
+                    acc.Items.Add(skill.mID, skill);
+                    hero.mSkillCardList[Array.IndexOf(hero.mSkillCardList, -1L)] = skill.mID;
+                    if (acc.Online != null)
+                    {
+                        SendItems(acc.Online, new List<CDItemBase> { skill }, EDataOpration.Add);
+                        SendHeroUpdate(acc.Online, hero);
+                    }
+                    return acc.Data.mAccountName + ": skill " + amount;
                 case "copies":
                     CDItemCard card = acc.Items.Values.OfType<CDItemCard>().FirstOrDefault(x => x.mProtoID == proto);
                     if (card == null)

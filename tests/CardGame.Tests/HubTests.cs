@@ -99,5 +99,18 @@ namespace CardGame.Tests
             Assert.Equal(potion.mID, HeroMgr.GetInstance().GetCurHero().mPotionList[0]);
             Assert.Contains("EquipDrugCard_1", shown);
         }
+        [Fact]
+        public void SkillIsUpgradedWithItsPointsAndBoundToTheHero()
+        {
+            string name = Hub();
+            Gm("skill " + name + " 500011");
+            Gm("points " + name + " 3");
+            Play.Do("click SkillBook\nwait 2\nclick Skill1_1\nwait 1\nclick mButton_Upgrade\nwait 2\nclick mButton_Upgrade\nwait 2\nclick mButton_Equip\nwait 2");
+            CDItemSkill skill = Assert.Single(HeroMgr.GetInstance().GetCurHeroOwnSkills());
+            Assert.Equal(500012, skill.mProtoID);
+            Assert.Equal(1, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mSkillPoints);
+            Assert.Equal(skill.mID, HeroMgr.GetInstance().GetCurHero().mSkillList[0]);
+            Assert.True(UISkill.Instance.mContent_SkillTree.Find("Branch1/Skill1_1").GetComponent<SkillItems>().mIsEquip.activeSelf);
+        }
     }
 }
