@@ -88,6 +88,24 @@ public class UIElite : MonoSingleton<UIElite>, IUIBase
         title.text = StrMgr.Get(212);
     }
 
+    void OnEnable()
+    {
+        EventMgr.AddEventHandler("EquipFresh", EquipFresh);
+    }
+
+    void OnDisable()
+    {
+        EventMgr.RemoveEventHandler("EquipFresh", EquipFresh);
+    }
+
+    void EquipFresh(object args)
+    {
+        showEliteCardsObj_Own.Clear();
+        showEliteCardsObj_Equip.Clear();
+        allEliteInfo.Clear();
+        Init();
+    }
+
     public GameObject GetCanvasObj()
     {
         return null;

@@ -81,6 +81,12 @@ namespace CardGame.Start
             {
                 value.transform.SetParent(Prefab("Line", Prefab("Label", detail.transform).transform).transform);
             }
+            // The next values' label and title sit in their panel, the card count under its label, the cost in its row.
+            Transform next = Prefab("Next", detail.transform).transform;
+            detail.nextInfo[0].transform.parent.SetParent(next);
+            detail.nextInfoTitle[0].transform.SetParent(next);
+            detail.cardNumber.transform.SetParent(Prefab("Label", detail.transform).transform);
+            detail.upgradeCost.transform.SetParent(Prefab("Label", Prefab("Cost", detail.transform).transform).transform);
             Transform panel = Prefab("SkillPanel", detail.transform).transform;
             Prefab("Caption", panel);
             detail.skillInfo.transform.SetParent(panel);
@@ -126,6 +132,21 @@ namespace CardGame.Start
             skillDetail.mUpgradeInfo.transform.SetParent(Prefab("Info", skillDetail.transform).transform);
             Tap(skill, "BtnBack", skill.ClickBack);
             Add<SkillUI.Skill>("Skill");
+
+            // The elite screen: its slots and card as the potion screen's, a filter button per cost with its highlight.
+            UIElite elite = menu.systemUIs[(int)UIID.Elite].GetComponent<UIElite>();
+            Items(elite, "heroName", 3);
+            elite.prefab_EliteCard = Asset<Game.GameCardNeutra>(elite.prefab_EliteCard, "EliteCard");
+            elite.prefab_EliteCard_Equip = Slot(elite.prefab_EliteCard_Equip, "EquipItem");
+            elite.prefab_EliteCard_Own = Slot(elite.prefab_EliteCard_Own, "OwnItem");
+            elite.content_Own.localPosition = new Vector3(0f, -300f, 0f);
+            for (int cost = (int)SerchType.All; cost < System.Enum.GetValues(typeof(SerchType)).Length - 1; cost++)
+            {
+                Prefab("Highlight", Prefab(cost < 0 ? "BtnAll" : "BtnCost" + cost, elite.serchButtons).transform).SetActive(false);
+            }
+            Tap(elite, "BtnOwnLeft", elite.ClickOwnLeft);
+            Tap(elite, "BtnOwnRight", elite.ClickOwnRight);
+            Tap(elite, "BtnBack", elite.ClickBack);
         }
 
         /// <summary>
@@ -134,7 +155,7 @@ namespace CardGame.Start
         static GameObject Slot(GameObject filled, string tag)
         {
             Object.Destroy(filled);
-            EliteItems slot = Resources.Load<GameObject>(tag).GetComponent<EliteItems>();
+            EliteItems slot = Resources.Load<GameObject>(filled.name).GetComponent<EliteItems>();
             Items(slot, "locking", 1);
             GameObject desk = Prefab("Desk", slot.transform);
             desk.transform.localPosition = new Vector3(0f, -100f, 0f);

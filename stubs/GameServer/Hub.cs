@@ -125,7 +125,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// GM commands for the hub: skill points, materials, a skill card for the current hero and spare copies of a card.
+        /// GM commands for the hub: skill points, materials, elite cards, a skill card for the current hero and spare copies of a card.
         /// </summary>
         string HubCommand(string[] args, Account acc)
         {
@@ -159,6 +159,9 @@ namespace GameServer
                         SendHeroUpdate(acc.Online, hero);
                     }
                     return acc.Data.mAccountName + ": skill " + amount;
+                case "elite":
+                    Grant(acc, EShopItemType.Elite, proto, amount);
+                    return acc.Data.mAccountName + ": elite " + proto + " x" + amount + ", new elites " + acc.Items.Values.OfType<CDItemCard>().Count(c => c.mIsNew && IsUniversal(c.mProtoID));
                 case "copies":
                     CDItemCard card = acc.Items.Values.OfType<CDItemCard>().FirstOrDefault(x => x.mProtoID == proto);
                     if (card == null)

@@ -95,7 +95,7 @@ namespace CardGame.Tests
             Play.Do("click mDetailItems/BtnBack\nclick mCompose/BtnBack\nwait 1\nclick Pot\nwait 2");
             CDItemPotion potion = Assert.Single(ItemMgr.GetInstance().GetPotions());
             Assert.Equal(200001, potion.mProtoID);
-            string shown = Play.Do("drag OwnDrugCard_0 EquipItem(Clone)/Desk\nwait 2\nshow");
+            string shown = Play.Do("drag OwnDrugCard_0 prefab_Equip(Clone)/Desk\nwait 2\nshow");
             Assert.Equal(potion.mID, HeroMgr.GetInstance().GetCurHero().mPotionList[0]);
             Assert.Contains("EquipDrugCard_1", shown);
         }
@@ -111,6 +111,25 @@ namespace CardGame.Tests
             Assert.Equal(1, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mSkillPoints);
             Assert.Equal(skill.mID, HeroMgr.GetInstance().GetCurHero().mSkillList[0]);
             Assert.True(UISkill.Instance.mContent_SkillTree.Find("Branch1/Skill1_1").GetComponent<SkillItems>().mIsEquip.activeSelf);
+        }
+        [Fact]
+        public void EliteIsPutOnASlotAndTakenOffFilteredByCostAndSeen()
+        {
+            string name = Hub();
+            Assert.EndsWith("new elites 1", Gm("elite " + name + " 100903 1"));
+            Play.Do("click Books\nwait 2\ndrag EliteCard(Clone) prefab_EliteCard_Equip(Clone)/Desk\nwait 2");
+            CDItemCard elite = Assert.Single(ItemMgr.GetInstance().GetOwnUniCards());
+            Assert.Equal(elite.mID, HeroMgr.GetInstance().GetCurHero().mEliteCardList[0]);
+            Assert.Contains("content_Equip/prefab_EliteCard_Equip(Clone)/cardPos/EliteCard(Clone)/TextCardName: Fire Mage", Play.Do("show"));
+            Play.Do("drag content_Equip/prefab_EliteCard_Equip(Clone)/cardPos/EliteCard(Clone) prefab_EliteCard_Own(Clone)/Desk\nwait 2");
+            Assert.Equal(-1, HeroMgr.GetInstance().GetCurHero().mEliteCardList[0]);
+            string shown = Play.Do("click BtnCost3\nwait 1\nshow");
+            Assert.Contains("Shadow", shown);
+            Assert.DoesNotContain("Iron Wall", shown);
+            Play.Do("click EliteCard(Clone)\nwait 1");
+            Assert.True(MenuMgr.instance.GetCardDetailUIEnable());
+            Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Elite/BtnBack\nwait 1");
+            Assert.EndsWith("new elites 0", Gm("elite " + name + " 100903 0"));
         }
     }
 }
