@@ -147,6 +147,32 @@ namespace CardGame.Start
             Tap(elite, "BtnOwnLeft", elite.ClickOwnLeft);
             Tap(elite, "BtnOwnRight", elite.ClickOwnRight);
             Tap(elite, "BtnBack", elite.ClickBack);
+
+            // The bag, opened from the hub's menu list: a pack to drag onto the table, the result
+            // window with five card places, its confirm and open-another buttons; the UI camera.
+            UIBag bag = menu.systemUIs[(int)UIID.Bag].GetComponent<UIBag>();
+            Tap(UIMenuList.Instance.mAllSettings.transform, "BtnBag", () => menu.SwitchToSubUIByID(UIID.Bag));
+            bag.mPrefab_Package = Asset<PackageItems>(bag.mPrefab_Package, "Package");
+            bag.cardPos.gameObject.AddComponent<BoxCollider>();
+            bag.cardPos.gameObject.layer = LayerMask.NameToLayer("DeskPos");
+            bag.cardPos.localPosition = new Vector3(0f, -200f, 0f);
+            for (int i = 0; i < 5; i++)
+            {
+                Prefab("Place" + i, bag.mContent_Result);
+            }
+            bag.mPrefab_FollowersCard = Asset<Game.GameCardSoldier>(bag.mPrefab_FollowersCard, "FollowerCard");
+            bag.mPrefab_EliteCard = Asset<Game.GameCardNeutra>(bag.mPrefab_EliteCard, "EliteCard");
+            bag.mPrefab_DrugCard = drug.prefab_DrugCard;
+            bag.mPrefab_MaterialCard = Asset<Game.GameCardMaterial>(bag.mPrefab_MaterialCard, "MaterialCard");
+            foreach (GameObject button in new[] { bag.mButtons_Confirm, bag.mButton_BuyAnother })
+            {
+                button.transform.SetParent(bag.mWindow_Result.transform);
+            }
+            bag.mButtons_Confirm.GetComponent<Button>().onClick.AddListener(bag.ClickSure);
+            bag.mButton_BuyAnother.GetComponent<Button>().onClick.AddListener(bag.ClickOpenAnotherOne);
+            bag.mWindow_Result.SetActive(false);
+            Tap(bag, "BtnBack", bag.ClickBack);
+            Add<Camera>("UICamera").tag = "ui";
         }
 
         /// <summary>

@@ -125,7 +125,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// GM commands for the hub: skill points, materials, elite cards, a skill card for the current hero and spare copies of a card.
+        /// GM commands for the hub: skill points, materials, elite cards, card packs, a skill card for the current hero and spare copies of a card.
         /// </summary>
         string HubCommand(string[] args, Account acc)
         {
@@ -162,6 +162,17 @@ namespace GameServer
                 case "elite":
                     Grant(acc, EShopItemType.Elite, proto, amount);
                     return acc.Data.mAccountName + ": elite " + proto + " x" + amount + ", new elites " + acc.Items.Values.OfType<CDItemCard>().Count(c => c.mIsNew && IsUniversal(c.mProtoID));
+                case "pack":
+                    int packs;
+                    acc.Data.mShopCardPackage.TryGetValue((EShopItemType)proto, out packs);
+                    acc.Data.mShopCardPackage[(EShopItemType)proto] = packs + amount;
+                    if (acc.Online != null)
+                    {
+                        MsgAccountDataNotice account = new MsgAccountDataNotice();
+                        account.FillWith(acc.Data);
+                        acc.Online.Send(account);
+                    }
+                    return acc.Data.mAccountName + ": pack " + (EShopItemType)proto + " x" + (packs + amount);
                 case "copies":
                     CDItemCard card = acc.Items.Values.OfType<CDItemCard>().FirstOrDefault(x => x.mProtoID == proto);
                     if (card == null)

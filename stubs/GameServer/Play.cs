@@ -310,7 +310,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Opens packages of a type: each draws one item by the package table's chances, plus the
+        /// Opens packages of a type: each draws four items by the package table's chances, plus the
         /// package's sure item.
         /// </summary>
         void OpenCardPackage(Session s, Account acc, MsgOpenShopCardPackageRequest m)
@@ -333,14 +333,17 @@ namespace GameServer
                 acc.Data.mShopCardPackage[m.mPackageType] = have - m.mCount;
                 for (int n = 0; n < m.mCount; n++)
                 {
-                    double roll = mRandom.NextDouble() * Enumerable.Range(0, 11).Sum(i => Chance(package, i));
-                    for (int i = 0; i < 11; i++)
+                    for (int d = 0; d < PackDraws; d++)
                     {
-                        roll -= Chance(package, i);
-                        if (roll < 0 && package.Int(3 + i * 3) != 0)
+                        double roll = mRandom.NextDouble() * Enumerable.Range(0, 11).Sum(i => Chance(package, i));
+                        for (int i = 0; i < 11; i++)
                         {
-                            Grant(acc, (EShopItemType)package.Int(4 + i * 3), package.Int(3 + i * 3), 1, r.mCardList);
-                            break;
+                            roll -= Chance(package, i);
+                            if (roll < 0 && package.Int(3 + i * 3) != 0)
+                            {
+                                Grant(acc, (EShopItemType)package.Int(4 + i * 3), package.Int(3 + i * 3), 1, r.mCardList);
+                                break;
+                            }
                         }
                     }
                     if (package.Int(37) != 0)
@@ -355,6 +358,9 @@ namespace GameServer
             }
             s.Send(r);
         }
+
+        // A pack holds five cards (the bag shows them five to a pack): four drawn by chance and its sure item.
+        const int PackDraws = 4;
 
         static double Chance(Row package, int slot)
         {

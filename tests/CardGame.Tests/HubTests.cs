@@ -131,5 +131,21 @@ namespace CardGame.Tests
             Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Elite/BtnBack\nwait 1");
             Assert.EndsWith("new elites 0", Gm("elite " + name + " 100903 0"));
         }
+        [Fact]
+        public void CardPackIsOpenedItsFiveCardsFlippedAndAnotherOpened()
+        {
+            string name = Hub();
+            Gm("pack " + name + " " + (int)GlobalDefine.EShopItemType.ZhouxinglongPackage + " 2");
+            int cards = ItemMgr.GetInstance().cdItemCards.Count;
+            Play.Do("click BtnMenuList\nwait 1\nclick BtnBag\nwait 2\ndrag Package(Clone) cardPos\nwait 3");
+            Assert.Equal(cards + 5, ItemMgr.GetInstance().cdItemCards.Count);
+            for (int i = 0; i < 5; i++)
+            {
+                Play.Do("click Place" + i + "/FollowerCard(Clone)\nwait 1");
+            }
+            Play.Do("click mButton_BuyAnother\nwait 3");
+            Assert.Equal(cards + 10, ItemMgr.GetInstance().cdItemCards.Count);
+            Assert.Equal(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mShopCardPackage[GlobalDefine.EShopItemType.ZhouxinglongPackage]);
+        }
     }
 }
