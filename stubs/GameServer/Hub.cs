@@ -1,4 +1,4 @@
-// Stand-in game server: the hub's answers (skill learning, potion making and breaking down, card upgrade materials).
+// Stand-in game server: the hub's answers (skill learning, potion making and breaking down, hero updates, card upgrade materials).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,6 +104,13 @@ namespace GameServer
             s.Send(r);
         }
 
+        void SendHeroUpdate(Session s, CDHero hero)
+        {
+            MsgHeroDataNotice n = new MsgHeroDataNotice();
+            n.AddHeroDataAndOpr(hero, EDataOpration.Update);
+            s.Send(n);
+        }
+
         static int MaterialCount(Account acc, int protoId)
         {
             return acc.Items.Values.OfType<CDItemMaterial>().Where(x => x.mProtoID == protoId).Sum(x => x.mMaterialCount);
@@ -118,7 +125,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// GM commands for the hub: skill points, materials and spare copies of a card.
+        /// GM commands for the hub: skill points, materials, elite cards, card packs, a skill card for the current hero and spare copies of a card.
         /// </summary>
         string HubCommand(string[] args, Account acc)
         {
@@ -136,6 +143,36 @@ namespace GameServer
                 case "material":
                     Grant(acc, EShopItemType.Material, proto, amount);
                     return acc.Data.mAccountName + ": material " + proto + " x" + MaterialCount(acc, proto);
+                case "skill":
+                    CDHero hero = acc.Hero(acc.Data.mCurHeroID);
+                    Row row = Tables.Find("SkillCard", amount);
+                    if (hero == null || row == null || row.Int(2) != hero.mProtoID || !hero.mSkillCardList.Contains(-1))
+                    {
+                        return "no skill " + amount + " for the current hero";
+                    }
+                    CDItemSkill skill = new CDItemSkill { mID = NextId(), mType = (byte)EItemType.Skill, mProtoID = amount, mCount = 1 };
+                    acc.Items.Add(skill.mID, skill);
+                    hero.mSkillCardList[Array.IndexOf(hero.mSkillCardList, -1L)] = skill.mID;
+                    if (acc.Online != null)
+                    {
+                        SendItems(acc.Online, new List<CDItemBase> { skill }, EDataOpration.Add);
+                        SendHeroUpdate(acc.Online, hero);
+                    }
+                    return acc.Data.mAccountName + ": skill " + amount;
+                case "elite":
+                    Grant(acc, EShopItemType.Elite, proto, amount);
+                    return acc.Data.mAccountName + ": elite " + proto + " x" + amount + ", new elites " + acc.Items.Values.OfType<CDItemCard>().Count(c => c.mIsNew && IsUniversal(c.mProtoID));
+                case "pack":
+                    int packs;
+                    acc.Data.mShopCardPackage.TryGetValue((EShopItemType)proto, out packs);
+                    acc.Data.mShopCardPackage[(EShopItemType)proto] = packs + amount;
+                    if (acc.Online != null)
+                    {
+                        MsgAccountDataNotice account = new MsgAccountDataNotice();
+                        account.FillWith(acc.Data);
+                        acc.Online.Send(account);
+                    }
+                    return acc.Data.mAccountName + ": pack " + (EShopItemType)proto + " x" + (packs + amount);
                 case "copies":
                     CDItemCard card = acc.Items.Values.OfType<CDItemCard>().FirstOrDefault(x => x.mProtoID == proto);
                     if (card == null)

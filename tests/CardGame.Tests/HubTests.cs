@@ -82,5 +82,70 @@ namespace CardGame.Tests
             Assert.Contains(ItemMgr.GetInstance().cdItemCards.Values, c => c.mProtoID == 100011 && c.mMaterialCardCount == 0);
             Assert.Equal(money - 100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
         }
+        [Fact]
+        public void PotionIsComposedFromMaterialsAndEquipped()
+        {
+            string name = Hub();
+            foreach (int material in new[] { 400001, 400002, 400003 })
+            {
+                Gm("material " + name + " " + material + " 2");
+            }
+            Play.Do("click Pot\nwait 2\nclick BtnCompose\nwait 2\nclick DrugCard(Clone)\nwait 1\nclick mButton_Compose\nwait 2");
+            Assert.Contains("mNumPercent1: 0/2", Play.Do("show"));
+            Play.Do("click mDetailItems/BtnBack\nclick mCompose/BtnBack\nwait 1\nclick Pot\nwait 2");
+            CDItemPotion potion = Assert.Single(ItemMgr.GetInstance().GetPotions());
+            Assert.Equal(200001, potion.mProtoID);
+            string shown = Play.Do("drag OwnDrugCard_0 prefab_Equip(Clone)/Desk\nwait 2\nshow");
+            Assert.Equal(potion.mID, HeroMgr.GetInstance().GetCurHero().mPotionList[0]);
+            Assert.Contains("EquipDrugCard_1", shown);
+        }
+        [Fact]
+        public void SkillIsUpgradedWithItsPointsAndBoundToTheHero()
+        {
+            string name = Hub();
+            Gm("skill " + name + " 500011");
+            Gm("points " + name + " 3");
+            Play.Do("click SkillBook\nwait 2\nclick Skill1_1\nwait 1\nclick mButton_Upgrade\nwait 2\nclick mButton_Upgrade\nwait 2\nclick mButton_Equip\nwait 2");
+            CDItemSkill skill = Assert.Single(HeroMgr.GetInstance().GetCurHeroOwnSkills());
+            Assert.Equal(500012, skill.mProtoID);
+            Assert.Equal(1, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mSkillPoints);
+            Assert.Equal(skill.mID, HeroMgr.GetInstance().GetCurHero().mSkillList[0]);
+            Assert.True(UISkill.Instance.mContent_SkillTree.Find("Branch1/Skill1_1").GetComponent<SkillItems>().mIsEquip.activeSelf);
+        }
+        [Fact]
+        public void EliteIsPutOnASlotAndTakenOffFilteredByCostAndSeen()
+        {
+            string name = Hub();
+            Assert.EndsWith("new elites 1", Gm("elite " + name + " 100903 1"));
+            Play.Do("click Books\nwait 2\ndrag EliteCard(Clone) prefab_EliteCard_Equip(Clone)/Desk\nwait 2");
+            CDItemCard elite = Assert.Single(ItemMgr.GetInstance().GetOwnUniCards());
+            Assert.Equal(elite.mID, HeroMgr.GetInstance().GetCurHero().mEliteCardList[0]);
+            Assert.Contains("content_Equip/prefab_EliteCard_Equip(Clone)/cardPos/EliteCard(Clone)/TextCardName: Fire Mage", Play.Do("show"));
+            Play.Do("drag content_Equip/prefab_EliteCard_Equip(Clone)/cardPos/EliteCard(Clone) prefab_EliteCard_Own(Clone)/Desk\nwait 2");
+            Assert.Equal(-1, HeroMgr.GetInstance().GetCurHero().mEliteCardList[0]);
+            string shown = Play.Do("click BtnCost3\nwait 1\nshow");
+            Assert.Contains("Shadow", shown);
+            Assert.DoesNotContain("Iron Wall", shown);
+            Play.Do("click EliteCard(Clone)\nwait 1");
+            Assert.True(MenuMgr.instance.GetCardDetailUIEnable());
+            Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Elite/BtnBack\nwait 1");
+            Assert.EndsWith("new elites 0", Gm("elite " + name + " 100903 0"));
+        }
+        [Fact]
+        public void CardPackIsOpenedItsFiveCardsFlippedAndAnotherOpened()
+        {
+            string name = Hub();
+            Gm("pack " + name + " " + (int)GlobalDefine.EShopItemType.ZhouxinglongPackage + " 2");
+            int cards = ItemMgr.GetInstance().cdItemCards.Count;
+            Play.Do("click BtnMenuList\nwait 1\nclick BtnBag\nwait 2\ndrag Package(Clone) cardPos\nwait 3");
+            Assert.Equal(cards + 5, ItemMgr.GetInstance().cdItemCards.Count);
+            for (int i = 0; i < 5; i++)
+            {
+                Play.Do("click Place" + i + "/FollowerCard(Clone)\nwait 1");
+            }
+            Play.Do("click mButton_BuyAnother\nwait 3");
+            Assert.Equal(cards + 10, ItemMgr.GetInstance().cdItemCards.Count);
+            Assert.Equal(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mShopCardPackage[GlobalDefine.EShopItemType.ZhouxinglongPackage]);
+        }
     }
 }
