@@ -87,7 +87,8 @@ namespace CardGame.Tests
             Assert.Equal(5, InLib(me));
             Assert.Equal(3, them.mHandCards.Count);
             Assert.Equal(0, InLib(them));
-            Place(net, 0, me.mHandCards[0].mProtoID, 0);
+            // (not the spy, 100002, which goes to the enemy's side)
+            Place(net, 0, me.mHandCards.Find(c => c.mProtoID != 100002).mProtoID, 0);
             Assert.Equal(4, me.mHandCards.Count);
             net.DealCard();
             Assert.Equal(5, me.mHandCards.Count);
