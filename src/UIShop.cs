@@ -54,6 +54,7 @@ public class UIShop : MonoSingleton<UIShop>, IUIBase
     //距离下次刷新时间
     public Text mRandomShopTime;
     private System.DateTime randNextFreshTime;
+    private bool mFreshRequested;
 
     //贡献度相关
     public GameObject mContribute;
@@ -90,6 +91,7 @@ public class UIShop : MonoSingleton<UIShop>, IUIBase
 
     private void CheckRandomStoreFreshTime()
     {
+        mFreshRequested = false;
         // With no local player or account the countdown target is left unchanged. Before the first
         // successful call it is still default(DateTime).
         if (PlayerMgr.GetInstance().mLocalPlayer == null || PlayerMgr.GetInstance().mLocalPlayer.GetAccount() == null)
@@ -943,8 +945,7 @@ public class UIShop : MonoSingleton<UIShop>, IUIBase
             item.gameObject.SetActive(false);
         }
         mContent[(int)type].gameObject.SetActive(true);
-        // The refresh button is hidden on every tab switch.
-        mButton_Fresh.SetActive(false);
+        mButton_Fresh.SetActive(type == ShopType.Random);
         mRandomShopTime.gameObject.SetActive(type == ShopType.Random);
         mRandomContriCardShopTip.gameObject.SetActive(type == ShopType.Contribute || type == ShopType.Card || type == ShopType.Random);
         mCardShopBuyTime.gameObject.SetActive(type == ShopType.Card || type == ShopType.Random || type == ShopType.Contribute);
@@ -1023,9 +1024,8 @@ public class UIShop : MonoSingleton<UIShop>, IUIBase
         }
         else
         {
-            // Once the remaining seconds go negative, an automatic refresh request is sent. Update
-            // sends it again each frame until FreshRandomStoreResponse moves randNextFreshTime
-            // forward.
+            // Once the remaining seconds go negative, one automatic refresh request is sent; the
+            // next waits for FreshRandomStoreResponse or the shop's reopening.
             if (mSpitTime.Seconds >= 0)
             {
                 if (mSpitTime.Seconds < 10)
@@ -1037,8 +1037,9 @@ public class UIShop : MonoSingleton<UIShop>, IUIBase
                     time = "00" + ":" + mSpitTime.Seconds;
                 }
             }
-            else
+            else if (!mFreshRequested)
             {
+                mFreshRequested = true;
                 SendRandomStoreInitRequest();
             }
         }

@@ -60,7 +60,7 @@ namespace GameServer
         /// A hero of level 1 with a deck of the lowest-quality soldier cards hooked to it, one
         /// instance per deck slot.
         /// </summary>
-        CDHero NewHero(int protoId, Func<long> nextId)
+        public CDHero NewHero(int protoId, Func<long> nextId)
         {
             CDHero hero = new CDHero();
             hero.mID = nextId();

@@ -536,22 +536,21 @@ namespace GameServer
             Row row = Tables.Find("Activity", m.mActivityID);
             MsgGetActivityItemResponse.EResult result = row == null ? MsgGetActivityItemResponse.EResult.NotFoundActivityID
                 : acc.Activities[m.mActivityID] == EActivityState.Finish ? MsgGetActivityItemResponse.EResult.OK : MsgGetActivityItemResponse.EResult.Failed;
-            s.Send(new MsgGetActivityItemResponse { mResult = result });
-            if (result != MsgGetActivityItemResponse.EResult.OK)
+            if (result == MsgGetActivityItemResponse.EResult.OK)
             {
-                return;
-            }
-            acc.Activities[m.mActivityID] = EActivityState.Gained;
-            Grant(acc, EShopItemType.Money, 0, row.Int(11));
-            Grant(acc, EShopItemType.Dollar, 0, row.Int(12));
-            for (int col = 13; col + 2 <= 33; col += 3)
-            {
-                if (row.Int(col) != 0 && row.Int(col + 2) > 0)
+                Grant(acc, EShopItemType.Money, 0, row.Int(11));
+                Grant(acc, EShopItemType.Dollar, 0, row.Int(12));
+                for (int col = 13; col + 2 <= 33; col += 3)
                 {
-                    Grant(acc, (EShopItemType)row.Int(col + 1), row.Int(col), row.Int(col + 2));
+                    if (row.Int(col) != 0 && row.Int(col + 2) > 0)
+                    {
+                        Grant(acc, (EShopItemType)row.Int(col + 1), row.Int(col), row.Int(col + 2));
+                    }
                 }
+                acc.Activities[m.mActivityID] = EActivityState.Gained;
+                SendActivities(s, acc);
             }
-            SendActivities(s, acc);
+            s.Send(new MsgGetActivityItemResponse { mResult = result });
         }
 
         void SendPay(Session s, Account acc)
@@ -564,9 +563,12 @@ namespace GameServer
             s.Send(n);
         }
 
+        // Each account's order waiting for the payment service: the Pay row and the order id.
+        readonly Dictionary<Account, Tuple<Row, string>> mOrders = new Dictionary<Account, Tuple<Row, string>>();
+
         /// <summary>
-        /// A purchase gets an order id; the diamonds come only when the payment service confirms,
-        /// which the stand-in payment service never does.
+        /// A purchase gets an order id; the diamonds come only when the payment service confirms
+        /// the order (Paid), which the stand-in payment service never does on its own.
         /// </summary>
         void Payment(Session s, Account acc, MsgPaymentRequest m)
         {
@@ -576,9 +578,68 @@ namespace GameServer
             {
                 r.mOrderID = acc.Data.mAccountID + "-" + NextId();
                 r.mRMB = pay.Int(5);
-                r.mDollar = (int)double.Parse(pay.Str(6), System.Globalization.CultureInfo.InvariantCulture);
+                mOrders[acc] = Tuple.Create(pay, r.mOrderID);
             }
             s.Send(r);
+        }
+
+        /// <summary>
+        /// For tests only: the payment service reports the account's last order paid. The pack's
+        /// diamonds come with its bonus (the first-purchase one the first time), the spending counts
+        /// for the recharge activity, and the first payment unlocks the heroes not chosen at start.
+        /// Returns the order id, or null when the account has no order waiting.
+        /// </summary>
+        public string Paid(string accountName)
+        {
+            lock (this)
+            {
+                Account acc = Find(accountName);
+                Tuple<Row, string> order;
+                if (acc == null || !mOrders.TryGetValue(acc, out order))
+                {
+                    return null;
+                }
+                mOrders.Remove(acc);
+                Row pay = order.Item1;
+                bool first = !acc.FirstBuys[pay.Int(1)];
+                int dollar = pay.Int(7) + pay.Int(first ? 9 : 12);
+                acc.FirstBuys[pay.Int(1)] = true;
+                if (acc.Online != null)
+                {
+                    SendPay(acc.Online, acc);
+                }
+                Grant(acc, EShopItemType.Dollar, 0, dollar);
+                acc.Online?.Send(new MsgPaymentResponse { mResult = MsgPaymentResponse.EResult.Success, mOrderID = order.Item2, mRMB = pay.Int(5), mDollar = dollar });
+                if (acc.Data.mPaymentDollar == 0)
+                {
+                    foreach (Row hero in Tables.Get("HeroConfig").Where(h => h.Int(10) != (int)EHeroChoose.Choose && acc.Heroes.All(x => x.mProtoID != h.Int(1))))
+                    {
+                        CDHero added = acc.NewHero(hero.Int(1), NextId);
+                        acc.Heroes.Add(added);
+                        MsgHeroDataNotice n = new MsgHeroDataNotice();
+                        n.FillWith(false);
+                        n.AddHeroDataAndOpr(added, EDataOpration.Add);
+                        acc.Online?.Send(n);
+                        if (acc.Online != null)
+                        {
+                            SendItems(acc.Online, added.mCardList.Where(acc.Items.ContainsKey).Select(id => acc.Items[id]).ToList(), EDataOpration.Add);
+                        }
+                    }
+                }
+                acc.Data.mPaymentDollar += dollar;
+                acc.Data.mEveryActivePaymentRMB += pay.Int(5);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mPaymentDollar, acc.Data.mPaymentDollar);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mEveryActivePaymentRMB, acc.Data.mEveryActivePaymentRMB);
+                foreach (Row activity in Tables.Get("Activity").Where(a => a.Int(5) == 1 && a.Int(6) <= acc.Data.mEveryActivePaymentRMB && acc.Activities[a.Int(1)] == EActivityState.Activated))
+                {
+                    acc.Activities[activity.Int(1)] = EActivityState.Finish;
+                }
+                if (acc.Online != null)
+                {
+                    SendActivities(acc.Online, acc);
+                }
+                return order.Item2;
+            }
         }
     }
 }

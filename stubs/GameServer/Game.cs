@@ -332,7 +332,10 @@ namespace GameServer
                 Row instant = Tables.Find("pvp", 2);
                 acc.Data.mEveryDayPVPNormalTime = normal != null ? normal.Int(4) : 0;
                 acc.Data.mEveryDayPVPRTTime = instant != null ? instant.Int(4) : 0;
-                acc.Data.mCardStoreDailyBuyNum = acc.Data.mRandomStoreDailyBuyNum = acc.Data.mConStoreDailyBuyNum = 0;
+                acc.Data.mCardStoreDailyBuyNum = GlobalValue.CardStoreDailyBuyMaxNum;
+                acc.Data.mRandomStoreDailyBuyNum = GlobalValue.RandomStoreDailyBuyMaxNum;
+                acc.Data.mConStoreDailyBuyNum = GlobalValue.ConStoreDailyBuyMaxNum;
+                acc.Data.mRandomStoreRefreshNum = 0;
                 if (acc.LoginDays++ % 7 == 0)
                 {
                     acc.DailyTaken.Clear();

@@ -265,7 +265,11 @@ namespace GameServer
             {
                 r.mResult = MsgStoreResponse.EResult.ItemPackageIDError;
             }
-            else if (!Pay(acc, PayType(shop), Price(shop)))
+            else if (acc.Data.mCardStoreDailyBuyNum <= 0)
+            {
+                r.mResult = MsgStoreResponse.EResult.MoreThanMaxNum;
+            }
+            else if (!ShopPay(acc, PayType(shop), Price(shop)))
             {
                 r.mResult = MsgStoreResponse.EResult.MoneyNotEnough;
             }
@@ -273,7 +277,7 @@ namespace GameServer
             {
                 EShopItemType type = (EShopItemType)shop.Int(3);
                 acc.Data.mShopCardPackage[type] = (acc.Data.mShopCardPackage.ContainsKey(type) ? acc.Data.mShopCardPackage[type] : 0) + Math.Max(1, shop.Int(20));
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mCardStoreDailyBuyNum, ++acc.Data.mCardStoreDailyBuyNum);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mCardStoreDailyBuyNum, --acc.Data.mCardStoreDailyBuyNum);
             }
             if (shop != null)
             {
@@ -333,6 +337,24 @@ namespace GameServer
             s.Send(r);
         }
 
+        /// <summary>
+        /// Takes a good's price; diamonds spent in the shops earn contribution at the rate
+        /// GlobalValue.DollarConvertContribution.
+        /// </summary>
+        bool ShopPay(Account acc, EShopPayType type, int price)
+        {
+            if (!Pay(acc, type, price))
+            {
+                return false;
+            }
+            if (type == EShopPayType.Dollar && price > 0)
+            {
+                acc.Data.mContributionValue += price * GlobalValue.DollarConvertContribution;
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mContributionValue, (double)acc.Data.mContributionValue);
+            }
+            return true;
+        }
+
         static double Chance(Row package, int slot)
         {
             double v;
@@ -347,14 +369,14 @@ namespace GameServer
             {
                 r.mResult = MsgShoppingGoldStoreResponse.EResult.ItemPackageIDError;
             }
-            else if (!Pay(acc, PayType(shop), Price(shop)))
+            else if (!ShopPay(acc, PayType(shop), Price(shop)))
             {
                 r.mResult = MsgShoppingGoldStoreResponse.EResult.MoneyNotEnough;
             }
             s.Send(r);
             if (r.mResult == MsgShoppingGoldStoreResponse.EResult.OK)
             {
-                Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(22)));
+                Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(20)));
             }
         }
 
@@ -380,17 +402,35 @@ namespace GameServer
             s.Send(n);
         }
 
+        /// <summary>
+        /// A free refresh once the half hour after the last refresh has begun (as the client counts
+        /// it), a paid one at any time for 50 diamonds doubled by each paid refresh of the day. Each
+        /// stamps the refresh time the client counts from; the new goods come before the answer.
+        /// </summary>
         void RefreshRandomStore(Session s, Account acc, MsgRefreshRandomStoreRequest m)
         {
-            NewRandomStore(acc);
-            if (m.mManuallyRefreshStore)
+            DateTime last = DateTime.FromBinary(acc.Data.mLastManuallyRefreshStoreTime);
+            MsgRefreshRandomStoreResponse r = new MsgRefreshRandomStoreResponse { mResult = MsgRefreshRandomStoreResponse.EResult.OK };
+            if (!m.mManuallyRefreshStore && DateTime.UtcNow < last.AddMinutes(last.Minute < 30 ? 30 - last.Minute : 60 - last.Minute))
             {
-                acc.Data.mLastManuallyRefreshStoreTime = DateTime.UtcNow.ToBinary();
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreRefreshNum, ++acc.Data.mRandomStoreRefreshNum);
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mLastManuallyRefreshStoreTime, acc.Data.mLastManuallyRefreshStoreTime);
+                r.mResult = MsgRefreshRandomStoreResponse.EResult.RefreshTimeNotEnough;
             }
-            s.Send(new MsgRefreshRandomStoreResponse { mResult = MsgRefreshRandomStoreResponse.EResult.OK });
-            SendRandomStore(s, acc);
+            else if (m.mManuallyRefreshStore && !ShopPay(acc, EShopPayType.Dollar, GlobalValue.RefreshRandomStoreDollar << acc.Data.mRandomStoreRefreshNum))
+            {
+                r.mResult = MsgRefreshRandomStoreResponse.EResult.MoneyNotEnough;
+            }
+            else
+            {
+                if (m.mManuallyRefreshStore)
+                {
+                    SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreRefreshNum, ++acc.Data.mRandomStoreRefreshNum);
+                }
+                acc.Data.mLastManuallyRefreshStoreTime = DateTime.UtcNow.ToBinary();
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mLastManuallyRefreshStoreTime, acc.Data.mLastManuallyRefreshStoreTime);
+                NewRandomStore(acc);
+                SendRandomStore(s, acc);
+            }
+            s.Send(r);
         }
 
         void BuyRandomGoods(Session s, Account acc, MsgShoppingRandomStoreRequest m)
@@ -403,14 +443,15 @@ namespace GameServer
             {
                 r.mResult = MsgShoppingRandomStoreResponse.EResult.ItemIDError;
             }
-            else if (!Pay(acc, PayType(shop), Price(shop)))
+            else if (!ShopPay(acc, PayType(shop), Price(shop)))
             {
                 r.mResult = MsgShoppingRandomStoreResponse.EResult.MoneyNotEnough;
             }
             else
             {
                 item.mAlreadyBuy = true;
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreDailyBuyNum, ++acc.Data.mRandomStoreDailyBuyNum);
+                acc.Data.mRandomStoreDailyBuyNum = Math.Max(0, acc.Data.mRandomStoreDailyBuyNum - 1);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreDailyBuyNum, acc.Data.mRandomStoreDailyBuyNum);
                 Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(22)), r.mCardList);
             }
             if (shop != null)
@@ -433,10 +474,15 @@ namespace GameServer
             {
                 r.mResult = MsgShoppingContributionStoreResponse.EResult.ContributionValueNotEnough;
             }
+            else if (!ShopPay(acc, PayType(shop), Price(shop) * m.mItemCount))
+            {
+                r.mResult = MsgShoppingContributionStoreResponse.EResult.MoneyNotEnough;
+            }
             else
             {
                 acc.Data.mContributionValue -= cost;
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mConStoreDailyBuyNum, ++acc.Data.mConStoreDailyBuyNum);
+                acc.Data.mConStoreDailyBuyNum = Math.Max(0, acc.Data.mConStoreDailyBuyNum - 1);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mConStoreDailyBuyNum, acc.Data.mConStoreDailyBuyNum);
                 SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mContributionValue, (double)acc.Data.mContributionValue);
                 Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(22)) * m.mItemCount, r.mCardList);
             }

@@ -18,6 +18,14 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void RemoveAllListeners() { calls.Clear(); }
 
+        // Listeners on objects inside a copied hierarchy (a prefab's inspector wiring) follow the copy.
+        internal void CopyTo(UnityEvent copy, Dictionary<Object, Object> map)
+        {
+            foreach (UnityAction a in calls)
+                if (a.Target is Object && map.TryGetValue((Object)a.Target, out Object target))
+                    copy.calls.Add((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, a.Method));
+        }
+
         public void Invoke()
         {
             foreach (UnityAction a in calls.ToArray())

@@ -127,6 +127,7 @@ namespace UnityEngine
             if (v is Events.UnityEventBase)
             {
                 copy = Activator.CreateInstance(t);
+                if (v is Events.UnityEvent) ((Events.UnityEvent)v).CopyTo((Events.UnityEvent)copy, map);
                 return true;
             }
             if (v is Array)

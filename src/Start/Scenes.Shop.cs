@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace CardGame.Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// The shop and the recharge activity as the scene held them: the shop's tabs, its tab
+        /// contents under one scroll view, the goods and card prefabs it copies and its buttons; the
+        /// consume tip's buttons; the activity's tier and reward prefabs, its claim and back buttons
+        /// and the Bar's activity button.
+        /// </summary>
+        static partial void WireShop(MenuMgr menu)
+        {
+            UIShop shop = menu.systemUIs[(int)UIID.MARKET].GetComponent<UIShop>();
+            Items(shop, "mTabButtons", 5);
+            Items(shop, "mContent", 5);
+            Transform view = Prefab("Viewport", Prefab("Scroll", shop.transform).transform).transform;
+            foreach (Transform content in shop.mContent)
+            {
+                content.SetParent(view);
+            }
+            Object.Destroy(shop.mPrefab_ShopItem);
+            shop.mPrefab_ShopItem = Resources.Load<GameObject>("ShopItem");
+            GameObject goods = shop.mPrefab_ShopItem.transform.GetChild(2).gameObject;
+            goods.name = "Goods";
+            goods.GetComponent<BoxCollider>();
+            goods.GetComponent<ShopItems>();
+            shop.mPrefab_FollowersCard = Asset<Game.GameCardSoldier>(shop.mPrefab_FollowersCard, "Follower");
+            shop.mPrefab_EliteCard = Asset<Game.GameCardNeutra>(shop.mPrefab_EliteCard, "EliteCard");
+            shop.mPrefab_DrugCard = Asset<Game.GameCardDrug>(shop.mPrefab_DrugCard, "DrugCard");
+            shop.mPrefab_MaterialCard = Asset<Game.GameCardMaterial>(shop.mPrefab_MaterialCard, "MaterialCard");
+            shop.mDetail.gameObject.SetActive(false);
+            shop.mButton_Fresh.GetComponent<Button>().onClick.AddListener(shop.ClickFreshRandomShop);
+            Tap(shop, "BtnBack", shop.ClickBack);
+
+            ShowTip tip = ShowTip.mInstance;
+            tip.consumeTip.transform.GetChild(1).GetChild(0);
+            Tap(tip.consumeTip.transform, "BtnSure", tip.ClickConsumeSure);
+            Tap(tip.consumeTip.transform, "BtnCancel", tip.ClickConsumeCancel);
+            tip.consumeTip.SetActive(false);
+
+            UITestGift gift = menu.systemUIs[(int)UIID.Activity].GetComponent<UITestGift>();
+            gift.mPrefab_TestGift = Asset<TestGiftItems>(gift.mPrefab_TestGift, "TestGift");
+            TestGiftItems tier = gift.mPrefab_TestGift.GetComponent<TestGiftItems>();
+            if (tier != wiredTier)
+            {
+                Tap(tier.sprite_GetReward.transform, "BtnGet", tier.GetReward);
+                wiredTier = tier;
+            }
+            gift.mPrefab_GiftIcon = Asset<RewardIcon>(gift.mPrefab_GiftIcon, "GiftIcon");
+            gift.mPrefab_FollowersCard = shop.mPrefab_FollowersCard;
+            gift.mPrefab_EliteCard = shop.mPrefab_EliteCard;
+            gift.mPrefab_DrugCard = shop.mPrefab_DrugCard;
+            gift.mPrefab_MaterialCard = shop.mPrefab_MaterialCard;
+            gift.mCardDetail.SetActive(false);
+            Tap(gift, "BtnBack", gift.ClickBack);
+            menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>().mButton_Activity.GetComponent<Button>().onClick.AddListener(gift.OpenActivityScenen);
+        }
+
+        static TestGiftItems wiredTier;
+    }
+}
