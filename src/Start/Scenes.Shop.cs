@@ -54,6 +54,10 @@ namespace CardGame.Start
             gift.mPrefab_EliteCard = shop.mPrefab_EliteCard;
             gift.mPrefab_DrugCard = shop.mPrefab_DrugCard;
             gift.mPrefab_MaterialCard = shop.mPrefab_MaterialCard;
+            foreach (Text value in new[] { gift.mAtk, gift.mHP, gift.mSkillName })
+            {
+                value.transform.SetParent(Prefab(value.name + "Label", gift.mCardDetail.transform).transform);
+            }
             gift.mCardDetail.SetActive(false);
             Tap(gift, "BtnBack", gift.ClickBack);
             menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>().mButton_Activity.GetComponent<Button>().onClick.AddListener(gift.OpenActivityScenen);

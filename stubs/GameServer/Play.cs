@@ -337,6 +337,12 @@ namespace GameServer
             s.Send(r);
         }
 
+        static double Chance(Row package, int slot)
+        {
+            double v;
+            return double.TryParse(package.Str(5 + slot * 3), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0;
+        }
+
         /// <summary>
         /// Takes a good's price; diamonds spent in the shops earn contribution at the rate
         /// GlobalValue.DollarConvertContribution.
@@ -353,12 +359,6 @@ namespace GameServer
                 SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mContributionValue, (double)acc.Data.mContributionValue);
             }
             return true;
-        }
-
-        static double Chance(Row package, int slot)
-        {
-            double v;
-            return double.TryParse(package.Str(5 + slot * 3), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0;
         }
 
         void BuyGold(Session s, Account acc, MsgShoppingGoldStoreRequest m)
