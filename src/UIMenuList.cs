@@ -10,9 +10,19 @@ public class UIMenuList : MonoSingleton<UIMenuList>
     [HideInInspector]
     public bool allSetIsOpen;
 
+    public void ClickSound()
+    {
+        MenuMgr.instance.SwitchToSubUIByID(UIID.Sound);
+    }
+
     public void ClickAllSettings()
     {
         allSetIsOpen = !allSetIsOpen;
         mAllSettings.SetActive(allSetIsOpen);
+    }
+
+    public void ClickReward()
+    {
+        MenuMgr.instance.SwitchToSubUIByID(UIID.Reward);
     }
 }

@@ -14,7 +14,7 @@ namespace CardGame.Start
         static partial void WireLogin(MenuMgr menu)
         {
             UILogIn login = menu.systemUIs[(int)UIID.LOGIN].GetComponent<UILogIn>();
-            Items(login, "mList_Logo", 1);
+            Items(login, "mList_Logo", 4);
             LoginMainItems main = login.scene_Main;
             main.mButtons_SDk = new List<GameObject> { Tap(main, "BtnSdkLogin", login.ClickAccountLogin).gameObject };
             main.mButtons_NoSDK = new List<GameObject>
@@ -67,9 +67,26 @@ namespace CardGame.Start
             Tap(create.window_ChooseName.transform, "BtnRandomName", create.ClickRandomName);
             Tap(create.window_ChooseName.transform, "BtnConfirm", create.ClickNameConfirm);
 
-            // The Bar camera's controller: login ends by entering its Normal state.
-            menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>().selfCamera.GetComponent<Animator>().AddBehaviour<BarUI.BarNormalStateListener>("Normal", "ToNormal");
+            // The Bar camera and its controller: login ends by entering its Normal state, whose
+            // clip from Login tells the camera's FirstGoToMap that the map is reached.
+            BarUI.Bar bar = menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>();
+            GameObject camera = bar.selfCamera;
+            camera.GetComponent<Animator>().AddBehaviour<BarUI.BarNormalStateListener>("Normal", "ToNormal");
+            camera.GetComponent<Animator>().AddEvent("Login", "Normal", "GoToMap");
+            camera.AddComponent<FirstGoToMap>();
+            Prefab("FreshEmailandTaskTip", menu.systemUIs[(int)UIID.BAR].transform).AddComponent<FreshEmailandTaskTip>();
+
+            // The disconnect tip's button (the tip lives on from the Start scene).
+            Game.GameTip tip = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();
+            if (tip != wiredTip)
+            {
+                tip.mButton_Confirm.GetComponent<Button>().onClick.AddListener(tip.BtnCallBack);
+                wiredTip = tip;
+                tip.gameObject.SetActive(false);
+            }
         }
+
+        static Game.GameTip wiredTip;
 
         static Button Tap(Component panel, string name, UnityAction click)
         {

@@ -64,8 +64,8 @@ namespace GameServer
                 case MsgDailyLoginItemRequest m:
                     DailyLogin(s, acc, m);
                     break;
-                case MsgOnlineBonusRequest _:
-                    OnlineBonus(s);
+                case MsgOnlineBonusRequest m:
+                    OnlineBonus(s, acc, m);
                     break;
                 case MsgCollectGoldMineRequest m:
                     CollectGoldMine(s, acc, m);
@@ -110,10 +110,10 @@ namespace GameServer
                     UpgradeItem(s, acc, m);
                     break;
                 case MsgSkillCardUpgradeOrDeblockingRequest m:
-                    s.Send(new MsgSkillCardUpgradeOrDeblockingResponse { mResult = MsgSkillCardUpgradeOrDeblockingResponse.EResult.InvalidSkill, mHeroID = acc.Data.mCurHeroID });
+                    UpgradeSkill(s, acc, m);
                     break;
                 case MsgMetallurgyRequest m:
-                    s.Send(new MsgMetallurgyResponse { mResponseType = (MsgMetallurgyResponse.ERequestType)m.mRequestType, mResult = MsgMetallurgyResponse.EResult.InvalidDurg });
+                    Metallurgy(s, acc, m);
                     break;
                 case MsgUpgradePetRequest m:
                     s.Send(new MsgUpgradePetResponse { mResult = MsgUpgradePetResponse.EResult.InvalidPet });
@@ -320,6 +320,7 @@ namespace GameServer
             else
             {
                 Array.Copy(m.mPotions, hero.mPotionList, hero.mPotionList.Length);
+                SendHeroUpdate(s, hero);
             }
             s.Send(r);
         }
@@ -373,15 +374,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A finished task's reward is granted once; the task then ends and unlocks its followers.
+        /// A finished task's reward is granted once; the task then ends (a loop task starts again)
+        /// and unlocks its followers; the answer follows the new task states.
         /// </summary>
         void TaskReward(Session s, Account acc, MsgGetTaskRewardRequest m)
         {
             Row task = Tables.Find("TaskConfig", m.mTaskID);
             bool ok = task != null && m.mTaskID < acc.Data.mTaskList.Length && acc.Data.mTaskList[m.mTaskID] == (byte)ETaskState.NotGained;
-            s.Send(new MsgGetTaskRewardResponse { mResult = ok ? MsgGetTaskRewardResponse.EResult.OK : MsgGetTaskRewardResponse.EResult.TaskStateError });
             if (!ok)
             {
+                s.Send(new MsgGetTaskRewardResponse { mResult = MsgGetTaskRewardResponse.EResult.TaskStateError });
                 return;
             }
             acc.Data.mTaskList[m.mTaskID] = (byte)ETaskState.Finish;
@@ -391,11 +393,17 @@ namespace GameServer
             {
                 if (task.Int(reward[0]) != 0 && task.Int(reward[2]) > 0)
                 {
-                    Grant(acc, (EShopItemType)task.Int(reward[1]), task.Int(reward[0]), task.Int(reward[2]));
+                    Grant(acc, ShopType(task.Int(reward[1])), task.Int(reward[0]), task.Int(reward[2]));
                 }
             }
+            if (task.Int(6) == (int)ETaskType.Loop)
+            {
+                acc.Data.mTaskList[m.mTaskID] = (byte)ETaskState.Activated;
+                acc.TaskCounts.Remove(m.mTaskID);
+            }
             acc.UnlockTasks();
-            SendTasks(s, acc);
+            TaskEvent(acc, 0);
+            s.Send(new MsgGetTaskRewardResponse { mResult = MsgGetTaskRewardResponse.EResult.OK });
         }
 
         void MailOperation(Session s, Account acc, MsgMailOprRequest m)
@@ -419,7 +427,7 @@ namespace GameServer
                     case MsgMailOprRequest.EOperation.TakeAll:
                         if (mail.mState != CDMail.EState.AlreadyTakeAward)
                         {
-                            mail.mItemList.ForEach(i => Grant(acc, (EShopItemType)i.mItemType, i.mItemProtoID, i.mItemCount));
+                            mail.mItemList.ForEach(i => Grant(acc, MailShopType(i.mItemType), i.mItemProtoID, i.mItemCount));
                             mail.mState = CDMail.EState.AlreadyTakeAward;
                             changed.Add(mail);
                         }
@@ -437,7 +445,6 @@ namespace GameServer
                 r.mResult = MsgMailOprResponse.EResult.Failed;
             }
             removed.ForEach(x => acc.Mails.Remove(x));
-            s.Send(r);
             if (changed.Count > 0)
             {
                 SendMails(s, changed, EDataOpration.Update);
@@ -446,12 +453,21 @@ namespace GameServer
             {
                 SendMails(s, removed, EDataOpration.Remove);
             }
+            s.Send(r);
         }
 
+        /// <summary>
+        /// The seven days with today's reward, which the login grants once.
+        /// </summary>
         void SendDailyLogin(Session s, Account acc)
         {
             MsgDailyLoginNotice n = new MsgDailyLoginNotice();
             n.mDayOfWeek = (acc.LoginDays - 1) % 7 + 1;
+            List<Row> days = Tables.Get("DailyLogin");
+            if (n.mDayOfWeek <= days.Count && acc.DailyTaken.Add(days[n.mDayOfWeek - 1].Int(1)))
+            {
+                Grant(acc, (EShopItemType)days[n.mDayOfWeek - 1].Int(4), days[n.mDayOfWeek - 1].Int(5), days[n.mDayOfWeek - 1].Int(7));
+            }
             int key = 1;
             foreach (Row day in Tables.Get("DailyLogin"))
             {
@@ -474,19 +490,6 @@ namespace GameServer
             {
                 Grant(acc, (EShopItemType)day.Int(4), day.Int(5), day.Int(7));
             }
-        }
-
-        /// <summary>
-        /// The game's data has no online-bonus table, so the list is empty and a claim fails.
-        /// </summary>
-        void SendOnlineBonus(Session s)
-        {
-            s.Send(new MsgOnlineBonusNotice { mTimeSpan = 0, mNeedCreate = true });
-        }
-
-        void OnlineBonus(Session s)
-        {
-            s.Send(new MsgOnlineBonusResponse { mResult = MsgOnlineBonusResponse.EResult.Error });
         }
 
         void SendGoldMines(Session s, Account acc)
@@ -521,6 +524,7 @@ namespace GameServer
                 Grant(acc, (EShopItemType)mine.Int(9), 0, (int)(hours * mine.Int(12)));
             }
             SendGoldMines(s, acc);
+            TaskEvent(acc, CollectMine);
         }
 
         void SendActivities(Session s, Account acc)
@@ -542,22 +546,21 @@ namespace GameServer
             Row row = Tables.Find("Activity", m.mActivityID);
             MsgGetActivityItemResponse.EResult result = row == null ? MsgGetActivityItemResponse.EResult.NotFoundActivityID
                 : acc.Activities[m.mActivityID] == EActivityState.Finish ? MsgGetActivityItemResponse.EResult.OK : MsgGetActivityItemResponse.EResult.Failed;
-            s.Send(new MsgGetActivityItemResponse { mResult = result });
-            if (result != MsgGetActivityItemResponse.EResult.OK)
+            if (result == MsgGetActivityItemResponse.EResult.OK)
             {
-                return;
-            }
-            acc.Activities[m.mActivityID] = EActivityState.Gained;
-            Grant(acc, EShopItemType.Money, 0, row.Int(11));
-            Grant(acc, EShopItemType.Dollar, 0, row.Int(12));
-            for (int col = 13; col + 2 <= 33; col += 3)
-            {
-                if (row.Int(col) != 0 && row.Int(col + 2) > 0)
+                Grant(acc, EShopItemType.Money, 0, row.Int(11));
+                Grant(acc, EShopItemType.Dollar, 0, row.Int(12));
+                for (int col = 13; col + 2 <= 33; col += 3)
                 {
-                    Grant(acc, (EShopItemType)row.Int(col + 1), row.Int(col), row.Int(col + 2));
+                    if (row.Int(col) != 0 && row.Int(col + 2) > 0)
+                    {
+                        Grant(acc, (EShopItemType)row.Int(col + 1), row.Int(col), row.Int(col + 2));
+                    }
                 }
+                acc.Activities[m.mActivityID] = EActivityState.Gained;
+                SendActivities(s, acc);
             }
-            SendActivities(s, acc);
+            s.Send(new MsgGetActivityItemResponse { mResult = result });
         }
 
         void SendPay(Session s, Account acc)
@@ -570,9 +573,12 @@ namespace GameServer
             s.Send(n);
         }
 
+        // Each account's order waiting for the payment service: the Pay row and the order id.
+        readonly Dictionary<Account, Tuple<Row, string>> mOrders = new Dictionary<Account, Tuple<Row, string>>();
+
         /// <summary>
-        /// A purchase gets an order id; the diamonds come only when the payment service confirms,
-        /// which the stand-in payment service never does.
+        /// A purchase gets an order id; the diamonds come only when the payment service confirms
+        /// the order (Paid), which the stand-in payment service never does on its own.
         /// </summary>
         void Payment(Session s, Account acc, MsgPaymentRequest m)
         {
@@ -582,9 +588,68 @@ namespace GameServer
             {
                 r.mOrderID = acc.Data.mAccountID + "-" + NextId();
                 r.mRMB = pay.Int(5);
-                r.mDollar = (int)double.Parse(pay.Str(6), System.Globalization.CultureInfo.InvariantCulture);
+                mOrders[acc] = Tuple.Create(pay, r.mOrderID);
             }
             s.Send(r);
+        }
+
+        /// <summary>
+        /// For tests only: the payment service reports the account's last order paid. The pack's
+        /// diamonds come with its bonus (the first-purchase one the first time), the spending counts
+        /// for the recharge activity, and the first payment unlocks the heroes not chosen at start.
+        /// Returns the order id, or null when the account has no order waiting.
+        /// </summary>
+        public string Paid(string accountName)
+        {
+            lock (this)
+            {
+                Account acc = Find(accountName);
+                Tuple<Row, string> order;
+                if (acc == null || !mOrders.TryGetValue(acc, out order))
+                {
+                    return null;
+                }
+                mOrders.Remove(acc);
+                Row pay = order.Item1;
+                bool first = !acc.FirstBuys[pay.Int(1)];
+                int dollar = pay.Int(7) + pay.Int(first ? 9 : 12);
+                acc.FirstBuys[pay.Int(1)] = true;
+                if (acc.Online != null)
+                {
+                    SendPay(acc.Online, acc);
+                }
+                Grant(acc, EShopItemType.Dollar, 0, dollar);
+                acc.Online?.Send(new MsgPaymentResponse { mResult = MsgPaymentResponse.EResult.Success, mOrderID = order.Item2, mRMB = pay.Int(5), mDollar = dollar });
+                if (acc.Data.mPaymentDollar == 0)
+                {
+                    foreach (Row hero in Tables.Get("HeroConfig").Where(h => h.Int(10) != (int)EHeroChoose.Choose && acc.Heroes.All(x => x.mProtoID != h.Int(1))))
+                    {
+                        CDHero added = acc.NewHero(hero.Int(1), NextId);
+                        acc.Heroes.Add(added);
+                        MsgHeroDataNotice n = new MsgHeroDataNotice();
+                        n.FillWith(false);
+                        n.AddHeroDataAndOpr(added, EDataOpration.Add);
+                        acc.Online?.Send(n);
+                        if (acc.Online != null)
+                        {
+                            SendItems(acc.Online, added.mCardList.Where(acc.Items.ContainsKey).Select(id => acc.Items[id]).ToList(), EDataOpration.Add);
+                        }
+                    }
+                }
+                acc.Data.mPaymentDollar += dollar;
+                acc.Data.mEveryActivePaymentRMB += pay.Int(5);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mPaymentDollar, acc.Data.mPaymentDollar);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mEveryActivePaymentRMB, acc.Data.mEveryActivePaymentRMB);
+                foreach (Row activity in Tables.Get("Activity").Where(a => a.Int(5) == 1 && a.Int(6) <= acc.Data.mEveryActivePaymentRMB && acc.Activities[a.Int(1)] == EActivityState.Activated))
+                {
+                    acc.Activities[activity.Int(1)] = EActivityState.Finish;
+                }
+                if (acc.Online != null)
+                {
+                    SendActivities(acc.Online, acc);
+                }
+                return order.Item2;
+            }
         }
     }
 }

@@ -28,6 +28,8 @@ namespace GameServer
             switch (msg)
             {
                 case MsgHearBeatPing _:
+                    s.Heartbeats++;
+                    return;
                 case MsgGameServerHeartBeatRequest _:
                     return;
                 case MsgDebugCmd m:
@@ -72,9 +74,22 @@ namespace GameServer
             LeavePvp(s);
             if (s.Account != null && s.Account.Online == s)
             {
+                s.Account.OnlineBefore = OnlineMinutes(s.Account);
                 s.Account.Online = null;
                 Console.WriteLine(s.Name + " left");
             }
+        }
+
+        /// <summary>
+        /// The notice a connection gets before anyone logs in on it.
+        /// </summary>
+        public void Greet(Session s, int port)
+        {
+            MsgAnnouncementNotice n = new MsgAnnouncementNotice();
+            n.mType = MsgAnnouncementNotice.EType.NoLoginNotice;
+            n.mTitle = "Notice";
+            n.mContent = "Welcome! This server (port " + port + ") is open.";
+            s.Send(n);
         }
 
         void CheckCode(Session s, MsgCheckcodeRequest m)
@@ -326,6 +341,7 @@ namespace GameServer
             }
             s.Account = acc;
             acc.Online = s;
+            Anti(acc);
             if (acc.LastLoginDay != DateTime.UtcNow.Date)
             {
                 acc.LastLoginDay = DateTime.UtcNow.Date;
@@ -333,7 +349,10 @@ namespace GameServer
                 Row instant = Tables.Find("pvp", 2);
                 acc.Data.mEveryDayPVPNormalTime = normal != null ? normal.Int(4) : 0;
                 acc.Data.mEveryDayPVPRTTime = instant != null ? instant.Int(4) : 0;
-                acc.Data.mCardStoreDailyBuyNum = acc.Data.mRandomStoreDailyBuyNum = acc.Data.mConStoreDailyBuyNum = 0;
+                acc.Data.mCardStoreDailyBuyNum = GlobalValue.CardStoreDailyBuyMaxNum;
+                acc.Data.mRandomStoreDailyBuyNum = GlobalValue.RandomStoreDailyBuyMaxNum;
+                acc.Data.mConStoreDailyBuyNum = GlobalValue.ConStoreDailyBuyMaxNum;
+                acc.Data.mRandomStoreRefreshNum = 0;
                 if (acc.LoginDays++ % 7 == 0)
                 {
                     acc.DailyTaken.Clear();
@@ -343,6 +362,7 @@ namespace GameServer
             MsgGetSystemTimeNotice time = new MsgGetSystemTimeNotice();
             time.mSystemTime = DateTime.UtcNow.ToBinary();
             s.Send(time);
+            SendStages(s, acc);
             MsgAccountDataNotice account = new MsgAccountDataNotice();
             account.FillWith(acc.Data);
             s.Send(account);
@@ -357,17 +377,18 @@ namespace GameServer
                 switches.mFunctionSwitchList[f] = true;
             }
             s.Send(switches);
-            SendStages(s, acc);
             SendTasks(s, acc);
-            s.Send(new MsgTaskCompletedProgressNotice());
+            TaskEvent(acc, Logins);
             SendMails(s, acc.Mails, EDataOpration.Add, true);
             SendRandomStore(s, acc);
             SendPay(s, acc);
             SendDailyLogin(s, acc);
-            SendOnlineBonus(s);
+            acc.OnlineSince = DateTime.UtcNow;
+            SendOnlineBonus(s, acc);
             SendGoldMines(s, acc);
             SendActivities(s, acc);
             SendRankings(s);
+            SendLoginNotice(s);
             s.Send(new MsgLoginFinishNotice());
         }
 
@@ -522,12 +543,16 @@ namespace GameServer
             {
                 return string.Empty;
             }
+            if (args[0] == "announce" || args[0] == "notice")
+            {
+                return Announce(args[0], line.Trim().Substring(args[0].Length).Trim());
+            }
             if (args[0] == "list")
             {
                 return string.Join("\n", mAccounts.Values.Select(a => a.Data.mAccountName + " id " + a.Data.mAccountID + " nick '" + a.Data.mNickName + "' money "
-                    + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online" : "")));
+                    + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online, heartbeats " + a.Online.Heartbeats : "")));
             }
-            bool named = args.Length > (args[0] == "money" || args[0] == "dollar" ? 2 : 1);
+            bool named = args.Length > (args[0] == "money" || args[0] == "dollar" || args[0] == "points" || args[0] == "play" ? 2 : args[0] == "material" || args[0] == "copies" ? 3 : 1);
             Account acc = named ? Find(args[1]) : self;
             if (acc == null)
             {
@@ -550,6 +575,14 @@ namespace GameServer
                         acc.Online.Close();
                     }
                     return acc.Data.mAccountName + " disconnected";
+                case "play":
+                    double hours;
+                    if (!double.TryParse(args[args.Length - 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out hours))
+                    {
+                        return "usage: play NAME HOURS";
+                    }
+                    Anti(acc, hours);
+                    return acc.Data.mAccountName + ": anti-addiction " + acc.Data.mFangChenMi;
                 case "money":
                 case "dollar":
                     int amount;
@@ -560,7 +593,7 @@ namespace GameServer
                     Grant(acc, args[0] == "money" ? EShopItemType.Money : EShopItemType.Dollar, 0, amount);
                     return acc.Data.mAccountName + ": money " + acc.Data.mMoney + ", dollar " + acc.Data.mDollar;
             }
-            return "unknown command: " + args[0];
+            return HubCommand(args, acc);
         }
     }
 }

@@ -83,7 +83,7 @@ namespace GameServer
 
         /// <summary>
         /// A won stage is passed, unlocks the next one (or its gold mine) and gives its coins,
-        /// diamonds, experience and reward item.
+        /// diamonds and experience, and offers its reward item as the prize to draw.
         /// </summary>
         void ExitStage(Session s, Account acc, MsgExitStageRequest m)
         {
@@ -110,28 +110,43 @@ namespace GameServer
                 {
                     acc.MineStarts[m.mStageID - UIRewardGoldenCount] = DateTime.UtcNow.ToBinary();
                 }
-                List<ShopItem> got = new List<ShopItem>();
                 int reward = stage.Int(hard ? 18 : 12);
+                mPrizes[acc] = (m.mStageID, new List<int>());
                 if (reward != 0)
                 {
-                    Grant(acc, (EShopItemType)stage.Int(hard ? 19 : 13), reward, 1, got);
+                    r.mDropItems.Add(new DropItems { mProtoID = reward, mDropType = DropType(ShopType(stage.Int(hard ? 19 : 13))) });
                 }
-                r.mDropItems.AddRange(got.Select(g => new DropItems { mID = acc.Items.Keys.Max(), mProtoID = g.mItemProtoID, mDropType = DropType(g.mItemType) }));
                 Grant(acc, EShopItemType.Money, 0, stage.Int(hard ? 29 : 20));
                 Grant(acc, EShopItemType.Dollar, 0, stage.Int(hard ? 30 : 21));
-                acc.Data.mAccountExp += stage.Int(hard ? 31 : 22);
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mAccountExp, acc.Data.mAccountExp);
+                GainExp(acc, stage.Int(hard ? 31 : 22));
             }
             s.Send(r);
             SendStages(s, acc);
             if (m.mResult == MsgExitStageRequest.EResult.Success)
             {
                 SendGoldMines(s, acc);
+                TaskEvent(acc, ClearStage);
             }
         }
 
         // Stage ids above this are gold-mine stages (the client's UIReward.goldenCount).
         const int UIRewardGoldenCount = 50;
+
+        // A stage's or task's reward type is an EDropType (the stage tip and the task screen read it so).
+        static EShopItemType ShopType(int dropType)
+        {
+            switch ((EDropType)dropType)
+            {
+                case EDropType.Elite:
+                    return EShopItemType.Elite;
+                case EDropType.Potion:
+                    return EShopItemType.Drug;
+                case EDropType.Material:
+                    return EShopItemType.Material;
+                default:
+                    return EShopItemType.Card;
+            }
+        }
 
         static EDropType DropType(EShopItemType type)
         {
@@ -150,19 +165,26 @@ namespace GameServer
             }
         }
 
+        // The prizes drawn since each account's last won stage.
+        readonly Dictionary<Account, (int Stage, List<int> Drawn)> mPrizes = new Dictionary<Account, (int, List<int>)>();
+
         /// <summary>
-        /// The first prize draw after a won stage gives its reward card; further draws are not
-        /// offered by the stand-in.
+        /// A prize of the last won stage, drawn once each: the first draw is free, each later one
+        /// costs 150 diamonds times the draws already made.
         /// </summary>
         void DrawCard(Session s, Account acc, MsgDrawCardsRequest m)
         {
             Row stage = Tables.Find("StageConfig", m.mStageID);
             MsgDrawCardsResponse r = new MsgDrawCardsResponse { mResult = MsgDrawCardsResponse.EResult.Error, mDropItem = new DropItems() };
-            if (stage != null && m.mDrawCardsTime == MsgDrawCardsRequest.EDrawCardsTime.One && acc.Stages[m.mStageID] == EStageState.Pass
+            (int Stage, List<int> Drawn) prizes;
+            if (stage != null && mPrizes.TryGetValue(acc, out prizes) && prizes.Stage == m.mStageID && (int)m.mDrawCardsTime == prizes.Drawn.Count + 1
+                && !prizes.Drawn.Contains(m.mItemProtoID) && acc.Data.mDollar >= 150 * prizes.Drawn.Count
                 && (stage.Int(12) == m.mItemProtoID || stage.Int(18) == m.mItemProtoID))
             {
+                Grant(acc, EShopItemType.Dollar, 0, -150 * prizes.Drawn.Count);
+                prizes.Drawn.Add(m.mItemProtoID);
                 List<ShopItem> got = new List<ShopItem>();
-                Grant(acc, (EShopItemType)stage.Int(stage.Int(12) == m.mItemProtoID ? 13 : 19), m.mItemProtoID, 1, got);
+                Grant(acc, ShopType(stage.Int(stage.Int(12) == m.mItemProtoID ? 13 : 19)), m.mItemProtoID, 1, got);
                 r.mResult = MsgDrawCardsResponse.EResult.OK;
                 r.mDropItem = new DropItems { mID = acc.Items.Keys.Max(), mProtoID = m.mItemProtoID, mDropType = DropType(got[0].mItemType) };
             }
@@ -231,6 +253,7 @@ namespace GameServer
             s.Send(new MsgNormalPVPFinishResponse { mResult = MsgNormalPVPFinishResponse.EResult.OK, mMoney = money });
             Grant(acc, EShopItemType.Money, 0, money);
             Grant(acc, EShopItemType.Dollar, 0, pvp == null ? 0 : pvp.Int(won ? 7 : 9));
+            TaskEvent(acc, PvpBattle);
         }
 
         void BuyPvpTimes(Session s, Account acc)
@@ -265,7 +288,11 @@ namespace GameServer
             {
                 r.mResult = MsgStoreResponse.EResult.ItemPackageIDError;
             }
-            else if (!Pay(acc, PayType(shop), Price(shop)))
+            else if (acc.Data.mCardStoreDailyBuyNum <= 0)
+            {
+                r.mResult = MsgStoreResponse.EResult.MoreThanMaxNum;
+            }
+            else if (!ShopPay(acc, PayType(shop), Price(shop)))
             {
                 r.mResult = MsgStoreResponse.EResult.MoneyNotEnough;
             }
@@ -273,7 +300,7 @@ namespace GameServer
             {
                 EShopItemType type = (EShopItemType)shop.Int(3);
                 acc.Data.mShopCardPackage[type] = (acc.Data.mShopCardPackage.ContainsKey(type) ? acc.Data.mShopCardPackage[type] : 0) + Math.Max(1, shop.Int(20));
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mCardStoreDailyBuyNum, ++acc.Data.mCardStoreDailyBuyNum);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mCardStoreDailyBuyNum, --acc.Data.mCardStoreDailyBuyNum);
             }
             if (shop != null)
             {
@@ -287,7 +314,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Opens packages of a type: each draws one item by the package table's chances, plus the
+        /// Opens packages of a type: each draws four items by the package table's chances, plus the
         /// package's sure item.
         /// </summary>
         void OpenCardPackage(Session s, Account acc, MsgOpenShopCardPackageRequest m)
@@ -310,14 +337,17 @@ namespace GameServer
                 acc.Data.mShopCardPackage[m.mPackageType] = have - m.mCount;
                 for (int n = 0; n < m.mCount; n++)
                 {
-                    double roll = mRandom.NextDouble() * Enumerable.Range(0, 11).Sum(i => Chance(package, i));
-                    for (int i = 0; i < 11; i++)
+                    for (int d = 0; d < PackDraws; d++)
                     {
-                        roll -= Chance(package, i);
-                        if (roll < 0 && package.Int(3 + i * 3) != 0)
+                        double roll = mRandom.NextDouble() * Enumerable.Range(0, 11).Sum(i => Chance(package, i));
+                        for (int i = 0; i < 11; i++)
                         {
-                            Grant(acc, (EShopItemType)package.Int(4 + i * 3), package.Int(3 + i * 3), 1, r.mCardList);
-                            break;
+                            roll -= Chance(package, i);
+                            if (roll < 0 && package.Int(3 + i * 3) != 0)
+                            {
+                                Grant(acc, (EShopItemType)package.Int(4 + i * 3), package.Int(3 + i * 3), 1, r.mCardList);
+                                break;
+                            }
                         }
                     }
                     if (package.Int(37) != 0)
@@ -333,10 +363,31 @@ namespace GameServer
             s.Send(r);
         }
 
+        // A pack holds five cards (the bag shows them five to a pack): four drawn by chance and its sure item.
+        const int PackDraws = 4;
+
         static double Chance(Row package, int slot)
         {
             double v;
             return double.TryParse(package.Str(5 + slot * 3), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0;
+        }
+
+        /// <summary>
+        /// Takes a good's price; diamonds spent in the shops earn contribution at the rate
+        /// GlobalValue.DollarConvertContribution.
+        /// </summary>
+        bool ShopPay(Account acc, EShopPayType type, int price)
+        {
+            if (!Pay(acc, type, price))
+            {
+                return false;
+            }
+            if (type == EShopPayType.Dollar && price > 0)
+            {
+                acc.Data.mContributionValue += price * GlobalValue.DollarConvertContribution;
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mContributionValue, (double)acc.Data.mContributionValue);
+            }
+            return true;
         }
 
         void BuyGold(Session s, Account acc, MsgShoppingGoldStoreRequest m)
@@ -347,14 +398,14 @@ namespace GameServer
             {
                 r.mResult = MsgShoppingGoldStoreResponse.EResult.ItemPackageIDError;
             }
-            else if (!Pay(acc, PayType(shop), Price(shop)))
+            else if (!ShopPay(acc, PayType(shop), Price(shop)))
             {
                 r.mResult = MsgShoppingGoldStoreResponse.EResult.MoneyNotEnough;
             }
             s.Send(r);
             if (r.mResult == MsgShoppingGoldStoreResponse.EResult.OK)
             {
-                Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(22)));
+                Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(20)));
             }
         }
 
@@ -380,17 +431,35 @@ namespace GameServer
             s.Send(n);
         }
 
+        /// <summary>
+        /// A free refresh once the half hour after the last refresh has begun (as the client counts
+        /// it), a paid one at any time for 50 diamonds doubled by each paid refresh of the day. Each
+        /// stamps the refresh time the client counts from; the new goods come before the answer.
+        /// </summary>
         void RefreshRandomStore(Session s, Account acc, MsgRefreshRandomStoreRequest m)
         {
-            NewRandomStore(acc);
-            if (m.mManuallyRefreshStore)
+            DateTime last = DateTime.FromBinary(acc.Data.mLastManuallyRefreshStoreTime);
+            MsgRefreshRandomStoreResponse r = new MsgRefreshRandomStoreResponse { mResult = MsgRefreshRandomStoreResponse.EResult.OK };
+            if (!m.mManuallyRefreshStore && DateTime.UtcNow < last.AddMinutes(last.Minute < 30 ? 30 - last.Minute : 60 - last.Minute))
             {
-                acc.Data.mLastManuallyRefreshStoreTime = DateTime.UtcNow.ToBinary();
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreRefreshNum, ++acc.Data.mRandomStoreRefreshNum);
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mLastManuallyRefreshStoreTime, acc.Data.mLastManuallyRefreshStoreTime);
+                r.mResult = MsgRefreshRandomStoreResponse.EResult.RefreshTimeNotEnough;
             }
-            s.Send(new MsgRefreshRandomStoreResponse { mResult = MsgRefreshRandomStoreResponse.EResult.OK });
-            SendRandomStore(s, acc);
+            else if (m.mManuallyRefreshStore && !ShopPay(acc, EShopPayType.Dollar, GlobalValue.RefreshRandomStoreDollar << acc.Data.mRandomStoreRefreshNum))
+            {
+                r.mResult = MsgRefreshRandomStoreResponse.EResult.MoneyNotEnough;
+            }
+            else
+            {
+                if (m.mManuallyRefreshStore)
+                {
+                    SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreRefreshNum, ++acc.Data.mRandomStoreRefreshNum);
+                }
+                acc.Data.mLastManuallyRefreshStoreTime = DateTime.UtcNow.ToBinary();
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mLastManuallyRefreshStoreTime, acc.Data.mLastManuallyRefreshStoreTime);
+                NewRandomStore(acc);
+                SendRandomStore(s, acc);
+            }
+            s.Send(r);
         }
 
         void BuyRandomGoods(Session s, Account acc, MsgShoppingRandomStoreRequest m)
@@ -403,14 +472,15 @@ namespace GameServer
             {
                 r.mResult = MsgShoppingRandomStoreResponse.EResult.ItemIDError;
             }
-            else if (!Pay(acc, PayType(shop), Price(shop)))
+            else if (!ShopPay(acc, PayType(shop), Price(shop)))
             {
                 r.mResult = MsgShoppingRandomStoreResponse.EResult.MoneyNotEnough;
             }
             else
             {
                 item.mAlreadyBuy = true;
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreDailyBuyNum, ++acc.Data.mRandomStoreDailyBuyNum);
+                acc.Data.mRandomStoreDailyBuyNum = Math.Max(0, acc.Data.mRandomStoreDailyBuyNum - 1);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mRandomStoreDailyBuyNum, acc.Data.mRandomStoreDailyBuyNum);
                 Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(22)), r.mCardList);
             }
             if (shop != null)
@@ -433,10 +503,15 @@ namespace GameServer
             {
                 r.mResult = MsgShoppingContributionStoreResponse.EResult.ContributionValueNotEnough;
             }
+            else if (!ShopPay(acc, PayType(shop), Price(shop) * m.mItemCount))
+            {
+                r.mResult = MsgShoppingContributionStoreResponse.EResult.MoneyNotEnough;
+            }
             else
             {
                 acc.Data.mContributionValue -= cost;
-                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mConStoreDailyBuyNum, ++acc.Data.mConStoreDailyBuyNum);
+                acc.Data.mConStoreDailyBuyNum = Math.Max(0, acc.Data.mConStoreDailyBuyNum - 1);
+                SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mConStoreDailyBuyNum, acc.Data.mConStoreDailyBuyNum);
                 SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mContributionValue, (double)acc.Data.mContributionValue);
                 Grant(acc, (EShopItemType)shop.Int(3), shop.Int(4), Math.Max(1, shop.Int(22)) * m.mItemCount, r.mCardList);
             }
@@ -454,10 +529,15 @@ namespace GameServer
             Row card = item is CDItemCard ? Tables.Find("CardConfig", item.mProtoID) : null;
             Row next = card == null ? null : Tables.Get("CardConfig").FirstOrDefault(x => x.Int(10) == card.Int(10) && x.Int(2) == card.Int(2) && x.Int(6) == card.Int(6) + 1);
             int coins = card == null ? 0 : Numbers(card.Str(15)).LastOrDefault();
+            int copies = card == null ? 0 : Numbers(card.Str(14)).LastOrDefault();
             MsgUpgradeItemResponse r = new MsgUpgradeItemResponse { mResult = MsgUpgradeItemResponse.EResult.OK };
             if (next == null || card.Int(6) >= card.Int(12))
             {
                 r.mResult = MsgUpgradeItemResponse.EResult.InvalidItem;
+            }
+            else if (((CDItemCard)item).mMaterialCardCount < copies)
+            {
+                r.mResult = MsgUpgradeItemResponse.EResult.NotEnoughMaterial;
             }
             else if (!Pay(acc, EShopPayType.Menoy, coins))
             {
@@ -466,12 +546,10 @@ namespace GameServer
             else
             {
                 item.mProtoID = next.Int(1);
-            }
-            s.Send(r);
-            if (r.mResult == MsgUpgradeItemResponse.EResult.OK)
-            {
+                ((CDItemCard)item).mMaterialCardCount -= copies;
                 SendItems(s, new List<CDItemBase> { item }, EDataOpration.Update);
             }
+            s.Send(r);
         }
     }
 }

@@ -17,8 +17,10 @@ namespace GameServer
   --http M   HTTP port serving any path ending in ServerList.txt (default N+10, i.e. 7510)
   --data DIR the game's data tables (default Assets/_UpdateAssets/Xml)
 Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close without notice),
-  money NAME N, dollar NAME N, list, quit. The same commands work from the game's GM tool
-  (MsgDebugCmd), where NAME defaults to the sender.";
+  money NAME N, dollar NAME N, play NAME HOURS (hours played today: anti-addiction), announce TEXT
+  (scrolling banner to all online), notice TEXT (login notice for later logins; empty clears it),
+  list, quit. The same commands work from the game's GM tool (MsgDebugCmd), where NAME defaults to
+  the sender.";
 
         public static int Main(string[] args)
         {
@@ -67,6 +69,7 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
         }
 
         public static int GamePort, HttpPort;
+        public static Game Game;
 
         /// <summary>
         /// Starts the servers in the background and returns the game state; port 0 takes free
@@ -75,7 +78,7 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
         public static Game Start(int port, int http, string data)
         {
             Tables.Load(data);
-            Game game = new Game();
+            Game game = Game = new Game();
             TcpListener first = Listen(port);
             GamePort = ((IPEndPoint)first.LocalEndpoint).Port;
             TcpListener second = Listen(port == 0 ? 0 : port + 1);
@@ -110,6 +113,7 @@ Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close with
                 client.NoDelay = true;
                 Session session = new Session(client, game);
                 Console.WriteLine(session.Name + " connected to port " + ((IPEndPoint)listener.LocalEndpoint).Port);
+                game.Greet(session, ((IPEndPoint)listener.LocalEndpoint).Port);
                 Start(session.Run);
             }
         }

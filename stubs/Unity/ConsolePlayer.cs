@@ -2,7 +2,7 @@
 // between frames. ConsolePlayer.Run(input) runs the frame loop until "quit", the end of input or
 // Application.Quit; ConsolePlayer.Execute(line) runs one command and returns what it prints.
 // Commands: show | click NAME | type NAME TEXT | drag FROM TO | key NAME | wait SECONDS | quit
-// (NAME: an object name or the end of its path, e.g. Login/Main/BtnGuest).
+// (NAME: an object name or the end of its path, e.g. Login/Main/BtnGuest; NAME#2 the second tappable one).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -42,6 +42,8 @@ namespace UnityEngine
                 string output = Execute(line);
                 if (output.Length > 0) Console.Write(output);
             }
+            // The player closes: every object is destroyed (OnDestroy), as Unity does on quitting.
+            foreach (GameObject go in Engine.Objects()) if (go.transform.parent == null) Engine.DestroyNow(go);
         }
 
         public static string Execute(string line)
@@ -72,7 +74,9 @@ namespace UnityEngine
                 case "click":
                     Click(target);
                     return "";
-                case "type":
+                case "type": // an input field's text, or a slider's value
+                    Slider slider = (Slider)target.Existing(typeof(Slider));
+                    if (slider != null && w.Length > 2) { slider.value = float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture); Engine.Frame(); return ""; }
                     InputField field = target.GetComponent<InputField>() ?? target.GetComponentInChildren<InputField>();
                     if (field == null) return "no input field " + w[1] + "\n";
                     field.text = w.Length > 2 ? w[2] : "";
@@ -96,7 +100,8 @@ namespace UnityEngine
             {
                 foreach (Component c in go.components)
                 {
-                    string text = c is Text && ((Text)c).enabled ? ((Text)c).text : c is TextMesh ? ((TextMesh)c).text : c is InputField ? "[" + ((InputField)c).text + "]" : null;
+                    string text = c is Text && ((Text)c).enabled ? ((Text)c).text : c is TextMesh ? ((TextMesh)c).text : c is InputField ? "[" + ((InputField)c).text + "]"
+                        : c is Slider ? "<" + ((Slider)c).value.ToString(System.Globalization.CultureInfo.InvariantCulture) + ">" : null;
                     if (!string.IsNullOrEmpty(text)) sb.Append(go.transform.Path()).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');
                 }
                 if (Tappable(go)) taps.Add(go);
@@ -138,11 +143,14 @@ namespace UnityEngine
 
         static GameObject Match(string name)
         {
+            int hash = name.LastIndexOf('#'), nth;
+            if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 1;
+            else name = name.Substring(0, hash);
             GameObject any = null;
             foreach (GameObject go in Active())
                 if (go.name == name || Transform.PathEndsWith(go.transform, name))
                 {
-                    if (Tappable(go)) return go;
+                    if (Tappable(go) && --nth == 0) return go;
                     if (any == null) any = go;
                 }
             return any;
@@ -192,6 +200,7 @@ namespace UnityEngine
         static void Click(GameObject go)
         {
             Input.Point(go, true);
+            Mouse(go, "OnMouseEnter");
             Mouse(go, "OnMouseDown");
             Engine.Frame();
             Input.Point(go, false);
@@ -204,6 +213,7 @@ namespace UnityEngine
         static void Drag(GameObject from, GameObject to)
         {
             Input.Point(from, true);
+            Mouse(from, "OnMouseEnter");
             Mouse(from, "OnMouseDown");
             Engine.Frame();
             GameObject dragged = Raise<IBeginDragHandler>(from, h => h.OnBeginDrag(Data(from)));

@@ -33,6 +33,16 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // The old objects read as destroyed ("== null"), as after a quit, so singletons find the new ones.
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components)
+                {
+                    c.destroyed = true;
+                    if (c is Animator) ((Animator)c).Gone();
+                }
+            }
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
@@ -46,6 +56,7 @@ namespace UnityEngine
             Resources.Clear();
             SceneManagement.SceneManager.Clear();
             EventSystems.EventSystem.current = null;
+            Application.quitRequested = false;
         }
 
         public static void Run(float seconds)
@@ -70,6 +81,7 @@ namespace UnityEngine
             Coroutine.Resume(true);
             Each("Update");
             MonoBehaviour.RunInvokes();
+            Animator.EnterPending();
             Coroutine.Resume(false);
             Each("LateUpdate");
             DestroyDue();

@@ -33,12 +33,13 @@ namespace UnityEngine.EventSystems
 
         protected virtual void OnEnable() { current = this; }
 
-        // The UI under the pointer, nearest first: the console player's pointer target; a 3D
-        // object (one with a collider) is not UI.
+        // The UI (graphics and controls) under the pointer, nearest first: the console player's pointer target.
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            foreach (GameObject go in Input.under) if (go != null && go.activeInHierarchy && go.Existing(typeof(Collider)) == null) raycastResults.Add(new RaycastResult { gameObject = go });
+            foreach (GameObject go in Input.under)
+                if (go != null && go.activeInHierarchy && (go.Existing(typeof(UI.Graphic)) ?? go.Existing(typeof(UI.Selectable))) != null)
+                    raycastResults.Add(new RaycastResult { gameObject = go });
         }
     }
 }

@@ -1,0 +1,151 @@
+using System;
+using ClientNetMsg.DataDef;
+using Xunit;
+
+namespace CardGame.Tests
+{
+    public class HubTests : IDisposable
+    {
+        // Game statics as a fresh process has them: no heroes, items or stages of an earlier account.
+        public void Dispose()
+        {
+            HeroMgr.GetInstance().Init();
+            StageMgr.GetInstance().allStageInfo.Clear();
+            Array.Clear(StageMgr.GetInstance().GetChaptersIsActive());
+        }
+
+        // A new guest with the first hero on the Bar hub, the daily reward taken; returns its account name.
+        static string Hub()
+        {
+            new HubTests().Dispose();
+            Play.Boot();
+            Play.Do("wait 6\nclick BtnGuest\nwait 6\nclick heroIcon\nclick BtnConfirm\nclick BtnRandomName\nwait 1\nclick BtnConfirm\nwait 3\nclick BtnAntiConfirm");
+            DevelopEngine.MonoSingleton<UIDailyLoginReward>.Instance.ClickSureBtn();
+            Play.Do("wait 1");
+            return PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mAccountName;
+        }
+
+        static string Gm(string line)
+        {
+            string answer = GameServer.Program.Game.Command(line, null);
+            Play.Do("wait 1");
+            return answer;
+        }
+
+        static UIID Sub { get { return MenuMgr.instance.GetCurSubSysID(); } }
+
+        [Fact]
+        public void BarObjectsOpenTheirScreensAndAChapterIsFlownTo()
+        {
+            Hub();
+            foreach (var (spot, screen) in new[] { ("Panda", UIID.HERO), ("Books", UIID.Elite), ("SkillBook", UIID.SKILL), ("Pot", UIID.DRUG), ("Market", UIID.MARKET) })
+            {
+                Play.Do("click " + spot + "\nwait 1");
+                Assert.Equal(screen, Sub);
+                Play.Do("key escape\nwait 1");
+                Assert.Equal(UIID.EMPTY, Sub);
+            }
+            Play.Do("click button_AllSettings\nwait 1");
+            Assert.True(BarUI.Bar.instance.allSetIsOpen);
+            Play.Do("click button_AllSettings\nclick BtnBubble\nwait 1\nclick BtnTask\nwait 1");
+            Assert.Equal(UIID.TASK, Sub);
+            // Task leaves the camera on the bubble: the next tap closes it, the one after opens it again.
+            Play.Do("key escape\nwait 1\nclick BtnBubble\nwait 1\nclick BtnBubble\nwait 1\nclick BtnEmail\nwait 1");
+            Assert.Equal(UIID.EMAIL, Sub);
+            Play.Do("key escape\nwait 1\nclick Chapter1\nwait 4");
+            Assert.Equal(GSceneID.Chapter1, GSceneMgr.instance.GetCurSceneID());
+        }
+
+        [Fact]
+        public void HeroIsChosenAndTheLockedOneOnlyOffersItsPaidFirstBuy()
+        {
+            Hub();
+            Play.Do("click Panda\nwait 1\nclick heroPrefabShalin(Clone)\nwait 2");
+            Assert.Equal(HeroMgr.GetInstance().GetCDHeroByStaticID(300001).mID, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mCurHeroID);
+            Play.Do("click heroPrefabStan(Clone)\nwait 1");
+            Assert.True(FirstBuy.instance.window_FirstBuy.activeSelf);
+            Play.Do("click BtnBuy\nwait 3");
+            Assert.Equal(UIID.MARKET, Sub);
+            Assert.Null(HeroMgr.GetInstance().GetCDHeroByStaticID(300002));
+        }
+
+        [Fact]
+        public void FollowerIsUpgradedOnlyWithItsCopiesAndMoney()
+        {
+            string name = Hub();
+            Play.Do("click Panda\nwait 1\nclick BtnFollowers\nwait 2\nclick contentChild0/Follower(Clone)\nwait 2");
+            Assert.Contains(StrMgr.Get(856), Play.Do("click mButton_Upgrade\nshow"));
+            Gm("copies " + name + " 100001 2");
+            Gm("money " + name + " 150");
+            long money = PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney;
+            Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Followers/BtnBack\nwait 1\nclick BtnFollowers\nwait 2\nclick contentChild0/Follower(Clone)\nwait 2\nclick mButton_Upgrade\nwait 2");
+            Assert.Contains(ItemMgr.GetInstance().cdItemCards.Values, c => c.mProtoID == 100011 && c.mMaterialCardCount == 0);
+            Assert.Equal(money - 100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
+        }
+        [Fact]
+        public void PotionIsComposedFromMaterialsAndEquipped()
+        {
+            string name = Hub();
+            foreach (int material in new[] { 400001, 400002, 400003 })
+            {
+                Gm("material " + name + " " + material + " 2");
+            }
+            Play.Do("click Pot\nwait 2\nclick BtnCompose\nwait 2\nclick DrugCard(Clone)\nwait 1\nclick mButton_Compose\nwait 2");
+            Assert.Contains("mNumPercent1: 0/2", Play.Do("show"));
+            Play.Do("click mDetailItems/BtnBack\nclick mCompose/BtnBack\nwait 1\nclick Pot\nwait 2");
+            CDItemPotion potion = Assert.Single(ItemMgr.GetInstance().GetPotions());
+            Assert.Equal(200001, potion.mProtoID);
+            string shown = Play.Do("drag OwnDrugCard_0 prefab_Equip(Clone)/Desk\nwait 2\nshow");
+            Assert.Equal(potion.mID, HeroMgr.GetInstance().GetCurHero().mPotionList[0]);
+            Assert.Contains("EquipDrugCard_1", shown);
+        }
+        [Fact]
+        public void SkillIsUpgradedWithItsPointsAndBoundToTheHero()
+        {
+            string name = Hub();
+            Gm("skill " + name + " 500011");
+            Gm("points " + name + " 3");
+            Play.Do("click SkillBook\nwait 2\nclick Skill1_1\nwait 1\nclick mButton_Upgrade\nwait 2\nclick mButton_Upgrade\nwait 2\nclick mButton_Equip\nwait 2");
+            CDItemSkill skill = Assert.Single(HeroMgr.GetInstance().GetCurHeroOwnSkills());
+            Assert.Equal(500012, skill.mProtoID);
+            Assert.Equal(1, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mSkillPoints);
+            Assert.Equal(skill.mID, HeroMgr.GetInstance().GetCurHero().mSkillList[0]);
+            Assert.True(UISkill.Instance.mContent_SkillTree.Find("Branch1/Skill1_1").GetComponent<SkillItems>().mIsEquip.activeSelf);
+        }
+        [Fact]
+        public void EliteIsPutOnASlotAndTakenOffFilteredByCostAndSeen()
+        {
+            string name = Hub();
+            Assert.EndsWith("new elites 1", Gm("elite " + name + " 100903 1"));
+            Play.Do("click Books\nwait 2\ndrag EliteCard(Clone) prefab_EliteCard_Equip(Clone)/Desk\nwait 2");
+            CDItemCard elite = Assert.Single(ItemMgr.GetInstance().GetOwnUniCards());
+            Assert.Equal(elite.mID, HeroMgr.GetInstance().GetCurHero().mEliteCardList[0]);
+            Assert.Contains("content_Equip/prefab_EliteCard_Equip(Clone)/cardPos/EliteCard(Clone)/TextCardName: Fire Mage", Play.Do("show"));
+            Play.Do("drag content_Equip/prefab_EliteCard_Equip(Clone)/cardPos/EliteCard(Clone) prefab_EliteCard_Own(Clone)/Desk\nwait 2");
+            Assert.Equal(-1, HeroMgr.GetInstance().GetCurHero().mEliteCardList[0]);
+            string shown = Play.Do("click BtnCost3\nwait 1\nshow");
+            Assert.Contains("Shadow", shown);
+            Assert.DoesNotContain("Iron Wall", shown);
+            Play.Do("click EliteCard(Clone)\nwait 1");
+            Assert.True(MenuMgr.instance.GetCardDetailUIEnable());
+            Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Elite/BtnBack\nwait 1");
+            Assert.EndsWith("new elites 0", Gm("elite " + name + " 100903 0"));
+        }
+        [Fact]
+        public void CardPackIsOpenedItsFiveCardsFlippedAndAnotherOpened()
+        {
+            string name = Hub();
+            Gm("pack " + name + " " + (int)GlobalDefine.EShopItemType.ZhouxinglongPackage + " 2");
+            int cards = ItemMgr.GetInstance().cdItemCards.Count;
+            Play.Do("click BtnMenuList\nwait 1\nclick BtnBag\nwait 2\ndrag Package(Clone) cardPos\nwait 3");
+            Assert.Equal(cards + 5, ItemMgr.GetInstance().cdItemCards.Count);
+            for (int i = 0; i < 5; i++)
+            {
+                Play.Do("click Place" + i + "/FollowerCard(Clone)\nwait 1");
+            }
+            Play.Do("click mButton_BuyAnother\nwait 3");
+            Assert.Equal(cards + 10, ItemMgr.GetInstance().cdItemCards.Count);
+            Assert.Equal(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mShopCardPackage[GlobalDefine.EShopItemType.ZhouxinglongPackage]);
+        }
+    }
+}
