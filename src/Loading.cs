@@ -139,6 +139,6 @@ public class Loading : MonoBehaviour
     /// </summary>
     private void UnLoadLoading()
     {
-        GSceneMgr.instance.UnLoadScene("Loading");
+        GSceneMgr.instance.UnLoadScene(SceneManager.GetActiveScene().name);
     }
 }

@@ -134,6 +134,7 @@ namespace CardGame.Start
             result.pveFailLayer.gameObject.SetActive(false);
             Button(Prefab("BtnBack", result.pveFailLayer.transform), buttons.BackBtnCallback);
             result.pvpResultLayer.gameObject.SetActive(false);
+            WirePvpGame(result.pvpResultLayer, buttons);
 
             // The beginner guide's overlay: a screen tap moves its battle steps on.
             ToturialMgr guide = Prefab("Toturial", root.transform).AddComponent<ToturialMgr>();

@@ -6,16 +6,12 @@ namespace CardGame.Start
     public static partial class Scenes
     {
         /// <summary>
-        /// The Bar's PvP building and its camera state, and the PvP screen: its tabs, four pages
+        /// The PvP screen: its tabs, four pages
         /// (index, match, ladder, rank) with their buttons, the opponent slots, the ladder roles
         /// (the enemy's portrait rolls while searching) and the rank row prefab.
         /// </summary>
         static partial void WirePvp(MenuMgr menu)
         {
-            BarUI.Bar bar = menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>();
-            Prefab("PVPBuilding", bar.wholeMap.transform).AddComponent<BarUI.ClickPVP>().gameObject.AddComponent<BoxCollider>();
-            bar.selfCamera.GetComponent<Animator>().AddBehaviour<BarUI.BarPVPStateListener>("PVP", "ToPVP");
-
             UIPVP pvp = menu.systemUIs[(int)UIID.PVP].GetComponent<UIPVP>();
             Items(pvp, "tabBtns", 2);
             pvp.tabBtns[0].onClick.AddListener(pvp.ClickBattleTab);
@@ -63,6 +59,17 @@ namespace CardGame.Start
             pvp.pageProgress.GetChild(4);
             Object.Destroy(pvp.rankItem);
             pvp.rankItem = Resources.Load<GameObject>("RankItem");
+        }
+
+        /// <summary>
+        /// The battle scene's PvP parts: the PvP scene's NPC list, the result layer's clips (their
+        /// event shows score and prize) and its back button.
+        /// </summary>
+        static void WirePvpGame(Game.PvpResultLayer layer, Game.BtnMgr buttons)
+        {
+            Resources.Load<GameObject>("Scene/Sc06").GetComponent<Game.NpcMgr>().NpcList = new System.Collections.Generic.List<GameObject>();
+            Animator.Events["PvpWin"] = Animator.Events["PvpFail"] = new[] { Clip("ShowPvpScoreAndPrize", 1f) };
+            Button(Prefab("BtnBack", layer.transform), buttons.BackBtnCallback);
         }
 
         static void Under(Transform page, params Component[] parts)
