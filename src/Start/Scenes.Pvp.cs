@@ -63,13 +63,16 @@ namespace CardGame.Start
 
         /// <summary>
         /// The battle scene's PvP parts: the PvP scene's NPC list, the result layer's clips (their
-        /// event shows score and prize) and its back button.
+        /// event shows score and prize) and its back button, and the real-time match's wait for the opponent.
         /// </summary>
         static void WirePvpGame(Game.PvpResultLayer layer, Game.BtnMgr buttons)
         {
             Resources.Load<GameObject>("Scene/Sc06").GetComponent<Game.NpcMgr>().NpcList = new System.Collections.Generic.List<GameObject>();
             Animator.Events["PvpWin"] = Animator.Events["PvpFail"] = new[] { Clip("ShowPvpScoreAndPrize", 1f) };
             Button(Prefab("BtnBack", layer.transform), buttons.BackBtnCallback);
+            Game.EnemyLoading loading = Prefab("EnemyLoading", layer.transform.root).AddComponent<Game.EnemyLoading>();
+            loading.loadtext.transform.SetParent(loading.enemyload.transform);
+            loading.enemyload.SetActive(false);
         }
 
         static void Under(Transform page, params Component[] parts)
