@@ -503,7 +503,7 @@ public class UIShop : MonoSingleton<UIShop>, IUIBase
 
             if (items[i].packageID != 0 && StaticDataMgr.mInstance.ShopPackageDataMap.ContainsKey(items[i].packageID))
             {
-                mItem.itemName.text = items[i].Name + "\r\n" + StrMgr.Get(1362) + StaticDataMgr.mInstance.shopConfigDataMap[items[i].packageID].Name + " x" + items[i].packageCnt;
+                mItem.itemName.text = items[i].Name + "\r\n" + StrMgr.Get(1362) + StaticDataMgr.mInstance.ShopPackageDataMap[items[i].packageID].mName + " x" + items[i].packageCnt;
             }
             else
             {

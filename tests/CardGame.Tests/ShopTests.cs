@@ -41,6 +41,23 @@ namespace CardGame.Tests
             return screens;
         }
 
+        // The lines the game logs while the commands run.
+        static string[] Logged(string commands)
+        {
+            TextWriter err = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                Play.Do(commands);
+            }
+            finally
+            {
+                Console.SetError(err);
+            }
+            return log.ToString().Split('\n');
+        }
+
         [Fact]
         public void CoinPackTakesItsDiamondsAndGivesItsCoins()
         {
@@ -75,8 +92,9 @@ namespace CardGame.Tests
             Assert.Equal(5, Account.mShopCardPackage[EShopItemType.ZhouxinglongPackage]);
             Assert.Contains(StrMgr.Get(1355), Play.Do("click mContent2/ShopItem(Clone)/Goods#5\nshow"));
             Assert.Equal(100, Account.mDollar);
-            Play.Do("wait 1\nclick MARKET/BtnBack\nwait 1\nclick BtnMenuList\nwait 1\nclick BtnBag\nwait 2");
-            Assert.Equal(UIID.Bag, MenuMgr.instance.GetCurSubSysID());
+            string bag = Play.Do("wait 1\nclick MARKET/BtnBack\nwait 1\nclick BtnMenuList\nwait 1\nclick BtnBag\nwait 2\nshow");
+            Assert.Contains("Package(Clone)/num: 5", bag);
+            Assert.Contains("Package(Clone)/packageName: " + StaticDataMgr.mInstance.ShopPackageDataMap[(int)EShopItemType.ZhouxinglongPackage].mName, bag);
         }
 
         [Fact]
@@ -115,18 +133,7 @@ namespace CardGame.Tests
             Play.Do("click mTabButtons3\nwait 1\nclick MARKET/BtnBack\nwait 1");
             // The device clock runs ahead of the server's: the countdown ends before the server's half hour.
             Account.mLastManuallyRefreshStoreTime = DateTime.UtcNow.AddHours(-1).ToBinary();
-            TextWriter err = Console.Error;
-            StringWriter log = new StringWriter();
-            Console.SetError(log);
-            try
-            {
-                Play.Do("click Market\nwait 3");
-            }
-            finally
-            {
-                Console.SetError(err);
-            }
-            Assert.Single(log.ToString().Split('\n'), l => l.Contains("SendMsg========RefreshRandomStoreRequest"));
+            Assert.Single(Logged("click Market\nwait 3"), l => l.Contains("SendMsg========RefreshRandomStoreRequest"));
         }
 
         [Fact]
@@ -150,13 +157,16 @@ namespace CardGame.Tests
         public void DiamondsForMoneyComeOnlyWhenTheOrderIsPaidAndTheFirstUnlocksTheThirdHero()
         {
             string name = Shop("Youyi");
-            Play.Do("click mContent0/ShopItem(Clone)/Goods\nwait 2");
+            string pack = StaticDataMgr.mInstance.PayConfigDataMap[1].mName;
+            Assert.Contains("Goods/itemName: " + pack + "\r\\n" + StrMgr.Get(1365), Play.Do("show"));
+            Assert.Contains(Logged("click mContent0/ShopItem(Clone)/Goods\nwait 2"), l => l.Contains("channel SDK: ChargeMoney"));
             Assert.False(GameObject.Find("TopTipAndEffect").transform.Find("delay(Clone)").gameObject.activeSelf);
             Assert.Equal(0, Account.mDollar);
             Assert.Null(HeroMgr.GetInstance().GetCDHeroByStaticID(300002));
 
             Assert.NotNull(GameServer.Program.Game.Paid(name));
             string screen = Play.Do("wait 0.5\nshow");
+            Assert.Contains("Goods/itemName: " + pack + "\n", screen);
             Assert.Equal(120, Account.mDollar);
             Assert.NotNull(HeroMgr.GetInstance().GetCDHeroByStaticID(300002));
             Assert.Contains(StrMgr.Get(1002), screen);
