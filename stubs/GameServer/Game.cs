@@ -71,6 +71,7 @@ namespace GameServer
 
         public void Leave(Session s)
         {
+            LeavePvp(s);
             if (s.Account != null && s.Account.Online == s)
             {
                 s.Account.OnlineBefore = OnlineMinutes(s.Account);
