@@ -522,7 +522,7 @@ public class UIChapter : MonoSingleton<UIChapter>, IUIBase
 
     public void ClickBack()
     {
-        GSceneMgr.instance.GoToNextScene("Menu", UIID.BAR, UIID.EMPTY, true);
+        GSceneMgr.instance.GoToNextScene("Menu", UIID.BAR, UIID.NOTEMPTY, true);
     }
 
     public void GotoNextChapter()

@@ -47,7 +47,7 @@ namespace CardGame.Tests
         }
 
         // Wins stage 0 (the enemy hero dies), takes the free prize and goes back to the map.
-        static string WinTutorial()
+        internal static string WinTutorial()
         {
             Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
             BtnMgr.mInstance.Win();

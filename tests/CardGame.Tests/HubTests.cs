@@ -83,7 +83,7 @@ namespace CardGame.Tests
             Assert.Equal(money - 100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
         }
         [Fact]
-        public void PotionIsComposedFromMaterialsAndEquipped()
+        public void PotionIsComposedFromMaterialsEquippedAndBrokenDownFromItsDetail()
         {
             string name = Hub();
             foreach (int material in new[] { 400001, 400002, 400003 })
@@ -98,6 +98,10 @@ namespace CardGame.Tests
             string shown = Play.Do("drag OwnDrugCard_0 prefab_Equip(Clone)/Desk\nwait 2\nshow");
             Assert.Equal(potion.mID, HeroMgr.GetInstance().GetCurHero().mPotionList[0]);
             Assert.Contains("EquipDrugCard_1", shown);
+            shown = Play.Do("click OwnDrugCard_0\nwait 2\nclick mButton_Dicompose\nwait 1\nclick BtnSure\nwait 2\nshow");
+            Assert.Empty(ItemMgr.GetInstance().GetPotions());
+            Assert.Equal(-1, HeroMgr.GetInstance().GetCurHero().mPotionList[0]);
+            Assert.DoesNotContain("EquipDrugCard_1", shown);
         }
         [Fact]
         public void SkillIsUpgradedWithItsPointsAndBoundToTheHero()
@@ -146,6 +150,19 @@ namespace CardGame.Tests
             Play.Do("click mButton_BuyAnother\nwait 3");
             Assert.Equal(cards + 10, ItemMgr.GetInstance().cdItemCards.Count);
             Assert.Equal(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mShopCardPackage[GlobalDefine.EShopItemType.ZhouxinglongPackage]);
+        }
+        [Fact]
+        public void ChapterMapLeadsBackToTheHubWhoseViewTurnsUnderADragOnceAStageIsWon()
+        {
+            new BattleTests().ChapterMap();
+            BattleTests.WinTutorial();
+            Play.Do("click BtnBack\nwait 4");
+            Assert.NotEqual(UIID.LOGIN, Sub);
+            Play.Do("click BtnSure\nwait 2\nclick mAccountUpgradeTip/BtnClose\nwait 1");
+            UnityEngine.Transform view = FirstGoToMap.mInstance.transform;
+            float yaw = view.eulerAngles.y;
+            Play.Do("drag Chapter5 Panda\nwait 1");
+            Assert.True(view.eulerAngles.y > yaw);
         }
     }
 }
