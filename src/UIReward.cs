@@ -57,8 +57,8 @@ public class UIReward : MonoBehaviour, IUIBase
 
     private int index_Submit;
     /// <summary>
-    /// Starts at -1 until Awake copies the server's online minutes; CheckOnlineTime only counts
-    /// upward from a nonzero value.
+    /// Starts at -1 until Awake copies the server's online minutes; CheckOnlineTime counts it up
+    /// to ServerDataHandler.onlineMinutes.
     /// </summary>
     private int minutes = -1;
 
@@ -583,7 +583,7 @@ public class UIReward : MonoBehaviour, IUIBase
 
         // Shown minutes go up by one per frame while they are below the server's count, so the
         // label catches up gradually rather than jumping.
-        if (minutes != 0 && ((float)ServerDataHandler.onlineMinutes / (float)minutes) > 1f)
+        if (minutes < ServerDataHandler.onlineMinutes)
         {
             minutes++;
             mOnlineTime.text = StrMgr.Get(939) + " <color=#30EF92FF>" + minutes + "</color> " + StrMgr.Get(942);

@@ -1,5 +1,5 @@
 // Stand-in game server: anti-addiction. An unverified or under-18 account's rewards are halved after
-// 3 hours of play in a day and zeroed after 5 (mFangChenMi); "play [NAME] H" adds hours played.
+// 3 hours of play in a day and zeroed after 5 (mFangChenMi); "play [NAME] H" adds hours played (Game.Command).
 using System;
 using System.Collections.Generic;
 using ClientNetMsg;

@@ -497,7 +497,7 @@ namespace GameServer
             MsgCollectGoldMineNotice n = new MsgCollectGoldMineNotice();
             foreach (KeyValuePair<int, long> mine in acc.MineStarts)
             {
-                n.mStartCollectGoldMineTime.Add(mine.Key, mine.Value);
+                n.mStartCollectGoldMineTime.Add(UIRewardGoldenCount + mine.Key, mine.Value);
             }
             s.Send(n);
         }

@@ -582,6 +582,16 @@ namespace GameServer
                         return "usage: play NAME HOURS";
                     }
                     Anti(acc, hours);
+                    // The hours count as time online for the online bonuses, and the mines produce over them.
+                    acc.OnlineBefore += hours * 60;
+                    foreach (int mine in acc.MineStarts.Keys.ToList())
+                    {
+                        acc.MineStarts[mine] = DateTime.FromBinary(acc.MineStarts[mine]).AddHours(-hours).ToBinary();
+                    }
+                    if (acc.Online != null)
+                    {
+                        SendGoldMines(acc.Online, acc);
+                    }
                     return acc.Data.mAccountName + ": anti-addiction " + acc.Data.mFangChenMi;
                 case "money":
                 case "dollar":

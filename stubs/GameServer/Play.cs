@@ -106,6 +106,11 @@ namespace GameServer
                 {
                     acc.Stages[next.Int(1)] = EStageState.UnLock;
                 }
+                // A gold mine's stage opens when the stage its GoldMine row names (column 2) is won.
+                foreach (Row mine in Tables.Get("GoldMine").Where(x => x.Int(2) == m.mStageID && acc.Stages[UIRewardGoldenCount + x.Int(1)] == EStageState.Lock))
+                {
+                    acc.Stages[UIRewardGoldenCount + mine.Int(1)] = EStageState.UnLock;
+                }
                 if (m.mStageID > UIRewardGoldenCount && !acc.MineStarts.ContainsKey(m.mStageID - UIRewardGoldenCount))
                 {
                     acc.MineStarts[m.mStageID - UIRewardGoldenCount] = DateTime.UtcNow.ToBinary();

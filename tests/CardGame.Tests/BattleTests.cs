@@ -6,13 +6,15 @@ namespace CardGame.Tests
 {
     public class BattleTests : System.IDisposable
     {
-        // Game statics as a fresh process has them: no heroes, stages or chapters of an earlier account.
+        // Game statics as a fresh process has them: no heroes, stages, chapters or mines of an earlier account.
         public void Dispose()
         {
             HeroMgr.GetInstance().Init();
             StageMgr.GetInstance().allStageInfo.Clear();
             System.Array.Clear(StageMgr.GetInstance().GetChaptersIsActive());
             StageMgr.GetInstance().mSkipTutorialGroupID = 0;
+            UIReward.goldenTrigger.Clear();
+            UIReward.goldMineStartDateTimeDic.Clear();
         }
 
         // A new guest account with the first hero (300000) on the chapter 1 map.
@@ -46,10 +48,10 @@ namespace CardGame.Tests
             Assert.True(done());
         }
 
-        // Wins stage 0 (the enemy hero dies), takes the free prize and goes back to the map.
-        internal static string WinTutorial()
+        // Wins stage 0, or the stage the commands enter (the enemy hero dies), takes the free prize and goes back to the map.
+        internal static string WinTutorial(string enter = "click Stage0\nwait 1\nclick button_Normal")
         {
-            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
+            Play.Do(enter + "\nwait 12");
             BtnMgr.mInstance.Win();
             string win = Play.Do("wait 6\nshow\nclick cardpos/CardMaterial(Clone)\nwait 2");
             Play.Do("click SureBtn\nwait 6");

@@ -5,8 +5,13 @@ using Xunit;
 
 namespace CardGame.Tests
 {
-    public class MailTests
+    public class MailTests : System.IDisposable
     {
+        public void Dispose()
+        {
+            new BattleTests().Dispose();
+        }
+
         // A new account each time: register, log in, create the player (the daily reward then opens).
         static string Hub
         {
@@ -105,6 +110,42 @@ namespace CardGame.Tests
             Assert.Contains("mTitle: Online 5 minutes", Play.Do("click BtnOnline\nwait 1\nshow"));
             Assert.Equal(0, UIReward.Instance.mCanGetGoldenReward);
             Assert.Contains("Wrong gift code", Play.Do("click BtnGift\ntype mGiftCode NOPE\nclick BtnGetGift\nwait 0.3\nshow"));
+        }
+
+        [Fact]
+        public void GoldMineOpenedByItsStageIsWonThenCollectedFromTheRewardCentre()
+        {
+            new BattleTests().ChapterMap();
+            BattleTests.WinTutorial();
+            Assert.Equal(GlobalDefine.EStageState.Lock, StageMgr.GetInstance().allStageInfo[51]);
+            BattleTests.WinTutorial();
+            Assert.Contains("button_Battle", Play.Do("click Stage10\nwait 1\nshow"));
+            BattleTests.WinTutorial("click button_Battle");
+            Assert.True(UIReward.goldenTrigger.ContainsKey(51));
+            Play.Do("click BtnBack\nwait 4\nclick BtnSure\nwait 2\nclick mAccountUpgradeTip/BtnClose\nwait 1");
+            // Two hours later the copper mine holds 2 x 100 coins.
+            Gm("play 2");
+            long money = Money;
+            Assert.Contains("mPrefab_Golden(Clone)/outPutNum1: 200", Play.Do("click BtnMenuList\nclick BtnReward\nwait 1\nshow"));
+            Play.Do("click get\nwait 1");
+            Assert.Equal(money + 200, Money);
+            Assert.DoesNotContain("outPutNum1: 200", Play.Do("show"));
+        }
+
+        [Fact]
+        public void OnlineBonusIsClaimedOnceEnoughMinutesOnline()
+        {
+            ServerDataHandler.onlineMinutes = 0;
+            Play.Boot();
+            Play.Do(Hub);
+            long money = Money;
+            Play.Do("click BtnSure\nwait 1\nclick BtnMenuList\nclick BtnReward\nwait 1\nclick BtnOnline\nwait 1\nclick mButton\nwait 1");
+            Assert.Equal(money, Money);
+            // Six minutes online for the server; the open screen counts the client's five up from 0.
+            Gm("play 0.1");
+            Assert.Contains("mOnlineTime: Online for <color=#30EF92FF>5</color> minutes", Play.Do("wait 300\nshow"));
+            Play.Do("click mButton\nwait 1\nclick mButton\nwait 1");
+            Assert.Equal(money + 200, Money);
         }
 
         [Fact]
