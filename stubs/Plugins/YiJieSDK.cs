@@ -1,5 +1,5 @@
 // Stand-in for the YiJie channel plugin's managed classes that src does not hold (SFOnlineUser,
-// SFJSONObject). The plugin's native calls are the module's own DllImports and are not stood in for.
+// SFJSONObject). The module's DllImports reach the native helper stand-in, gangaOnlineUnityHelper.c.
 using System.Collections.Generic;
 using System.Text.Json;
 

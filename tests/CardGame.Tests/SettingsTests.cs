@@ -88,6 +88,21 @@ namespace CardGame.Tests
         }
 
         [Fact]
+        public void YiJieChannelLogsInThroughItsNativeHelperAndExitsThroughIt()
+        {
+            Play.Boot("--channel", "YJ");
+            Play.Do("wait 6\nclick BtnSdkLogin" + Hub.Substring(Hub.IndexOf("\nwait 6")));
+            Assert.Contains("\"channeluserid\":\"yijie-u", UILogIn.Instance.mSid);
+            Assert.Equal("", UILogIn.Instance.mUid);
+            Assert.NotEqual(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mCurHeroID);
+            for (int i = 0; i < 4 && !Application.quitRequested; i++)
+            {
+                Play.Do("key escape\nwait 1");
+            }
+            Assert.True(Application.quitRequested);
+        }
+
+        [Fact]
         public void ChannelLoginPayloadsReachTheGameAsSidThenUid()
         {
             Play.Boot();
