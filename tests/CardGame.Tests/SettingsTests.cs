@@ -8,6 +8,22 @@ namespace CardGame.Tests
     public class SettingsTests
     {
         const string Hub = "wait 6\nclick BtnGuest\nwait 6\nclick heroIcon\nclick BtnConfirm\nclick BtnRandomName\nwait 1\nclick BtnConfirm\nwait 3";
+        // The channel build's login through its SDK, then the new player on the hub.
+        static void SdkHub()
+        {
+            Play.Do("wait 6\nclick BtnSdkLogin" + Hub.Substring(Hub.IndexOf("\nwait 6")));
+        }
+
+        // The back key, pressed until the channel SDK's exit quits the game (sub screens close first).
+        static void BackKeyExitsThroughTheSdk()
+        {
+            for (int i = 0; i < 4 && !Application.quitRequested; i++)
+            {
+                Play.Do("key escape\nwait 1");
+            }
+            Assert.True(Application.quitRequested);
+        }
+
         const string SetMenu = "\nclick button_AllSettings\nclick button_Setting\nwait 1\nclick uiRoot/BtnVolume";
 
         [Fact]
@@ -76,30 +92,22 @@ namespace CardGame.Tests
         public void QuickChannelLogsInThroughItsSdkAndExitsThroughIt()
         {
             Play.Boot("--channel", "Quick");
-            Play.Do("wait 6\nclick BtnSdkLogin" + Hub.Substring(Hub.IndexOf("\nwait 6")));
+            SdkHub();
             Assert.StartsWith("token-quick-u", UILogIn.Instance.mSid);
             Assert.StartsWith("quick-u", UILogIn.Instance.mUid);
             Assert.NotEqual(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mCurHeroID);
-            for (int i = 0; i < 4 && !Application.quitRequested; i++)
-            {
-                Play.Do("key escape\nwait 1");
-            }
-            Assert.True(Application.quitRequested);
+            BackKeyExitsThroughTheSdk();
         }
 
         [Fact]
         public void YiJieChannelLogsInThroughItsNativeHelperAndExitsThroughIt()
         {
             Play.Boot("--channel", "YJ");
-            Play.Do("wait 6\nclick BtnSdkLogin" + Hub.Substring(Hub.IndexOf("\nwait 6")));
+            SdkHub();
             Assert.Contains("\"channeluserid\":\"yijie-u", UILogIn.Instance.mSid);
             Assert.Equal("", UILogIn.Instance.mUid);
             Assert.NotEqual(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mCurHeroID);
-            for (int i = 0; i < 4 && !Application.quitRequested; i++)
-            {
-                Play.Do("key escape\nwait 1");
-            }
-            Assert.True(Application.quitRequested);
+            BackKeyExitsThroughTheSdk();
         }
 
         [Fact]
@@ -158,7 +166,7 @@ namespace CardGame.Tests
         public void SdkLogoutEndsTheSessionAndItsNextLoginTakesTheAccountBackThenBackKeyExitsThroughTheSdk()
         {
             Play.Boot("--channel", "LorvitorPay");
-            Play.Do("wait 6\nclick BtnSdkLogin" + Hub.Substring(Hub.IndexOf("\nwait 6")));
+            SdkHub();
             ClientNetMsg.DataDef.CDAccount account = PlayerMgr.GetInstance().mLocalPlayer.GetAccount();
             ChannelsSdkMgr.GetInstance().LogoutGame();
             Assert.True(StaticDataMgr.mInstance.reLogintag);
@@ -167,11 +175,7 @@ namespace CardGame.Tests
             Assert.False(StaticDataMgr.mInstance.reLogintag);
             Assert.NotSame(account, PlayerMgr.GetInstance().mLocalPlayer.GetAccount());
             Assert.Equal(account.mAccountID, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mAccountID);
-            for (int i = 0; i < 4 && !Application.quitRequested; i++)
-            {
-                Play.Do("key escape\nwait 1");
-            }
-            Assert.True(Application.quitRequested);
+            BackKeyExitsThroughTheSdk();
         }
     }
 }
