@@ -65,8 +65,8 @@ public class NetMgr : MonoBehaviour, IClientPeerDelegate
             if (msg.mMsgCode == (short)EMsgCode.RedirectNotice)
             {
                 MsgRedirectNotice redirect = msg as MsgRedirectNotice;
-                // Reconnecting runs on a pool thread, so Connect and Close here race with this
-                // Update and with the receive thread.
+                // Reconnecting runs on a pool thread, so Connect here races with this Update and
+                // with the receive thread.
                 ThreadPool.QueueUserWorkItem(obj =>
                 {
                     // The redirect target is rebuilt as "ip:port", the only form

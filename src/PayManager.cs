@@ -12,7 +12,6 @@ public class PayManager
     public static PayManager mInstance = new PayManager();
 
     private int mPayID;
-    private Dictionary<int, bool> mIsBuy = new Dictionary<int, bool>();
 
     public List<PayConfigData> payItems
     {
@@ -70,6 +69,5 @@ public class PayManager
 
     public void InitDiamondInformation(Dictionary<int, bool> isBuy)
     {
-        mIsBuy = isBuy;
     }
 }

@@ -501,12 +501,12 @@ public class ServerDataHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// The first heartbeat goes out after 1 s, then one every 30 s. Each call starts one more
-    /// repeating schedule for the same method. Both LoginResponse and QuickLoginResponse call it on
-    /// OK.
+    /// The first heartbeat goes out after 1 s, then one every 30 s. Each call replaces the schedule a
+    /// previous login started. Both LoginResponse and QuickLoginResponse call it on OK.
     /// </summary>
     public void InvokeSendHeartbeat()
     {
+        CancelInvoke("SendHeartbeat");
         InvokeRepeating("SendHeartbeat", 1.0f, 30.0f);
         UIUtil.Log("-------InvokeSendHeartbeat-----");
     }

@@ -3,7 +3,6 @@ using UnityEngine;
 using DevelopEngine;
 using UnityEngine.UI;
 using ClientNetMsg.DataDef;
-using DevelopEngine;
 
 /// <summary>
 /// Skill tree screen. Every OnRestart rebuilds the slot states and clears the previous choice.

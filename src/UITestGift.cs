@@ -22,7 +22,7 @@ public class RewardIcon : MonoBehaviour
     /// <summary> 点击到具体的物品 </summary>
     public void ClickCardRewardIcon()
     {
-        // None, Pet and Skill have no detail view, so clicking these does nothing.
+        // Hero, Pet and Skill have no detail view, so clicking these does nothing.
         if (mType == Game.EGameObjType.Hero ||
             mType == Game.EGameObjType.Pet ||
             mType == Game.EGameObjType.Skill) return;

@@ -32,7 +32,7 @@ public class NewDReward : MonoBehaviour
 
     public void ClickCardRewardIcon()
     {
-        // Unknown, pet and skill rewards have no card detail, so clicks on them do nothing.
+        // Hero, pet and skill rewards have no card detail, so clicks on them do nothing.
         if (mType == Game.EGameObjType.Hero || mType == Game.EGameObjType.Pet || mType == Game.EGameObjType.Skill)
             return;
 

@@ -609,8 +609,7 @@ using System;
             svRankLabels[3].text = "天梯分";
 
             List<RankRole> rankRole = RankData();
-            // Sorts by score in descending order. A lower score compares as greater, so 2130 comes
-            // before 2117.
+            // Sorts by score in descending order: a lower score compares as greater.
             rankRole.Sort((RankRole right, RankRole left) =>
             {
                 if (right.score < left.score)
@@ -631,8 +630,7 @@ using System;
                 CreateRankItem(rankRole[i], i, 0);
             }
 
-            // Each row takes 34 units, minus a trailing 8. For example, 15 rows give 15*34-8 =
-            // 502. An empty list gives -8.
+            // Each row takes 34 units, minus a trailing 8. An empty list gives -8.
             rankItemContentor.GetComponent<RectTransform>().sizeDelta = new Vector2(0, rankRole.Count * (34) - 8);
         }
 

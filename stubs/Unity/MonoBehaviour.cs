@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's UnityEngine.MonoBehaviour, coroutines and yield instructions
 // (null, WaitForSeconds, WaitForFixedUpdate, AsyncOperation, nested IEnumerator such as WWW, and
-// Coroutine) and Invoke/InvokeRepeating.
+// Coroutine) and Invoke/InvokeRepeating/CancelInvoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,6 +44,8 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
         }
+
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
 

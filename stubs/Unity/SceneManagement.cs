@@ -14,7 +14,6 @@ namespace UnityEngine.SceneManagement
         internal int handle;
 
         public string name { get; internal set; }
-        public bool isLoaded { get { return SceneManager.loaded.ContainsKey(handle); } }
     }
 
     public static class SceneManager

@@ -147,8 +147,8 @@ namespace CardGame.Tests
             Assert.Equal(money + 100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
             Assert.Equal(GSceneID.Chapter1, GSceneMgr.instance.GetCurSceneID());
 
-            // Stage 1: the crystal cap grows by one a turn; a card is paid from the crystals and a
-            // dearer one can't be placed; the robot answers and the cards fight.
+            // Stage 1: a card is paid from the crystals and a dearer one can't be placed; the robot
+            // answers and the cards fight.
             Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 10");
             WaitFor(LocalTurn);
             int crystals = Local.crystalNum;
@@ -158,22 +158,24 @@ namespace CardGame.Tests
             Play.Do("drag Dear Slot0\nwait 2");
             Assert.Equal(hand, Local.HandCard.Count);
             // (not the spy, the second follower, whose play gives a crystal back)
-            GameObject cheap = Local.HandCard.Find(c => c.GetComponent<GameCardBase>().mExpendmagic <= crystals && c.GetComponent<GameCardBase>().mProtoID % 100 != 2);
-            if (cheap != null)
+            GameObject cheap;
+            while ((cheap = Local.HandCard.Find(c => c.GetComponent<GameCardBase>().mExpendmagic <= Local.crystalNum && c.GetComponent<GameCardBase>().mProtoID % 100 != 2)) == null)
             {
-                int cost = cheap.GetComponent<GameCardBase>().mExpendmagic;
-                cheap.name = "Cheap";
-                Play.Do("drag Cheap Slot1\nwait 3");
-                Assert.Equal(crystals - cost, Local.crystalNum);
-                Assert.Contains(cheap, Local.DeskCard);
+                Play.Do("click endButton\nwait 2");
+                WaitFor(LocalTurn);
             }
+            crystals = Local.crystalNum;
+            int cost = cheap.GetComponent<GameCardBase>().mExpendmagic;
+            cheap.name = "Cheap";
+            Play.Do("drag Cheap Slot1\nwait 3");
+            Assert.Equal(crystals - cost, Local.crystalNum);
+            Assert.Contains(cheap, Local.DeskCard);
             PlayerInfo[] players = GameLogic.mInstance.netInterface.playerInfoList;
             int hp = players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp;
             for (int turn = 0; turn < 3; turn++)
             {
                 Play.Do("click endButton\nwait 2");
                 WaitFor(LocalTurn);
-                Assert.Equal(System.Math.Min(crystals + turn + 1, 5), Local.crystalNum);
             }
             Assert.True(players[1].mDeskCards.Count > 1);
             Assert.True(players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp < hp);

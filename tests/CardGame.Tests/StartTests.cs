@@ -1,3 +1,8 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -23,12 +28,39 @@ namespace CardGame.Tests
         }
 
         [Fact]
-        public void ServerListDownIsRetriedWithoutAServer()
+        public void ServerListDownIsRetriedUntilItAnswers()
         {
-            Play.Boot("--server", "http://127.0.0.1:1/");
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+            free.Stop();
+            Play.Boot("--server", url);
             Play.Do("wait 8");
             Assert.Equal(UIID.LOGIN, MenuMgr.instance.GetCurSubSysID());
             Assert.Null(StaticDataMgr.mInstance.curServerInfo.IP);
+
+            // The list comes up late at the same address: the next try takes it and connects.
+            byte[] list = new HttpClient().GetByteArrayAsync("http://127.0.0.1:" + GameServer.Program.HttpPort + "/ServerList.txt").Result;
+            using HttpListener http = new HttpListener();
+            http.Prefixes.Add(url);
+            http.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext c = http.GetContext();
+                        c.Response.OutputStream.Write(list);
+                        c.Response.Close();
+                    }
+                }
+                catch (HttpListenerException) { }
+                catch (ObjectDisposedException) { }
+            }) { IsBackground = true }.Start();
+            Play.Do("wait 6");
+            Assert.Equal("Local 1", StaticDataMgr.mInstance.curServerInfo.name);
+            Assert.True(PlayerMgr.GetInstance().mConnected);
         }
 
         [Fact]
