@@ -41,6 +41,19 @@ namespace CardGame.Start
             tip.DrugCardPrefab = CardPrefab<GameCardDrug>(EGameObjType.Potion);
             tip.MaterialCard = CardPrefab<GameCardMaterial>(EGameObjType.Material);
             Button(Prefab("BtnClose", tip.transform), tip.ClickBack);
+            // The mine tip: an output's icon and amount share a row, which the tip hides for an
+            // output the mine doesn't have.
+            GoldenStageTipItems mine = ui.mGoldenStageTip;
+            mine.icons_Little = Sprites("GoldMine/little", 3).ToArray();
+            Button(Prefab("BtnClose", mine.transform), mine.ClickBack);
+            Image[] icons = { mine.speedIcon_1, mine.chanliangIcon_1, mine.speedIcon_2, mine.chanliangIcon_2 };
+            Text[] amounts = { mine.speed_1, mine.chanliang_1, mine.speed_2, mine.chanliang_2 };
+            for (int i = 0; i < icons.Length; i++)
+            {
+                Transform row = Prefab("Row" + i, mine.transform).transform;
+                icons[i].transform.SetParent(row);
+                amounts[i].transform.SetParent(row);
+            }
             go.SetActive(true);
         }
     }

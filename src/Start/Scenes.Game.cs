@@ -62,7 +62,8 @@ namespace CardGame.Start
 
             // The desk: own slots 0-3 and 8 (hero), the enemy's 4-7 and 9, over the DeskPos plane;
             // the hand slot under the own hand.
-            GameObject desk = Prefab("Desk", root.transform);
+            GameObject desk = new GameObject("Desk");
+            desk.transform.SetParent(root.transform);
             desk.layer = LayerMask.NameToLayer("DeskPos");
             desk.AddComponent<BoxCollider>().size = new Vector3(20f, 20f, 1f);
             logic.deskIndx = new GameObject[10];
@@ -189,7 +190,8 @@ namespace CardGame.Start
 
         static GameObject Slot(string name, Transform parent, byte local, byte enemy, Vector3 position)
         {
-            GameObject go = Prefab(name, parent);
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent);
             go.layer = LayerMask.NameToLayer("DeskSlot");
             go.transform.position = position;
             go.AddComponent<BoxCollider>();

@@ -22,7 +22,8 @@ namespace CardGame.Start
             Spot<ClickPot>(map, "Pot", 0);
             Spot<ClickMarket>(map, "Market", 100);
             Spot<ClickPVP>(map, "PVP", 200);
-            Spot<GoToWorldMap>(map, "WorldMap", 400);
+            Object.Destroy(bar.mMapCollider.gameObject);
+            bar.mMapCollider = Spot<GoToWorldMap>(map, "WorldMap", 400).GetComponent<BoxCollider>();
             for (int i = 1; i <= bar.chapterLocks.Length; i++)
             {
                 Spot<ClickChapter>(map, "Chapter" + i, 400 + 100 * i).mID = i;
@@ -81,9 +82,12 @@ namespace CardGame.Start
             {
                 value.transform.SetParent(Prefab("Line", Prefab("Label", detail.transform).transform).transform);
             }
-            // The next values' label and title sit in their panel, the card count under its label, the cost in its row.
+            // The next values' labels and title sit in their panel, the card count under its label, the cost in its row.
             Transform next = Prefab("Next", detail.transform).transform;
-            detail.nextInfo[0].transform.parent.SetParent(next);
+            foreach (Transform label in new[] { detail.nextQ.transform.parent, detail.nextInfo[0].transform.parent, detail.nextInfo[1].transform.parent, detail.nextInfo[2].transform.parent.parent })
+            {
+                label.SetParent(next);
+            }
             detail.nextInfoTitle[0].transform.SetParent(next);
             detail.cardNumber.transform.SetParent(Prefab("Label", detail.transform).transform);
             detail.upgradeCost.transform.SetParent(Prefab("Label", Prefab("Cost", detail.transform).transform).transform);
@@ -126,7 +130,8 @@ namespace CardGame.Start
             skill.mPrefab_SkillCard = Asset<Game.GameCardSkill>(skill.mPrefab_SkillCard, "SkillCard");
             SkillDetailItems skillDetail = skill.mSkillDetail;
             Transform slider = Prefab("Slider", skillDetail.transform).transform;
-            Prefab("Fill", slider).GetComponent<Image>();
+            // The bar's fill image, the slider's first child, before the percent label.
+            Prefab("Fill", slider).AddComponent<Image>();
             skillDetail.mSliderPercent.transform.SetParent(slider);
             skillDetail.mUpgradeCostNum.transform.SetParent(Prefab("Cost", skillDetail.transform).transform);
             skillDetail.mUpgradeInfo.transform.SetParent(Prefab("Info", skillDetail.transform).transform);
@@ -182,6 +187,10 @@ namespace CardGame.Start
         {
             Object.Destroy(filled);
             EliteItems slot = Resources.Load<GameObject>(filled.name).GetComponent<EliteItems>();
+            if (!FirstWiring(slot.gameObject))
+            {
+                return slot.gameObject;
+            }
             Items(slot, "locking", 1);
             GameObject desk = Prefab("Desk", slot.transform);
             desk.transform.localPosition = new Vector3(0f, -100f, 0f);
@@ -199,8 +208,11 @@ namespace CardGame.Start
         {
             Object.Destroy(filled);
             GameObject prefab = Resources.Load<GameObject>(name);
-            prefab.GetComponent<BoxCollider>();
-            prefab.GetComponent<T>();
+            if (FirstWiring(prefab))
+            {
+                prefab.AddComponent<BoxCollider>();
+                prefab.AddComponent<T>();
+            }
             return prefab;
         }
 

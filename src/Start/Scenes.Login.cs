@@ -58,11 +58,12 @@ namespace CardGame.Start
             {
                 hero.sprite_littleIcon[i] = Resources.Load<Sprite>("HeroItem/littleIcon" + i);
             }
-            create.window_ChooseHeroConfirm.transform.GetChild(1);
+            // Each window's text sits at the child the code reads, before its buttons.
+            create.window_ChooseHeroConfirm.transform.GetChild(1).gameObject.AddComponent<Text>();
             create.window_ChooseHeroConfirm.SetActive(false);
             Tap(create.window_ChooseHeroConfirm.transform, "BtnConfirm", create.ClickConfirm);
             Tap(create.window_ChooseHeroConfirm.transform, "BtnCancel", create.ClickCancel);
-            create.window_ChooseName.transform.GetChild(1).GetChild(0);
+            create.window_ChooseName.transform.GetChild(1).GetChild(0).gameObject.AddComponent<Text>();
             create.window_ChooseName.SetActive(false);
             Tap(create.window_ChooseName.transform, "BtnRandomName", create.ClickRandomName);
             Tap(create.window_ChooseName.transform, "BtnConfirm", create.ClickNameConfirm);
@@ -74,7 +75,6 @@ namespace CardGame.Start
             camera.GetComponent<Animator>().AddBehaviour<BarUI.BarNormalStateListener>("Normal", "ToNormal");
             camera.GetComponent<Animator>().AddEvent("Login", "Normal", "GoToMap");
             camera.AddComponent<FirstGoToMap>();
-            Prefab("FreshEmailandTaskTip", menu.systemUIs[(int)UIID.BAR].transform).AddComponent<FreshEmailandTaskTip>();
 
             // The disconnect tip's button (the tip lives on from the Start scene).
             Game.GameTip tip = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();

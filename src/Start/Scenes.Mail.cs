@@ -30,7 +30,10 @@ namespace CardGame.Start
             UIEmail email = menu.systemUIs[(int)UIID.EMAIL].GetComponent<UIEmail>();
             email.mSprite_Open = Sprites("Email/open", 2);
             email.mPrefab_Email = Resources.Load<GameObject>("EmailRow");
-            email.mPrefab_Email.AddComponent<RowTap>().method = "ClickReceiveBtn";
+            if (FirstWiring(email.mPrefab_Email))
+            {
+                email.mPrefab_Email.AddComponent<RowTap>().method = "ClickReceiveBtn";
+            }
             Tap(email, "BtnGetAll", email.ClickGetAll);
             Tap(email, "BtnDeleteRead", email.ClickDeleteRead);
             Tap(email, "BtnBack", email.ClickBack);
@@ -42,12 +45,9 @@ namespace CardGame.Start
             UITask task = menu.systemUIs[(int)UIID.TASK].GetComponent<UITask>();
             task.mSprite_RewardIcon = Sprites("Task/reward", 4);
             Tap(task, "BtnBack", task.ClickBack);
-            TaskTipMgr tip = TaskTipMgr.instance;
-            tip.taskTip.SetActive(false);
-            tip.taskTipShade.SetActive(false);
-            Tap(tip.taskTip.transform, "BtnRecieve", tip.ClickRecieve);
 
             UIDailyLoginReward daily = menu.systemUIs[(int)UIID.DAILYLOGINREWARD].GetComponent<UIDailyLoginReward>();
+            Tap(daily.mCardDetail.transform, "BtnConfirm", daily.ClickDetailConfirm);
             daily.mCardDetail.SetActive(false);
             Tap(daily, "BtnSure", daily.ClickSureBtn);
 
@@ -79,6 +79,24 @@ namespace CardGame.Start
             menu.systemUIs[12].AddComponent<DetailUI.CardDetail>().openAnnounce.SetActive(false);
             Announce banner = Prefab("Announce").AddComponent<Announce>();
             banner.bg.SetActive(false);
+        }
+
+        /// <summary>
+        /// The task-completion popup and its claim button, hidden until a finished task shows it.
+        /// One is kept across scenes: a task's notice reaches it in battle, and the chapter map or
+        /// the hub shows it.
+        /// </summary>
+        static GameObject TaskTip()
+        {
+            TaskTipMgr tip = Prefab("TaskTipMgr").AddComponent<TaskTipMgr>();
+            tip.taskTip.SetActive(false);
+            tip.taskTipShade.SetActive(false);
+            foreach (Component part in new Component[] { tip.taskTitle, tip.mContent, tip.newTasks })
+            {
+                part.transform.SetParent(tip.taskTip.transform);
+            }
+            Tap(tip.taskTip.transform, "BtnRecieve", tip.ClickRecieve);
+            return tip.gameObject;
         }
 
         static List<Sprite> Sprites(string name, int count)

@@ -56,7 +56,11 @@ namespace CardGame.Start
             Items(pvp, "svRankLabels", 4);
             Under(rank, pvp.rankTabBtns[0], pvp.rankTabBtns[1], pvp.myRankLabel, pvp.myRankV, pvp.rankUpdateTip, pvp.rankTitle, pvp.rankItemContentor, pvp.pageProgress);
             Under(rank, pvp.svRankLabels);
-            pvp.pageProgress.GetChild(4);
+            // The ranking's five page marks, one lit for the scrolled fifth of the list.
+            for (int i = 0; i < 5; i++)
+            {
+                Prefab("Page" + i, pvp.pageProgress);
+            }
             Object.Destroy(pvp.rankItem);
             pvp.rankItem = Resources.Load<GameObject>("RankItem");
         }

@@ -27,7 +27,9 @@ namespace CardGame.Start
             Tap(up, "BtnClose", up.ClickCloseBtn);
             up.gameObject.SetActive(false);
             bar.canvasBg.SetActive(false);
-            Prefab("BarDesk", bar.transform).GetComponent<BoxCollider>().gameObject.AddComponent<BarUI.ClickBarDesk>();
+            GameObject barDesk = Prefab("BarDesk", bar.transform);
+            barDesk.AddComponent<BoxCollider>();
+            barDesk.AddComponent<BarUI.ClickBarDesk>();
 
             SetMenuUI.SetMenu set = menu.systemUIs[(int)UIID.SETMENU].GetComponent<SetMenuUI.SetMenu>();
             Prefab("VolumeBar", Prefab("Bars", set.uiRoot.transform).transform).GetComponent<Slider>().onValueChanged.AddListener(set.VolumeChanged);
@@ -62,20 +64,24 @@ namespace CardGame.Start
             Tap(gm, "BtnBack", gm.ClickBack);
 
             UIAnti tip = GameObject.Find("UIAnti").GetComponent<UIAnti>();
+            tip.mAntiInfo.transform.SetParent(tip.mAntiTip.transform);
             Tap(tip.mAntiTip.transform, "BtnAntiConfirm", tip.ClickConfirm);
             tip.mAntiTip.SetActive(false);
-            CheckAnti anti = GameObject.Find("CheckAnti").GetComponent<CheckAnti>();
+            // The state icon refreshes itself when enabled, so it is enabled once its sprites are set.
+            GameObject icon = Prefab("CheckAnti");
+            icon.SetActive(false);
+            CheckAnti anti = icon.AddComponent<CheckAnti>();
             anti.mSprite_AntiState = new System.Collections.Generic.List<Sprite> { Resources.Load<Sprite>("AntiHalf"), Resources.Load<Sprite>("AntiZero") };
-            anti.mAntiTip.transform.GetChild(0).GetComponent<Text>();
             anti.mAntiTip.SetActive(false);
-            anti.GetComponent<BoxCollider>();
+            icon.AddComponent<BoxCollider>();
+            icon.SetActive(true);
 
             // The quit tip of the back key (the tip lives on from the Start scene).
             Game.GameTip quit = MsgReceive.instance.Gametip.GetComponent<Game.GameTip>();
             if (quit != quitTip)
             {
                 quit.mButton_QuitGame.GetComponent<Button>().onClick.AddListener(quit.BtnCallBack);
-                Tap(quit, "BtnCancel", quit.BtnCancel);
+                Tap(quit.mButton_QuitGame.transform, "BtnCancel", quit.BtnCancel);
                 quit.gameObject.SetActive(false);
                 quitTip = quit;
             }
@@ -85,7 +91,7 @@ namespace CardGame.Start
 
         static void Quit(GameObject confirm, UnityEngine.Events.UnityAction yes, UnityEngine.Events.UnityAction no)
         {
-            confirm.transform.GetChild(0).GetComponent<Text>();
+            confirm.transform.GetChild(0).gameObject.AddComponent<Text>();
             Tap(confirm.transform, "BtnConfirm", yes);
             Tap(confirm.transform, "BtnCancel", no);
             confirm.SetActive(false);

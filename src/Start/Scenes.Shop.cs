@@ -24,9 +24,12 @@ namespace CardGame.Start
             Object.Destroy(shop.mPrefab_ShopItem);
             shop.mPrefab_ShopItem = Resources.Load<GameObject>("ShopItem");
             GameObject goods = shop.mPrefab_ShopItem.transform.GetChild(2).gameObject;
-            goods.name = "Goods";
-            goods.GetComponent<BoxCollider>();
-            goods.GetComponent<ShopItems>();
+            if (FirstWiring(goods))
+            {
+                // The goods a hold on the shop's ray reaches.
+                goods.name = "Goods";
+                goods.AddComponent<BoxCollider>();
+            }
             shop.mPrefab_FollowersCard = Asset<Game.GameCardSoldier>(shop.mPrefab_FollowersCard, "Follower");
             shop.mPrefab_EliteCard = Asset<Game.GameCardNeutra>(shop.mPrefab_EliteCard, "EliteCard");
             shop.mPrefab_DrugCard = Asset<Game.GameCardDrug>(shop.mPrefab_DrugCard, "DrugCard");
@@ -36,10 +39,14 @@ namespace CardGame.Start
             Tap(shop, "BtnBack", shop.ClickBack);
 
             ShowTip tip = ShowTip.mInstance;
-            tip.consumeTip.transform.GetChild(1).GetChild(0);
+            // Each tip's text sits at the child ShowTip reads, before its buttons.
+            tip.consumeTip.transform.GetChild(1).GetChild(0).gameObject.AddComponent<Text>();
             Tap(tip.consumeTip.transform, "BtnSure", tip.ClickConsumeSure);
             Tap(tip.consumeTip.transform, "BtnCancel", tip.ClickConsumeCancel);
             tip.consumeTip.SetActive(false);
+            tip.mConfirmTip.transform.GetChild(1).gameObject.AddComponent<Text>();
+            Tap(tip.mConfirmTip.transform, "BtnConfirm", tip.ClickConfirmTipButton);
+            tip.mConfirmTip.SetActive(false);
 
             UITestGift gift = menu.systemUIs[(int)UIID.Activity].GetComponent<UITestGift>();
             gift.mPrefab_TestGift = Asset<TestGiftItems>(gift.mPrefab_TestGift, "TestGift");
@@ -50,6 +57,10 @@ namespace CardGame.Start
                 wiredTier = tier;
             }
             gift.mPrefab_GiftIcon = Asset<RewardIcon>(gift.mPrefab_GiftIcon, "GiftIcon");
+            if (FirstWiring(gift.mPrefab_GiftIcon.transform))
+            {
+                gift.mPrefab_GiftIcon.AddComponent<RowTap>().method = "ClickCardRewardIcon";
+            }
             gift.mPrefab_FollowersCard = shop.mPrefab_FollowersCard;
             gift.mPrefab_EliteCard = shop.mPrefab_EliteCard;
             gift.mPrefab_DrugCard = shop.mPrefab_DrugCard;
@@ -58,6 +69,7 @@ namespace CardGame.Start
             {
                 value.transform.SetParent(Prefab(value.name + "Label", gift.mCardDetail.transform).transform);
             }
+            Tap(gift.mCardDetail.transform, "BtnConfirm", gift.ClickDetailConfirm);
             gift.mCardDetail.SetActive(false);
             Tap(gift, "BtnBack", gift.ClickBack);
             menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>().mButton_Activity.GetComponent<Button>().onClick.AddListener(gift.OpenActivityScenen);

@@ -30,6 +30,17 @@ namespace CardGame.Start
             return new GameObject(name).AddComponent<T>();
         }
 
+        static readonly System.Collections.Generic.HashSet<UnityEngine.Object> wiredPrefabs = new System.Collections.Generic.HashSet<UnityEngine.Object>();
+
+        /// <summary>
+        /// True the first time a shared prefab (Resources keeps one per name) is wired: what a scene
+        /// adds to it is added once, not again on each load of the scene.
+        /// </summary>
+        static bool FirstWiring(UnityEngine.Object prefab)
+        {
+            return wiredPrefabs.Add(prefab);
+        }
+
         /// <summary>
         /// A scene object made from a prefab the project doesn't hold: a blank placeholder whose
         /// missing children and components appear when the code asks for them.
@@ -107,6 +118,7 @@ namespace CardGame.Start
             Manager<BgmCtrl>("BgmCtrl");
             Manager<GameStatistics>("GameStatistics");
             Manager<UmengManager>("UmengManager");
+            UnityEngine.Object.DontDestroyOnLoad(TaskTip());
             ClientUpdater updater = Manager<ClientUpdater>("ClientUpdater");
             GameObject sdk = Manager<Moudle866Sy>("YsSDK").gameObject;
             sdk.AddComponent<MoudleQuick>();
@@ -163,10 +175,8 @@ namespace CardGame.Start
             Add<EventSystem>("EventSystem");
             Prefab("MenuSkip").AddComponent<MenuSkip>();
             Prefab("ShowTip").AddComponent<ShowTip>().mLoadUserInfoBG.SetActive(false);
-            Prefab("TaskTipMgr").AddComponent<TaskTipMgr>();
             Prefab("FirstGoToMap").AddComponent<FirstGoToMap>();
             Prefab("UIAnti").AddComponent<UIAnti>();
-            Prefab("CheckAnti").AddComponent<CheckAnti>();
             Prefab("UIMenuList").AddComponent<UIMenuList>();
             GameObject menuObj = new GameObject("MenuMgr");
             menuObj.SetActive(false);

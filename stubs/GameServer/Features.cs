@@ -518,10 +518,14 @@ namespace GameServer
             }
             double hours = Math.Min((DateTime.UtcNow - DateTime.FromBinary(acc.MineStarts[m.mGoldMineID])).TotalHours, mine.Int(13));
             acc.MineStarts[m.mGoldMineID] = DateTime.UtcNow.ToBinary();
-            Grant(acc, (EShopItemType)mine.Int(4), 0, (int)(hours * mine.Int(7)));
-            if (mine.Str(8).Length > 0)
+            // Output types are the client's ESpecialReward codes; of these an account holds gold, as coins.
+            if (mine.Int(4) == (int)ESpecialReward.Gold)
             {
-                Grant(acc, (EShopItemType)mine.Int(9), 0, (int)(hours * mine.Int(12)));
+                Grant(acc, EShopItemType.Money, 0, (int)(hours * mine.Int(7)));
+            }
+            if (mine.Int(9) == (int)ESpecialReward.Gold)
+            {
+                Grant(acc, EShopItemType.Money, 0, (int)(hours * mine.Int(12)));
             }
             SendGoldMines(s, acc);
             TaskEvent(acc, CollectMine);

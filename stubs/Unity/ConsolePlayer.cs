@@ -135,7 +135,7 @@ namespace UnityEngine
             foreach (Component c in go.components)
             {
                 if (c is Selectable) return c is Button && ((Button)c).interactable && ((Button)c).enabled;
-                if (c is Collider && ((Collider)c).enabled) return true;
+                if (c is Collider && ((Collider)c).enabled || c is Collider2D && ((Collider2D)c).enabled) return true;
                 if (c is IPointerClickHandler || c is IBeginDragHandler) return ((Behaviour)c).enabled;
             }
             return false;
@@ -185,16 +185,19 @@ namespace UnityEngine
             return null;
         }
 
-        // OnMouse* messages go to the object whose collider the pointer hits.
+        // OnMouse* messages go to the object whose enabled collider (3D or 2D) the pointer hits; none without one.
         static void Mouse(GameObject go, string message)
         {
             for (Transform t = go.transform; t != null; t = t.parent)
-                if (t.go.Existing(typeof(Collider)) != null)
+            {
+                Collider c = (Collider)t.go.Existing(typeof(Collider));
+                Collider2D flat = (Collider2D)t.go.Existing(typeof(Collider2D));
+                if (c != null && c.enabled || flat != null && flat.enabled)
                 {
                     t.go.SendMessage(message, null);
                     return;
                 }
-            go.SendMessage(message, null);
+            }
         }
 
         static void Click(GameObject go)

@@ -25,7 +25,7 @@ namespace CardGame.Tests
             PlayerMgr.GetInstance().mConnected = false;
             WaitFor(() => PlayerMgr.GetInstance().mConnected);
             Play.Do("wait 1");
-            Play.Do("click BtnGuest\nwait 4\nclick heroIcon\nwait 1\nclick BtnConfirm\nwait 1\nclick BtnRandomName\nwait 2\nclick window_ChooseName/BtnConfirm\nwait 4");
+            Play.Do("click BtnGuest\nwait 4\nclick heroIcon\nwait 1\nclick BtnConfirm\nwait 1\nclick BtnRandomName\nwait 2\nclick window_ChooseName/BtnConfirm\nwait 4\nclick BtnRecieve\nwait 1");
             // The hub flies to the chapter (Bar.GuideChapterOver).
             GSceneMgr.instance.GoToNextScene("Chapter1");
             Play.Do("wait 4");

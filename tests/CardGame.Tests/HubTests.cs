@@ -102,6 +102,8 @@ namespace CardGame.Tests
             Assert.Empty(ItemMgr.GetInstance().GetPotions());
             Assert.Equal(-1, HeroMgr.GetInstance().GetCurHero().mPotionList[0]);
             Assert.DoesNotContain("EquipDrugCard_1", shown);
+            Assert.Contains("mConfirmTip/mConfirmTipChild1: You got:", shown);
+            Assert.DoesNotContain("You got:", Play.Do("click mConfirmTip/BtnConfirm\nwait 1\nshow"));
         }
         [Fact]
         public void SkillIsUpgradedWithItsPointsAndBoundToTheHero()
@@ -120,9 +122,11 @@ namespace CardGame.Tests
         public void EliteIsPutOnASlotAndTakenOffFilteredByCostAndSeen()
         {
             string name = Hub();
-            Assert.EndsWith("new elites 1", Gm("elite " + name + " 100903 1"));
-            Play.Do("click Books\nwait 2\ndrag EliteCard(Clone) prefab_EliteCard_Equip(Clone)/Desk\nwait 2");
+            Gm("elite " + name + " 100903 1");
+            Play.Do("click Books\nwait 2");
             CDItemCard elite = Assert.Single(ItemMgr.GetInstance().GetOwnUniCards());
+            Assert.True(elite.mIsNew);
+            Play.Do("drag EliteCard(Clone) prefab_EliteCard_Equip(Clone)/Desk\nwait 2");
             Assert.Equal(elite.mID, HeroMgr.GetInstance().GetCurHero().mEliteCardList[0]);
             Assert.Contains("content_Equip/prefab_EliteCard_Equip(Clone)/cardPos/EliteCard(Clone)/TextCardName: Fire Mage", Play.Do("show"));
             Play.Do("drag content_Equip/prefab_EliteCard_Equip(Clone)/cardPos/EliteCard(Clone) prefab_EliteCard_Own(Clone)/Desk\nwait 2");
@@ -132,8 +136,8 @@ namespace CardGame.Tests
             Assert.DoesNotContain("Iron Wall", shown);
             Play.Do("click EliteCard(Clone)\nwait 1");
             Assert.True(MenuMgr.instance.GetCardDetailUIEnable());
-            Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Elite/BtnBack\nwait 1");
-            Assert.EndsWith("new elites 0", Gm("elite " + name + " 100903 0"));
+            Assert.False(elite.mIsNew);
+            Assert.False(UIElite.Instance.content_Own.GetComponentInChildren<EliteItems>().newCard.activeSelf);
         }
         [Fact]
         public void CardPackIsOpenedItsFiveCardsFlippedAndAnotherOpened()
@@ -157,7 +161,7 @@ namespace CardGame.Tests
             new BattleTests().ChapterMap();
             BattleTests.WinTutorial();
             Play.Do("click BtnBack\nwait 4");
-            Assert.NotEqual(UIID.LOGIN, Sub);
+            Assert.Equal(UIID.DAILYLOGINREWARD, Sub);
             Play.Do("click BtnSure\nwait 2\nclick mAccountUpgradeTip/BtnClose\nwait 1");
             UnityEngine.Transform view = FirstGoToMap.mInstance.transform;
             float yaw = view.eulerAngles.y;

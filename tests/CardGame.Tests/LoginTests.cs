@@ -178,7 +178,7 @@ namespace CardGame.Tests
             Assert.NotEmpty(HeroMgr.GetInstance().mHeroList);
             Assert.NotEmpty(ItemMgr.GetInstance().cdItemCards);
             Assert.Equal(UIID.BAR, MenuMgr.instance.GetCurSysId());
-            Assert.Contains("UIAnti/mAntiInfo: ", hub);
+            Assert.Contains("UIAnti/mAntiTip/mAntiInfo: ", hub);
             Assert.Matches("online, heartbeats [2-9]", Array.Find(Accounts().Split('\n'), l => l.StartsWith(name + " ")));
         }
 

@@ -80,9 +80,9 @@ namespace CardGame.Tests
             Card("Play one PvP battle today").mButton.onClick.Invoke();
             Assert.Equal(UIID.PVP, MenuMgr.instance.GetCurSubSysID());
             Play.Do("click BtnTask\nwait 1");
-            typeof(UITask).GetMethod("GotoTaskTarget", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(UITask.Instance, new object[] { TaskGoTargetType.Bar, "Chapter1" });
-            Assert.NotEqual(UIID.LOGIN, MenuMgr.instance.GetCurSubSysID());
+            Card("Clear stage 1").mButton.onClick.Invoke();
+            Play.Do("wait 6");
+            Assert.Equal(GSceneID.Chapter1, GSceneMgr.instance.GetCurSceneID());
         }
 
         [Fact]
@@ -119,9 +119,14 @@ namespace CardGame.Tests
             BattleTests.WinTutorial();
             Assert.Equal(GlobalDefine.EStageState.Lock, StageMgr.GetInstance().allStageInfo[51]);
             BattleTests.WinTutorial();
-            Assert.Contains("button_Battle", Play.Do("click Stage10\nwait 1\nshow"));
+            // Stage 1's task pops up on the map; the mine's tip shows its output an hour.
+            Assert.Contains("taskTip/taskTitle: Task: Main Clear stage 1", Play.Do("show"));
+            string tip = Play.Do("click BtnRecieve\nwait 2\nclick Stage10\nwait 1\nshow");
+            Assert.Contains("button_Battle", tip);
+            Assert.Contains("mGoldenStageTip/Row0/speed_1: 100/hour", tip);
             BattleTests.WinTutorial("click button_Battle");
             Assert.True(UIReward.goldenTrigger.ContainsKey(51));
+            Assert.Contains("mGoldenStageTip/Row1/chanliang_1: 0", Play.Do("click Stage10\nwait 1\nshow"));
             Play.Do("click BtnBack\nwait 4\nclick BtnSure\nwait 2\nclick mAccountUpgradeTip/BtnClose\nwait 1");
             // Two hours later the copper mine holds 2 x 100 coins.
             Gm("play 2");

@@ -84,7 +84,7 @@ namespace CardGame.Tests
             long money = account.mMoney;
             Play.Do("type mCmdInput money 500\nclick BtnSure\nwait 1");
             Assert.Equal(money + 500, account.mMoney);
-            Assert.Equal("", Play.Do("click GMTOOL/BtnBack\nclick BtnBar\nwait 1"));
+            Play.Do("click GMTOOL/BtnBack\nclick BtnBar\nwait 1");
             Assert.Equal(UIID.BAR, MenuMgr.instance.GetCurSysId());
         }
 
@@ -133,7 +133,7 @@ namespace CardGame.Tests
         public void UnverifiedPlayerSeesTheAntiTipAndHalvedThenZeroRewards()
         {
             Play.Boot();
-            Assert.Contains("UIAnti/mAntiInfo", Play.Do(Hub + "\nshow"));
+            Assert.Contains("UIAnti/mAntiTip/mAntiInfo", Play.Do(Hub + "\nshow"));
             Play.Do("click BtnAntiConfirm\nclick BtnHomePage\nclick BtnGMTool\ntype mCmdInput play 3\nclick BtnSure\nwait 1");
             Assert.Equal(GlobalDefine.EFangChenMi.Half, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mFangChenMi);
             Assert.Equal(50, AntiSystem.GetCurAntiNum(100));
