@@ -101,6 +101,7 @@ namespace CardGame.Start
             actions.NeutraCardPrefab = neutral;
             UnityEngine.Object.Destroy(((StageSettleResult)game.stages.stages[(int)EGameStage.SettleResult]).cardeffect.gameObject);
             ((StageSettleResult)game.stages.stages[(int)EGameStage.SettleResult]).cardeffect = actions;
+            ((StageSettleResult)game.stages.stages[(int)EGameStage.SettleResult]).endButton = place.endButton;
             Button(place.endButton, place.Endturn).SetActive(false);
             place.endButton.AddComponent<BtnEffect>();
 

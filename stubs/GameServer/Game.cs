@@ -63,7 +63,7 @@ namespace GameServer
                 Console.WriteLine(s.Name + ": " + msg.GetType().Name + " before login, dropped");
                 return;
             }
-            if (!HandlePlayer(s, s.Account, msg))
+            if (!HandlePlayer(s, s.Account, msg) && !HandleMatch(s, s.Account, msg))
             {
                 Console.WriteLine(s.Name + ": " + msg.GetType().Name + " (" + msg.mMsgCode + ") has no answer");
             }

@@ -1,5 +1,5 @@
 // Stand-in game server: real-time PvP up to the match: two searching players are paired into a room,
-// enter it and get ready; the match itself is the game server's own rules, not rebuilt here.
+// enter it and get ready; the match's turns are in RealTime.cs.
 using System.Collections.Generic;
 using System.Linq;
 using ClientNetMsg;
@@ -15,6 +15,10 @@ namespace GameServer
             public int Id;
             public Account[] Players;
             public readonly HashSet<Account> Ready = new HashSet<Account>();
+            public Account Turn;
+            public List<PvpPlayerCardList> Deal;
+            public readonly Dictionary<Account, List<PvpPlayerCardList>> Hands = new Dictionary<Account, List<PvpPlayerCardList>>();
+            public readonly HashSet<long> Dealt = new HashSet<long>();
         }
 
         readonly List<Session> mSeeking = new List<Session>();
@@ -91,8 +95,7 @@ namespace GameServer
 
         /// <summary>
         /// Once both players of the room are ready, each is told who moves first (the one who
-        /// searched first) and that player's opening hand: five soldiers and a skill or potion
-        /// drawn from the hero's deck.
+        /// searched first) and that player's opening hand (see Deal).
         /// </summary>
         void GetReady(Session s, Account acc)
         {
@@ -107,16 +110,9 @@ namespace GameServer
             {
                 return;
             }
-            Account first = room.Players[0];
-            CDHero hero = first.Hero(first.Data.mCurHeroID);
-            MsgClientGetReadyResponse ready = new MsgClientGetReadyResponse { mResult = MsgClientGetReadyResponse.EResult.OK, mCurTurnAccountID = first.Data.mAccountID };
-            IEnumerable<CDItemBase> soldiers = hero.mCardList.Where(first.Items.ContainsKey).Select(id => first.Items[id]).OrderBy(c => mRandom.Next()).Take(5);
-            IEnumerable<CDItemBase> other = hero.mSkillList.Concat(hero.mPotionList).Where(first.Items.ContainsKey).Select(id => first.Items[id]).OrderBy(c => mRandom.Next()).Take(1);
-            foreach (CDItemBase card in soldiers.Concat(other))
-            {
-                ready.mGameCardObjs.Add(new PvpPlayerCardList { mID = card.mID, mProtoID = card.mProtoID,
-                    mType = card is CDItemPotion ? EServerGameObjType.Potion : card is CDItemSkill ? EServerGameObjType.Skill : EServerGameObjType.Soldier });
-            }
+            room.Turn = room.Players[0];
+            MsgClientGetReadyResponse ready = new MsgClientGetReadyResponse { mResult = MsgClientGetReadyResponse.EResult.OK, mCurTurnAccountID = room.Turn.Data.mAccountID };
+            ready.mGameCardObjs.AddRange(Deal(room, room.Turn));
             foreach (Account player in room.Players.Where(p => p.Online != null))
             {
                 player.Online.Send(ready);
@@ -128,7 +124,7 @@ namespace GameServer
             mSeeking.Remove(s);
             foreach (Room room in mRooms.Values.Where(r => r.Players.Contains(s.Account)).ToList())
             {
-                mRooms.Remove(room.Id);
+                EndMatch(room, room.Players.First(p => p != s.Account), MsgHeroDeadResponse.EEndState.OffLine);
             }
         }
     }

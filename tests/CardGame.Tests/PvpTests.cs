@@ -172,29 +172,48 @@ namespace CardGame.Tests
         }
 
         [Fact]
-        public void TwoSearchingPlayersMeetInARoomEnterItAndGetReady()
+        public void TwoPlayersMeetInARoomTheFirstPlacesACardThenTheTurnPassesAndASurrenderEndsBoth()
         {
-            string me = Pvp();
-            Play.Do("click BtnLadder\nwait 1\nclick button_LadderSearch\nwait 1");
+            Pvp();
             Peer rival = new Peer();
             try
             {
                 rival.Send(new MsgSeekEnemyRequest());
+                rival.Send(new MsgCheckcodeRequest());
+                rival.Wait<MsgCheckcodeResponse>();
+                Play.Do("click BtnLadder\nwait 1\nclick button_LadderSearch");
                 MsgRTPVPCreateGameRoomNotice room = rival.Wait<MsgRTPVPCreateGameRoomNotice>();
-                Assert.Equal(me, room.mEnemyNickName);
                 Assert.Contains("ladderRolesRootChild2/nickName: Rival", Play.Do("wait 0.1\nshow"));
                 rival.Send(new MsgEnterRTPVPGameRoomRequest { mGameRoomID = room.mGameRoomID, mAccountID = rival.Account });
-                Assert.Equal(MsgEnterRTPVPGameRoomResponse.EResult.OK, rival.Wait<MsgEnterRTPVPGameRoomResponse>().mResult);
+                rival.Wait<MsgEnterRTPVPGameRoomResponse>();
                 rival.Send(new MsgClientGetReadyRequest());
-                MsgClientGetReadyResponse ready = rival.Wait<MsgClientGetReadyResponse>();
-                Play.Do("wait 3");
+                PvpPlayerCardList card = rival.Wait<MsgClientGetReadyResponse>().mGameCardObjs[0];
+                Play.Do("wait 8");
                 Assert.Equal(EGameType.GameType_InstantPvP, GameLogic.mInstance.gametype);
                 Assert.Equal(room.mGameRoomID, ServerDataHandler.instance.EnterRTPVPGameRoomResponse.mGameRoomID);
-                Assert.Equal(Acc.mAccountID, ready.mCurTurnAccountID);
-                Assert.Equal(Acc.mAccountID, GameLogic.mInstance.netInterface.mCurTurnAccountID);
-                Assert.True(ready.mGameCardObjs.Count >= 5);
+                Assert.Equal(rival.Account, GameLogic.mInstance.netInterface.mCurTurnAccountID);
+                Assert.Contains(GameLogic.mInstance.enemyPlayerinfo.HandCard, c => c.GetComponent<GameCardBase>().serverID == card.mID);
+                rival.Send(new MsgIssueCardOverRequest());
+                rival.Wait<MsgIssueCardOverResponse>();
+                rival.Send(new MsgPlaceCardRequest { mCardID = card.mID, mSlotIdx = 0, mCardType = card.mType });
+                rival.Wait<MsgPlaceCardResponse>();
+                Play.Do("wait 3");
+                GameObject placed = GameLogic.mInstance.enemyPlayerinfo.DeskCard.Single(c => c.GetComponent<GameCardBase>().serverID == card.mID);
+                Assert.Equal(0, placed.GetComponent<GameCardBase>().mSlotIdx);
+                rival.Send(new MsgEndOfTurnRequest());
+                rival.Wait<MsgEndOfTurnResponse>();
+                string turn = Play.Do("wait 10\nshow");
+                Assert.Contains("endButton/mCountDownTextNormal: ", turn);
+                Assert.DoesNotContain("mCountDownTextHong", turn);
                 CDHero hero = HeroMgr.GetInstance().GetCurHero();
-                Assert.All(ready.mGameCardObjs, c => Assert.Contains(c.mID, hero.mCardList.Concat(hero.mSkillList).Concat(hero.mPotionList)));
+                Assert.Equal(Acc.mAccountID, GameLogic.mInstance.netInterface.mCurTurnAccountID);
+                Assert.True(GameLogic.mInstance.localPlayerinfo.HandCard.Count >= 5);
+                Assert.All(GameLogic.mInstance.localPlayerinfo.HandCard.Concat(GameLogic.mInstance.localPlayerinfo.othercard),
+                    c => Assert.Contains(c.GetComponent<GameCardBase>().serverID, hero.mCardList.Concat(hero.mSkillList).Concat(hero.mPotionList)));
+                Assert.True(StagePlaceCard.mInstance.endButton.GetComponent<UnityEngine.UI.Button>().interactable);
+                Play.Do("click MenuBtn\nwait 1\nclick BtnSurrender");
+                Assert.Equal(rival.Account, rival.Wait<MsgHeroDeadResponse>().mWinnerAccountID);
+                Assert.Contains("pvpResultLayer/mCoinText: " + StaticDataMgr.mInstance.PvpDateMap[2].mLosMoney, Play.Do("wait 6\nshow"));
             }
             finally
             {
