@@ -178,6 +178,8 @@ namespace CardGame.Tests
             Peer rival = new Peer();
             try
             {
+                // The rival searches first (a later answer on its connection shows the search was
+                // taken), so it moves first and this client is the second player.
                 rival.Send(new MsgSeekEnemyRequest());
                 rival.Send(new MsgCheckcodeRequest());
                 rival.Wait<MsgCheckcodeResponse>();
@@ -187,7 +189,7 @@ namespace CardGame.Tests
                 rival.Send(new MsgEnterRTPVPGameRoomRequest { mGameRoomID = room.mGameRoomID, mAccountID = rival.Account });
                 rival.Wait<MsgEnterRTPVPGameRoomResponse>();
                 rival.Send(new MsgClientGetReadyRequest());
-                PvpPlayerCardList card = rival.Wait<MsgClientGetReadyResponse>().mGameCardObjs[0];
+                PvpPlayerCardList card = rival.Wait<MsgClientGetReadyResponse>().mGameCardObjs.First(c => StaticDataMgr.mInstance.cardConfigDataMa[c.mProtoID].mPlaceCardTarget == PlaceCardTarget.PT_Self);
                 Play.Do("wait 8");
                 Assert.Equal(EGameType.GameType_InstantPvP, GameLogic.mInstance.gametype);
                 Assert.Equal(room.mGameRoomID, ServerDataHandler.instance.EnterRTPVPGameRoomResponse.mGameRoomID);
