@@ -115,12 +115,6 @@ namespace GameServer
                 case MsgMetallurgyRequest m:
                     Metallurgy(s, acc, m);
                     break;
-                case MsgUpgradePetRequest m:
-                    s.Send(new MsgUpgradePetResponse { mResult = MsgUpgradePetResponse.EResult.InvalidPet });
-                    break;
-                case MsgUpgradePetAttributeRequest m:
-                    s.Send(new MsgUpgradePetAttributeResponse { mResult = MsgUpgradePetAttributeResponse.EResult.InvalidPet });
-                    break;
                 case MsgToNormalPVPRequest _:
                     NormalPvpList(s, acc);
                     break;
