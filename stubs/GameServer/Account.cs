@@ -24,6 +24,7 @@ namespace GameServer
         public readonly HashSet<int> DailyTaken = new HashSet<int>();
         public readonly Dictionary<int, int> TaskCounts = new Dictionary<int, int>();
         public readonly HashSet<int> OnlineTaken = new HashSet<int>();
+        public readonly HashSet<string> GiftCodes = new HashSet<string>();
         public DateTime OnlineDay, OnlineSince;
         public double OnlineBefore;
         public int LoginDays;

@@ -76,8 +76,8 @@ namespace GameServer
                 case MsgPaymentRequest m:
                     Payment(s, acc, m);
                     break;
-                case MsgChannelGiftCodeRequest _:
-                    s.Send(new MsgChannelGiftCodeResponse { mResult = MsgChannelGiftCodeResponse.EResult.CodeError });
+                case MsgChannelGiftCodeRequest m:
+                    GiftCode(s, acc, m);
                     break;
                 case MsgToStageRequest m:
                     EnterStage(s, acc, m);
@@ -555,6 +555,23 @@ namespace GameServer
                 SendActivities(s, acc);
             }
             s.Send(new MsgGetActivityItemResponse { mResult = result });
+        }
+
+        // The gift codes the console issued ("gift CODE N"), each worth its coins.
+        readonly Dictionary<string, int> mGiftCodes = new Dictionary<string, int>();
+
+        /// <summary>
+        /// A known code gives its coins once per account.
+        /// </summary>
+        void GiftCode(Session s, Account acc, MsgChannelGiftCodeRequest m)
+        {
+            int coins;
+            bool ok = mGiftCodes.TryGetValue(m.mCode, out coins) && acc.GiftCodes.Add(m.mCode);
+            s.Send(new MsgChannelGiftCodeResponse { mResult = ok ? MsgChannelGiftCodeResponse.EResult.Success : MsgChannelGiftCodeResponse.EResult.CodeError });
+            if (ok)
+            {
+                Grant(acc, EShopItemType.Money, 0, coins);
+            }
         }
 
         void SendPay(Session s, Account acc)

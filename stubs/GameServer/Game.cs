@@ -552,6 +552,16 @@ namespace GameServer
                 return string.Join("\n", mAccounts.Values.Select(a => a.Data.mAccountName + " id " + a.Data.mAccountID + " nick '" + a.Data.mNickName + "' money "
                     + a.Data.mMoney + " dollar " + a.Data.mDollar + (a.Online != null ? " online, heartbeats " + a.Online.Heartbeats : "")));
             }
+            if (args[0] == "gift")
+            {
+                int coins;
+                if (args.Length != 3 || !int.TryParse(args[2], out coins))
+                {
+                    return "usage: gift CODE N";
+                }
+                mGiftCodes[args[1]] = coins;
+                return "gift code " + args[1] + ": " + coins + " coins";
+            }
             bool named = args.Length > (args[0] == "money" || args[0] == "dollar" || args[0] == "points" || args[0] == "play" ? 2 : args[0] == "material" || args[0] == "copies" ? 3 : 1);
             Account acc = named ? Find(args[1]) : self;
             if (acc == null)

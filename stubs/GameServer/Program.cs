@@ -17,7 +17,8 @@ namespace GameServer
   --http M   HTTP port serving any path ending in ServerList.txt (default N+10, i.e. 7510)
   --data DIR the game's data tables (default Assets/_UpdateAssets/Xml)
 Console commands: kick [NAME] (kick notice, then close), drop [NAME] (close without notice),
-  money NAME N, dollar NAME N, play NAME HOURS (hours played today: anti-addiction, online bonuses, mines), announce TEXT
+  money NAME N, dollar NAME N, play NAME HOURS (hours played today: anti-addiction, online bonuses, mines),
+  gift CODE N (a gift code worth N coins, taken once per account), announce TEXT
   (scrolling banner to all online), notice TEXT (login notice for later logins; empty clears it),
   list, quit. The same commands work from the game's GM tool (MsgDebugCmd), where NAME defaults to
   the sender.";

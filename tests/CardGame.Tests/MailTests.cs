@@ -101,7 +101,7 @@ namespace CardGame.Tests
         }
 
         [Fact]
-        public void RewardCentreShowsMinesBonusesAndRefusesAnUnknownCode()
+        public void RewardCentreShowsMinesBonusesAndTakesAGiftCodeOnce()
         {
             Play.Boot();
             Play.Do(Hub);
@@ -109,7 +109,13 @@ namespace CardGame.Tests
             Assert.Equal(UIID.Reward, MenuMgr.instance.GetCurSubSysID());
             Assert.Contains("mTitle: Online 5 minutes", Play.Do("click BtnOnline\nwait 1\nshow"));
             Assert.Equal(0, UIReward.Instance.mCanGetGoldenReward);
-            Assert.Contains("Wrong gift code", Play.Do("click BtnGift\ntype mGiftCode NOPE\nclick BtnGetGift\nwait 0.3\nshow"));
+            string code = "g" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            Gm("gift " + code + " 300");
+            long money = Money;
+            Assert.Contains("Gift received", Play.Do("click BtnGift\ntype mGiftCode " + code + "\nclick BtnGetGift\nwait 0.3\nshow"));
+            Assert.Equal(money + 300, Money);
+            Assert.Contains("Wrong gift code", Play.Do("wait 2\ntype mGiftCode " + code + "\nclick BtnGetGift\nwait 0.3\nshow"));
+            Assert.Equal(money + 300, Money);
         }
 
         [Fact]
