@@ -606,8 +606,9 @@ namespace GameServer
 
         /// <summary>
         /// For tests only: the payment service reports the account's last order paid. The pack's
-        /// diamonds come with its bonus (the first-purchase one the first time), the spending counts
-        /// for the recharge activity, and the first payment unlocks the heroes not chosen at start.
+        /// diamonds come with the first-purchase bonus the Diamond tab shows (sendNum) the first
+        /// time, the spending counts for the recharge activity, and the first payment unlocks the
+        /// heroes not chosen at start.
         /// Returns the order id, or null when the account has no order waiting.
         /// </summary>
         public string Paid(string accountName)
@@ -623,7 +624,7 @@ namespace GameServer
                 mOrders.Remove(acc);
                 Row pay = order.Item1;
                 bool first = !acc.FirstBuys[pay.Int(1)];
-                int dollar = pay.Int(7) + pay.Int(first ? 9 : 12);
+                int dollar = pay.Int(7) + (first ? pay.Int(12) : 0);
                 acc.FirstBuys[pay.Int(1)] = true;
                 if (acc.Online != null)
                 {

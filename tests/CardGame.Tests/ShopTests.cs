@@ -167,7 +167,7 @@ namespace CardGame.Tests
             Assert.NotNull(GameServer.Program.Game.Paid(name));
             string screen = Play.Do("wait 0.5\nshow");
             Assert.Contains("Goods/itemName: " + pack + "\n", screen);
-            Assert.Equal(120, Account.mDollar);
+            Assert.Equal(60, Account.mDollar);
             Assert.NotNull(HeroMgr.GetInstance().GetCDHeroByStaticID(300002));
             Assert.Contains(StrMgr.Get(1002), screen);
             Assert.Null(GameServer.Program.Game.Paid(name));
@@ -187,7 +187,7 @@ namespace CardGame.Tests
             Assert.Contains("GiftIcon(Clone)/mNum: x5000", screen);
             Play.Do("click BtnGet\nwait 1");
             Assert.Equal(money + 1000, Account.mMoney);
-            Assert.Equal(170, Account.mDollar);
+            Assert.Equal(110, Account.mDollar);
             Assert.Contains(ItemMgr.GetInstance().cdItemEliteCards.Values, c => c.mProtoID == 100904);
             Assert.DoesNotContain("BtnGet", Play.Do("show"));
         }
