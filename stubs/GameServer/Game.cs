@@ -529,7 +529,8 @@ namespace GameServer
             MsgKickOffByServerNotice n = new MsgKickOffByServerNotice();
             n.FillWith(reason);
             s.Send(n);
-            s.Close();
+            // The client reads no more once its peer is closed: close a moment after the notice.
+            System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => s.Close());
         }
 
         /// <summary>
