@@ -64,7 +64,7 @@ namespace GameServer
 
         /// <summary>
         /// A hero of level 1 with a deck of the lowest-quality soldier cards hooked to it, one
-        /// instance per deck slot.
+        /// instance per deck slot, owning the base skill (number 200) of each of its skill branches.
         /// </summary>
         public CDHero NewHero(int protoId, Func<long> nextId)
         {
@@ -80,6 +80,12 @@ namespace GameServer
                 {
                     hero.mCardList[i] = AddCard(cards[i % cards.Count].Int(1), nextId).mID;
                 }
+            }
+            foreach (Row skill in Tables.Get("SkillCard").Where(r => r.Int(2) == protoId && r.Int(11) == 200))
+            {
+                CDItemSkill item = new CDItemSkill { mID = nextId(), mType = (byte)EItemType.Skill, mProtoID = skill.Int(1), mCount = 1 };
+                Items.Add(item.mID, item);
+                hero.mSkillCardList[Array.IndexOf(hero.mSkillCardList, -1L)] = item.mID;
             }
             return hero;
         }

@@ -644,7 +644,7 @@ namespace GameServer
                         acc.Online?.Send(n);
                         if (acc.Online != null)
                         {
-                            SendItems(acc.Online, added.mCardList.Where(acc.Items.ContainsKey).Select(id => acc.Items[id]).ToList(), EDataOpration.Add);
+                            SendItems(acc.Online, added.mCardList.Concat(added.mSkillCardList).Where(acc.Items.ContainsKey).Select(id => acc.Items[id]).ToList(), EDataOpration.Add);
                         }
                     }
                 }

@@ -107,10 +107,11 @@ namespace CardGame.Tests
         public void SkillIsUpgradedWithItsPointsAndBoundToTheHero()
         {
             string name = Hub();
-            Gm("skill " + name + " 500011");
             Gm("points " + name + " 3");
+            // The hero owns its four branches' base skills; branch 1's next skill is learnt from its base.
+            Assert.Equal(4, HeroMgr.GetInstance().GetCurHeroOwnSkills().Count);
             Play.Do("click SkillBook\nwait 2\nclick Skill1_1\nwait 1\nclick mButton_Upgrade\nwait 2\nclick mButton_Upgrade\nwait 2\nclick mButton_Equip\nwait 2");
-            CDItemSkill skill = Assert.Single(HeroMgr.GetInstance().GetCurHeroOwnSkills());
+            CDItemSkill skill = Assert.Single(HeroMgr.GetInstance().GetCurHeroOwnSkills(), s => s.mProtoID / 10 == 50001);
             Assert.Equal(500012, skill.mProtoID);
             Assert.Equal(1, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mSkillPoints);
             Assert.Equal(skill.mID, HeroMgr.GetInstance().GetCurHero().mSkillList[0]);
