@@ -101,6 +101,25 @@ namespace GameServer
             return card;
         }
 
+        /// <summary>
+        /// A granted card: another copy of a card the account owns (the same CardConfig cardID,
+        /// the card its upgrade material names) counts toward that card's upgrade; any other is a
+        /// new card.
+        /// </summary>
+        public CDItemCard GrantCard(int protoId, Func<long> nextId)
+        {
+            int line = Tables.Find("CardConfig", protoId)?.Int(10) ?? protoId;
+            CDItemCard card = Items.Values.OfType<CDItemCard>().FirstOrDefault(c => (Tables.Find("CardConfig", c.mProtoID)?.Int(10) ?? c.mProtoID) == line);
+            if (card != null)
+            {
+                card.mMaterialCardCount++;
+                return card;
+            }
+            card = AddCard(protoId, nextId);
+            card.mIsNew = true;
+            return card;
+        }
+
         public CDHero Hero(long id)
         {
             return Heroes.FirstOrDefault(h => h.mID == id);

@@ -174,10 +174,9 @@ namespace GameServer
                 case EShopItemType.ShopFollower:
                     for (int i = 0; i < count; i++)
                     {
-                        CDItemCard card = acc.AddCard(protoId, NextId);
-                        card.mIsNew = true;
-                        items.Add(card);
+                        items.Add(acc.GrantCard(protoId, NextId));
                     }
+                    items = items.Distinct().ToList();
                     break;
                 case EShopItemType.Drug:
                 case EShopItemType.DrugConfig:

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ClientNetMsg.DataDef;
 using Xunit;
 
@@ -142,14 +143,17 @@ namespace CardGame.Tests
             string name = Hub();
             Gm("pack " + name + " " + (int)GlobalDefine.EShopItemType.ZhouxinglongPackage + " 2");
             int cards = ItemMgr.GetInstance().cdItemCards.Count;
+            // The pack's cards are copies of the hero's followers, counted toward their upgrades.
+            Func<int> copies = () => ItemMgr.GetInstance().cdItemCards.Values.Sum(c => c.mMaterialCardCount);
             Play.Do("click BtnMenuList\nwait 1\nclick BtnBag\nwait 2\ndrag Package(Clone) cardPos\nwait 3");
-            Assert.Equal(cards + 5, ItemMgr.GetInstance().cdItemCards.Count);
+            Assert.Equal(5, copies());
+            Assert.Equal(cards, ItemMgr.GetInstance().cdItemCards.Count);
             for (int i = 0; i < 5; i++)
             {
                 Play.Do("click Place" + i + "/FollowerCard(Clone)\nwait 1");
             }
             Play.Do("click mButton_BuyAnother\nwait 3");
-            Assert.Equal(cards + 10, ItemMgr.GetInstance().cdItemCards.Count);
+            Assert.Equal(10, copies());
             Assert.Equal(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mShopCardPackage[GlobalDefine.EShopItemType.ZhouxinglongPackage]);
         }
         [Fact]
