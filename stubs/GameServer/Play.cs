@@ -283,7 +283,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Card packages are bought into the account's package stock and opened later.
+        /// Card packages (rows naming a ShopPackage) are bought into the account's package stock
+        /// and opened later; a single good is granted at once and named in the answer (mCardGift).
         /// </summary>
         void BuyCardPackage(Session s, Account acc, MsgStoreRequest m)
         {
@@ -304,7 +305,16 @@ namespace GameServer
             else
             {
                 EShopItemType type = (EShopItemType)shop.Int(3);
-                acc.Data.mShopCardPackage[type] = (acc.Data.mShopCardPackage.ContainsKey(type) ? acc.Data.mShopCardPackage[type] : 0) + Math.Max(1, shop.Int(20));
+                if (shop.Int(19) != 0)
+                {
+                    acc.Data.mShopCardPackage[type] = (acc.Data.mShopCardPackage.ContainsKey(type) ? acc.Data.mShopCardPackage[type] : 0) + Math.Max(1, shop.Int(20));
+                }
+                else
+                {
+                    List<ShopItem> got = new List<ShopItem> { r.mCardGift };
+                    Grant(acc, type, shop.Int(4), Math.Max(1, shop.Int(22)), got);
+                    r.mCardGift = got.Last();
+                }
                 SendMember(acc, MsgAccountMemberUpdateNotice.EMember.mCardStoreDailyBuyNum, --acc.Data.mCardStoreDailyBuyNum);
             }
             if (shop != null)

@@ -73,6 +73,12 @@ namespace CardGame.Tests
             Buy(1);
             Assert.Equal(5, Account.mDollar);
             Assert.Equal(money + 1000, Account.mMoney);
+
+            // A single good of the card tab (a material) comes at once, not as a pack in the bag.
+            Play.Do("click mTabButtons2\nwait 1");
+            Buy(2, 4);
+            Assert.Equal(1, ItemMgr.GetInstance().GetCDMaterialByStaticID(400001).mMaterialCount);
+            Assert.Empty(Account.mShopCardPackage);
         }
 
         [Fact]
