@@ -35,5 +35,14 @@ namespace GameServer
                 acc.Online?.Send(n);
             }
         }
+
+        /// <summary>
+        /// An amount as the client shows it under the account's state (AntiSystem.GetCurAntiNum):
+        /// whole, half rounded up, or none.
+        /// </summary>
+        static int AntiAmount(Account acc, int amount)
+        {
+            return acc.Data.mFangChenMi == EFangChenMi.Zero ? 0 : acc.Data.mFangChenMi == EFangChenMi.Half ? (amount + 1) / 2 : amount;
+        }
     }
 }

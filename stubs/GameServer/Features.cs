@@ -380,13 +380,13 @@ namespace GameServer
                 return;
             }
             acc.Data.mTaskList[m.mTaskID] = (byte)ETaskState.Finish;
-            Grant(acc, EShopItemType.Money, 0, task.Int(7));
-            Grant(acc, EShopItemType.Dollar, 0, task.Int(8));
+            Grant(acc, EShopItemType.Money, 0, AntiAmount(acc, task.Int(7)));
+            Grant(acc, EShopItemType.Dollar, 0, AntiAmount(acc, task.Int(8)));
             foreach (int[] reward in new[] { new[] { 10, 11, 23 }, new[] { 24, 25, 26 }, new[] { 27, 28, 29 } })
             {
                 if (task.Int(reward[0]) != 0 && task.Int(reward[2]) > 0)
                 {
-                    Grant(acc, ShopType(task.Int(reward[1])), task.Int(reward[0]), task.Int(reward[2]));
+                    Grant(acc, ShopType(task.Int(reward[1])), task.Int(reward[0]), AntiAmount(acc, task.Int(reward[2])));
                 }
             }
             if (task.Int(6) == (int)ETaskType.Loop)
@@ -496,8 +496,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A mine won by passing its stage (50 + id) yields its hourly output since the last
-        /// collection, up to its maximum hours.
+        /// A mine won by passing its stage (50 + id) yields its hourly output (as the client shows
+        /// it under anti-addiction) for each whole hour since the last collection, up to its
+        /// maximum hours.
         /// </summary>
         void CollectGoldMine(Session s, Account acc, MsgCollectGoldMineRequest m)
         {
@@ -509,12 +510,12 @@ namespace GameServer
             {
                 return;
             }
-            double hours = Math.Min((DateTime.UtcNow - DateTime.FromBinary(acc.MineStarts[m.mGoldMineID])).TotalHours, mine.Int(13));
+            int hours = (int)Math.Min((DateTime.UtcNow - DateTime.FromBinary(acc.MineStarts[m.mGoldMineID])).TotalHours, mine.Int(13));
             acc.MineStarts[m.mGoldMineID] = DateTime.UtcNow.ToBinary();
-            Grant(acc, (EShopItemType)mine.Int(4), 0, (int)(hours * mine.Int(7)));
+            Grant(acc, (EShopItemType)mine.Int(4), 0, hours * AntiAmount(acc, mine.Int(7)));
             if (mine.Str(8).Length > 0)
             {
-                Grant(acc, (EShopItemType)mine.Int(9), 0, (int)(hours * mine.Int(12)));
+                Grant(acc, (EShopItemType)mine.Int(9), 0, hours * AntiAmount(acc, mine.Int(12)));
             }
             SendGoldMines(s, acc);
             TaskEvent(acc, CollectMine);

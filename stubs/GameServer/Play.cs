@@ -121,7 +121,7 @@ namespace GameServer
                 {
                     r.mDropItems.Add(new DropItems { mProtoID = reward, mDropType = DropType(ShopType(stage.Int(hard ? 19 : 13))) });
                 }
-                Grant(acc, EShopItemType.Money, 0, stage.Int(hard ? 29 : 20));
+                Grant(acc, EShopItemType.Money, 0, AntiAmount(acc, stage.Int(hard ? 29 : 20)));
                 Grant(acc, EShopItemType.Dollar, 0, stage.Int(hard ? 30 : 21));
                 GainExp(acc, stage.Int(hard ? 31 : 22));
             }

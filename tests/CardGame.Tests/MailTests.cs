@@ -129,13 +129,13 @@ namespace CardGame.Tests
             BattleTests.WinTutorial("click button_Battle");
             Assert.True(UIReward.goldenTrigger.ContainsKey(51));
             Play.Do("click BtnBack\nwait 4\nclick BtnSure\nwait 2\nclick mAccountUpgradeTip/BtnClose\nwait 1");
-            // Two hours later the copper mine holds 2 x 100 coins.
-            Gm("play 2");
+            // 3.5 hours later the copper mine holds 3 whole hours of 100 coins, halved by anti-addiction.
+            Gm("play 3.5");
             long money = Money;
-            Assert.Contains("mPrefab_Golden(Clone)/outPutNum1: 200", Play.Do("click BtnMenuList\nclick BtnReward\nwait 1\nshow"));
+            Assert.Contains("mPrefab_Golden(Clone)/outPutNum1: 150", Play.Do("click BtnMenuList\nclick BtnReward\nwait 1\nshow"));
             Play.Do("click get\nwait 1");
-            Assert.Equal(money + 200, Money);
-            Assert.DoesNotContain("outPutNum1: 200", Play.Do("show"));
+            Assert.Equal(money + 150, Money);
+            Assert.DoesNotContain("outPutNum1: 150", Play.Do("show"));
         }
 
         [Fact]
