@@ -83,7 +83,9 @@ namespace GameServer
 
         /// <summary>
         /// A won stage is passed, unlocks the next one (or its gold mine) and gives its coins,
-        /// diamonds and experience, and offers its reward item as the prize to draw.
+        /// diamonds and experience, and offers the prizes to draw: one for each of the win layer's
+        /// slots, the difficulty's reward (the one the stage tip shows) and cards of the hero's deck
+        /// (the client's own deal when offline).
         /// </summary>
         void ExitStage(Session s, Account acc, MsgExitStageRequest m)
         {
@@ -116,11 +118,14 @@ namespace GameServer
                     acc.MineStarts[m.mStageID - UIRewardGoldenCount] = DateTime.UtcNow.ToBinary();
                 }
                 int reward = stage.Int(hard ? 18 : 12);
-                mPrizes[acc] = (m.mStageID, new List<int>());
                 if (reward != 0)
                 {
                     r.mDropItems.Add(new DropItems { mProtoID = reward, mDropType = DropType(ShopType(stage.Int(hard ? 19 : 13))) });
                 }
+                IEnumerable<int> deck = acc.Hero(acc.Data.mCurHeroID).mCardList.Where(acc.Items.ContainsKey).Select(id => acc.Items[id].mProtoID);
+                r.mDropItems.AddRange(deck.Where(p => p != reward).Distinct().OrderBy(p => mRandom.Next()).Take(PrizeSlots - r.mDropItems.Count)
+                    .Select(p => new DropItems { mProtoID = p, mDropType = EDropType.Card }));
+                mPrizes[acc] = (m.mStageID, r.mDropItems, new List<int>());
                 Grant(acc, EShopItemType.Money, 0, AntiAmount(acc, stage.Int(hard ? 29 : 20)));
                 Grant(acc, EShopItemType.Dollar, 0, stage.Int(hard ? 30 : 21));
                 GainExp(acc, stage.Int(hard ? 31 : 22));
@@ -170,8 +175,11 @@ namespace GameServer
             }
         }
 
-        // The prizes drawn since each account's last won stage.
-        readonly Dictionary<Account, (int Stage, List<int> Drawn)> mPrizes = new Dictionary<Account, (int, List<int>)>();
+        // The win layer's prize slots (PveWinLayer.Cardpos).
+        const int PrizeSlots = 5;
+
+        // The prizes offered and those drawn since each account's last won stage.
+        readonly Dictionary<Account, (int Stage, List<DropItems> Offered, List<int> Drawn)> mPrizes = new Dictionary<Account, (int, List<DropItems>, List<int>)>();
 
         /// <summary>
         /// A prize of the last won stage, drawn once each: the first draw is free, each later one
@@ -179,19 +187,16 @@ namespace GameServer
         /// </summary>
         void DrawCard(Session s, Account acc, MsgDrawCardsRequest m)
         {
-            Row stage = Tables.Find("StageConfig", m.mStageID);
             MsgDrawCardsResponse r = new MsgDrawCardsResponse { mResult = MsgDrawCardsResponse.EResult.Error, mDropItem = new DropItems() };
-            (int Stage, List<int> Drawn) prizes;
-            if (stage != null && mPrizes.TryGetValue(acc, out prizes) && prizes.Stage == m.mStageID && (int)m.mDrawCardsTime == prizes.Drawn.Count + 1
-                && !prizes.Drawn.Contains(m.mItemProtoID) && acc.Data.mDollar >= 150 * prizes.Drawn.Count
-                && (stage.Int(12) == m.mItemProtoID || stage.Int(18) == m.mItemProtoID))
+            (int Stage, List<DropItems> Offered, List<int> Drawn) prizes;
+            DropItems prize = mPrizes.TryGetValue(acc, out prizes) && prizes.Stage == m.mStageID && (int)m.mDrawCardsTime == prizes.Drawn.Count + 1
+                && !prizes.Drawn.Contains(m.mItemProtoID) ? prizes.Offered.FirstOrDefault(p => p.mProtoID == m.mItemProtoID) : null;
+            if (prize != null && Pay(acc, EShopPayType.Dollar, 150 * prizes.Drawn.Count))
             {
-                Grant(acc, EShopItemType.Dollar, 0, -150 * prizes.Drawn.Count);
                 prizes.Drawn.Add(m.mItemProtoID);
-                List<ShopItem> got = new List<ShopItem>();
-                Grant(acc, ShopType(stage.Int(stage.Int(12) == m.mItemProtoID ? 13 : 19)), m.mItemProtoID, 1, got);
+                Grant(acc, ShopType((int)prize.mDropType), prize.mProtoID, 1);
                 r.mResult = MsgDrawCardsResponse.EResult.OK;
-                r.mDropItem = new DropItems { mID = acc.Items.Keys.Max(), mProtoID = m.mItemProtoID, mDropType = DropType(got[0].mItemType) };
+                r.mDropItem = prize;
             }
             s.Send(r);
         }

@@ -48,12 +48,13 @@ namespace CardGame.Tests
             Assert.True(done());
         }
 
-        // Wins stage 0, or the stage the commands enter (the enemy hero dies), takes the free prize and goes back to the map.
-        internal static string WinTutorial(string enter = "click Stage0\nwait 1\nclick button_Normal")
+        // Wins stage 0, or the stage the commands enter (the enemy hero dies), takes the free prize (and the draws the
+        // commands make) and goes back to the map.
+        internal static string WinTutorial(string enter = "click Stage0\nwait 1\nclick button_Normal", string draws = "")
         {
             Play.Do(enter + "\nwait 12");
             BtnMgr.mInstance.Win();
-            string win = Play.Do("wait 6\nshow\nclick cardpos/CardMaterial(Clone)\nwait 2");
+            string win = Play.Do("wait 6\nshow\nclick cardpos/CardMaterial(Clone)\nwait 2" + draws);
             Play.Do("click SureBtn\nwait 6");
             return win;
         }
@@ -139,10 +140,15 @@ namespace CardGame.Tests
         public void WinShowsPrizesAndDropsReachTheAccountThenTurnsAreFoughtOnTheNextStage()
         {
             ChapterMap();
-            long money = PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney;
-            string win = WinTutorial();
-            Assert.Contains("pveWinLayer", win);
+            ClientNetMsg.DataDef.CDAccount account = PlayerMgr.GetInstance().mLocalPlayer.GetAccount();
+            long money = account.mMoney;
+            GameServer.Program.Game.Command("dollar " + account.mAccountName + " 150", null);
+            // Five prizes: the stage's reward and cards of the deck; the first draw is free, the second costs 150 diamonds.
+            string win = WinTutorial(draws: "\nclick cardpos/CardSoldier(Clone)\nwait 2\nshow");
+            Assert.Contains("pveWinLayer/Cardpos4/cardpos/", win);
             Assert.Contains("cardpos/CardMaterial(Clone)", win);
+            Assert.Contains("pveWinLayer/Cardpos0/costtext: 300", win);
+            Assert.Equal(0, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mDollar);
             Assert.Equal(GlobalDefine.EStageState.Pass, StageMgr.GetInstance().allStageInfo[0]);
             Assert.Equal(money + 100, PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney);
             Assert.Equal(GSceneID.Chapter1, GSceneMgr.instance.GetCurSceneID());
