@@ -19,6 +19,7 @@ namespace CardGame.Start
             Animator.Events["win"] = new[] { Clip("ShowPrizeCard", 1f) };
             Animator.Events["prize"] = new[] { Clip("Hideedge", 0.5f), Clip("ShowCardOver", 1f) };
             Add<EventSystem>("EventSystem");
+            Tips();
             GameObject root = new GameObject("Battle");
             root.SetActive(false);
             Prefab("Control", root.transform).AddComponent<Control>().IsConnectUI = true;

@@ -38,16 +38,6 @@ namespace CardGame.Start
             shop.mButton_Fresh.GetComponent<Button>().onClick.AddListener(shop.ClickFreshRandomShop);
             Tap(shop, "BtnBack", shop.ClickBack);
 
-            ShowTip tip = ShowTip.mInstance;
-            // Each tip's text sits at the child ShowTip reads, before its buttons.
-            tip.consumeTip.transform.GetChild(1).GetChild(0).gameObject.AddComponent<Text>();
-            Tap(tip.consumeTip.transform, "BtnSure", tip.ClickConsumeSure);
-            Tap(tip.consumeTip.transform, "BtnCancel", tip.ClickConsumeCancel);
-            tip.consumeTip.SetActive(false);
-            tip.mConfirmTip.transform.GetChild(1).gameObject.AddComponent<Text>();
-            Tap(tip.mConfirmTip.transform, "BtnConfirm", tip.ClickConfirmTipButton);
-            tip.mConfirmTip.SetActive(false);
-
             UITestGift gift = menu.systemUIs[(int)UIID.Activity].GetComponent<UITestGift>();
             gift.mPrefab_TestGift = Asset<TestGiftItems>(gift.mPrefab_TestGift, "TestGift");
             TestGiftItems tier = gift.mPrefab_TestGift.GetComponent<TestGiftItems>();
@@ -73,6 +63,24 @@ namespace CardGame.Start
             gift.mCardDetail.SetActive(false);
             Tap(gift, "BtnBack", gift.ClickBack);
             menu.systemUIs[(int)UIID.BAR].GetComponent<BarUI.Bar>().mButton_Activity.GetComponent<Button>().onClick.AddListener(gift.OpenActivityScenen);
+        }
+
+        /// <summary>
+        /// The tips of a scene (the Menu and the battle each hold them): the short tips, the consume
+        /// tip with its Sure and Cancel and the confirm tip, each text at the child ShowTip reads,
+        /// before the buttons.
+        /// </summary>
+        static void Tips()
+        {
+            ShowTip tip = Prefab("ShowTip").AddComponent<ShowTip>();
+            tip.mLoadUserInfoBG.SetActive(false);
+            tip.consumeTip.transform.GetChild(1).GetChild(0).gameObject.AddComponent<Text>();
+            Tap(tip.consumeTip.transform, "BtnSure", tip.ClickConsumeSure);
+            Tap(tip.consumeTip.transform, "BtnCancel", tip.ClickConsumeCancel);
+            tip.consumeTip.SetActive(false);
+            tip.mConfirmTip.transform.GetChild(1).gameObject.AddComponent<Text>();
+            Tap(tip.mConfirmTip.transform, "BtnConfirm", tip.ClickConfirmTipButton);
+            tip.mConfirmTip.SetActive(false);
         }
 
         static TestGiftItems wiredTier;

@@ -174,7 +174,7 @@ namespace CardGame.Start
         {
             Add<EventSystem>("EventSystem");
             Prefab("MenuSkip").AddComponent<MenuSkip>();
-            Prefab("ShowTip").AddComponent<ShowTip>().mLoadUserInfoBG.SetActive(false);
+            Tips();
             Prefab("FirstGoToMap").AddComponent<FirstGoToMap>();
             Prefab("UIAnti").AddComponent<UIAnti>();
             Prefab("UIMenuList").AddComponent<UIMenuList>();

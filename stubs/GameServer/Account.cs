@@ -24,6 +24,7 @@ namespace GameServer
         public readonly HashSet<int> DailyTaken = new HashSet<int>();
         public readonly Dictionary<int, int> TaskCounts = new Dictionary<int, int>();
         public readonly HashSet<int> OnlineTaken = new HashSet<int>();
+        public readonly HashSet<string> GiftCodes = new HashSet<string>();
         public DateTime OnlineDay, OnlineSince;
         public double OnlineBefore;
         public int LoginDays;
@@ -63,7 +64,7 @@ namespace GameServer
 
         /// <summary>
         /// A hero of level 1 with a deck of the lowest-quality soldier cards hooked to it, one
-        /// instance per deck slot.
+        /// instance per deck slot, owning the base skill (number 200) of each of its skill branches.
         /// </summary>
         public CDHero NewHero(int protoId, Func<long> nextId)
         {
@@ -80,6 +81,12 @@ namespace GameServer
                     hero.mCardList[i] = AddCard(cards[i % cards.Count].Int(1), nextId).mID;
                 }
             }
+            foreach (Row skill in Tables.Get("SkillCard").Where(r => r.Int(2) == protoId && r.Int(11) == 200))
+            {
+                CDItemSkill item = new CDItemSkill { mID = nextId(), mType = (byte)EItemType.Skill, mProtoID = skill.Int(1), mCount = 1 };
+                Items.Add(item.mID, item);
+                hero.mSkillCardList[Array.IndexOf(hero.mSkillCardList, -1L)] = item.mID;
+            }
             return hero;
         }
 
@@ -91,6 +98,25 @@ namespace GameServer
             card.mProtoID = protoId;
             card.mCount = 1;
             Items.Add(card.mID, card);
+            return card;
+        }
+
+        /// <summary>
+        /// A granted card: another copy of a card the account owns (the same CardConfig cardID,
+        /// the card its upgrade material names) counts toward that card's upgrade; any other is a
+        /// new card.
+        /// </summary>
+        public CDItemCard GrantCard(int protoId, Func<long> nextId)
+        {
+            int line = Tables.Find("CardConfig", protoId)?.Int(10) ?? protoId;
+            CDItemCard card = Items.Values.OfType<CDItemCard>().FirstOrDefault(c => (Tables.Find("CardConfig", c.mProtoID)?.Int(10) ?? c.mProtoID) == line);
+            if (card != null)
+            {
+                card.mMaterialCardCount++;
+                return card;
+            }
+            card = AddCard(protoId, nextId);
+            card.mIsNew = true;
             return card;
         }
 

@@ -76,8 +76,8 @@ namespace GameServer
                 case MsgPaymentRequest m:
                     Payment(s, acc, m);
                     break;
-                case MsgChannelGiftCodeRequest _:
-                    s.Send(new MsgChannelGiftCodeResponse { mResult = MsgChannelGiftCodeResponse.EResult.CodeError });
+                case MsgChannelGiftCodeRequest m:
+                    GiftCode(s, acc, m);
                     break;
                 case MsgToStageRequest m:
                     EnterStage(s, acc, m);
@@ -114,12 +114,6 @@ namespace GameServer
                     break;
                 case MsgMetallurgyRequest m:
                     Metallurgy(s, acc, m);
-                    break;
-                case MsgUpgradePetRequest m:
-                    s.Send(new MsgUpgradePetResponse { mResult = MsgUpgradePetResponse.EResult.InvalidPet });
-                    break;
-                case MsgUpgradePetAttributeRequest m:
-                    s.Send(new MsgUpgradePetAttributeResponse { mResult = MsgUpgradePetAttributeResponse.EResult.InvalidPet });
                     break;
                 case MsgToNormalPVPRequest _:
                     NormalPvpList(s, acc);
@@ -180,10 +174,9 @@ namespace GameServer
                 case EShopItemType.ShopFollower:
                     for (int i = 0; i < count; i++)
                     {
-                        CDItemCard card = acc.AddCard(protoId, NextId);
-                        card.mIsNew = true;
-                        items.Add(card);
+                        items.Add(acc.GrantCard(protoId, NextId));
                     }
+                    items = items.Distinct().ToList();
                     break;
                 case EShopItemType.Drug:
                 case EShopItemType.DrugConfig:
@@ -387,13 +380,13 @@ namespace GameServer
                 return;
             }
             acc.Data.mTaskList[m.mTaskID] = (byte)ETaskState.Finish;
-            Grant(acc, EShopItemType.Money, 0, task.Int(7));
-            Grant(acc, EShopItemType.Dollar, 0, task.Int(8));
+            Grant(acc, EShopItemType.Money, 0, AntiAmount(acc, task.Int(7)));
+            Grant(acc, EShopItemType.Dollar, 0, AntiAmount(acc, task.Int(8)));
             foreach (int[] reward in new[] { new[] { 10, 11, 23 }, new[] { 24, 25, 26 }, new[] { 27, 28, 29 } })
             {
                 if (task.Int(reward[0]) != 0 && task.Int(reward[2]) > 0)
                 {
-                    Grant(acc, ShopType(task.Int(reward[1])), task.Int(reward[0]), task.Int(reward[2]));
+                    Grant(acc, ShopType(task.Int(reward[1])), task.Int(reward[0]), AntiAmount(acc, task.Int(reward[2])));
                 }
             }
             if (task.Int(6) == (int)ETaskType.Loop)
@@ -503,8 +496,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A mine won by passing its stage (50 + id) yields its hourly output since the last
-        /// collection, up to its maximum hours.
+        /// A mine won by passing its stage (50 + id) yields its hourly output (as the client shows
+        /// it under anti-addiction) for each whole hour since the last collection, up to its
+        /// maximum hours.
         /// </summary>
         void CollectGoldMine(Session s, Account acc, MsgCollectGoldMineRequest m)
         {
@@ -516,16 +510,16 @@ namespace GameServer
             {
                 return;
             }
-            double hours = Math.Min((DateTime.UtcNow - DateTime.FromBinary(acc.MineStarts[m.mGoldMineID])).TotalHours, mine.Int(13));
+            int hours = (int)Math.Min((DateTime.UtcNow - DateTime.FromBinary(acc.MineStarts[m.mGoldMineID])).TotalHours, mine.Int(13));
             acc.MineStarts[m.mGoldMineID] = DateTime.UtcNow.ToBinary();
             // Output types are the client's ESpecialReward codes; of these an account holds gold, as coins.
             if (mine.Int(4) == (int)ESpecialReward.Gold)
             {
-                Grant(acc, EShopItemType.Money, 0, (int)(hours * mine.Int(7)));
+                Grant(acc, EShopItemType.Money, 0, hours * AntiAmount(acc, mine.Int(7)));
             }
             if (mine.Int(9) == (int)ESpecialReward.Gold)
             {
-                Grant(acc, EShopItemType.Money, 0, (int)(hours * mine.Int(12)));
+                Grant(acc, EShopItemType.Money, 0, hours * AntiAmount(acc, mine.Int(12)));
             }
             SendGoldMines(s, acc);
             TaskEvent(acc, CollectMine);
@@ -567,6 +561,23 @@ namespace GameServer
             s.Send(new MsgGetActivityItemResponse { mResult = result });
         }
 
+        // The gift codes the console issued ("gift CODE N"), each worth its coins.
+        readonly Dictionary<string, int> mGiftCodes = new Dictionary<string, int>();
+
+        /// <summary>
+        /// A known code gives its coins once per account.
+        /// </summary>
+        void GiftCode(Session s, Account acc, MsgChannelGiftCodeRequest m)
+        {
+            int coins;
+            bool ok = mGiftCodes.TryGetValue(m.mCode, out coins) && acc.GiftCodes.Add(m.mCode);
+            s.Send(new MsgChannelGiftCodeResponse { mResult = ok ? MsgChannelGiftCodeResponse.EResult.Success : MsgChannelGiftCodeResponse.EResult.CodeError });
+            if (ok)
+            {
+                Grant(acc, EShopItemType.Money, 0, coins);
+            }
+        }
+
         void SendPay(Session s, Account acc)
         {
             MsgPayNotice n = new MsgPayNotice();
@@ -599,8 +610,9 @@ namespace GameServer
 
         /// <summary>
         /// For tests only: the payment service reports the account's last order paid. The pack's
-        /// diamonds come with its bonus (the first-purchase one the first time), the spending counts
-        /// for the recharge activity, and the first payment unlocks the heroes not chosen at start.
+        /// diamonds come with the first-purchase bonus the Diamond tab shows (sendNum) the first
+        /// time, the spending counts for the recharge activity, and the first payment unlocks the
+        /// heroes not chosen at start.
         /// Returns the order id, or null when the account has no order waiting.
         /// </summary>
         public string Paid(string accountName)
@@ -616,7 +628,7 @@ namespace GameServer
                 mOrders.Remove(acc);
                 Row pay = order.Item1;
                 bool first = !acc.FirstBuys[pay.Int(1)];
-                int dollar = pay.Int(7) + pay.Int(first ? 9 : 12);
+                int dollar = pay.Int(7) + (first ? pay.Int(12) : 0);
                 acc.FirstBuys[pay.Int(1)] = true;
                 if (acc.Online != null)
                 {
@@ -636,7 +648,7 @@ namespace GameServer
                         acc.Online?.Send(n);
                         if (acc.Online != null)
                         {
-                            SendItems(acc.Online, added.mCardList.Where(acc.Items.ContainsKey).Select(id => acc.Items[id]).ToList(), EDataOpration.Add);
+                            SendItems(acc.Online, added.mCardList.Concat(added.mSkillCardList).Where(acc.Items.ContainsKey).Select(id => acc.Items[id]).ToList(), EDataOpration.Add);
                         }
                     }
                 }

@@ -57,7 +57,7 @@ namespace UnityEngine
         // A placeholder makes the missing children up to the index, like Find makes a missing one.
         public Transform GetChild(int index)
         {
-            while (go.placeholder && children.Count <= index) Engine.Placeholder(go.name + "Child" + children.Count, this, root.go.asset);
+            while (go.placeholder && !go.destroyed && children.Count <= index) Engine.Placeholder(go.name + "Child" + children.Count, this, root.go.asset);
             return children[index];
         }
 

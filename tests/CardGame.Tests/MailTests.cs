@@ -101,7 +101,7 @@ namespace CardGame.Tests
         }
 
         [Fact]
-        public void RewardCentreShowsMinesBonusesAndRefusesAnUnknownCode()
+        public void RewardCentreShowsMinesBonusesAndTakesAGiftCodeOnce()
         {
             Play.Boot();
             Play.Do(Hub);
@@ -109,7 +109,13 @@ namespace CardGame.Tests
             Assert.Equal(UIID.Reward, MenuMgr.instance.GetCurSubSysID());
             Assert.Contains("mTitle: Online 5 minutes", Play.Do("click BtnOnline\nwait 1\nshow"));
             Assert.Equal(0, UIReward.Instance.mCanGetGoldenReward);
-            Assert.Contains("Wrong gift code", Play.Do("click BtnGift\ntype mGiftCode NOPE\nclick BtnGetGift\nwait 0.3\nshow"));
+            string code = "g" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            Gm("gift " + code + " 300");
+            long money = Money;
+            Assert.Contains("Gift received", Play.Do("click BtnGift\ntype mGiftCode " + code + "\nclick BtnGetGift\nwait 0.3\nshow"));
+            Assert.Equal(money + 300, Money);
+            Assert.Contains("Wrong gift code", Play.Do("wait 2\ntype mGiftCode " + code + "\nclick BtnGetGift\nwait 0.3\nshow"));
+            Assert.Equal(money + 300, Money);
         }
 
         [Fact]
@@ -128,13 +134,13 @@ namespace CardGame.Tests
             Assert.True(UIReward.goldenTrigger.ContainsKey(51));
             Assert.Contains("mGoldenStageTip/Row1/chanliang_1: 0", Play.Do("click Stage10\nwait 1\nshow"));
             Play.Do("click BtnBack\nwait 4\nclick BtnSure\nwait 2\nclick mAccountUpgradeTip/BtnClose\nwait 1");
-            // Two hours later the copper mine holds 2 x 100 coins.
-            Gm("play 2");
+            // 3.5 hours later the copper mine holds 3 whole hours of 100 coins, halved by anti-addiction.
+            Gm("play 3.5");
             long money = Money;
-            Assert.Contains("mPrefab_Golden(Clone)/outPutNum1: 200", Play.Do("click BtnMenuList\nclick BtnReward\nwait 1\nshow"));
+            Assert.Contains("mPrefab_Golden(Clone)/outPutNum1: 150", Play.Do("click BtnMenuList\nclick BtnReward\nwait 1\nshow"));
             Play.Do("click get\nwait 1");
-            Assert.Equal(money + 200, Money);
-            Assert.DoesNotContain("outPutNum1: 200", Play.Do("show"));
+            Assert.Equal(money + 150, Money);
+            Assert.DoesNotContain("outPutNum1: 150", Play.Do("show"));
         }
 
         [Fact]

@@ -73,6 +73,12 @@ namespace CardGame.Tests
             Buy(1);
             Assert.Equal(5, Account.mDollar);
             Assert.Equal(money + 1000, Account.mMoney);
+
+            // A single good of the card tab (a material) comes at once, not as a pack in the bag.
+            Play.Do("click mTabButtons2\nwait 1");
+            Buy(2, 4);
+            Assert.Equal(1, ItemMgr.GetInstance().GetCDMaterialByStaticID(400001).mMaterialCount);
+            Assert.Empty(Account.mShopCardPackage);
         }
 
         [Fact]
@@ -167,7 +173,7 @@ namespace CardGame.Tests
             Assert.NotNull(GameServer.Program.Game.Paid(name));
             string screen = Play.Do("wait 0.5\nshow");
             Assert.Contains("Goods/itemName: " + pack + "\n", screen);
-            Assert.Equal(120, Account.mDollar);
+            Assert.Equal(60, Account.mDollar);
             Assert.NotNull(HeroMgr.GetInstance().GetCDHeroByStaticID(300002));
             Assert.Contains(StrMgr.Get(1002), screen);
             Assert.Null(GameServer.Program.Game.Paid(name));
@@ -187,7 +193,7 @@ namespace CardGame.Tests
             Assert.Contains("GiftIcon(Clone)/mNum: x5000", screen);
             Play.Do("click BtnGet\nwait 1");
             Assert.Equal(money + 1000, Account.mMoney);
-            Assert.Equal(170, Account.mDollar);
+            Assert.Equal(110, Account.mDollar);
             Assert.Contains(ItemMgr.GetInstance().cdItemEliteCards.Values, c => c.mProtoID == 100904);
             Assert.DoesNotContain("BtnGet", Play.Do("show"));
         }
