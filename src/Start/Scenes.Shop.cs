@@ -47,7 +47,7 @@ namespace CardGame.Start
                 wiredTier = tier;
             }
             gift.mPrefab_GiftIcon = Asset<RewardIcon>(gift.mPrefab_GiftIcon, "GiftIcon");
-            if (FirstWiring(gift.mPrefab_GiftIcon.transform))
+            if (FirstWiring(gift.mPrefab_GiftIcon.GetComponent<RewardIcon>()))
             {
                 gift.mPrefab_GiftIcon.AddComponent<RowTap>().method = "ClickCardRewardIcon";
             }
