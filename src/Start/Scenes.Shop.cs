@@ -41,10 +41,9 @@ namespace CardGame.Start
             UITestGift gift = menu.systemUIs[(int)UIID.Activity].GetComponent<UITestGift>();
             gift.mPrefab_TestGift = Asset<TestGiftItems>(gift.mPrefab_TestGift, "TestGift");
             TestGiftItems tier = gift.mPrefab_TestGift.GetComponent<TestGiftItems>();
-            if (tier != wiredTier)
+            if (FirstWiring(tier))
             {
                 Tap(tier.sprite_GetReward.transform, "BtnGet", tier.GetReward);
-                wiredTier = tier;
             }
             gift.mPrefab_GiftIcon = Asset<RewardIcon>(gift.mPrefab_GiftIcon, "GiftIcon");
             if (FirstWiring(gift.mPrefab_GiftIcon.GetComponent<RewardIcon>()))
@@ -82,7 +81,5 @@ namespace CardGame.Start
             Tap(tip.mConfirmTip.transform, "BtnConfirm", tip.ClickConfirmTipButton);
             tip.mConfirmTip.SetActive(false);
         }
-
-        static TestGiftItems wiredTier;
     }
 }

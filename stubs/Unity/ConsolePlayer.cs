@@ -135,7 +135,7 @@ namespace UnityEngine
             foreach (Component c in go.components)
             {
                 if (c is Selectable) return c is Button && ((Button)c).interactable && ((Button)c).enabled;
-                if (c is Collider && ((Collider)c).enabled || c is Collider2D && ((Collider2D)c).enabled) return true;
+                if (EnabledCollider(c)) return true;
                 if (c is IPointerClickHandler || c is IBeginDragHandler) return ((Behaviour)c).enabled;
             }
             return false;
@@ -185,19 +185,21 @@ namespace UnityEngine
             return null;
         }
 
-        // OnMouse* messages go to the object whose enabled collider (3D or 2D) the pointer hits; none without one.
+        // What a tap reaches: an enabled collider, 3D or 2D.
+        static bool EnabledCollider(Component c)
+        {
+            return c is Collider && ((Collider)c).enabled || c is Collider2D && ((Collider2D)c).enabled;
+        }
+
+        // OnMouse* messages go to the object whose enabled collider the pointer hits; none without one.
         static void Mouse(GameObject go, string message)
         {
             for (Transform t = go.transform; t != null; t = t.parent)
-            {
-                Collider c = (Collider)t.go.Existing(typeof(Collider));
-                Collider2D flat = (Collider2D)t.go.Existing(typeof(Collider2D));
-                if (c != null && c.enabled || flat != null && flat.enabled)
+                if (t.go.components.Exists(EnabledCollider))
                 {
                     t.go.SendMessage(message, null);
                     return;
                 }
-            }
         }
 
         static void Click(GameObject go)
