@@ -9,13 +9,16 @@ namespace CardGame.Start
     {
         /// <summary>
         /// A chapter map: its ten stage icons (chapter 1's first is the tutorial stage) and the gold
-        /// mine as the last icon, each tapped through ClickStage, the lines between them, the
-        /// chapter buttons and the stage and mine tips with the reward card prefabs.
+        /// mine as the last icon, each tapped through ClickStage (or the guide's copy of it), the lines
+        /// between them, the chapter buttons and the stage and mine tips with the reward card prefabs.
         /// </summary>
         static partial void WireChapter()
         {
             int chapter = GSceneMgr.instance.GetCurSceneID() - GSceneID.Chapter1 + 1;
             Add<EventSystem>("EventSystem");
+            // The beginner guide's overlay: its copy of a stage icon opens a stage the map holds shut.
+            ToturialMgr guide = Prefab("Toturial").AddComponent<ToturialMgr>();
+            Items(guide, "mAnimation", 0);
             GameObject go = Prefab("UIChapter");
             go.SetActive(false);
             UIChapter ui = go.AddComponent<UIChapter>();
@@ -24,8 +27,12 @@ namespace CardGame.Start
             {
                 GameObject icon = Prefab("Stage" + j, ui.mLock);
                 icon.AddComponent<Image>();
-                icon.AddComponent<BoxCollider>();
-                icon.AddComponent<WorldMapUI.ClickStage>().mID = j == 10 ? OnlineReward.goldenCount + chapter : j == 0 && chapter == 1 ? 0 : (chapter - 1) * 10 + j + 1;
+                icon.AddComponent<BoxCollider2D>();
+                WorldMapUI.ClickStage stage = icon.AddComponent<WorldMapUI.ClickStage>();
+                stage.mID = j == 10 ? OnlineReward.goldenCount + chapter : j == 0 && chapter == 1 ? 0 : (chapter - 1) * 10 + j + 1;
+                Button button = icon.AddComponent<Button>();
+                button.interactable = false;
+                button.onClick.AddListener(() => guide.ChapterStage0(stage.mID));
                 Prefab("Number", icon.transform).AddComponent<Text>();
                 if (j < 10)
                 {

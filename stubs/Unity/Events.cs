@@ -18,12 +18,13 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void RemoveAllListeners() { calls.Clear(); }
 
-        // Listeners on objects inside a copied hierarchy (a prefab's inspector wiring) follow the copy.
+        // Listeners on objects inside a copied hierarchy (a prefab's inspector wiring) follow the copy;
+        // the rest stay as they are, as a scene's inspector calls to other objects do.
         internal void CopyTo(UnityEvent copy, Dictionary<Object, Object> map)
         {
             foreach (UnityAction a in calls)
-                if (a.Target is Object && map.TryGetValue((Object)a.Target, out Object target))
-                    copy.calls.Add((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, a.Method));
+                copy.calls.Add(a.Target is Object && map.TryGetValue((Object)a.Target, out Object target)
+                    ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, a.Method) : a);
         }
 
         public void Invoke()

@@ -21,7 +21,7 @@ namespace CardGame.Tests
         LocalSimulationNetInterface Battle(int stage, int mine, int theirs)
         {
             battle.ChapterMap();
-            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
+            Play.Do(BattleTests.TrainingStage + "\nwait 12");
             CDStageInfo info = ServerDataHandler.instance.stageDataNotice.mCDStageInfo;
             info.mCardList = Deck(7000000, mine);
             info.mEnemyCardList = Deck(8000000, theirs);

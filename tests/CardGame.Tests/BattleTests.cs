@@ -48,9 +48,12 @@ namespace CardGame.Tests
             Assert.True(done());
         }
 
+        // A new player's map is shut but for the guide's copy of the training stage's icon, which opens it.
+        internal const string TrainingStage = "click Stage0(Clone)\nwait 1\nclick button_Normal";
+
         // Wins stage 0, or the stage the commands enter (the enemy hero dies), takes the free prize (and the draws the
         // commands make) and goes back to the map.
-        internal static string WinTutorial(string enter = "click Stage0\nwait 1\nclick button_Normal", string draws = "")
+        internal static string WinTutorial(string enter = TrainingStage, string draws = "")
         {
             Play.Do(enter + "\nwait 12");
             BtnMgr.mInstance.Win();
@@ -86,7 +89,7 @@ namespace CardGame.Tests
         public void TutorialStageDealsItsScriptAndRunsTheGuideToAWin()
         {
             ChapterMap();
-            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
+            Play.Do(TrainingStage + "\nwait 12");
             ToturialMgr guide = ToturialMgr.mInstance;
             // Turn 1: the hand is locked under the card guide; a tap lights the scripted card.
             Assert.Equal("Event_CardDesc", guide.mCurToturial.mStartEvent);
@@ -125,7 +128,10 @@ namespace CardGame.Tests
         public void ChapterStageEntersBattleWithHandsDealtAndCrystalsShown()
         {
             ChapterMap();
-            string tip = Play.Do("click Stage0\nwait 1\nshow");
+            string map = Play.Do("show");
+            Assert.Contains("Toturial/mDialogText: Tap the first stage to begin your training.", map);
+            Assert.Contains("tap: Stage0(Clone) BtnNextChapter", map);
+            string tip = Play.Do("click Stage0(Clone)\nwait 1\nshow");
             Assert.Contains("mStageTip/title: Stage 0:Training ground", tip);
             Assert.Contains("mStageTip/num_Normal: 100", tip);
             string battle = Play.Do("click button_Normal\nwait 12\nshow");
@@ -193,7 +199,7 @@ namespace CardGame.Tests
         public void BattleMenuTogglesSoundAndSurrenderLosesBackToTheMap()
         {
             ChapterMap();
-            Play.Do("click Stage0\nwait 1\nclick button_Normal\nwait 12");
+            Play.Do(TrainingStage + "\nwait 12");
             string menu = Play.Do("click MenuBtn\nwait 1\nshow");
             Assert.Contains("BtnSurrender", menu);
             bool sound = CryptoPrefs.GetBool("MusicEffectIsOn", false);

@@ -124,7 +124,7 @@ namespace CardGame.Tests
             new BattleTests().ChapterMap();
             BattleTests.WinTutorial();
             Assert.Equal(GlobalDefine.EStageState.Lock, StageMgr.GetInstance().allStageInfo[51]);
-            BattleTests.WinTutorial();
+            BattleTests.WinTutorial("click Stage0\nwait 1\nclick button_Normal");
             // Stage 1's task pops up on the map; the mine's tip shows its output an hour.
             Assert.Contains("taskTip/taskTitle: Task: Main Clear stage 1", Play.Do("show"));
             string tip = Play.Do("click BtnRecieve\nwait 2\nclick Stage10\nwait 1\nshow");

@@ -151,7 +151,7 @@ namespace CardGame.Tests
             ClientNetMsg.DataDef.CDAccount account = PlayerMgr.GetInstance().mLocalPlayer.GetAccount();
             int level = account.mAccountLevel;
             GSceneMgr.instance.GoToNextScene("Chapter1");
-            Play.Do("wait 4\nclick Stage0\nwait 1\nclick button_Normal\nwait 12");
+            Play.Do("wait 4\n" + BattleTests.TrainingStage + "\nwait 12");
             Game.BtnMgr.mInstance.Win();
             Play.Do("wait 6\nclick cardpos/CardMaterial(Clone)\nwait 2\nclick SureBtn\nwait 6");
             Assert.Equal(level + 1, account.mAccountLevel);
