@@ -30,9 +30,7 @@ namespace CardGame.Start
                 icon.AddComponent<BoxCollider2D>();
                 WorldMapUI.ClickStage stage = icon.AddComponent<WorldMapUI.ClickStage>();
                 stage.mID = j == 10 ? OnlineReward.goldenCount + chapter : j == 0 && chapter == 1 ? 0 : (chapter - 1) * 10 + j + 1;
-                Button button = icon.AddComponent<Button>();
-                button.interactable = false;
-                button.onClick.AddListener(() => guide.ChapterStage0(stage.mID));
+                Button(icon, () => guide.ChapterStage0(stage.mID)).GetComponent<Button>().interactable = false;
                 Prefab("Number", icon.transform).AddComponent<Text>();
                 if (j < 10)
                 {
