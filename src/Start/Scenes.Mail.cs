@@ -1,24 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace CardGame.Start
 {
-    /// <summary>
-    /// A prefab row's button as the inspector wired it: a tap calls the named method on the row's
-    /// own components (a listener added in code would point at the prefab, not the copy).
-    /// </summary>
-    public class RowTap : MonoBehaviour, IPointerClickHandler
-    {
-        public string method;
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            gameObject.SendMessage(method, null);
-        }
-    }
-
     public static partial class Scenes
     {
         /// <summary>
@@ -32,7 +17,7 @@ namespace CardGame.Start
             email.mPrefab_Email = Resources.Load<GameObject>("EmailRow");
             if (FirstWiring(email.mPrefab_Email))
             {
-                email.mPrefab_Email.AddComponent<RowTap>().method = "ClickReceiveBtn";
+                Button(email.mPrefab_Email, email.mPrefab_Email.GetComponent<EmailItems>().ClickReceiveBtn);
             }
             Tap(email, "BtnGetAll", email.ClickGetAll);
             Tap(email, "BtnDeleteRead", email.ClickDeleteRead);

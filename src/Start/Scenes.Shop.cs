@@ -46,9 +46,10 @@ namespace CardGame.Start
                 Tap(tier.sprite_GetReward.transform, "BtnGet", tier.GetReward);
             }
             gift.mPrefab_GiftIcon = Asset<RewardIcon>(gift.mPrefab_GiftIcon, "GiftIcon");
-            if (FirstWiring(gift.mPrefab_GiftIcon.GetComponent<RewardIcon>()))
+            RewardIcon icon = gift.mPrefab_GiftIcon.GetComponent<RewardIcon>();
+            if (FirstWiring(icon))
             {
-                gift.mPrefab_GiftIcon.AddComponent<RowTap>().method = "ClickCardRewardIcon";
+                Button(gift.mPrefab_GiftIcon, icon.ClickCardRewardIcon);
             }
             gift.mPrefab_FollowersCard = shop.mPrefab_FollowersCard;
             gift.mPrefab_EliteCard = shop.mPrefab_EliteCard;
