@@ -83,11 +83,20 @@ namespace GameServer
             }
             foreach (Row skill in Tables.Get("SkillCard").Where(r => r.Int(2) == protoId && r.Int(11) == 200))
             {
-                CDItemSkill item = new CDItemSkill { mID = nextId(), mType = (byte)EItemType.Skill, mProtoID = skill.Int(1), mCount = 1 };
-                Items.Add(item.mID, item);
-                hero.mSkillCardList[Array.IndexOf(hero.mSkillCardList, -1L)] = item.mID;
+                AddSkill(hero, skill.Int(1), nextId);
             }
             return hero;
+        }
+
+        /// <summary>
+        /// A skill card owned by the account, in the hero's first free skill slot.
+        /// </summary>
+        public CDItemSkill AddSkill(CDHero hero, int protoId, Func<long> nextId)
+        {
+            CDItemSkill skill = new CDItemSkill { mID = nextId(), mType = (byte)EItemType.Skill, mProtoID = protoId, mCount = 1 };
+            Items.Add(skill.mID, skill);
+            hero.mSkillCardList[Array.IndexOf(hero.mSkillCardList, -1L)] = skill.mID;
+            return skill;
         }
 
         public CDItemCard AddCard(int protoId, Func<long> nextId)

@@ -41,9 +41,7 @@ namespace GameServer
                 acc.Data.mSkillPoints -= target.Int(14);
                 if (learn)
                 {
-                    owned = new CDItemSkill { mID = NextId(), mType = (byte)EItemType.Skill, mProtoID = target.Int(1), mCount = 1 };
-                    acc.Items.Add(owned.mID, owned);
-                    hero.mSkillCardList[Array.IndexOf(hero.mSkillCardList, -1L)] = owned.mID;
+                    owned = acc.AddSkill(hero, target.Int(1), NextId);
                 }
                 owned.mProtoID = target.Int(1);
                 SendItems(s, new List<CDItemBase> { owned }, EDataOpration.Add);
@@ -150,9 +148,7 @@ namespace GameServer
                     {
                         return "no skill " + amount + " for the current hero";
                     }
-                    CDItemSkill skill = new CDItemSkill { mID = NextId(), mType = (byte)EItemType.Skill, mProtoID = amount, mCount = 1 };
-                    acc.Items.Add(skill.mID, skill);
-                    hero.mSkillCardList[Array.IndexOf(hero.mSkillCardList, -1L)] = skill.mID;
+                    CDItemSkill skill = acc.AddSkill(hero, amount, NextId);
                     if (acc.Online != null)
                     {
                         SendItems(acc.Online, new List<CDItemBase> { skill }, EDataOpration.Add);
