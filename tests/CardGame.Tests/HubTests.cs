@@ -26,13 +26,6 @@ namespace CardGame.Tests
             return PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mAccountName;
         }
 
-        static string Gm(string line)
-        {
-            string answer = GameServer.Program.Game.Command(line, null);
-            Play.Do("wait 1");
-            return answer;
-        }
-
         static UIID Sub { get { return MenuMgr.instance.GetCurSubSysID(); } }
 
         [Fact]
@@ -76,8 +69,8 @@ namespace CardGame.Tests
             string name = Hub();
             Play.Do("click Panda\nwait 1\nclick BtnFollowers\nwait 2\nclick contentChild0/Follower(Clone)\nwait 2");
             Assert.Contains(StrMgr.Get(856), Play.Do("click mButton_Upgrade\nshow"));
-            Gm("copies " + name + " 100001 2");
-            Gm("money " + name + " 150");
+            Play.Gm("copies " + name + " 100001 2");
+            Play.Gm("money " + name + " 150");
             long money = PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mMoney;
             Play.Do("click CARDDETAIL/BtnBack\nwait 1\nclick Followers/BtnBack\nwait 1\nclick BtnFollowers\nwait 2\nclick contentChild0/Follower(Clone)\nwait 2\nclick mButton_Upgrade\nwait 2");
             Assert.Contains(ItemMgr.GetInstance().cdItemCards.Values, c => c.mProtoID == 100011 && c.mMaterialCardCount == 0);
@@ -89,7 +82,7 @@ namespace CardGame.Tests
             string name = Hub();
             foreach (int material in new[] { 400001, 400002, 400003 })
             {
-                Gm("material " + name + " " + material + " 2");
+                Play.Gm("material " + name + " " + material + " 2");
             }
             Play.Do("click Pot\nwait 2\nclick BtnCompose\nwait 2\nclick DrugCard(Clone)\nwait 1\nclick mButton_Compose\nwait 2");
             Assert.Contains("mNumPercent1: 0/2", Play.Do("show"));
@@ -110,7 +103,7 @@ namespace CardGame.Tests
         public void SkillIsUpgradedWithItsPointsAndBoundToTheHero()
         {
             string name = Hub();
-            Gm("points " + name + " 3");
+            Play.Gm("points " + name + " 3");
             // The hero owns its four branches' base skills; branch 1's next skill is learnt from its base.
             Assert.Equal(4, HeroMgr.GetInstance().GetCurHeroOwnSkills().Count);
             Play.Do("click SkillBook\nwait 2\nclick Skill1_1\nwait 1\nclick mButton_Upgrade\nwait 2\nclick mButton_Upgrade\nwait 2\nclick mButton_Equip\nwait 2");
@@ -124,7 +117,7 @@ namespace CardGame.Tests
         public void EliteIsPutOnASlotAndTakenOffFilteredByCostAndSeen()
         {
             string name = Hub();
-            Gm("elite " + name + " 100903 1");
+            Play.Gm("elite " + name + " 100903 1");
             Play.Do("click Books\nwait 2");
             CDItemCard elite = Assert.Single(ItemMgr.GetInstance().GetOwnUniCards());
             Assert.True(elite.mIsNew);
@@ -145,7 +138,7 @@ namespace CardGame.Tests
         public void CardPackIsOpenedItsFiveCardsFlippedAndAnotherOpened()
         {
             string name = Hub();
-            Gm("pack " + name + " " + (int)GlobalDefine.EShopItemType.ZhouxinglongPackage + " 2");
+            Play.Gm("pack " + name + " " + (int)GlobalDefine.EShopItemType.ZhouxinglongPackage + " 2");
             int cards = ItemMgr.GetInstance().cdItemCards.Count;
             // The pack's cards are copies of the hero's followers, counted toward their upgrades.
             Func<int> copies = () => ItemMgr.GetInstance().cdItemCards.Values.Sum(c => c.mMaterialCardCount);

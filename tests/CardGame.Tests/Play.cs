@@ -49,5 +49,13 @@ namespace CardGame.Tests
             }
             return output;
         }
+
+        /// <summary>A command on the stand-in server's console; a second later its notices have arrived.</summary>
+        public static string Gm(string line)
+        {
+            string answer = GameServer.Program.Game.Command(line, null);
+            Do("wait 1");
+            return answer;
+        }
     }
 }

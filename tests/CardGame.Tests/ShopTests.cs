@@ -26,12 +26,6 @@ namespace CardGame.Tests
             return Account.mAccountName;
         }
 
-        static void Gm(string line)
-        {
-            GameServer.Program.Game.Command(line, null);
-            Play.Do("wait 1");
-        }
-
         // Taps a good (the Nth on the tab), confirms the price the consume tip asks and returns the
         // screens of both (a tip floats for a second).
         static string Buy(int tab, int nth = 1)
@@ -69,7 +63,7 @@ namespace CardGame.Tests
             Assert.Contains(StrMgr.Get(1340), screens);
             Assert.Equal(money, Account.mMoney);
 
-            Gm("dollar " + name + " 15");
+            Play.Gm("dollar " + name + " 15");
             Buy(1);
             Assert.Equal(5, Account.mDollar);
             Assert.Equal(money + 1000, Account.mMoney);
@@ -85,7 +79,7 @@ namespace CardGame.Tests
         public void CardPacksLandInTheBagUpToTheDailyLimitShown()
         {
             string name = Shop();
-            Gm("dollar " + name + " 600");
+            Play.Gm("dollar " + name + " 600");
             Assert.Contains("mCardShopBuyTime: " + StrMgr.Get(1363) + "<color=#FFF800FF>5</color>", Play.Do("click mTabButtons2\nwait 1\nshow"));
             Buy(2, 5);
             Assert.Equal(500, Account.mDollar);
@@ -114,8 +108,8 @@ namespace CardGame.Tests
             Assert.Contains("mButton_FreshChild0: 50", shop);
             Assert.Contains(StrMgr.Get(792), Play.Do("wait 1\nclick mButton_Fresh\nwait 0.3\nshow"));
 
-            Gm("dollar " + name + " 260");
-            Gm("money " + name + " 300");
+            Play.Gm("dollar " + name + " 260");
+            Play.Gm("money " + name + " 300");
             Play.Do("wait 1\nclick mButton_Fresh\nwait 1");
             Assert.Equal(210, Account.mDollar);
             Assert.Contains("mButton_FreshChild0: 100", Play.Do("show"));
@@ -150,7 +144,7 @@ namespace CardGame.Tests
             Play.Do("click mTabButtons4\nwait 1");
             Assert.Contains(StrMgr.Get(1356) + "50", Play.Do("wait 1\nclick mContent4/ShopItem(Clone)/Goods\nshow"));
 
-            Gm("dollar " + name + " 10");
+            Play.Gm("dollar " + name + " 10");
             Play.Do("wait 1\nclick mTabButtons1\nwait 1");
             Buy(1);
             Assert.Equal(10 * GlobalValue.DollarConvertContribution, Account.mContributionValue);
