@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop: the frame loop, the object registry and the
 // MonoBehaviour lifecycle. Used by the start and the tests:
 //   Engine.Reset()        forget every object, scene, coroutine, input and clock state
-//   Engine.Fast           true: each frame advances the clock by 1/30 s (1 ms real, for network threads)
+//   Engine.Fast           true: each frame advances the clock by 1/30 s (1 ms real, more while pool work waits)
 //   Engine.Frame()        run one frame (scene loads, Start, FixedUpdate, Update, invokes,
 //                         coroutines, LateUpdate, end-of-frame destruction)
 //   Engine.Run(seconds)   run frames until that many seconds have passed on the clock
@@ -91,7 +91,13 @@ namespace UnityEngine
                 double left = FrameTime - (clock.Elapsed.TotalSeconds - now);
                 if (left > 0) Thread.Sleep(TimeSpan.FromSeconds(left));
             }
-            else Thread.Sleep(1); // lets the socket and download threads answer between fast frames
+            else
+            {
+                // The clock does not wait for the program's other threads (socket, downloads, a server in the same
+                // process), so a fast frame lets them answer: it sleeps while work waits for a pool thread, at most a second.
+                Stopwatch waited = Stopwatch.StartNew();
+                do Thread.Sleep(1); while (ThreadPool.PendingWorkItemCount > 0 && waited.ElapsedMilliseconds < 1000);
+            }
         }
 
         static void StartAll()
