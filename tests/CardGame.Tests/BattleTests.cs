@@ -109,11 +109,11 @@ namespace CardGame.Tests
             Assert.Equal("Event_FightingDone", guide.mCurToturial.mStartEvent);
             Assert.Equal(0, guide.mTouchType);
             Assert.True(Local.HandCard.TrueForAll(c => c.GetComponent<BoxCollider>().enabled));
-            // Then the player fights on until the enemy hero falls.
+            // Then the player fights on until the enemy hero falls (spies, which go to the enemy's side, stay in hand).
             for (int turn = 0; turn < 30 && !Won(); turn++)
             {
                 for (int k = 0, card; k < 4 && FreeSlot(Local, 0) < 4 && (card = Local.HandCard.FindIndex(c => c.GetComponent<GameCardBase>().mExpendmagic <= Local.crystalNum
-                    && c.GetComponent<GameCardBase>().cardType == EGameObjType.Soldier)) >= 0; k++)
+                    && c.GetComponent<GameCardBase>().cardType == EGameObjType.Soldier && !c.GetComponent<GameCardBase>().isSpy)) >= 0; k++)
                 {
                     Place(card, FreeSlot(Local, 0));
                 }
