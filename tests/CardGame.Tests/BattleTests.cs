@@ -186,10 +186,12 @@ namespace CardGame.Tests
             Assert.Contains(cheap, Local.DeskCard);
             PlayerInfo[] players = GameLogic.mInstance.netInterface.playerInfoList;
             int hp = players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp;
-            for (int turn = 0; turn < 3; turn++)
+            // (the deal is random: a hand that had no cheap card for some turns may lose the game to the robot's desk)
+            System.Func<bool> over = () => GS_Game.mInstance.stages.mCurStage == EGameStage.GameEnd;
+            for (int turn = 0; turn < 3 && !over(); turn++)
             {
                 Play.Do("click endButton\nwait 2");
-                WaitFor(LocalTurn);
+                WaitFor(() => LocalTurn() || over());
             }
             Assert.True(players[1].mDeskCards.Count > 1);
             Assert.True(players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp < hp);
