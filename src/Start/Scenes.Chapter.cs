@@ -10,12 +10,13 @@ namespace CardGame.Start
         /// <summary>
         /// A chapter map: its ten stage icons (chapter 1's first is the tutorial stage) and the gold
         /// mine as the last icon, each tapped through ClickStage (or the guide's copy of it), the lines
-        /// between them, the chapter buttons and the stage and mine tips with the reward card prefabs.
+        /// between them, the chapter buttons, the tips and the stage and mine tips with the reward card prefabs.
         /// </summary>
         static partial void WireChapter()
         {
             int chapter = GSceneMgr.instance.GetCurSceneID() - GSceneID.Chapter1 + 1;
             Add<EventSystem>("EventSystem");
+            Tips();
             // The beginner guide's overlay: its copy of a stage icon opens a stage the map holds shut.
             ToturialMgr guide = Prefab("Toturial").AddComponent<ToturialMgr>();
             Items(guide, "mAnimation", 0);

@@ -59,6 +59,8 @@ namespace CardGame.Start
             {
                 value.transform.SetParent(Prefab(value.name + "Label", gift.mCardDetail.transform).transform);
             }
+            // The 3D card of a reward's detail shows and hides with it.
+            gift.mCardPos.SetParent(gift.mCardDetail.transform);
             Tap(gift.mCardDetail.transform, "BtnConfirm", gift.ClickDetailConfirm);
             gift.mCardDetail.SetActive(false);
             Tap(gift, "BtnBack", gift.ClickBack);
@@ -66,7 +68,7 @@ namespace CardGame.Start
         }
 
         /// <summary>
-        /// The tips of a scene (the Menu and the battle each hold them): the short tips, the consume
+        /// The tips of a scene (the Menu, the chapter maps and the battle each hold them): the short tips, the consume
         /// tip with its Sure and Cancel and the confirm tip, each text at the child ShowTip reads,
         /// before the buttons.
         /// </summary>

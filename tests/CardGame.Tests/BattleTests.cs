@@ -131,6 +131,7 @@ namespace CardGame.Tests
             string map = Play.Do("show");
             Assert.Contains("Toturial/mDialogText: Tap the first stage to begin your training.", map);
             Assert.Contains("tap: Stage0(Clone) BtnNextChapter", map);
+            Assert.Contains("mTipText(Clone)Child0: " + StrMgr.Get(842), Play.Do("click BtnNextChapter\nshow"));
             string tip = Play.Do("click Stage0(Clone)\nwait 1\nshow");
             Assert.Contains("mStageTip/title: Stage 0:Training ground", tip);
             Assert.Contains("mStageTip/num_Normal: 100", tip);

@@ -187,7 +187,7 @@ namespace CardGame.Tests
             Assert.Contains("GiftIcon(Clone)/mNum: x5000", screen);
             // The first tier's card opens its detail, which its Confirm closes.
             Assert.Contains("Activity/mCardDetail/mAtkLabel/mAtk: 3", Play.Do("click GiftIcon(Clone)#3\nwait 1\nshow"));
-            Assert.DoesNotContain("mCardDetail", Play.Do("click mCardDetail/BtnConfirm\nwait 1\nshow"));
+            Assert.DoesNotContain("EliteCard(Clone)", Play.Do("click mCardDetail/BtnConfirm\nwait 1\nshow"));
             Play.Do("click BtnGet\nwait 1");
             Assert.Equal(money + 1000, Account.mMoney);
             Assert.Equal(110, Account.mDollar);
