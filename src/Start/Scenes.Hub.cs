@@ -82,7 +82,12 @@ namespace CardGame.Start
             {
                 value.transform.SetParent(Prefab("Line", Prefab("Label", detail.transform).transform).transform);
             }
-            // The next values' labels and title sit in their panel, the card count under its label, the cost in its row.
+            // The current and the next values' labels sit in their panels (the next title too), the card count under its label, the cost in its row.
+            Transform current = Prefab("Current", detail.transform).transform;
+            foreach (Transform label in new[] { detail.curQ.transform.parent, detail.curInfo[0].transform.parent, detail.curInfo[1].transform.parent, detail.curInfo[2].transform.parent.parent })
+            {
+                label.SetParent(current);
+            }
             Transform next = Prefab("Next", detail.transform).transform;
             foreach (Transform label in new[] { detail.nextQ.transform.parent, detail.nextInfo[0].transform.parent, detail.nextInfo[1].transform.parent, detail.nextInfo[2].transform.parent.parent })
             {

@@ -61,7 +61,17 @@ namespace CardGame.Start
             Tap(bar, "BtnEmail", bar.ClickEmail);
             Tap(bar, "BtnTask", bar.ClickTask);
             Prefab("FreshEmailandTaskTip", menu.systemUIs[(int)UIID.BAR].transform).AddComponent<FreshEmailandTaskTip>();
-            menu.systemUIs[12].AddComponent<DetailUI.CardDetail>().openAnnounce.SetActive(false);
+            DetailUI.CardDetail cardDetail = menu.systemUIs[12].AddComponent<DetailUI.CardDetail>();
+            cardDetail.openAnnounce.SetActive(false);
+            // Its captions head UIDetail's panels: the current values, the next ones and the cost row.
+            UIDetail cardScreen = menu.systemUIs[12].GetComponent<UIDetail>();
+            foreach (Transform blank in new[] { cardDetail.curInfo, cardDetail.nextInfo, cardDetail.extraConsume.transform })
+            {
+                Object.Destroy(blank.gameObject);
+            }
+            cardDetail.curInfo = cardScreen.curQ.transform.parent.parent;
+            cardDetail.nextInfo = cardScreen.nextQ.transform.parent.parent;
+            cardDetail.extraConsume = cardScreen.upgradeCost.transform.parent.parent.gameObject;
             Announce banner = Prefab("Announce").AddComponent<Announce>();
             banner.bg.SetActive(false);
         }

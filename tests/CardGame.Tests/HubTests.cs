@@ -129,7 +129,10 @@ namespace CardGame.Tests
             string shown = Play.Do("click BtnCost3\nwait 1\nshow");
             Assert.Contains("Shadow", shown);
             Assert.DoesNotContain("Iron Wall", shown);
-            Play.Do("click EliteCard(Clone)\nwait 1");
+            // (a top-quality card: the next values and the cost are hidden with their captions)
+            shown = Play.Do("click EliteCard(Clone)\nwait 1\nshow");
+            Assert.DoesNotContain(StrMgr.Get(850), shown);
+            Assert.DoesNotContain(StrMgr.Get(244), shown);
             Assert.True(MenuMgr.instance.GetCardDetailUIEnable());
             Assert.False(elite.mIsNew);
             Assert.False(UIElite.Instance.content_Own.GetComponentInChildren<EliteItems>().newCard.activeSelf);
