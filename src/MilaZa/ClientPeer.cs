@@ -139,11 +139,14 @@ namespace MilaZa
             }, null);
         }
         /// <summary>
-        /// Reports OnDisconnected whenever a socket existed, even one that never connected, then
-        /// returns the partial receive package to the pool and lets the worker thread end.
+        /// Releases the worker thread, reports OnDisconnected whenever a socket existed, even one
+        /// that never connected, then returns the partial receive package to the pool.
         /// </summary>
         public void Close()
         {
+            // Clearing the field first releases the worker (Thread.Abort is not supported on .NET):
+            // its loop ends, and the read that closing the socket breaks ends quietly.
+            mWorkerThread = null;
             if (mSocket != null)
             {
                 if (mSocket.Connected == true)
@@ -161,8 +164,6 @@ namespace MilaZa
                 DataPackageMgr.Instance.Push(mCurReceivePackage);
                 mCurReceivePackage = null;
             }
-            // Clearing the field ends the worker loop (Thread.Abort is not supported on .NET).
-            mWorkerThread = null;
         }
 
         public bool Connected
@@ -262,7 +263,8 @@ namespace MilaZa
                     this.Close();
                 }
             }
-            catch (ThreadAbortException)
+            // A worker that Close has released (or aborted, on the engine) returns its package, prints and closes nothing.
+            catch (Exception e) when (e is ThreadAbortException || mWorkerThread != Thread.CurrentThread)
             {
                 if (mCurReceivePackage != null)
                 {
