@@ -172,23 +172,26 @@ namespace CardGame.Tests
             dear.name = "Dear";
             Play.Do("drag Dear Slot0\nwait 2");
             Assert.Equal(hand, Local.HandCard.Count);
-            // (not the spy, the second follower, whose play gives a crystal back)
-            GameObject cheap;
-            while ((cheap = Local.HandCard.Find(c => c.GetComponent<GameCardBase>().mExpendmagic <= Local.crystalNum && c.GetComponent<GameCardBase>().mProtoID % 100 != 2)) == null)
-            {
-                Play.Do("click endButton\nwait 2");
-                WaitFor(LocalTurn);
-            }
-            crystals = Local.crystalNum;
-            int cost = cheap.GetComponent<GameCardBase>().mExpendmagic;
-            cheap.name = "Cheap";
-            Play.Do("drag Cheap Slot1\nwait 3");
-            Assert.Equal(crystals - cost, Local.crystalNum);
-            Assert.Contains(cheap, Local.DeskCard);
             PlayerInfo[] players = GameLogic.mInstance.netInterface.playerInfoList;
             int hp = players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp;
-            // (the deal is random: a hand that had no cheap card for some turns may lose the game to the robot's desk)
+            // (the deal is random: a hand that has no cheap card for some turns may lose the game to the robot's desk)
             System.Func<bool> over = () => GS_Game.mInstance.stages.mCurStage == EGameStage.GameEnd;
+            // (not the spy, the second follower, whose play gives a crystal back)
+            GameObject cheap = null;
+            while (!over() && (cheap = Local.HandCard.Find(c => c.GetComponent<GameCardBase>().mExpendmagic <= Local.crystalNum && c.GetComponent<GameCardBase>().mProtoID % 100 != 2)) == null)
+            {
+                Play.Do("click endButton\nwait 2");
+                WaitFor(() => LocalTurn() || over());
+            }
+            if (cheap != null)
+            {
+                crystals = Local.crystalNum;
+                int cost = cheap.GetComponent<GameCardBase>().mExpendmagic;
+                cheap.name = "Cheap";
+                Play.Do("drag Cheap Slot1\nwait 3");
+                Assert.Equal(crystals - cost, Local.crystalNum);
+                Assert.Contains(cheap, Local.DeskCard);
+            }
             for (int turn = 0; turn < 3 && !over(); turn++)
             {
                 Play.Do("click endButton\nwait 2");
