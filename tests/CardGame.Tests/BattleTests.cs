@@ -192,12 +192,15 @@ namespace CardGame.Tests
                 Assert.Equal(crystals - cost, Local.crystalNum);
                 Assert.Contains(cheap, Local.DeskCard);
             }
+            // (the robot's desk holds its hero; the cards it places may die in the fights)
+            int robotDesk = players[1].mDeskCards.Count;
             for (int turn = 0; turn < 3 && !over(); turn++)
             {
                 Play.Do("click endButton\nwait 2");
                 WaitFor(() => LocalTurn() || over());
+                robotDesk = System.Math.Max(robotDesk, players[1].mDeskCards.Count);
             }
-            Assert.True(players[1].mDeskCards.Count > 1);
+            Assert.True(robotDesk > 1);
             Assert.True(players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp < hp);
         }
 
