@@ -83,17 +83,9 @@ namespace CardGame.Start
                 value.transform.SetParent(Prefab("Line", Prefab("Label", detail.transform).transform).transform);
             }
             // The current and the next values' labels sit in their panels (the next title too), the card count under its label, the cost in its row.
-            Transform current = Prefab("Current", detail.transform).transform;
-            foreach (Transform label in new[] { detail.curQ.transform.parent, detail.curInfo[0].transform.parent, detail.curInfo[1].transform.parent, detail.curInfo[2].transform.parent.parent })
-            {
-                label.SetParent(current);
-            }
-            Transform next = Prefab("Next", detail.transform).transform;
-            foreach (Transform label in new[] { detail.nextQ.transform.parent, detail.nextInfo[0].transform.parent, detail.nextInfo[1].transform.parent, detail.nextInfo[2].transform.parent.parent })
-            {
-                label.SetParent(next);
-            }
-            detail.nextInfoTitle[0].transform.SetParent(next);
+            Under(Prefab("Current", detail.transform).transform, detail.curQ.transform.parent, detail.curInfo[0].transform.parent, detail.curInfo[1].transform.parent, detail.curInfo[2].transform.parent.parent);
+            Under(Prefab("Next", detail.transform).transform, detail.nextQ.transform.parent, detail.nextInfo[0].transform.parent, detail.nextInfo[1].transform.parent, detail.nextInfo[2].transform.parent.parent,
+                detail.nextInfoTitle[0]);
             detail.cardNumber.transform.SetParent(Prefab("Label", detail.transform).transform);
             detail.upgradeCost.transform.SetParent(Prefab("Label", Prefab("Cost", detail.transform).transform).transform);
             Transform panel = Prefab("SkillPanel", detail.transform).transform;
