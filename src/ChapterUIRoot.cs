@@ -276,7 +276,8 @@ public class ChapterUIRoot : MonoBehaviour
         {
             item.unlock.gameObject.SetActive(false);
             item.button_mine.gameObject.SetActive(true);
-            // AddListener adds a handler each time the panel is refreshed on a triggered mine.
+            // Earlier handlers are removed so each refresh leaves exactly one collect handler.
+            item.button_mine.GetComponent<Button>().onClick.RemoveAllListeners();
             item.button_mine.GetComponent<Button>().onClick.AddListener(() => { OnlineReward.GetInstance().ClickCollect(id); });
         }
         else
