@@ -262,14 +262,14 @@ namespace ClientNetMsg
         }
 
         /// <summary>
-        /// Only two bytes are read; the account id is not taken from the stream and is reset to
-        /// zero, while WriteBinaryData still writes eight more bytes for it.
+        /// Reads the result and type bytes, then the eight-byte account id, in the order that
+        /// WriteBinaryData writes them.
         /// </summary>
         protected override void ReadBinaryData(BinaryReader br)
         {
             this.mResult = (EResult) br.ReadByte();
             this.mAccountType = br.ReadByte();
-            mAccountID = 0L;
+            this.mAccountID = br.ReadInt64();
         }
 
         protected override void WriteBinaryData(BinaryWriter bw)
