@@ -60,6 +60,7 @@ public class ClientUpdater : MonoBehaviour
         if (ww.progress <= 0.5f)
         {
             GSceneMgr.instance.GoToNextScene("Menu", UIID.EMPTY, UIID.EMPTY, true);
+            yield break;
         }
         else
         {
