@@ -2015,7 +2015,7 @@ namespace DetailUI
                 }
                 else
                 {
-                    equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/zhuangbei0121", string.Empty); ;
+                    equip.GetComponent<Image>().sprite = H.GetResourceSprite("Images/UI/Detail/en/zhuangbei0121", string.Empty); ;
                 }
                 floatCard.GetComponent<Game.SkillEffect>().CloseEquip();
             }
