@@ -78,6 +78,7 @@ namespace DetailUI
 
         void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
         {
+            fadeInFlag = false;
             fadeOutFlag = true;
         }
 
