@@ -203,7 +203,7 @@ namespace DrugUI
             {
                 for (int i = 0; i < drugContent.childCount; i++)
                 {
-                    if (drugContent.GetChild(i).GetChild(0).childCount > 0 && !MenuMgr.instance.isVRFlagf)
+                    if (drugContent.GetChild(i).childCount > 0 && drugContent.GetChild(i).GetChild(0).childCount > 0 && !MenuMgr.instance.isVRFlagf)
                     {
                         // Outside VR, each 3D card follows its UI slot. The slot's world position
                         // goes to screen space through the canvas camera, then back to world space
@@ -457,12 +457,17 @@ namespace DrugUI
         {
             mCurHero = heroMgr.GetCurHero();
             //显示穿戴效果
-            for (int i = 0; i < drugContent.childCount; i++)
+            for (int i = 0; mPotions != null && i < mPotions.Count; i++)
             {
-                // Each slot is expected to hold a card whose first child carries DrugDrag.
-                DrugDrag drug3d = drugContent.GetChild(i).GetChild(0).GetChild(0).GetComponent<DrugDrag>();
-                drug3d.FreshInfo();
-                drug3d.RenderSelf();
+                // Each potion's card sits in the slot chosen by the same layout as CreateAllDrugs.
+                int index = (i % 2 == 0) ? i / 2 : Mathf.CeilToInt(posCount / (float)2) + i / 2;
+                if (index >= drugContent.childCount || drugContent.GetChild(index).childCount == 0)
+                    continue;
+                Game.SkillEffect effect = drugContent.GetChild(index).GetChild(0).GetComponent<Game.SkillEffect>();
+                if (HeroMgr.GetInstance().JudgeHeroHookinPotion(mPotions[i].mID))
+                    effect.ShowEquip();
+                else
+                    effect.CloseEquip();
             }
         }
 
