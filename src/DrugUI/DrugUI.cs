@@ -149,7 +149,7 @@ namespace DrugUI
 {
 
     //药水拖拽2016.4.25
-    public class DropDrug : MonoBehaviour, IBeginDragHandler, IEndDragHandler//药品拖拽
+    public class DropDrug : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler//药品拖拽
     {
         /// <summary>
         /// Pointer start position, used only as a reference point for the 5-unit drag threshold.
@@ -198,6 +198,10 @@ namespace DrugUI
         {
             parent = transform.parent as RectTransform;
             tmpStartP = eventData.position;
+        }
+        // The event system sends begin and end drag only to an object that also takes the drag.
+        void IDragHandler.OnDrag(PointerEventData eventData)
+        {
         }
         void IEndDragHandler.OnEndDrag(PointerEventData eventData)
         {
@@ -276,7 +280,7 @@ namespace DrugUI
         //drug VR //endDrag
         public void OnEndDragVR(Vector3 pos)
         {
-            if (CheckDeleteValid(pos))//delete
+            if (CheckDeleteValid(Drug.instance.GetComponent<Canvas>().worldCamera.WorldToScreenPoint(pos)))//delete
             {
                 Destroy(gameObject);
                 Drug.instance.PotionHookinHeroRequest();
@@ -315,7 +319,7 @@ namespace DrugUI
         public void VROnPointerUp(Vector3 pos)
         {
             //search invalid  destory self and request    or   set  to the startpos
-            if (CheckDeleteValid(pos))//delete
+            if (CheckDeleteValid(Drug.instance.GetComponent<Canvas>().worldCamera.WorldToScreenPoint(pos)))//delete
             {
                 Destroy(gameObject);
                 Drug.instance.PotionHookinHeroRequest();
