@@ -388,12 +388,11 @@ namespace EmailUI
         private IEnumerator FreshCurMail()
         {
             yield return null;
-            // This shows the top row without marking it chosen or sending a Read request, and does
-            // not change the old row's highlight.
-            if (mSVContent.childCount > 0)
+            // The top row is selected only when no selected row remains; a selection that still
+            // exists is kept as it is.
+            if (curMail == null && mSVContent.childCount > 0)
             {
-                curMail = mSVContent.GetChild(0).gameObject;
-                ShowCurMail();
+                SetCurMail(mSVContent.GetChild(0).gameObject);
             }
         }
 
