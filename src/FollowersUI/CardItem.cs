@@ -146,6 +146,8 @@ namespace FollowersUI
 					} else {
 						iTween.MoveTo(gameObject, cardStartPos, 0.1f);
 					}
+				} else {
+					iTween.MoveTo(gameObject, cardStartPos, 0.1f);
 				}
 			} else if(touchin){
 				// While a tutorial waits for a different touch type, clicks are swallowed so the
