@@ -49,8 +49,8 @@ namespace Game
             TextCost.text = mExpendmagic.ToString();
             TextCardName.text = mName;
 
-            // The picture is only set when the mesh is created. A reused card keeps the picture it
-            // got when its mesh was built.
+            // The mesh is only created once. The picture is set on every call so a reused card shows
+            // the current card's picture.
             if (frontMesh == null)
             {                
                 GameObject cardMeshRes = H.GetResource(mCardMeshPath, "CardMesh") as GameObject;
@@ -62,10 +62,10 @@ namespace Game
                 frontMesh.transform.localEulerAngles = new Vector3(0, 0, 0);
                 frontMesh.transform.localScale = new Vector3(1f, 1f, 1f);
 
-                frontMesh.GetComponent<CardPic>().SetPic(mPicPath);
             }
 
             CardPic pic = frontMesh.GetComponent<CardPic>();
+            pic.SetPic(mPicPath);
             pic.SetSkillDesc(mInfo);
             pic.SetSkillName(mSkillName);
             pic.SetCharacter(mCardcharacter, cardType, mHookHero);
