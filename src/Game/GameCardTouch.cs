@@ -754,7 +754,7 @@ namespace Game
                                         {
                                             foreach (GameObject other in GameLogic.mInstance.enemyPlayerinfo.DeskCard)
                                             {
-                                                if (this.GetComponent<GameCardBase>().mSlotIdx - 4 == TmpSlotId)
+                                                if (other.GetComponent<GameCardBase>().mSlotIdx - 4 == TmpSlotId)
                                                 {
                                                     TmpIsCanPlace = false;
                                                 }
