@@ -85,9 +85,9 @@ namespace Game
             if (removecard.GetComponent<GameCardBase>().cardType == EGameObjType.Neutra
                 ||removecard.GetComponent<GameCardBase>().cardType == EGameObjType.Soldier)
             {
-                // 7 marks that no card with the same serverID was found, in which case nothing is
+                // -1 marks that no card with the same serverID was found, in which case nothing is
                 // removed.
-                int m = 7;
+                int m = -1;
                 for (int i = 0; i < HandCard.Count; i++)
                 {
                     if (removecard.GetComponent<GameCardBase>().serverID == HandCard[i].GetComponent<GameCardBase>().serverID)
@@ -97,14 +97,14 @@ namespace Game
                         break;
                     }
                 }
-                if (m != 7)
+                if (m != -1)
                 {
                     HandCard.RemoveAt(m);
                 }
             }
             else
             {
-                int m = 7;
+                int m = -1;
                 for (int i = 0; i < othercard.Count; i++)
                 {
                     if (removecard.GetComponent<GameCardBase>().serverID == othercard[i].GetComponent<GameCardBase>().serverID)
@@ -115,7 +115,7 @@ namespace Game
                         break;
                     }
                 }
-                if (m != 7)
+                if (m != -1)
                 {
                     othercard.RemoveAt(m);
                     // Only cards from othercard are broken here. Soldier and neutral cards are
