@@ -63,13 +63,15 @@ namespace Game{
 					int cryNums = GameRobot.mInstance.EnemyCryNums;
 					for (int j = 0; j < Plancard.Count; j++) {
 						cryNums -= Plancard [j].card.mExpendmagic;
+						bool spyCounted = false;
 						// Only the first carried skill is read; a card without skills refunds nothing.
 						foreach (int skillID in Plancard[j].card.carrySkills.Take(1).SelectMany(s => s.mEffectId)) {
 							SkillAndBuffEffect skilleffect = robotdate.gameDate.SabEffect (skillID);
 							if (skilleffect.mSkillEffect == ESkillEffect.E_Spy) {
-								// isClient marks that a planned card's E_Spy refund was already
-								// counted, so the same plan object is not refunded twice.
-								if (!Plancard [j].isClient) {
+								// isClient marks that a planned card's E_Spy refund was counted;
+								// spyCounted keeps one planned card from being refunded twice here.
+								if (!spyCounted) {
+									spyCounted = true;
 									Plancard [j].isClient = true;
 									cryNums += skilleffect.mSkillEffectNum;
 								}
