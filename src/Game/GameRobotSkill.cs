@@ -200,9 +200,8 @@ namespace Game
 					}
 					for (int i = 0; i < initiativeCards.Count; i++) 
 					{
-						// A card must match both card.mSlotIdx and the paired slot, and these
-						// never agree, so T_Half adds no targets.
-						if (initiativeCards[i].mSlotIdx == card.mSlotIdx && initiativeCards[i].mSlotIdx == slot) 
+						// A card in either card.mSlotIdx or the paired slot is added.
+						if (initiativeCards[i].mSlotIdx == card.mSlotIdx || initiativeCards[i].mSlotIdx == slot) 
 						{
 							mtargetCards.Add (initiativeCards[i]);
 						}
