@@ -144,6 +144,11 @@ namespace Game
                     }
 
                 }
+                else if (willPlacecard != null)
+                {
+                    isCanBeTouch = false;
+                    StartCoroutine(Unselect(true));
+                }
             }
 
             // Runs every frame while dragging. It needs a DeskPos hit for the world point and a
