@@ -32,6 +32,7 @@ namespace Game
             // The position and angle stored here are what the shake coroutines restore afterward.
             startPos = transform.position;
             starteular = transform.eulerAngles;
+            StartCoroutine(Shakecamera());
         }
 
         public void HeroShake()
@@ -44,6 +45,7 @@ namespace Game
                 starteular = transform.eulerAngles;
                 isinit = true;
             }
+            StartCoroutine(HeroShakeCamera());
         }
 
 		public void GameStart()
