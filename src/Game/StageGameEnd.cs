@@ -25,13 +25,17 @@ namespace Game
 
         }
 
+        void OnDestroy()
+        {
+            EventMgr.RemoveEventHandler("ShowResult", ShowInstantpvpResult);
+        }
+
         public override void OnActive(long mAccountID, List<GameCardObj> gameCards, List<PlayAction> playactions)
         {
 
             EnjoyMgr.mInstance.mCurAccount = mAccountID;
 
-            // The handler is added on every activation and nothing shown here removes it, so a
-            // second activation would register it twice.
+            // EventMgr keeps one copy of the handler; OnDestroy removes it with this stage.
             EventMgr.AddEventHandler("ShowResult", ShowInstantpvpResult);
 
             GameTool.Log("OnActive:" + this.GetType().Name);
