@@ -544,7 +544,7 @@ namespace Game
                             for (int i = decidxTmp.Count - 1; i >= 0; i--)
                             {
                                 byte mSlotIndex = decidxTmp[i].GetComponent<DeskSlot>().mSlotIdx;
-                                GameObject findcard = findCardBySlot(mSlotIndex, GameLogic.mInstance.localPlayerinfo.DeskCard);
+                                GameObject findcard = findCardBySlot(mSlotIndex, GameLogic.mInstance.enemyPlayerinfo.DeskCard);
 
                                 if ((GameLogic.mInstance.gametype == EGameType.GameType_InstantPvP && GameLogic.mInstance.netInterface.mFirstTurnAccountID == GameLogic.mInstance.localPlayerinfo.mAccountID) || GameLogic.mInstance.gametype != EGameType.GameType_InstantPvP)
                                 {
