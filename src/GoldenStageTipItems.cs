@@ -122,6 +122,7 @@ public class GoldenStageTipItems : MonoBehaviour
             // Copied into a local so the click handler captures this popup's stage id.
             int table = id;
             lockObj.SetActive(false);
+            button_Battle.gameObject.SetActive(true);
             chanliangIcon_1.transform.parent.gameObject.SetActive(false);
             chanliangIcon_2.transform.parent.gameObject.SetActive(false);
             // Listeners are cleared first, otherwise each render would add one more request per
