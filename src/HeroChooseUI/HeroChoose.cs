@@ -162,9 +162,8 @@ namespace HeroChooseUI
         /// </summary>
         IEnumerator init(Vector3 inP)
         {
-            // The row width counts owned heroes, not the slots made below. With more selectable
-            // configs than owned heroes, slots run past the scroll bounds.
-            heroCnt = HeroMgr.GetInstance().mHeroList.Count;
+            // The row width counts the slots made below.
+            heroCnt = 0;
             mHeroCards.Clear();
 
             Dictionary<int, HeroConfigData> allHeroData = StaticDataMgr.mInstance.heroConfigDataMap;
@@ -172,6 +171,7 @@ namespace HeroChooseUI
             {
                 if (config.mInitCanBeSelected != 0)
                 {
+                    heroCnt++;
                     Dictionary<long, CDHero> heroList = HeroMgr.GetInstance().mHeroList;
 
                     GameObject heroPosObj = GameObject.Instantiate(heroPosPrefab);
@@ -260,7 +260,14 @@ namespace HeroChooseUI
         IEnumerator Set3DPosBy2DPos(Transform d3, Transform d2)
         {
             yield return null;
-            d3.position = mCamera3dCard.ScreenToWorldPoint(selfCanvas.worldCamera.WorldToScreenPoint(d2.position));
+            if (!MenuMgr.instance.isVRFlagf)
+            {
+                d3.position = mCamera3dCard.ScreenToWorldPoint(selfCanvas.worldCamera.WorldToScreenPoint(d2.position));
+            }
+            else
+            {
+                d3.position = d2.position;
+            }
         }
 
         IEnumerator Create3DIcon(Transform parent, CDHero cdHero)
