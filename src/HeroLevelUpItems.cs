@@ -16,11 +16,16 @@ public class HeroLevelUpItems : MonoBehaviour
     public Text heroDrugNum;
     public Transform heroCardPos;
     /// <summary>
-    /// Unity does not construct MonoBehaviours through new, so this instance is separate from any
-    /// component on a scene object.
+    /// Unity does not construct MonoBehaviours through new, so this instance is taken from the
+    /// component on a scene object when it wakes.
     /// </summary>
-    static HeroLevelUpItems mInstance = new HeroLevelUpItems();
+    static HeroLevelUpItems mInstance;
     private HeroLevelUpItems() { }
+
+    void Awake()
+    {
+        mInstance = this;
+    }
 
     public static HeroLevelUpItems instance
     {
