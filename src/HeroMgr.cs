@@ -145,9 +145,9 @@ public class HeroMgr
         CDHero curCDHero = null;
         if (PlayerMgr.GetInstance().mLocalPlayer.GetAccount().mCurHeroID != 0)//获取上次退出时候的英雄
         {
-            // The indexer throws if mCurHeroID is not yet a key, so the hero list must be loaded
-            // before the account's current hero is read.
-            curCDHero = mHeroList[ServerDataHandler.instance.mPlayrMgr.mLocalPlayer.GetAccount().mCurHeroID];
+            // If mCurHeroID is not yet a key, for example before the hero list is loaded, the
+            // result is null.
+            mHeroList.TryGetValue(ServerDataHandler.instance.mPlayrMgr.mLocalPlayer.GetAccount().mCurHeroID, out curCDHero);
         }
         else //否则，先取list的第一个数据
         {
