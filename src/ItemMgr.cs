@@ -250,7 +250,8 @@ public class ItemMgr
 		foreach (var item in ownID)
 		{
 			var configData = StaticDataMgr.mInstance.cardConfigDataMa[item];
-			data.Add(configData.mCardGroup,configData);
+			if (!data.ContainsKey(configData.mCardGroup))
+				data.Add(configData.mCardGroup,configData);
 		}
 		//包含预览的精英卡
 		Dictionary<int,ShopEliteData> shopEliteMap = StaticDataMgr.mInstance.shopEliteDataMap;
@@ -267,11 +268,13 @@ public class ItemMgr
 			m_list.Add(item);
 		}
 		m_list.Sort (delegate(CardConfigData a, CardConfigData b) {
-			if (ownID.Contains(a.mID)||ownID.Contains(b.mID))
+			bool aOwned = ownID.Contains(a.mID);
+			bool bOwned = ownID.Contains(b.mID);
+			if (aOwned == bOwned)
 			{
-				return 1;
+				return 0;
 			}
-			return -1;
+			return aOwned ? -1 : 1;
 		});
 		//-1代表不需要搜索
 		if (serchCondition == -1)
