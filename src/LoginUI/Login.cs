@@ -333,6 +333,7 @@ namespace LoginUI
 			// Each row is 50 units tall, so 4 servers give a content height of 200.
 			float size = serverInfos.Count * 50;
 			panel.sizeDelta = new Vector2(0, size);
+			UIUtil.ClearAllChildren(panel);
 			for (int i = 0; i < serverInfos.Count; i++)
 			{
 				GameObject serverGo = GameObject.Instantiate(serverBgPrefab);
