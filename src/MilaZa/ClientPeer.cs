@@ -72,7 +72,19 @@ namespace MilaZa
                             {
                                 UnityEngine.Debug.Log("IPv4 connection failed. Try use IPv6 connection");
                                 mSocket = null;
-                                ConnnectIpv6();
+                                try
+                                {
+                                    ConnnectIpv6();
+                                }
+                                catch (Exception e)
+                                {
+                                    // The IPv6 attempt can fail at once, for example on an IPv4 address.
+                                    Console.WriteLine(e.ToString());
+                                    if (mDelegate != null)
+                                    {
+                                        mDelegate.OnDisconnected(this);
+                                    }
+                                }
                             }
                             else
                             {
@@ -134,7 +146,14 @@ namespace MilaZa
                     mWorkerThread.Start();
                     mSocket = socketV6;
                 }
-                socketV6.EndConnect(ar1);
+                try
+                {
+                    socketV6.EndConnect(ar1);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.ToString());
+                }
 
             }, null);
         }
