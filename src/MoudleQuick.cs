@@ -81,6 +81,7 @@ public class MoudleQuick: quicksdk.QuickSDKListener,MoudleBase {
 
     public override void onExitSuccess()
     {
+        Application.Quit();
     }
 
     public override void onInitFailed(quicksdk.ErrorMsg message)
