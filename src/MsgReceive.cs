@@ -86,7 +86,7 @@ public class MsgReceive : MonoBehaviour
 		if (!isconnet) {
 			Gametip.SetActive (true);
 			Gametip.GetComponent<Game.GameTip> ().ShowTip (Game.ETipType.Disconnet);
-			delay.SetActive (false);
+			mDelay.SetActive (false);
 			isconnet = true;
 		}
 		// Runs on every frame while the mask is shown and the result is done, so several delayed
