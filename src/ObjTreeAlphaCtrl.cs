@@ -11,8 +11,7 @@ public class ObjTreeAlphaCtrl : MonoBehaviour
     public float                    initAlpha               = 1;
     protected float                 curAlpha                = 1;
 
-    // Use this for initialization
-    void Start()
+    void Awake()
     {
         Renderer curRenderer = base.gameObject.GetComponent<Renderer>();
         if (curRenderer != null && curRenderer.material != null && curRenderer.material.HasProperty(alphaPropertyName))
@@ -20,6 +19,11 @@ public class ObjTreeAlphaCtrl : MonoBehaviour
             // Only objects whose shader has the property get a material; SetAlpha skips the rest.
             alphaMaterial = curRenderer.material;
         }
+    }
+
+    // Use this for initialization
+    void Start()
+    {
         if (isRootObj)
         {
             SetAlpha(initAlpha);
@@ -28,8 +32,8 @@ public class ObjTreeAlphaCtrl : MonoBehaviour
 
     public void SetAlpha(float a)
     {
-        // Includes this object itself. A child counts only after its own Start has cached a
-        // material; one whose Start runs later is skipped.
+        // Includes this object itself. A child counts only after its own Awake has cached a
+        // material.
         ObjTreeAlphaCtrl[] alphaCtrls = base.GetComponentsInChildren<ObjTreeAlphaCtrl>();
         foreach (ObjTreeAlphaCtrl ctrl in alphaCtrls)
         {
