@@ -324,6 +324,10 @@ public class OnlineReward : MonoBehaviour {
     IEnumerator ShowOnlineReward()
     {
         isFirstIN = false;
+        if (content_Online.GetChild(0).childCount != 0)
+        {
+            yield break;
+        }
         Dictionary<int, CDOnlineBonus> dic = OnlineRewardMgr.GetInstance().GetDic();
         for (int i = 1; i <= dic.Count; i++)
         {
@@ -344,11 +348,10 @@ public class OnlineReward : MonoBehaviour {
             {
                 case EShopItemType.Card:
                     GameObject card = Instantiate(cardPrefb) as GameObject;
-                    // The card is positioned and scaled before SetParent. The default SetParent
-                    // keeps world transform, so these values are applied as world-space values.
+                    // The card is parented first, so these values are applied relative to the row.
+                    card.transform.SetParent(trans_Item);
                     card.transform.localPosition = new Vector3(0f, 50f, 0f);
                     card.transform.localScale = new Vector3(300f, 300f, 300f);
-                    card.transform.SetParent(trans_Item);
 
                     item.icon_Big.gameObject.SetActive(false);
 
@@ -366,9 +369,9 @@ public class OnlineReward : MonoBehaviour {
                     break;
                 case EShopItemType.Elite:
                     GameObject elite = Instantiate(elitePrefb) as GameObject;
+                    elite.transform.SetParent(trans_Item);
                     elite.transform.localPosition = new Vector3(0f, 50f, 0f);
                     elite.transform.localScale = new Vector3(300f, 300f, 300f);
-                    elite.transform.SetParent(trans_Item);
 
                     item.icon_Big.gameObject.SetActive(false);
 
