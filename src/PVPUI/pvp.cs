@@ -506,7 +506,7 @@ using System;
         }
 
         /// <summary>
-        /// Leaves the search and quit buttons as they are. Only CancelMatchLadderPVP resets them.
+        /// Restores the search and quit buttons before notifying the server.
         /// </summary>
         public void ClickQuitSearchLadder()
         {
@@ -516,6 +516,8 @@ using System;
             GameStatistics.mInstance.CustomStatistics(ECustomEvents.GiveUpRandom);
 
             matchingLadder = false;
+            button_LadderSearch.SetActive(true);
+            button_LadderQuitSearch.SetActive(false);
 
             MsgCancelEnemyRequest request = new MsgCancelEnemyRequest();
             ServerDataHandler.instance.SendMsg(request, false);
