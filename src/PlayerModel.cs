@@ -441,6 +441,7 @@ public class PlayerModel
             // Stores the caller's array itself, so later writes to that array show up in the
             // account.
             mAccount.mTaskList = tasks;
+            TaskTipMgr.instance.allTaskList = tasks;
         }
     }
 }
