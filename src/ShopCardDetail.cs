@@ -64,12 +64,12 @@ public class ShopCardDetail : MonoBehaviour
         view.transform.localScale = new Vector3(400, 400, 400);
         UIUtil.GetInstance().TraverseObjAllChildernAndSetUILayer(view, "UI3dCardFloat");
 
-        // Potions leave the skill panel in whatever state the last card left it, so a potion shown
-        // after a material has it hidden.
+        // Potions hide stats but show the skill panel; materials hide both.
         if (cardSelf.cardType == Game.EGameObjType.Potion)
         {
             mAtk.transform.parent.gameObject.SetActive(false);
             mHP.transform.parent.gameObject.SetActive(false);
+            mSkillInfo.transform.parent.parent.gameObject.SetActive(true);
         }
         else if (cardSelf.cardType == Game.EGameObjType.Material)
         {
