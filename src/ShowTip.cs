@@ -231,6 +231,8 @@ public class ShowTip : MonoBehaviour
         if (turn)
         {
             mLoadUserInfoBG.SetActive(turn);
+            mLoadUserInfoBG.GetComponent<CanvasRenderer>().SetAlpha(1f);
+            mLoadUserInfoBG.transform.GetChild(0).GetComponent<CanvasRenderer>().SetAlpha(1f);
         }
         else
         {
