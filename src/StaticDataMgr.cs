@@ -112,7 +112,13 @@ public class StaticDataMgr : MonoBehaviour
     
     private void Awake()
     {
+#if UNITY_ANDROID
         platform = mPlatformType.ANDROID;
+#elif UNITY_IOS
+        platform = mPlatformType.IPHONE;
+#elif UNITY_STANDALONE_WIN
+        platform = mPlatformType.STANDALONE_WIN;
+#endif
         mInstance = this;
 
         if (Application.isEditor)
@@ -594,6 +600,11 @@ public class StaticDataMgr : MonoBehaviour
         System.IO.BinaryReader br = null;
 
         System.IO.Stream ds = OpenBinDataFile(filename);
+        if (ds == null)
+        {
+            mbReading = false;
+            yield break;
+        }
 
         br = new System.IO.BinaryReader(ds);
         try
