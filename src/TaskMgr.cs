@@ -33,8 +33,8 @@ public class TaskMgr {
 
     // 推送的时候,记录哪些主线是从无变有,或有变成完成状态的
     public void SetMainTaskChangeState(int index, byte state) {
-        // A second change for the same index throws until Init or a tip run clears the map.
-        mainTaskChange.Add(index, state);
+        // A second change for the same index replaces the earlier state until Init or a tip run clears the map.
+        mainTaskChange[index] = state;
     }
 
     // 做主线变更提示 ---------------
