@@ -19,7 +19,7 @@ public class TaskTipMgr : MonoBehaviour
         get
         {
             if (mInstance == null)
-                mInstance = new TaskTipMgr();
+                mInstance = FindObjectOfType<TaskTipMgr>();
             return mInstance;
         }
     }

@@ -64,6 +64,12 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            List<T> found = Engine.FindAll<T>(false);
+            return found.Count > 0 ? found[0] : null;
+        }
     }
 
     public class Component : Object
