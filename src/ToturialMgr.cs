@@ -242,8 +242,7 @@ public class ToturialMgr : MonoBehaviour
 		{
 			StartCoroutine(ShowDrapTypeMgr(mCurToturial));
 			// The coroutine has already started with the step as it was before advancing, because
-			// the argument is captured at the call. Later frames read mCurToturial and so see the
-			// next step.
+			// the argument is captured at the call.
 			if (mCurToturial.mNextPartID != 0)
 			{
 				// A next part id of 0 ends the chain. Any other id must be in
@@ -318,6 +317,7 @@ public class ToturialMgr : MonoBehaviour
 		{
 			mCurToturialBuf = mCurToturial;
 			StartCoroutine(ShowArrowScreenPosTypeMgr(mCurToturial, Pos.transform.position));
+			return;
 		}
 		else
 		{
@@ -629,7 +629,7 @@ public class ToturialMgr : MonoBehaviour
 			ArrowRoot.transform.position = TargetPos;
 			ArrowRoot.transform.localScale = new Vector3(1f, 1f, 1f);
 			ArrowRoot.SetActive(true);
-			SwitchToturialBack(mCurToturial.mToturialType);
+			SwitchToturialBack(data.mToturialType);
 		}
 	}
 
@@ -647,8 +647,8 @@ public class ToturialMgr : MonoBehaviour
 			GameObject[] array = mCardPos;
 			foreach (GameObject gameObject in array)
 			{
-				Debug.Log(gameObject.name.CompareTo(mCurToturial.mToturialBtnName).ToString());
-				if (gameObject.name.CompareTo(mCurToturial.mToturialBtnName) == 0)
+				Debug.Log(gameObject.name.CompareTo(data.mToturialBtnName).ToString());
+				if (gameObject.name.CompareTo(data.mToturialBtnName) == 0)
 				{
 					Pos = gameObject;
 				}
@@ -661,7 +661,7 @@ public class ToturialMgr : MonoBehaviour
 				// Z is zeroed in the parent's space so the arrow lies on the UI plane.
 				ArrowRoot.transform.localPosition = new Vector3(ArrowRoot.transform.localPosition.x, ArrowRoot.transform.localPosition.y, 0f);
 				mArrowIcon.gameObject.SetActive(false);
-				SwitchToturialBack(mCurToturial.mToturialType);
+				SwitchToturialBack(data.mToturialType);
 			}
 		}
 	}
@@ -682,16 +682,16 @@ public class ToturialMgr : MonoBehaviour
 			// Only Animation1 to Animation5 are handled. Each one shows the matching animation,
 			// hides the others and sets the caption text from string ids where one is given.
 			// Animation2 is the only one that also shows the arrow.
-			if (mCurToturial.mToturialBtnName == "Animation1")
+			if (data.mToturialBtnName == "Animation1")
 			{
-				SwitchToturialBack(mCurToturial.mToturialType);
+				SwitchToturialBack(data.mToturialType);
 				GameObject[] array = mAnimation;
 				foreach (GameObject gameObject in array)
 				{
-					if (gameObject.name == mCurToturial.mToturialBtnName)
+					if (gameObject.name == data.mToturialBtnName)
 					{
 						gameObject.SetActive(true);
-						if (mCurToturial.mToturialBtnName == "Animation1")
+						if (data.mToturialBtnName == "Animation1")
 						{
 							gameObject.transform.GetChild(1).GetChild(0).GetComponent<Text>()
 								.text = StrMgr.Get(615);
@@ -703,13 +703,13 @@ public class ToturialMgr : MonoBehaviour
 					}
 				}
 			}
-			if (mCurToturial.mToturialBtnName == "Animation2")
+			if (data.mToturialBtnName == "Animation2")
 			{
-				SwitchToturialBack(mCurToturial.mToturialType);
+				SwitchToturialBack(data.mToturialType);
 				GameObject[] array = mAnimation;
 				foreach (GameObject animation in array)
 				{
-					if (animation.name == mCurToturial.mToturialBtnName)
+					if (animation.name == data.mToturialBtnName)
 					{
 						animation.SetActive(true);
 					}
@@ -721,16 +721,16 @@ public class ToturialMgr : MonoBehaviour
 				ArrowRoot.transform.localScale = new Vector3(1f, 1f, 1f);
 				ArrowRoot.SetActive(true);
 			}
-			if (mCurToturial.mToturialBtnName == "Animation3")
+			if (data.mToturialBtnName == "Animation3")
 			{
-				SwitchToturialBack(mCurToturial.mToturialType);
+				SwitchToturialBack(data.mToturialType);
 				GameObject[] array = mAnimation;
 				foreach (GameObject animation in array)
 				{
-					if (animation.name == mCurToturial.mToturialBtnName)
+					if (animation.name == data.mToturialBtnName)
 					{
 						animation.SetActive(true);
-						if (mCurToturial.mToturialBtnName == "Animation3")
+						if (data.mToturialBtnName == "Animation3")
 						{
 							animation.transform.GetChild(1).GetChild(0).GetComponent<Text>()
 								.text = StrMgr.Get(948);
@@ -742,16 +742,16 @@ public class ToturialMgr : MonoBehaviour
 					}
 				}
 			}
-			if (mCurToturial.mToturialBtnName == "Animation4")
+			if (data.mToturialBtnName == "Animation4")
 			{
-				SwitchToturialBack(mCurToturial.mToturialType);
+				SwitchToturialBack(data.mToturialType);
 				GameObject[] array = mAnimation;
 				foreach (GameObject animation in array)
 				{
-					if (animation.name == mCurToturial.mToturialBtnName)
+					if (animation.name == data.mToturialBtnName)
 					{
 						animation.SetActive(true);
-						if (mCurToturial.mToturialBtnName == "Animation4")
+						if (data.mToturialBtnName == "Animation4")
 						{
 							animation.transform.GetChild(1).GetChild(0).GetComponent<Text>()
 								.text = StrMgr.Get(1095);
@@ -763,16 +763,16 @@ public class ToturialMgr : MonoBehaviour
 					}
 				}
 			}
-			if (mCurToturial.mToturialBtnName == "Animation5")
+			if (data.mToturialBtnName == "Animation5")
 			{
-				SwitchToturialBack(mCurToturial.mToturialType);
+				SwitchToturialBack(data.mToturialType);
 				GameObject[] array = mAnimation;
 				foreach (GameObject animation in array)
 				{
-					if (animation.name == mCurToturial.mToturialBtnName)
+					if (animation.name == data.mToturialBtnName)
 					{
 						animation.SetActive(true);
-						if (mCurToturial.mToturialBtnName == "Animation5")
+						if (data.mToturialBtnName == "Animation5")
 						{
 							animation.transform.GetChild(1).GetChild(0).GetComponent<Text>()
 								.text = StrMgr.Get(1289);
