@@ -100,7 +100,9 @@ public class UIAdapter : MonoBehaviour {
 			// The pixel gap between the left bounds edge and the screen edge is turned into world
 			// units by the pivot-to-edge world/pixel ratio. Moving by that puts bounds.min on the
 			// screen's left edge.
-			distance = sedgeSPos.x * ((sedgePos.x - pos.x) / (sedgeSPos.x - spos.x));
+			distance = (sedgeSPos.x != spos.x)
+				? sedgeSPos.x * ((sedgePos.x - pos.x) / (sedgeSPos.x - spos.x))
+				: sedgePos.x - Camera.main.ScreenToWorldPoint(new Vector3(0.0f, sedgeSPos.y, sedgeSPos.z)).x;
 			newPos.x -= distance;
 			transform.position = newPos;
 			break;
@@ -110,7 +112,9 @@ public class UIAdapter : MonoBehaviour {
 			spos = Camera.main.WorldToScreenPoint(pos);
 			sedgeSPos = Camera.main.WorldToScreenPoint(sedgePos);
 
-			distance = (Camera.main.pixelWidth - sedgeSPos.x) * ((sedgePos.x - pos.x) / (sedgeSPos.x - spos.x));
+			distance = (sedgeSPos.x != spos.x)
+				? (Camera.main.pixelWidth - sedgeSPos.x) * ((sedgePos.x - pos.x) / (sedgeSPos.x - spos.x))
+				: Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, sedgeSPos.y, sedgeSPos.z)).x - sedgePos.x;
 			newPos.x += distance;
 			transform.position = newPos;
 			break;
@@ -124,7 +128,9 @@ public class UIAdapter : MonoBehaviour {
 			sedgePos = spr.bounds.max;
 			spos = Camera.main.WorldToScreenPoint(pos);
 			sedgeSPos = Camera.main.WorldToScreenPoint(sedgePos);
-			distance = (Camera.main.pixelHeight - sedgeSPos.y) * ((sedgePos.y - pos.y) / (sedgeSPos.y - spos.y));
+			distance = (sedgeSPos.y != spos.y)
+				? (Camera.main.pixelHeight - sedgeSPos.y) * ((sedgePos.y - pos.y) / (sedgeSPos.y - spos.y))
+				: Camera.main.ScreenToWorldPoint(new Vector3(sedgeSPos.x, Camera.main.pixelHeight, sedgeSPos.z)).y - sedgePos.y;
 			newPos.y += distance;
 			transform.position = newPos;
 			break;
@@ -133,7 +139,9 @@ public class UIAdapter : MonoBehaviour {
 			sedgePos = spr.bounds.min;
 			spos = Camera.main.WorldToScreenPoint(pos);
 			sedgeSPos = Camera.main.WorldToScreenPoint(sedgePos);
-			distance = sedgeSPos.y * ((sedgePos.y - pos.y) / (sedgeSPos.y - spos.y));
+			distance = (sedgeSPos.y != spos.y)
+				? sedgeSPos.y * ((sedgePos.y - pos.y) / (sedgeSPos.y - spos.y))
+				: sedgePos.y - Camera.main.ScreenToWorldPoint(new Vector3(sedgeSPos.x, 0.0f, sedgeSPos.z)).y;
 			newPos.y -= distance;
 			transform.position = newPos;
 			break;
