@@ -20,6 +20,7 @@ public class UIAnti : MonoSingleton<UIAnti>
         mIsAntiTipShow = false;
         FirstGoToMap.canMoveView = true;
         FirstGoToMap.canClick = true;
+        mCameraAnimator.enabled = true;
         // On stage 0 before guide group 2 the first-fight tutorial starts, which locks map
         // movement again.
         if (StageMgr.GetInstance().mCurStageID == 0 && PlayerMgr.GetInstance().mLocalPlayer.GetCurrentGuideGroupID() <= 1)
