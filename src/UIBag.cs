@@ -424,6 +424,7 @@ public class UIBag : MonoSingleton<UIBag>, IUIBase
         if (mResult.Count > 5)
         {
             isTenMode = true;
+            mOpenTenPackageNum = 0;
             ShowManyPackagesResult();
         }
     }
