@@ -259,6 +259,7 @@ public class UIChapter : MonoSingleton<UIChapter>, IUIBase
     /// </summary>
     private void GetCurChapterStageInfo()
     {
+        mCurChapterStageInfo.Clear();
         if (mAllStageInfo.Count == 0)
         {
             return;
@@ -314,9 +315,9 @@ public class UIChapter : MonoSingleton<UIChapter>, IUIBase
         for (int j = 0; j < mCurChapterStageInfo.Count; j++)
         {
             Image img = mLock.GetChild(j).GetComponent<Image>();
-            // The label is built by string concatenation, e.g. chapter 2, j 3 gives "14"; the last
+            // The label is computed from chapter and position, e.g. chapter 2, j 3 gives "14"; the last
             // icon instead shows chapter*10, e.g. "20".
-            int index = int.Parse((mCurChapterID - 1) + "" + (j + 1).ToString());
+            int index = (mCurChapterID - 1) * 10 + (j + 1);
 
             if ((mCurChapterID == 1 && j != 0) || mCurChapterID != 1)
             {
