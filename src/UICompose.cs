@@ -115,15 +115,14 @@ public class ComposeDetailItems : MonoSingleton<ComposeDetailItems>
     }
 
     /// <summary>
-    /// Fills ingredient rows 1 to 3 and returns true only when all three are enough. A slot with ID
-    /// 0 is skipped but stays "not enough", so a recipe with fewer than three ingredients is never
-    /// craftable.
+    /// Fills ingredient rows 1 to 3 and returns true only when all used ones are enough. A slot with
+    /// ID 0 is skipped and counts as enough.
     /// </summary>
     bool CheckCanCompose(DrugConfigData config)
     {
-        bool mCheckMaterial1Enough = false;
-        bool mCheckMaterial2Enough = false;
-        bool mCheckMaterial3Enough = false;
+        bool mCheckMaterial1Enough = config.material_1_ID == 0;
+        bool mCheckMaterial2Enough = config.material_2_ID == 0;
+        bool mCheckMaterial3Enough = config.material_3_ID == 0;
         if (config.material_1_ID != 0)
         {
             MaterialData materialData = StaticDataMgr.mInstance.materialDataMap[config.material_1_ID];
@@ -202,6 +201,13 @@ public class ComposeDetailItems : MonoSingleton<ComposeDetailItems>
                 }
             }
         }
+        else
+        {
+            mMaterialName2.text = "";
+            mNumPercent2.text = "";
+            mFill2.fillAmount = 0;
+            mIcon2.sprite = null;
+        }
 
         if (config.material_3_ID != 0)
         {
@@ -240,8 +246,15 @@ public class ComposeDetailItems : MonoSingleton<ComposeDetailItems>
                 }
             }
         }
+        else
+        {
+            mMaterialName3.text = "";
+            mNumPercent3.text = "";
+            mFill3.fillAmount = 0;
+            mIcon3.sprite = null;
+        }
 
-        // Any row not enough, including a skipped one, blocks crafting.
+        // Any used row not enough blocks crafting.
         if (!mCheckMaterial1Enough || !mCheckMaterial2Enough || !mCheckMaterial3Enough)
         {
             return false;
