@@ -402,6 +402,7 @@ public class UIDailyLoginReward : MonoSingleton<UIDailyLoginReward>, IUIBase
 				// stay hidden from the last card shown.
 				mAtk.transform.parent.gameObject.SetActive(false);
 				mHP.transform.parent.gameObject.SetActive(false);
+				mSkillInfo.transform.parent.parent.gameObject.SetActive(true);
 			}
 			else if (component.cardType == EGameObjType.Material)
 			{
