@@ -321,7 +321,7 @@ public class UIDetail : MonoSingleton<UIDetail>, IUIBase
             // Integer division: the quotient is at least 1 only when the held count reaches
             // UpgradeBaseCnt, e.g. 7/5 = 1 allows the upgrade, 4/5 = 0 does not. A zero
             // UpgradeBaseCnt throws DivideByZeroException here.
-            if(cardCurrentCount / cardTotalNumber >= 1)
+            if(mCardConfig.mQuality != mCardConfig.mHighestQuality && cardCurrentCount / cardTotalNumber >= 1)
             {
                 mCanUpgrade = true;
             }
