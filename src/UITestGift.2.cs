@@ -231,11 +231,15 @@ public class UITestGift : MonoSingleton<UITestGift>, IUIBase
             component.transform.localScale = new Vector3(1f, 1f, 1f);
             ActivityData activityData2 = activityDataMap[item.mID];
             component.cd = item;
-            // Each tier takes the next sprite from mSprite_BuyIcons in list order, so a group with
-            // more tiers than loaded sprites (at most five, from suffixes 1 to 5) throws an
-            // out-of-range exception; a missing sprite file also shifts every later tier onto the
-            // next file's image.
-            component.sprite_Normal.transform.GetChild(0).GetComponent<Image>().sprite = mSprite_BuyIcons[num++];
+            // Each tier takes the next sprite from mSprite_BuyIcons in list order, so in a group with
+            // more tiers than loaded sprites (at most five, from suffixes 1 to 5) the extra tiers
+            // keep the prefab's default badge; a missing sprite file also shifts every later tier
+            // onto the next file's image.
+            if (num < mSprite_BuyIcons.Count)
+            {
+                component.sprite_Normal.transform.GetChild(0).GetComponent<Image>().sprite = mSprite_BuyIcons[num];
+            }
+            num++;
             FreshActivityState(component);
             CreateBuyActivityReward(component, activityData2);
         }
@@ -735,6 +739,7 @@ public class UITestGift : MonoSingleton<UITestGift>, IUIBase
             {
                 mAtk.transform.parent.gameObject.SetActive(false);
                 mHP.transform.parent.gameObject.SetActive(false);
+                mSkillInfo.transform.parent.parent.gameObject.SetActive(true);
             }
             else if (component.cardType == EGameObjType.Material)
             {
