@@ -73,8 +73,9 @@ public class UICreatePlayer : MonoSingleton<UICreatePlayer>, IUIBase
 
     public void OnRestart(int tabIndex = 0, UIID fromUI = UIID.EMPTY, int fromTabIndex = 0)
     {
-        // This appends without clearing first, so every OnRestart adds the selectable heroes to
-        // mCanSelectHeros again.
+        // mCanSelectHeros is cleared first, so every OnRestart rebuilds the selectable heroes
+        // from scratch.
+        mCanSelectHeros.Clear();
         foreach (var item in StaticDataMgr.mInstance.heroConfigDataMap.Values)
         {
             if (item.mInitCanBeSelected != GlobalDefine.EHeroChoose.UnChoose)
