@@ -250,11 +250,14 @@ namespace WorldMapUI
         /// </summary>
         public void LightLatestStage(int id)
         {
-            // The marker is only removed when that slot's stage is passed; otherwise a new marker
-            // is still created alongside it.
-            if (null != ludian && StageMgr.GetInstance().allStageInfo[id + (mID - 1) * 10] == GlobalDefine.EStageState.Pass)
+            // The previous marker is removed before a new one is placed; an instantiated marker is
+            // destroyed and a reused stage effect is hidden.
+            if (null != ludian)
             {
-                Destroy(ludian);
+                if (ludianEffect != null)
+                    Destroy(ludian);
+                else
+                    ludian.SetActive(false);
             }
             if (ludianEffect != null)
             {
@@ -291,12 +294,16 @@ namespace WorldMapUI
 
             if (ludianEffect != null)
             {
+                if (ludian != null)
+                    Destroy(ludian);
                 ludian = Instantiate(ludianEffect) as GameObject;
                 ludian.transform.SetParent(transform);
                 ludian.transform.position = stageLights[stageID].transform.position;
 
                 if (goldenID != 0 && !OnlineReward.goldenTrigger.ContainsKey(goldenID))
                 {
+                    if (ludian_Golden != null)
+                        Destroy(ludian_Golden);
                     ludian_Golden = Instantiate(ludianEffect) as GameObject;
                     ludian_Golden.transform.SetParent(transform);
                     ludian_Golden.transform.position = goldenLightPos.transform.position;
