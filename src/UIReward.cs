@@ -182,8 +182,8 @@ public class UIReward : MonoBehaviour, IUIBase
 
     }
     /// <summary>
-    /// Runs on each OnRestart; mine rows are built only the first time, but collect listeners are
-    /// added again on every call.
+    /// Runs on each OnRestart; mine rows are built only the first time, and collect listeners are
+    /// set anew on every call.
     /// </summary>
     void Init()
     {
@@ -463,6 +463,7 @@ public class UIReward : MonoBehaviour, IUIBase
                     mContent[0].GetChild(i - 1).GetComponent<GoldenItems>().locking.SetActive(false);
                     mContent[0].GetChild(i - 1).GetComponent<GoldenItems>().get.gameObject.SetActive(true);
                     mContent[0].GetChild(i - 1).GetComponent<GoldenItems>().cantGet.gameObject.SetActive(false);
+                    mContent[0].GetChild(i - 1).GetComponent<GoldenItems>().get.GetComponent<Button>().onClick.RemoveAllListeners();
                     mContent[0].GetChild(i - 1).GetComponent<GoldenItems>().get.GetComponent<Button>().onClick.AddListener(() => { ClickCollect(table); });
                 }
                 else
