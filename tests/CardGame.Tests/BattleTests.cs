@@ -172,6 +172,10 @@ namespace CardGame.Tests
             dear.name = "Dear";
             Play.Do("drag Dear Slot0\nwait 2");
             Assert.Equal(hand, Local.HandCard.Count);
+            // Let go between the slots: the card is put back in the hand too.
+            Play.Do("drag Dear Desk\nwait 1");
+            Assert.Null(HandCardTouchMgr.mInstance.willPlacecard);
+            Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), dear.transform.localScale);
             PlayerInfo[] players = GameLogic.mInstance.netInterface.playerInfoList;
             int hp = players[0].mHeroInfo.mHp + players[1].mHeroInfo.mHp;
             // (the deal is random: a hand that has no cheap card for some turns may lose the game to the robot's desk)

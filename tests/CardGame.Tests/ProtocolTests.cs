@@ -22,7 +22,8 @@ namespace CardGame.Tests
         {
             public readonly ManualResetEventSlim Connected = new ManualResetEventSlim();
             public void OnConnected(string hostAddressWithPort, ClientPeer peer) { Connected.Set(); }
-            public void OnDisconnected(ClientPeer peer) { }
+            public readonly ManualResetEventSlim Disconnected = new ManualResetEventSlim();
+            public void OnDisconnected(ClientPeer peer) { Disconnected.Set(); }
             public void OnErrorInfo(string error, ClientPeer peer) { }
             public void OnSendDataDone(ClientPeer peer) { }
         }
@@ -144,6 +145,22 @@ namespace CardGame.Tests
                 peer.Close();
                 listener.Stop();
             }
+        }
+
+        [Fact]
+        public void ConnectToAClosedPortIsReportedAsADisconnect()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            PeerEvents events = new PeerEvents();
+            ClientPeer peer = new ClientPeer(events);
+            peer.Connect("127.0.0.1:" + port);
+            Assert.True(events.Disconnected.Wait(5000));
+            // (an exception left on the socket's callback threads would end the test host here)
+            Thread.Sleep(500);
+            Assert.False(events.Connected.IsSet);
         }
 
         [Fact]

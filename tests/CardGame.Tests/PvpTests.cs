@@ -111,6 +111,7 @@ namespace CardGame.Tests
             Play.Do("wait 0.2");
             Assert.NotEqual(face, portrait.sprite);
             Play.Do("click button_LadderQuitSearch\nwait 1");
+            Assert.True(UIPVP.instance.button_LadderSearch.activeSelf);
             face = portrait.sprite;
             Play.Do("wait 0.5");
             Assert.Equal(face, portrait.sprite);
