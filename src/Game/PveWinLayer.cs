@@ -252,8 +252,8 @@ namespace Game
 
                     for (int i = 0; i < Cardpos.Count; i++)
                     {
-                        // The next draw costs 150 times the number of the draw after this one:
-                        // after the first draw it shows 300, after the second 450.
+                        // The next draw costs 150 times the draws made so far: after the first
+                        // (free) draw it shows 150, after the second 300.
                         Cardpos[i].GetComponent<PrizeCardBg>().UpdateCardCost(150 * (drawcardstime + 1));
                     }
 
