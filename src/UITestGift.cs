@@ -222,7 +222,7 @@ public class UITestGift : MonoSingleton<UITestGift>, IUIBase
         // Pushes the content to y = -1000 on each rebuild, which resets the scroll position for
         // the new list; x and z are kept.
         mContent_TestGift.GetComponent<RectTransform>().localPosition = new Vector3(mContent_TestGift.GetComponent<RectTransform>().localPosition.x, -1000f, mContent_TestGift.GetComponent<RectTransform>().localPosition.z);
-        int num = 0;
+        int tier = 0;
         foreach (CDActivity item in groupActivityDic)
         {
             TestGiftItems component = UnityEngine.Object.Instantiate(mPrefab_TestGift).GetComponent<TestGiftItems>();
@@ -235,11 +235,11 @@ public class UITestGift : MonoSingleton<UITestGift>, IUIBase
             // more tiers than loaded sprites (at most five, from suffixes 1 to 5) the extra tiers
             // keep the prefab's default badge; a missing sprite file also shifts every later tier
             // onto the next file's image.
-            if (num < mSprite_BuyIcons.Count)
+            if (tier < mSprite_BuyIcons.Count)
             {
-                component.sprite_Normal.transform.GetChild(0).GetComponent<Image>().sprite = mSprite_BuyIcons[num];
+                component.sprite_Normal.transform.GetChild(0).GetComponent<Image>().sprite = mSprite_BuyIcons[tier];
             }
-            num++;
+            tier++;
             FreshActivityState(component);
             CreateBuyActivityReward(component, activityData2);
         }
@@ -279,412 +279,412 @@ public class UITestGift : MonoSingleton<UITestGift>, IUIBase
     /// </summary>
     private void CreateBuyActivityReward(TestGiftItems item, ActivityData data)
     {
-        int num = 0;
+        int iconCount = 0;
         if (data.mGift_Coin != 0)
         {
-            num++;
-            RewardIcon component = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component.transform.SetParent(item.content);
-            component.transform.localPosition = Vector3.zero;
-            component.transform.localScale = new Vector3(1f, 1f, 1f);
-            string arg = string.Empty;
+            iconCount++;
+            RewardIcon coinIcon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            coinIcon.transform.SetParent(item.content);
+            coinIcon.transform.localPosition = Vector3.zero;
+            coinIcon.transform.localScale = new Vector3(1f, 1f, 1f);
+            string coinSprite = string.Empty;
             // Coin icon tiers by amount: [5000,20000) jinbi01, [20000,25000) jinbi02,
             // [25000,30000) jinbi03, [30000,50000] jinbi04. Amounts outside 5000–50000 leave the
             // name empty, so the lookup fails and the prefab's default sprite stays.
             if (data.mGift_Coin >= 5000 && data.mGift_Coin < 20000)
             {
-                arg = "jinbi01";
+                coinSprite = "jinbi01";
             }
             else if (data.mGift_Coin >= 20000 && data.mGift_Coin < 25000)
             {
-                arg = "jinbi02";
+                coinSprite = "jinbi02";
             }
             else if (data.mGift_Coin >= 25000 && data.mGift_Coin < 30000)
             {
-                arg = "jinbi03";
+                coinSprite = "jinbi03";
             }
             else if (data.mGift_Coin >= 30000 && data.mGift_Coin <= 50000)
             {
-                arg = "jinbi04";
+                coinSprite = "jinbi04";
             }
-            if (mSprite_Icons.ContainsKey(arg))
+            if (mSprite_Icons.ContainsKey(coinSprite))
             {
-                component.mIcon.sprite = mSprite_Icons[arg];
+                coinIcon.mIcon.sprite = mSprite_Icons[coinSprite];
             }
-            component.mIcon.SetNativeSize();
-            component.mNum.text = "x" + data.mGift_Coin;
+            coinIcon.mIcon.SetNativeSize();
+            coinIcon.mNum.text = "x" + data.mGift_Coin;
         }
         if (data.mGift_Diamond != 0)
         {
-            num++;
-            RewardIcon component2 = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component2.transform.SetParent(item.content);
-            component2.transform.localPosition = Vector3.zero;
-            component2.transform.localScale = new Vector3(1f, 1f, 1f);
-            string arg2 = string.Empty;
+            iconCount++;
+            RewardIcon diamondIcon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            diamondIcon.transform.SetParent(item.content);
+            diamondIcon.transform.localPosition = Vector3.zero;
+            diamondIcon.transform.localScale = new Vector3(1f, 1f, 1f);
+            string diamondSprite = string.Empty;
             // Diamond tiers use the same boundaries divided by ten: [500,2000), [2000,2500),
             // [2500,3000), [3000,5000]. Anything outside that range keeps the prefab's default
             // sprite.
             if (data.mGift_Diamond >= 500 && data.mGift_Diamond < 2000)
             {
-                arg2 = "zuanshi01";
+                diamondSprite = "zuanshi01";
             }
             else if (data.mGift_Diamond >= 2000 && data.mGift_Diamond < 2500)
             {
-                arg2 = "zuanshi02";
+                diamondSprite = "zuanshi02";
             }
             else if (data.mGift_Diamond >= 2500 && data.mGift_Diamond < 3000)
             {
-                arg2 = "zuanshi03";
+                diamondSprite = "zuanshi03";
             }
             else if (data.mGift_Diamond >= 3000 && data.mGift_Diamond <= 5000)
             {
-                arg2 = "zuanshi04";
+                diamondSprite = "zuanshi04";
             }
-            if (mSprite_Icons.ContainsKey(arg2))
+            if (mSprite_Icons.ContainsKey(diamondSprite))
             {
-                component2.mIcon.sprite = mSprite_Icons[arg2];
+                diamondIcon.mIcon.sprite = mSprite_Icons[diamondSprite];
             }
-            component2.mIcon.SetNativeSize();
-            component2.mNum.text = "x" + data.mGift_Diamond;
+            diamondIcon.mIcon.SetNativeSize();
+            diamondIcon.mNum.text = "x" + data.mGift_Diamond;
         }
         if (data.mGift_ItemID1 != 0)
         {
-            num++;
-            RewardIcon component3 = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component3.transform.SetParent(item.content);
-            component3.transform.localPosition = Vector3.zero;
-            component3.transform.localScale = new Vector3(1f, 1f, 1f);
+            iconCount++;
+            RewardIcon item1Icon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            item1Icon.transform.SetParent(item.content);
+            item1Icon.transform.localPosition = Vector3.zero;
+            item1Icon.transform.localScale = new Vector3(1f, 1f, 1f);
             // The ID and mType are stored on the icon so that a click can later open the matching
             // card detail. The four item kinds map to Soldier, Material, Neutra and Potion; Elite
             // items read from the card table.
-            component3.mCardProtroID = data.mGift_ItemID1;
-            string text = string.Empty;
+            item1Icon.mCardProtroID = data.mGift_ItemID1;
+            string item1Pic = string.Empty;
             // An item type outside these four cases leaves mType unchanged and the path empty, so
             // the default sprite is shown.
             switch (data.mGift_ItemType1)
             {
                 case GlobalDefine.EShopItemType.Card:
-                    component3.mType = EGameObjType.Soldier;
+                    item1Icon.mType = EGameObjType.Soldier;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID1))
                     {
-                        text = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID1].mPicPath;
+                        item1Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID1].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Material:
-                    component3.mType = EGameObjType.Material;
+                    item1Icon.mType = EGameObjType.Material;
                     if (StaticDataMgr.mInstance.materialDataMap.ContainsKey(data.mGift_ItemID1))
                     {
-                        text = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID1].mPicPath;
+                        item1Pic = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID1].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Elite:
-                    component3.mType = EGameObjType.Neutra;
+                    item1Icon.mType = EGameObjType.Neutra;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID1))
                     {
-                        text = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID1].mPicPath;
+                        item1Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID1].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Drug:
-                    component3.mType = EGameObjType.Potion;
+                    item1Icon.mType = EGameObjType.Potion;
                     if (StaticDataMgr.mInstance.drugConfigDataMap.ContainsKey(data.mGift_ItemID1))
                     {
-                        text = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID1].mPicPath;
+                        item1Pic = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID1].mPicPath;
                     }
                     break;
             }
-            if (mSprite_Icons.ContainsKey(text))
+            if (mSprite_Icons.ContainsKey(item1Pic))
             {
-                component3.mIcon.sprite = mSprite_Icons[text];
+                item1Icon.mIcon.sprite = mSprite_Icons[item1Pic];
             }
-            component3.mIcon.SetNativeSize();
-            component3.mNum.text = "x" + data.mGift_ItemNum1;
+            item1Icon.mIcon.SetNativeSize();
+            item1Icon.mNum.text = "x" + data.mGift_ItemNum1;
         }
         if (data.mGift_ItemID2 != 0)
         {
-            num++;
-            RewardIcon component4 = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component4.transform.SetParent(item.content);
-            component4.transform.localPosition = Vector3.zero;
-            component4.transform.localScale = new Vector3(1f, 1f, 1f);
-            component4.mCardProtroID = data.mGift_ItemID2;
-            string text2 = string.Empty;
+            iconCount++;
+            RewardIcon item2Icon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            item2Icon.transform.SetParent(item.content);
+            item2Icon.transform.localPosition = Vector3.zero;
+            item2Icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            item2Icon.mCardProtroID = data.mGift_ItemID2;
+            string item2Pic = string.Empty;
             switch (data.mGift_ItemType2)
             {
                 case GlobalDefine.EShopItemType.Card:
-                    component4.mType = EGameObjType.Soldier;
+                    item2Icon.mType = EGameObjType.Soldier;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID2))
                     {
-                        text2 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID2].mPicPath;
+                        item2Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID2].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Material:
-                    component4.mType = EGameObjType.Material;
+                    item2Icon.mType = EGameObjType.Material;
                     if (StaticDataMgr.mInstance.materialDataMap.ContainsKey(data.mGift_ItemID2))
                     {
-                        text2 = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID2].mPicPath;
+                        item2Pic = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID2].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Elite:
-                    component4.mType = EGameObjType.Neutra;
+                    item2Icon.mType = EGameObjType.Neutra;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID2))
                     {
-                        text2 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID2].mPicPath;
+                        item2Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID2].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Drug:
-                    component4.mType = EGameObjType.Potion;
+                    item2Icon.mType = EGameObjType.Potion;
                     if (StaticDataMgr.mInstance.drugConfigDataMap.ContainsKey(data.mGift_ItemID2))
                     {
-                        text2 = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID2].mPicPath;
+                        item2Pic = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID2].mPicPath;
                     }
                     break;
             }
-            if (mSprite_Icons.ContainsKey(text2))
+            if (mSprite_Icons.ContainsKey(item2Pic))
             {
-                component4.mIcon.sprite = mSprite_Icons[text2];
+                item2Icon.mIcon.sprite = mSprite_Icons[item2Pic];
             }
-            component4.mIcon.SetNativeSize();
-            component4.mNum.text = "x" + data.mGift_ItemNum2;
+            item2Icon.mIcon.SetNativeSize();
+            item2Icon.mNum.text = "x" + data.mGift_ItemNum2;
         }
         if (data.mGift_ItemID3 != 0)
         {
-            num++;
-            RewardIcon component5 = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component5.transform.SetParent(item.content);
-            component5.transform.localPosition = Vector3.zero;
-            component5.transform.localScale = new Vector3(1f, 1f, 1f);
-            component5.mCardProtroID = data.mGift_ItemID3;
-            string text3 = string.Empty;
+            iconCount++;
+            RewardIcon item3Icon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            item3Icon.transform.SetParent(item.content);
+            item3Icon.transform.localPosition = Vector3.zero;
+            item3Icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            item3Icon.mCardProtroID = data.mGift_ItemID3;
+            string item3Pic = string.Empty;
             switch (data.mGift_ItemType3)
             {
                 case GlobalDefine.EShopItemType.Card:
-                    component5.mType = EGameObjType.Soldier;
+                    item3Icon.mType = EGameObjType.Soldier;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID3))
                     {
-                        text3 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID3].mPicPath;
+                        item3Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID3].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Material:
-                    component5.mType = EGameObjType.Material;
+                    item3Icon.mType = EGameObjType.Material;
                     if (StaticDataMgr.mInstance.materialDataMap.ContainsKey(data.mGift_ItemID3))
                     {
-                        text3 = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID3].mPicPath;
+                        item3Pic = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID3].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Elite:
-                    component5.mType = EGameObjType.Neutra;
+                    item3Icon.mType = EGameObjType.Neutra;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID3))
                     {
-                        text3 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID3].mPicPath;
+                        item3Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID3].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Drug:
-                    component5.mType = EGameObjType.Potion;
+                    item3Icon.mType = EGameObjType.Potion;
                     if (StaticDataMgr.mInstance.drugConfigDataMap.ContainsKey(data.mGift_ItemID3))
                     {
-                        text3 = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID3].mPicPath;
+                        item3Pic = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID3].mPicPath;
                     }
                     break;
             }
-            if (mSprite_Icons.ContainsKey(text3))
+            if (mSprite_Icons.ContainsKey(item3Pic))
             {
-                component5.mIcon.sprite = mSprite_Icons[text3];
+                item3Icon.mIcon.sprite = mSprite_Icons[item3Pic];
             }
-            component5.mIcon.SetNativeSize();
-            component5.mNum.text = "x" + data.mGift_ItemNum3;
+            item3Icon.mIcon.SetNativeSize();
+            item3Icon.mNum.text = "x" + data.mGift_ItemNum3;
         }
         if (data.mGift_ItemID4 != 0)
         {
-            num++;
-            RewardIcon component6 = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component6.transform.SetParent(item.content);
-            component6.transform.localPosition = Vector3.zero;
-            component6.transform.localScale = new Vector3(1f, 1f, 1f);
-            component6.mCardProtroID = data.mGift_ItemID4;
-            string text4 = string.Empty;
+            iconCount++;
+            RewardIcon item4Icon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            item4Icon.transform.SetParent(item.content);
+            item4Icon.transform.localPosition = Vector3.zero;
+            item4Icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            item4Icon.mCardProtroID = data.mGift_ItemID4;
+            string item4Pic = string.Empty;
             switch (data.mGift_ItemType4)
             {
                 case GlobalDefine.EShopItemType.Card:
-                    component6.mType = EGameObjType.Soldier;
+                    item4Icon.mType = EGameObjType.Soldier;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID4))
                     {
-                        text4 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID4].mPicPath;
+                        item4Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID4].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Material:
-                    component6.mType = EGameObjType.Material;
+                    item4Icon.mType = EGameObjType.Material;
                     if (StaticDataMgr.mInstance.materialDataMap.ContainsKey(data.mGift_ItemID4))
                     {
-                        text4 = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID4].mPicPath;
+                        item4Pic = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID4].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Elite:
-                    component6.mType = EGameObjType.Neutra;
+                    item4Icon.mType = EGameObjType.Neutra;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID4))
                     {
-                        text4 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID4].mPicPath;
+                        item4Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID4].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Drug:
-                    component6.mType = EGameObjType.Potion;
+                    item4Icon.mType = EGameObjType.Potion;
                     if (StaticDataMgr.mInstance.drugConfigDataMap.ContainsKey(data.mGift_ItemID4))
                     {
-                        text4 = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID4].mPicPath;
+                        item4Pic = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID4].mPicPath;
                     }
                     break;
             }
-            if (mSprite_Icons.ContainsKey(text4))
+            if (mSprite_Icons.ContainsKey(item4Pic))
             {
-                component6.mIcon.sprite = mSprite_Icons[text4];
+                item4Icon.mIcon.sprite = mSprite_Icons[item4Pic];
             }
-            component6.mIcon.SetNativeSize();
-            component6.mNum.text = "x" + data.mGift_ItemNum4;
+            item4Icon.mIcon.SetNativeSize();
+            item4Icon.mNum.text = "x" + data.mGift_ItemNum4;
         }
         if (data.mGift_ItemID5 != 0)
         {
-            num++;
-            RewardIcon component7 = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component7.transform.SetParent(item.content);
-            component7.transform.localPosition = Vector3.zero;
-            component7.transform.localScale = new Vector3(1f, 1f, 1f);
-            component7.mCardProtroID = data.mGift_ItemID5;
-            string text5 = string.Empty;
+            iconCount++;
+            RewardIcon item5Icon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            item5Icon.transform.SetParent(item.content);
+            item5Icon.transform.localPosition = Vector3.zero;
+            item5Icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            item5Icon.mCardProtroID = data.mGift_ItemID5;
+            string item5Pic = string.Empty;
             switch (data.mGift_ItemType5)
             {
                 case GlobalDefine.EShopItemType.Card:
-                    component7.mType = EGameObjType.Soldier;
+                    item5Icon.mType = EGameObjType.Soldier;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID5))
                     {
-                        text5 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID5].mPicPath;
+                        item5Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID5].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Material:
-                    component7.mType = EGameObjType.Material;
+                    item5Icon.mType = EGameObjType.Material;
                     if (StaticDataMgr.mInstance.materialDataMap.ContainsKey(data.mGift_ItemID5))
                     {
-                        text5 = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID5].mPicPath;
+                        item5Pic = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID5].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Elite:
-                    component7.mType = EGameObjType.Neutra;
+                    item5Icon.mType = EGameObjType.Neutra;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID5))
                     {
-                        text5 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID5].mPicPath;
+                        item5Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID5].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Drug:
-                    component7.mType = EGameObjType.Potion;
+                    item5Icon.mType = EGameObjType.Potion;
                     if (StaticDataMgr.mInstance.drugConfigDataMap.ContainsKey(data.mGift_ItemID5))
                     {
-                        text5 = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID5].mPicPath;
+                        item5Pic = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID5].mPicPath;
                     }
                     break;
             }
-            if (mSprite_Icons.ContainsKey(text5))
+            if (mSprite_Icons.ContainsKey(item5Pic))
             {
-                component7.mIcon.sprite = mSprite_Icons[text5];
+                item5Icon.mIcon.sprite = mSprite_Icons[item5Pic];
             }
-            component7.mIcon.SetNativeSize();
-            component7.mNum.text = "x" + data.mGift_ItemNum5;
+            item5Icon.mIcon.SetNativeSize();
+            item5Icon.mNum.text = "x" + data.mGift_ItemNum5;
         }
         if (data.mGift_ItemID6 != 0)
         {
-            num++;
-            RewardIcon component8 = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component8.transform.SetParent(item.content);
-            component8.transform.localPosition = Vector3.zero;
-            component8.transform.localScale = new Vector3(1f, 1f, 1f);
-            component8.mCardProtroID = data.mGift_ItemID6;
-            string text6 = string.Empty;
+            iconCount++;
+            RewardIcon item6Icon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            item6Icon.transform.SetParent(item.content);
+            item6Icon.transform.localPosition = Vector3.zero;
+            item6Icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            item6Icon.mCardProtroID = data.mGift_ItemID6;
+            string item6Pic = string.Empty;
             switch (data.mGift_ItemType6)
             {
                 case GlobalDefine.EShopItemType.Card:
-                    component8.mType = EGameObjType.Soldier;
+                    item6Icon.mType = EGameObjType.Soldier;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID6))
                     {
-                        text6 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID6].mPicPath;
+                        item6Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID6].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Material:
-                    component8.mType = EGameObjType.Material;
+                    item6Icon.mType = EGameObjType.Material;
                     if (StaticDataMgr.mInstance.materialDataMap.ContainsKey(data.mGift_ItemID6))
                     {
-                        text6 = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID6].mPicPath;
+                        item6Pic = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID6].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Elite:
-                    component8.mType = EGameObjType.Neutra;
+                    item6Icon.mType = EGameObjType.Neutra;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID6))
                     {
-                        text6 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID6].mPicPath;
+                        item6Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID6].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Drug:
-                    component8.mType = EGameObjType.Potion;
+                    item6Icon.mType = EGameObjType.Potion;
                     if (StaticDataMgr.mInstance.drugConfigDataMap.ContainsKey(data.mGift_ItemID6))
                     {
-                        text6 = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID6].mPicPath;
+                        item6Pic = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID6].mPicPath;
                     }
                     break;
             }
-            if (mSprite_Icons.ContainsKey(text6))
+            if (mSprite_Icons.ContainsKey(item6Pic))
             {
-                component8.mIcon.sprite = mSprite_Icons[text6];
+                item6Icon.mIcon.sprite = mSprite_Icons[item6Pic];
             }
-            component8.mIcon.SetNativeSize();
-            component8.mNum.text = "x" + data.mGift_ItemNum6;
+            item6Icon.mIcon.SetNativeSize();
+            item6Icon.mNum.text = "x" + data.mGift_ItemNum6;
         }
         if (data.mGift_ItemID7 != 0)
         {
-            num++;
-            RewardIcon component9 = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
-            component9.transform.SetParent(item.content);
-            component9.transform.localPosition = Vector3.zero;
-            component9.transform.localScale = new Vector3(1f, 1f, 1f);
-            component9.mCardProtroID = data.mGift_ItemID7;
-            string text7 = string.Empty;
+            iconCount++;
+            RewardIcon item7Icon = UnityEngine.Object.Instantiate(mPrefab_GiftIcon).GetComponent<RewardIcon>();
+            item7Icon.transform.SetParent(item.content);
+            item7Icon.transform.localPosition = Vector3.zero;
+            item7Icon.transform.localScale = new Vector3(1f, 1f, 1f);
+            item7Icon.mCardProtroID = data.mGift_ItemID7;
+            string item7Pic = string.Empty;
             switch (data.mGift_ItemType7)
             {
                 case GlobalDefine.EShopItemType.Card:
-                    component9.mType = EGameObjType.Soldier;
+                    item7Icon.mType = EGameObjType.Soldier;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID7))
                     {
-                        text7 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID7].mPicPath;
+                        item7Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID7].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Material:
-                    component9.mType = EGameObjType.Material;
+                    item7Icon.mType = EGameObjType.Material;
                     if (StaticDataMgr.mInstance.materialDataMap.ContainsKey(data.mGift_ItemID7))
                     {
-                        text7 = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID7].mPicPath;
+                        item7Pic = StaticDataMgr.mInstance.materialDataMap[data.mGift_ItemID7].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Elite:
-                    component9.mType = EGameObjType.Neutra;
+                    item7Icon.mType = EGameObjType.Neutra;
                     if (StaticDataMgr.mInstance.cardConfigDataMa.ContainsKey(data.mGift_ItemID7))
                     {
-                        text7 = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID7].mPicPath;
+                        item7Pic = StaticDataMgr.mInstance.cardConfigDataMa[data.mGift_ItemID7].mPicPath;
                     }
                     break;
                 case GlobalDefine.EShopItemType.Drug:
-                    component9.mType = EGameObjType.Potion;
+                    item7Icon.mType = EGameObjType.Potion;
                     if (StaticDataMgr.mInstance.drugConfigDataMap.ContainsKey(data.mGift_ItemID7))
                     {
-                        text7 = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID7].mPicPath;
+                        item7Pic = StaticDataMgr.mInstance.drugConfigDataMap[data.mGift_ItemID7].mPicPath;
                     }
                     break;
             }
-            if (mSprite_Icons.ContainsKey(text7))
+            if (mSprite_Icons.ContainsKey(item7Pic))
             {
-                component9.mIcon.sprite = mSprite_Icons[text7];
+                item7Icon.mIcon.sprite = mSprite_Icons[item7Pic];
             }
-            component9.mIcon.SetNativeSize();
-            component9.mNum.text = "x" + data.mGift_ItemNum7;
+            item7Icon.mIcon.SetNativeSize();
+            item7Icon.mNum.text = "x" + data.mGift_ItemNum7;
         }
         // Each reward icon is given 80 units of width; e.g. coin, diamond and two items give a
         // width of 320.
-        item.content.GetComponent<RectTransform>().sizeDelta = new Vector2(80 * num, 0f);
+        item.content.GetComponent<RectTransform>().sizeDelta = new Vector2(80 * iconCount, 0f);
     }
 
     /// <summary>
