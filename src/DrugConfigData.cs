@@ -343,17 +343,17 @@ public class DrugConfigData : BaseDataObject
     public string CardIntro()
     {
         string str = Desc;
-        int num = 0;
-        int num2 = this.mTriggerSkillID[mTriggerSkillID.Count - 1];
-        if (num2 != 0)
+        int value = 0;
+        int skillId = this.mTriggerSkillID[mTriggerSkillID.Count - 1];
+        if (skillId != 0)
         {
-            num = StaticDataMgr.mInstance.skillConfigDataMap[num2].mSkillNum;
+            value = StaticDataMgr.mInstance.skillConfigDataMap[skillId].mSkillNum;
         }
-        if (num < 0)
+        if (value < 0)
         {
-            num = -num;
+            value = -value;
         }
-        return str.Replace("[value]", num.ToString());
+        return str.Replace("[value]", value.ToString());
     }
 
     /// <summary>
