@@ -457,17 +457,16 @@ namespace DrugUI
         {
             mCurHero = heroMgr.GetCurHero();
             //显示穿戴效果
-            for (int i = 0; mPotions != null && i < mPotions.Count; i++)
+            for (int i = 0; i < drugContent.childCount; i++)
             {
-                // Each potion's card sits in the slot chosen by the same layout as CreateAllDrugs.
-                int index = (i % 2 == 0) ? i / 2 : Mathf.CeilToInt(posCount / (float)2) + i / 2;
-                if (index >= drugContent.childCount || drugContent.GetChild(index).childCount == 0)
+                // Empty slots are skipped; each card holds its potion in the Drug3dItem CreateDrug gave it.
+                if (drugContent.GetChild(i).childCount == 0)
                     continue;
-                Game.SkillEffect effect = drugContent.GetChild(index).GetChild(0).GetComponent<Game.SkillEffect>();
-                if (HeroMgr.GetInstance().JudgeHeroHookinPotion(mPotions[i].mID))
-                    effect.ShowEquip();
+                Transform card = drugContent.GetChild(i).GetChild(0);
+                if (HeroMgr.GetInstance().JudgeHeroHookinPotion(card.GetComponent<Drug3dItem>().CDItem.mID))
+                    card.GetComponent<Game.SkillEffect>().ShowEquip();
                 else
-                    effect.CloseEquip();
+                    card.GetComponent<Game.SkillEffect>().CloseEquip();
             }
         }
 
