@@ -709,7 +709,14 @@ namespace Game
                     lib.mInLib = 0;
                     GameCardObj card = gameDateMgr.CardObj(mCurTurnAccountID, lib.mID, lib.mProtoID, 0, lib.mType);
                     playerInfoList[indx].mHandCards.Add(card);
-                    playerInfoList[indx].HandSoldierCount += 1;
+                    if (lib.mType == EGameObjType.Soldier || lib.mType == EGameObjType.Neutra)
+                    {
+                        playerInfoList[indx].HandSoldierCount += 1;
+                    }
+                    else
+                    {
+                        playerInfoList[indx].HandOtherCount += 1;
+                    }
                     ac.SummonCard.Add(card);
                 }
 
@@ -807,6 +814,14 @@ namespace Game
                     else
                     {
                         lib.mInLib = 1;
+                        if (lib.mType == EGameObjType.Skill)
+                        {
+                            playerInfoList[indx].HandOtherCount -= 1;
+                        }
+                        else
+                        {
+                            playerInfoList[indx].HandSoldierCount -= 1;
+                        }
                     }
                 }
             }
@@ -1576,7 +1591,7 @@ namespace Game
                     }
                     if (hurtNum + neweff > 0)
                     {
-                        action.mChangeNum = hurtNum+neweff;
+                        action.mChangeNum = -(hurtNum+neweff);
                         atkCard.mHp -= hurtNum + neweff;
                     }
                 }
@@ -1695,7 +1710,7 @@ namespace Game
                         }
                         if (behurtallnum + insteadBehurtNum > 0)
                         {
-                            action.mChangeNum = behurtallnum+insteadBehurtNum;
+                            action.mChangeNum = -(behurtallnum+insteadBehurtNum);
                             behurtcard.mHp -= behurtallnum + insteadBehurtNum;
                             if (behurtcard.mHp < 0)
                             {
@@ -1874,7 +1889,7 @@ namespace Game
                 {
                     if (mCurTurnAccountID == playerInfoList[1].mAccountID)
                     {
-                        if (slotindx < 4)
+                        if (slotindx < 4 || slotindx == 8)
                         {
                             canDo = false;
                         }
@@ -1983,6 +1998,7 @@ namespace Game
                         if (buff.mContinueRound - 1 == 0)
                         {
                             ClientRemoveBuff(buff, card);
+                            i--;
                         }
                         else
                         {
@@ -2541,9 +2557,9 @@ namespace Game
                     result = true;
                     break;
                 case EBuffTrigetTurn.EBT_Other:
-                    if (curaccoun == playerInfoList[accout].mAccountID)
+                    if (curaccoun != playerInfoList[accout].mAccountID)
                     {
-                        result = false;
+                        result = true;
                     }
                     break;
                 case EBuffTrigetTurn.EBT_Null:

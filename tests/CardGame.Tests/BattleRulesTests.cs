@@ -140,6 +140,73 @@ namespace CardGame.Tests
         }
 
         [Fact]
+        public void CardsThatEffectsAddOrDropAreCountedInTheirOwnHandCounterSoTheDealRefills()
+        {
+            LocalSimulationNetInterface net = Battle(1, 10, 10);
+            PlayerInfo me = net.playerInfoList[0];
+            net.mCurTurnAccountID = me.mAccountID;
+            net.DealCard();
+            me.mOtherCardLib.Add(new LibCardObj(9000001, 500011, EGameObjType.Skill));
+            SkillAndBuffEffect effect = new SkillAndBuffEffect { mSkillTarget = ESkillTarget.self, mControlCardNum = 1 };
+            effect.mControlCardType.Add(ControlCardType.Card_Other);
+            net.ClientAddcCard(effect);
+            Assert.Equal(5, me.HandSoldierCount);
+            Assert.Equal(1, me.HandOtherCount);
+            effect.mControlCardType[0] = ControlCardType.Card_Normal;
+            net.ClientDropCard(effect);
+            Assert.Equal(4, me.HandSoldierCount);
+            net.DealCard();
+            Assert.Equal(6, me.mHandCards.Count);
+            effect.mControlCardType[0] = ControlCardType.Card_Other;
+            net.ClientDropCard(effect);
+            Assert.Equal(0, me.HandOtherCount);
+        }
+
+        [Fact]
+        public void BuffsCountDownPastAnExpiredOneAndActOnlyOnTheTurnsTheyName()
+        {
+            LocalSimulationNetInterface net = Battle(1, 10, 10);
+            PlayerInfo me = net.playerInfoList[0], them = net.playerInfoList[1];
+            GameCardObj card = Place(net, 0, 100004, 0);
+            CarryBuff ending = new CarryBuff { mBuffID = 90, mContinueRound = 1 }, lasting = new CarryBuff { mBuffID = 91, mContinueRound = 3 };
+            card.mCarryBuffs.AddRange(new[] { ending, lasting });
+            net.ClientBuff();
+            Assert.DoesNotContain(ending, card.mCarryBuffs);
+            Assert.Equal(2, lasting.mContinueRound);
+
+            CarryBuff other = new CarryBuff { mBuffTrigetTurn = EBuffTrigetTurn.EBT_Other };
+            Assert.False(net.ClientTargetTurn(other, 0, 0));
+            Assert.True(net.ClientTargetTurn(other, 1, 0));
+
+            // My hero's (slot 8) round-start buff deals 3 to the other hero on my turn, and nothing on theirs.
+            CarryBuff strike = new CarryBuff { mTriggertime = ESkillTriggerTime.ST_RoundStart, mEffectID = new List<int> { 4 } };
+            me.mHeroInfo.mCarryBuffs.Add(strike);
+            int hp = them.mHeroInfo.mHp, mine = me.mHeroInfo.mHp;
+            net.mCurTurnAccountID = them.mAccountID;
+            net.ClientCarryBuff(me.mHeroInfo, ESkillTriggerTime.ST_RoundStart, me.mDeskCards, them.mDeskCards, true);
+            Assert.Equal(new[] { hp, mine }, new[] { them.mHeroInfo.mHp, me.mHeroInfo.mHp });
+            net.mCurTurnAccountID = me.mAccountID;
+            net.ClientCarryBuff(me.mHeroInfo, ESkillTriggerTime.ST_RoundStart, me.mDeskCards, them.mDeskCards, true);
+            Assert.Equal(hp - 3, them.mHeroInfo.mHp);
+        }
+
+        [Fact]
+        public void AGuardTakesPartOfAHitAndTheRestIsShownAsDamage()
+        {
+            LocalSimulationNetInterface net = Battle(1, 10, 10);
+            PlayerInfo me = net.playerInfoList[0], them = net.playerInfoList[1];
+            GameCardObj monk = Place(net, 1, 100006, 4);
+            GameCardObj guard = Place(net, 1, 100001, 5);
+            monk.mCarryBuffs.Add(new CarryBuff { mBuffEffect = EBuffEffect.Be_InsteadBehurt });
+            guard.mCarryBuffs.Add(new CarryBuff { mBuffEffect = EBuffEffect.Be_InsteadBehurt, mContinuetype = 1, mEffectID = new List<int>() });
+            guard.mHp = 1;
+            Place(net, 0, 100004, 0);
+            List<PlayAction> actions = net.ResultAction(me.mDeskCards, them.mDeskCards);
+            Assert.Equal(5 - 1, monk.mHp);
+            Assert.Equal(-1, actions.Find(a => a.mActionType == EActionType.Behurt && a.mSrcCardID == monk.mID).mChangeNum);
+        }
+
+        [Fact]
         public void AHeroStruckToZeroDiesAndItsDeathEndsTheGameWithItsOwnerTheLoser()
         {
             LocalSimulationNetInterface net = Battle(0, 10, 10);
