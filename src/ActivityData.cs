@@ -190,6 +190,12 @@ public class ActivityData : BaseDataObject
         mGift_ItemID5 = br.ReadInt32();
         mGift_ItemType5 = (GlobalDefine.EShopItemType)br.ReadInt16();
         mGift_ItemNum5 = br.ReadInt32();
+        mGift_ItemID6 = br.ReadInt32();
+        mGift_ItemType6 = (GlobalDefine.EShopItemType)br.ReadInt16();
+        mGift_ItemNum6 = br.ReadInt32();
+        mGift_ItemID7 = br.ReadInt32();
+        mGift_ItemType7 = (GlobalDefine.EShopItemType)br.ReadInt16();
+        mGift_ItemNum7 = br.ReadInt32();
     }
     public override void WriteToStream(BinaryWriter bw)
     {
@@ -222,5 +228,11 @@ public class ActivityData : BaseDataObject
         bw.Write(mGift_ItemID5);
         bw.Write((short)mGift_ItemType5);
         bw.Write(mGift_ItemNum5);
+        bw.Write(mGift_ItemID6);
+        bw.Write((short)mGift_ItemType6);
+        bw.Write(mGift_ItemNum6);
+        bw.Write(mGift_ItemID7);
+        bw.Write((short)mGift_ItemType7);
+        bw.Write(mGift_ItemNum7);
     }
 }

@@ -154,8 +154,7 @@ public class BuffConfigDate : BaseDataObject
         mBuffEffectNum = br.ReadInt32();
         mEffectTargetType = (ESkillType)br.ReadInt16();
         mEffectNum = br.ReadInt32();
-        // The loop count comes from mEffectNum, not from a stored list length. The stream stays
-        // aligned only if mBuffEffectIDs.Count equals mEffectNum when written.
+        // The loop count comes from mEffectNum, which WriteToStream stores as the list's length.
         for (int i = 0; i < mEffectNum; i++)
         {
             mBuffEffectIDs.Add(br.ReadInt32());
@@ -183,8 +182,8 @@ public class BuffConfigDate : BaseDataObject
         bw.Write((short)mBuffEffect);
         bw.Write(mBuffEffectNum);
         bw.Write((short)mEffectTargetType);
-        bw.Write(mEffectNum);
-        // Writes Count items, while the reader loops mEffectNum times, so the two must agree.
+        // The count stored is the list's own length, which the reader reads back as mEffectNum.
+        bw.Write(mBuffEffectIDs.Count);
         for (int i = 0; i < mBuffEffectIDs.Count; i++)
         {
             bw.Write(mBuffEffectIDs[i]);

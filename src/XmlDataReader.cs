@@ -67,13 +67,13 @@ public class XmlDataReader : MonoBehaviour
                     }
                 }
             }
-            else
+            else if (sheets.Count > 0)
             {
                 rows = sheets[0].SelectNodes("default:Table/default:Row", nsmgr);
             }
 
-            // For example, 12 Row nodes give 10 data rows.
-            rowCount = rows.Count - 2; //第一行是文件名，第二行是字段名，都不是数据
+            // For example, 12 Row nodes give 10 data rows. An absent file has no rows.
+            rowCount = rows == null ? 0 : rows.Count - 2; //第一行是文件名，第二行是字段名，都不是数据
             if (rowCount <= 0)
                 Debug.LogWarning("No data or reading error for:" + filename);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -25,6 +26,37 @@ namespace CardGame.Tests
             Assert.Contains("scene_Main/curVersion", screen);
             Assert.Equal("Local 1", StaticDataMgr.mInstance.curServerInfo.name);
             Assert.True(PlayerMgr.GetInstance().mConnected);
+        }
+
+        [Fact]
+        public void TablesKeepEveryFieldThroughTheBinaryFormAndAnAbsentTableLoadsEmpty()
+        {
+            ActivityData activity = new ActivityData();
+            activity.OnSetValue(3, "2026-12-01");
+            activity.OnSetValue(4, "2026-12-31");
+            activity.OnSetValue(31, "200001");
+            activity.OnSetValue(33, "2");
+            BuffConfigDate buff = new BuffConfigDate();
+            buff.OnSetValue(11, "1");
+            buff.OnSetValue(12, "3|7");
+            buff.OnSetValue(13, "5");
+            MemoryStream stream = new MemoryStream();
+            BinaryWriter writer = new BinaryWriter(stream);
+            activity.WriteToStream(writer);
+            buff.WriteToStream(writer);
+            stream.Position = 0;
+            BinaryReader reader = new BinaryReader(stream);
+            ActivityData activityRead = new ActivityData();
+            activityRead.ReadFromStream(reader);
+            BuffConfigDate buffRead = new BuffConfigDate();
+            buffRead.ReadFromStream(reader);
+            Assert.Equal(new[] { 200001, 2 }, new[] { activityRead.mGift_ItemID7, activityRead.mGift_ItemNum7 });
+            Assert.Equal(new[] { 3, 7 }, buffRead.mBuffEffectIDs);
+            Assert.Equal(5, buffRead.mBelongSkillID);
+
+            XmlDataReader table = new GameObject("XmlDataReader").AddComponent<XmlDataReader>();
+            table.OpenFile("Absent.xml", null);
+            Assert.Equal(0, table.rowCount);
         }
 
         [Fact]
