@@ -233,7 +233,7 @@ public class NetMgr : MonoBehaviour, IClientPeerDelegate
     public void OnErrorInfo(string error, ClientPeer peer)
     {
         UnityEngine.Debug.LogError("NetError:" + error);
-        mPeer.Close();
+        peer.Close();
     }
 
     public void OnSendDataDone(ClientPeer peer)
