@@ -732,7 +732,8 @@ namespace MarketUI
             Game.GameCardObj card = new Game.GameCardObj();
             card.mProtoID = config.mItemID;
             // Types 1 and 3 choose the soldier or the neutral prefab depending on whether the card
-            // config has a hook hero. Types 2 and 4 use the material and drug prefabs.
+            // config has a hook hero. Types 2 and 4 use the material and drug prefabs; other types
+            // have no 3D card.
             switch (config.mItemType)
             {
                 case 1://card
@@ -790,7 +791,7 @@ namespace MarketUI
                     card.mExpendmagic = StaticDataMgr.mInstance.drugConfigDataMap[card.mProtoID].mUsageCount;
                     break;
                 default:
-                    break;
+                    return;
 
             }
             Game.GameCardBase cardItem = cardObj.GetComponent<Game.GameCardBase>();
